@@ -1,0 +1,13 @@
+using System.Diagnostics.CodeAnalysis;
+using Microsoft.Practices.Prism.PubSubEvents;
+
+namespace TalraLio.Client.Module.Attachments.Events
+{
+    /// <summary>
+    /// Prism event asking for files to be selected; payload untyped.
+    /// </summary>
+    [ExcludeFromCodeCoverage]
+    public class SelectFilesEvent : PubSubEvent<object>
+    {
+    }
+}

@@ -1,0 +1,30 @@
+namespace TalraLio.Client.API.Data.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Diagnostics.CodeAnalysis;
+    using System.Resources;
+
+    [ExcludeFromCodeCoverage]
+    [GeneratedCode("EntityFramework.Migrations", "6.1.1-30610")]
+    public sealed partial class InitialCreate : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(InitialCreate));
+
+        string IMigrationMetadata.Id
+        {
+            get { return "202507130000001_InitialCreate"; }
+        }
+
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace TalraLio.Client.API.Data.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.1-30610")]
+    public sealed partial class SubmittedByName : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(SubmittedByName));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201801231800210_SubmittedByName"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

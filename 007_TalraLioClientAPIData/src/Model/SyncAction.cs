@@ -1,0 +1,14 @@
+namespace TalraLio.Client.API.Data.Model
+{
+    /// <summary>
+    /// Stored as int, so existing values must keep their order.
+    /// </summary>
+    public enum SyncAction : int
+    {
+        None,
+        Create,
+        Update,
+        Delete,
+        Split
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using Newtonsoft.Json;
+
+namespace TalraLio.Security.Identity.Serialization
+{
+	internal class DateTimeOffsetConverter : JsonConverter<DateTimeOffset>
+	{
+		public override DateTimeOffset ReadJson(JsonReader reader, Type objectType, DateTimeOffset existingValue, bool hasExistingValue, Newtonsoft.Json.JsonSerializer serializer)
+		{
+			return DateTimeOffset.FromFileTime(((DateTime) reader.Value).ToFileTime());
+		}
+
+		public override void WriteJson(JsonWriter writer, DateTimeOffset value, Newtonsoft.Json.JsonSerializer serializer)
+		{
+			writer.WriteValue(value);
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using Newtonsoft.Json;
+
+namespace TalraLio.Security.Identity.Serialization
+{
+	internal class TimeSpanConverter : JsonConverter<TimeSpan>
+	{
+		public override void WriteJson(JsonWriter writer, TimeSpan value, Newtonsoft.Json.JsonSerializer serializer)
+		{
+			writer.WriteValue(value.TotalMilliseconds);
+		}
+
+		public override TimeSpan ReadJson(JsonReader reader, Type objectType, TimeSpan existingValue, bool hasExistingValue, Newtonsoft.Json.JsonSerializer serializer)
+		{
+			return TimeSpan.FromMilliseconds(Convert.ToDouble(reader.Value));
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using Newtonsoft.Json;
+using System;
+
+namespace TalraLio.Client.Oidc.Serialization
+{
+    /// <summary>
+    /// Writes a TimeSpan as total milliseconds, e.g. 1.5 seconds becomes 1500, and reads it back
+    /// the same way.
+    /// </summary>
+    class TimeSpanConverter : JsonConverter<TimeSpan>
+    {
+        public override void WriteJson(JsonWriter writer, TimeSpan value, Newtonsoft.Json.JsonSerializer serializer)
+        {
+            writer.WriteValue(value.TotalMilliseconds);
+        }
+
+        public override TimeSpan ReadJson(JsonReader reader, Type objectType, TimeSpan existingValue, bool hasExistingValue, Newtonsoft.Json.JsonSerializer serializer)
+        {
+            return TimeSpan.FromMilliseconds(Convert.ToDouble(reader.Value));
+        }
+    }
+}

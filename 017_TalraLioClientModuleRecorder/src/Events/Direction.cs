@@ -1,0 +1,8 @@
+namespace TalraLio.Client.Module.Recorder.Events
+{
+    public enum Direction
+    {
+        Expand,
+        Collapse,
+    }
+}

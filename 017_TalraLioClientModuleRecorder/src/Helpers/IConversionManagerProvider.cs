@@ -1,0 +1,12 @@
+using TalraLio.Audio.FileConverter;
+
+namespace TalraLio.Client.Module.Recorder.Helpers
+{
+    /// <summary>
+    /// Creates a new conversion manager on each call.
+    /// </summary>
+    internal interface IConversionManagerProvider
+    {
+        IConversionManager CreateConversionManger();
+    }
+}

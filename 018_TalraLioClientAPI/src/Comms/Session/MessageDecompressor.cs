@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+
+namespace TalraLio.Client.API.Comms.Session
+{
+    /// <summary>
+    /// Payloads are Base64 text of gzip-compressed UTF-16 little-endian text.
+    /// </summary>
+    internal class MessageDecompressor : IMessageDecompressor
+    {
+        public string Decompress(string compressedMessage)
+        {
+            var decompressedMessage = new StringWriter();
+
+            using (var compressedstream = new MemoryStream(Convert.FromBase64String(compressedMessage)))
+            using (var decompressionStream = new GZipStream(compressedstream, CompressionMode.Decompress, true))
+            {
+                var buffer = new byte[65536];
+
+                var size = decompressionStream.Read(buffer, 0, buffer.Length);
+
+                while (size > 0)
+                {
+                    // Each chunk is decoded on its own, so a chunk of odd length splits a UTF-16
+                    // code unit and garbles that character.
+                    decompressedMessage.Write(Encoding.Unicode.GetString(buffer, 0, size));
+                    size = decompressionStream.Read(buffer, 0, buffer.Length);
+                }
+            }
+            return decompressedMessage.ToString();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace TalraLio.Client.API
+{
+	/// <summary>
+	/// Why the connection status changed; Unknown is the default.
+	/// </summary>
+	public enum ConnectionStatusChangeReason
+	{
+		Unknown,
+        PasswordChanged,
+        PasswordExpired
+	}
+
+	public delegate void ConnectionStatusChangedHandler(object sender, TalraLio.Client.API.Comms.Session.ConnectionStatusChangedArgs args);
+
+    public interface ITelemetryService : TalraLio.Client.API.Telemetry.IClient, TalraLio.Client.API.Services.Interfaces.IClientService
+    {
+        void SetConnectionStatus(ConnectionStatus status);
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using TalraLio.Client.API.Data.Model;
+using TalraLio.Client.API.Data.Repositories;
+
+namespace TalraLio.Client.API.Replication
+{
+    internal interface IFileProcessor
+    {
+        /// <summary>
+        /// Both calls take the caller's unit of work, so their changes are saved with the caller's
+        /// commit.
+        /// </summary>
+        void ClearFileAction(IUnitOfWork unitOfWork, IEnumerable<TaskFile> files);
+        void RemoveFiles(IUnitOfWork unitOfWork, IEnumerable<TaskFile> files);
+    }
+}

@@ -1,0 +1,9 @@
+namespace TalraLio.Client.API.Model
+{
+    public enum TaskCommentType
+    {
+        Position,
+
+        Generic
+    }
+}

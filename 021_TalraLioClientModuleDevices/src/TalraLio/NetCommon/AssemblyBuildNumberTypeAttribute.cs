@@ -1,0 +1,18 @@
+using System;
+
+namespace TalraLio.NetCommon
+{
+    /// <summary>
+    /// Carries the build number string at assembly level.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Assembly)]
+    internal sealed class AssemblyBuildNumberTypeAttribute : Attribute
+    {
+        public AssemblyBuildNumberTypeAttribute(string buildNumber)
+        {
+            BuildNumber = buildNumber;
+        }
+
+        public string BuildNumber { get; set; }
+    }
+}

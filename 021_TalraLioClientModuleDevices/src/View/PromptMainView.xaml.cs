@@ -1,0 +1,76 @@
+using TalraLio.Client.Common.Infrastructure.Interfaces;
+using TalraLio.Client.Forms.Interfaces;
+using TalraLio.Client.Module.Devices.ViewModel;
+using Microsoft.Practices.Prism.Regions;
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+
+namespace TalraLio.Client.Module.Devices.View
+{
+    [ExcludeFromCodeCoverage]
+    public partial class PromptMainView : UserControl, INavigationAware
+    {
+        /// <summary>
+        /// Dates and numbers are formatted with the current thread culture rather than WPF's
+        /// default language.
+        /// </summary>
+        public PromptMainView(IPromptViewModel vmModel)
+        {
+            this.Language = XmlLanguage.GetLanguage(Thread.CurrentThread.CurrentCulture.Name);
+
+            this.DataContext = vmModel;
+            // Focus is set on the user search field once the view is built; the view model must
+            // expose a UserSearch that implements IFormField, or the cast throws.
+            InitializeComponent();
+            this.Loaded += this.ViewLoaded;
+
+            ((IFormField)vmModel.UserSearch).IsFocused = true;
+        }
+
+        public void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            ((IPromptViewModel)DataContext).OnNavigatedTo(navigationContext.Parameters);
+        }
+
+        public bool IsNavigationTarget(NavigationContext navigationContext)
+        {
+            return true;
+        }
+
+        public void OnNavigatedFrom(NavigationContext navigationContext)
+        {
+        }
+
+        /// <summary>
+        /// Hooks Closed rather than Closing, so closing is never cancelled here, unlike the device
+        /// selection view.
+        /// </summary>
+        private void ViewLoaded(object sender, RoutedEventArgs e)
+        {
+            var window = Window.GetWindow(this);
+
+            if (DataContext is ICloseable && window != null)
+            {
+                (DataContext as ICloseable).RequestClose += window.Close;
+                window.Closed += this.WindowClosing;
+            }
+        }
+
+        /// <summary>
+        /// Detaches both handlers once the window has closed so neither side keeps the other alive.
+        /// </summary>
+        private void WindowClosing(object sender, EventArgs e)
+        {
+            var window = (Window)sender;
+            if (DataContext is ICloseable && window != null)
+            {
+                (DataContext as ICloseable).RequestClose -= window.Close;
+                window.Closed -= this.WindowClosing;
+            }
+        }
+    }
+}

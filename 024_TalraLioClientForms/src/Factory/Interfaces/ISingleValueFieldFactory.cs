@@ -1,0 +1,13 @@
+using TalraLio.Client.Forms.Interfaces;
+using TalraLio.NetCommon.Forms;
+
+namespace TalraLio.Client.Forms.Factory.Interfaces
+{
+    public interface ISingleValueFieldFactory
+    {
+        /// <summary>
+        /// Returns the single value field for a control type.
+        /// </summary>
+        ISingleValueControlField GetSingleValueControlField(ControlType type);
+    }
+}

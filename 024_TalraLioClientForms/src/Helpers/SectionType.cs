@@ -1,0 +1,11 @@
+namespace TalraLio.Client.Forms.Helpers
+{
+    /// <summary>
+    /// EditTask marks sections used when editing a task.
+    /// </summary>
+    public enum SectionType
+    {
+        Default,
+        EditTask
+    }
+}

@@ -1,0 +1,7 @@
+namespace TalraLio.Client.Forms.Interfaces
+{
+    public interface IFieldFocuser
+    {
+        void FocusField(IFormField fieldToFocus);
+    }
+}

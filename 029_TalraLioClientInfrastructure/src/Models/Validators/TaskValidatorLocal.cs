@@ -1,0 +1,3 @@
+namespace TalraLio.Client.Infrastructure.Models.Validators
+{
+}

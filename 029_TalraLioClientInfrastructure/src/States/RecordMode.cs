@@ -1,0 +1,11 @@
+namespace TalraLio.Client.Infrastructure.States
+{
+    /// <summary>
+    /// Explicit values; Overwrite is the default at 0.
+    /// </summary>
+    public enum RecordMode
+    {
+        Overwrite = 0,
+        Insert = 1
+    }
+}

@@ -1,0 +1,8 @@
+namespace TalraLio.Core
+{
+    public enum SentenceSpacing
+    {
+        Single,
+        Double
+    }
+}

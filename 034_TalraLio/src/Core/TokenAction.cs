@@ -1,0 +1,11 @@
+namespace TalraLio.Core
+{
+    /// <summary>
+    /// Values are implicit from 0, so member order matters.
+    /// </summary>
+    public enum TokenAction
+    {
+        Issued,
+        ActAs
+    }
+}

@@ -1,0 +1,26 @@
+using System.ServiceModel;
+using System.IO;
+using TalraLio.Services.Common.Model.Files;
+using System;
+
+namespace TalraLio.Services.Common.Interfaces
+{
+   /// <summary>
+   /// Streamed upload. Metadata rides in headers because the body holds only the stream.
+   /// </summary>
+   [MessageContract]
+   public class FileUploadMessage
+   {
+      [MessageHeader]
+      public Guid SessionId;
+
+      [MessageHeader]
+      public File File;
+
+      [MessageHeader]
+      public string DestFilePath;
+
+      [MessageBodyMember]
+      public Stream FileData;
+   }
+}

@@ -1,0 +1,9 @@
+namespace TalraLio.Services.Common.Model
+{
+    /// <summary>
+    /// Declares no members. Only the type distinguishes it from FormRef.
+    /// </summary>
+    public class ExternalFormRef : FormRef
+    {
+    }
+}

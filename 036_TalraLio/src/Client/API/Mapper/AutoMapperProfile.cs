@@ -1,0 +1,78 @@
+using TalraLio.Client.API.Data.Model.Staff;
+using TalraLio.Client.API.Mapping;
+using TalraLio.Client.API.Model;
+using TalraLio.Rest.Client.Org.Models;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AutoMapper;
+using DataModel = TalraLio.Client.API.Data.Model;
+using Model = TalraLio.Client.API.Model;
+using ServicesModel = TalraLio.Services.Common.Model;
+using TalraLio.Rest.Client.Tasks.Models;
+using TalraLio.Rest.Client.Tasks;
+using TalraLio.Rest.Client.Healthcare.Models;
+
+namespace TalraLio.Client.API.Mapper
+{
+    public partial class AutoMapperProfile : Profile
+    {
+        /// <summary>
+        /// Maps between the server's web service models and the client's models; ReverseMap makes
+        /// each map work in both directions, so a member rule here covers the forward direction
+        /// only.
+        /// </summary>
+        public AutoMapperProfile()
+        {
+            // Roles arrive as an array and collapse into one flag value; a null or empty array
+            // gives zero. UserSiteType is stored as an int: Clinical only when the clinician-only
+            // flag is set, otherwise Admin.
+            CreateMap<UserResponse, DataModel.User>()
+                .ForMember(d => d.Roles, o => o.MapFrom(s => s.Roles.ToLocalModel()))
+                .ForMember(d => d.UserSiteType, o => o.MapFrom(s => s.Flags.IsClinicianOnly ? (int)UserSiteType.Clinical : (int)UserSiteType.Admin))
+                .ForMember(d => d.Emails, o => o.MapFrom(s => s.Emails.Select(x => x.Address).ToList()))
+                .ReverseMap();
+
+            CreateMap<UserResponse, Model.User>()
+                .ForMember(d => d.Emails, o => o.MapFrom(s => s.Emails.Select(x => x.Address).ToList()))
+                .ForMember(d => d.OfficeId, o => o.MapFrom(s => s.Office != null ? s.Office.Id : (Guid?)null))
+                .ReverseMap();
+
+            CreateMap<ServicesModel.v2.Task, Model.Task>()
+                .ForMember(d => d.Status, o =>
+                {
+                    // Prefers the state record for its display name; without one the status
+                    // carries only the bare state id and no display name.
+                    o.MapFrom(s => s.TaskState != null
+                        ? new Model.Status { Id = s.TaskState.Id, DisplayName = s.TaskState.Name }
+                        : new Model.Status { Id = s.State });
+                })
+                .ForMember(d => d.UserId, o => o.MapFrom(s => s.Lock != null ? s.Lock.UserId : null))
+                .ForMember(d => d.Created, o => o.MapFrom(s => new DateTimeOffset(DateTime.SpecifyKind(s.Created.ToLocalTime(), DateTimeKind.Unspecified), TimeSpan.FromMinutes(s.SourceTimezone))))
+                .ForMember(d => d.Priority, o =>
+                {
+                    // Keyed on Priority having a value, but reads PriorityRef, so PriorityRef must
+                    // be set whenever Priority is. A missing escalate type becomes its default.
+                    o.MapFrom(s => s.Priority.HasValue
+                        ? new Model.Priority
+                        {
+                            Id = s.PriorityRef.Id,
+                            DisplayName = s.PriorityRef.Name,
+                            EscalateType = s.PriorityRef.Type.GetValueOrDefault(),
+                            Colour = s.PriorityRef.Colour
+                        }
+                        : null as Model.Priority);
+                })
+                .ForMember(d => d.EscalateIndicator, o => o.MapFrom(s => new EscalateIndicator {Id = s.EscalateIndicator}))
+                .ForMember(d => d.Attributes,
+                    o => o.MapFrom(s => s.CustomAttributes != null
+                        ? s.CustomAttributes.ToDictionary(x => x.AttributeName, x => x.AttributeValue)
+                        : null))
+                .ReverseMap();
+
+            CreateMap<ServicesModel.FormTemplate, Model.FormTemplate>()
+                .ForMember(d => d.Attributes, o => o.MapFrom(s => s.FormTemplateAttributes.ToDictionary(attribute => attribute.Name, attribute => attribute.Value)))
+                .ReverseMap();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace TalraLio.Client.Audio
+{
+    /// <summary>
+    /// Kinds of audio error raised through <see cref="Events.AudioErrorEvent"/>.
+    /// </summary>
+    public enum AudioError
+    {
+        Success = 0,
+        General,
+        NoRecordingDevice,
+        NoPlaybackDevice,
+        AudioChannelNotDetected,
+        AudioChannelAlreadyInUse,
+        AudioChannelIncompatible,
+        AudioChannelRequiresTerminalServer,
+        AudioChannelTerminalServerAddOns,
+        DeviceManagerNotInitialised,
+        NoDeviceDetected,
+        PlaybackDeviceRemoved
+    }
+}

@@ -1,0 +1,7 @@
+namespace TalraLio.Client.Module.TaskList.Constants
+{
+    public static class TaskListConstants
+    {
+        public static readonly string TalraLioSpeechRecognitionService = "TalraLio Speech Recognition Service";
+    }
+}

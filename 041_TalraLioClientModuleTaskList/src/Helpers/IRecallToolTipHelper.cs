@@ -1,0 +1,13 @@
+using TalraLio.Client.API.Model;
+using System.Collections.Generic;
+
+namespace TalraLio.Client.Module.TaskList.Helpers
+{
+    /// <summary>
+    /// Builds the tooltip text shown for the recall action over the current task selection.
+    /// </summary>
+    public interface IRecallToolTipHelper
+    {
+        string GetToolTipForSelectedTasks(IEnumerable<Task> tasks);
+    }
+}

@@ -1,0 +1,13 @@
+namespace TalraLio.Client.Module.TaskList.Helpers
+{
+    /// <summary>
+    /// Where a notification is shown; Mixed allows both desktop and toast.
+    /// </summary>
+    public enum UserNotificationPreference
+    {
+        Mixed = 0,
+        DesktopOnly = 1,
+        ToastOnly = 2,
+        None = 3
+    }
+}

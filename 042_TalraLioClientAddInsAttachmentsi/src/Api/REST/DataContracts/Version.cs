@@ -1,0 +1,28 @@
+namespace TalraLio.Client.AddIns.Attachments.iManage.Api.REST.DataContracts
+{
+  using System.Diagnostics.CodeAnalysis;
+  using System.Runtime.Serialization;
+
+  /// <summary>
+  /// Version entry reply; same wire shape as ImanageVersion but a separate type.
+  /// </summary>
+  [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1402:File may only contain a single class", Justification = "Anti-Corruption file for external dependency, do not need to follow style rules.")]
+  [SuppressMessage("StyleCop.CSharp.DocumentationRules:ElementsMustBeDocumented", "SA1600:ElementsMustBeDocumented", Justification = "Added for TAR for DocuceSign3")]
+  [DataContract]
+  [SuppressMessage("Self-Documenting code", "SA1600:Elements should be documented.", Justification = "These are data classes only.")]
+  [ExcludeFromCodeCoverage]
+  internal sealed class Version
+  {
+    [DataMember(Name = "name")]
+    public string Name { get; set; }
+
+    [DataMember(Name = "url")]
+    public string Url { get; set; }
+
+    /// <summary>
+    /// Property renamed so it does not clash with the enclosing type name Version.
+    /// </summary>
+    [DataMember(Name = "version")]
+    public string ImanageVersion { get; set; }
+  }
+}

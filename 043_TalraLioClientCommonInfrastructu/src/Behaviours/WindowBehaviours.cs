@@ -1,0 +1,68 @@
+namespace TalraLio.Client.Common.Infrastructure.Behaviours
+{
+    using System.Diagnostics.CodeAnalysis;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Input;
+
+    [ExcludeFromCodeCoverage]
+    public class WindowBehaviours
+    {
+        #region Static Fields
+
+        public static DependencyProperty WindowClosingCommandProperty =
+            DependencyProperty.RegisterAttached(
+                "WindowClosingCommand",
+                typeof(ICommand),
+                typeof(WindowBehaviours),
+                new FrameworkPropertyMetadata(AttachClosingCommand));
+
+        #endregion
+
+
+        #region Methods
+
+        public static void SetWindowClosingCommand(DependencyObject d, ICommand command)
+        {
+            d.SetValue(WindowClosingCommandProperty, command);
+        }
+
+        private static void AttachClosingCommand(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            // Only UserControls are handled. Other targets are skipped without error.
+            var control = d as UserControl;
+
+            if (control == null)
+            {
+                return;
+            }
+
+            ICommand oldCommand = e.OldValue as ICommand;
+            ICommand newCommand = e.NewValue as ICommand;
+
+            // Only the first non-null assignment is wired. Later replacing or clearing the command
+            // keeps the first handler.
+            if (oldCommand != null || newCommand == null)
+            {
+                return;
+            }
+
+            control.Loaded += (sender, args) =>
+            {
+                // The window is known only once the control is loaded. A control not hosted in a
+                // Window gets no handler.
+                var window = Window.GetWindow(control);
+
+                if (window == null)
+                {
+                    return;
+                }
+
+                window.Closing += (o, cancelEventArgs) => { newCommand.Execute(cancelEventArgs); };
+            };
+        }
+
+
+        #endregion
+    }
+}

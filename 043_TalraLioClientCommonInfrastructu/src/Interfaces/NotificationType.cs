@@ -1,0 +1,21 @@
+namespace TalraLio.Client.Common.Infrastructure.Interfaces
+{
+    /// <summary>
+    /// Notification types
+    /// </summary>
+    public enum NotificationType
+    {
+        /// <summary>
+        /// Values start at 1, so a default of zero matches none of these types.
+        /// </summary>
+        Sending = 1,
+
+        Success = 2,
+
+        Failure = 3,
+
+        Offline = 4,
+
+        Task = 5
+    }
+}

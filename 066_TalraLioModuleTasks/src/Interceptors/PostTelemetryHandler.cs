@@ -1,0 +1,152 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using TalraLio.Client.API;
+using TalraLio.Client.API.Serialization;
+using TalraLio.Client.API.Telemetry;
+using TalraLio.Client.Common.Infrastructure.Events;
+using TalraLio.Module.Tasks.Models.Telemetry;
+using TalraLio.Shared.WebBrowserControl;
+using Microsoft.Practices.Prism.PubSubEvents;
+using Microsoft.Practices.Unity;
+using Newtonsoft.Json;
+
+namespace TalraLio.Module.Tasks.Interceptors
+{
+    /// <summary>
+    /// Serves telemetry posts from the embedded page locally: the telemetry kind comes from the
+    /// third URI segment and the JSON body is forwarded to the telemetry service or turned into
+    /// task events.
+    /// </summary>
+    internal class PostTelemetryHandler : RequestHandlerBase
+    {
+        private readonly IEventAggregator _eventAggregator;
+        private readonly IModelConverter _modelConverter;
+        /// <summary>
+        /// Not readonly because the session service is resolved on first use in Handle rather than
+        /// in the constructor.
+        /// </summary>
+        private ITelemetryService _telemetryService;
+
+        public override string UriMatch { get; set; } = @"https?://local.talralio.com.*telemetry.*";
+
+        public override HttpMethod[] Methods => new[] { HttpMethod.Post };
+
+        public PostTelemetryHandler(IUnityContainer container) : base(container.Resolve<ISession>(), container.Resolve<IJsonSerializer>())
+        {
+            _eventAggregator = container.Resolve<IEventAggregator>() ?? throw new NullReferenceException(nameof(_eventAggregator));
+            _modelConverter = container.Resolve<IModelConverter>() ?? throw new NullReferenceException(nameof(_modelConverter));
+        }
+
+        public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
+        {
+            if (webMethodMatch == HttpMethod.Post && Regex.IsMatch(uriToMatch.ToString(), UriMatch) && uriToMatch.Segments.Length >= 3)
+                return this;
+
+            return null;
+        }
+
+        /// <summary>
+        /// Handle the telemetry requests,
+        /// return null to pass to another handler or server.
+        /// </summary>
+        public override async Task<WebResourceResponse> Handle(IWebResourceRequest request, JsonSerializer jsonSerializer)
+        {
+            // Repeats the Match guard; returning null hands the request on to another handler or
+            // the server.
+            if (request.Uri.Segments.Count() < 3) return null;
+
+            if (_telemetryService == null)
+            {
+                _telemetryService = Session.GetService<ITelemetryService>();
+            }
+
+            var json = request.Body;
+            // Index 2 is the third path part, e.g. "/api/Trace/" gives "Trace/" and then "Trace"
+            // once the slash is trimmed.
+            var teleMetryString = request.Uri.Segments[2].TrimEnd('/');
+            // Enum.Parse is case-sensitive here and throws for a name that is not a TelemetryType
+            // member, so an unknown kind fails the request instead of falling to the default case.
+            var teleMetryType = Enum.Parse(typeof(TelemetryType), teleMetryString);
+
+            // Deserialising and tracking run on a pool thread; the response waits until tracking
+            // has finished or thrown.
+            await Task.Run(
+                () =>
+            {
+                switch ((TelemetryType) teleMetryType)
+                {
+                    case TelemetryType.Dependency:
+                        var d = JsonSerializer.Deserialize<Dependency>(json);
+                        _telemetryService.TrackDependency(d.DependencyTypeName, d.Target, d.DependencyName, d.Data,
+                            d.StartTime, TimeSpan.FromMilliseconds(d.Duration), d.ResultCode, d.Success, d.Properties,
+                            d.Metrics);
+                        break;
+
+                    case TelemetryType.TaskEvent:
+                        var e = JsonSerializer.Deserialize<TaskEvent>(json);
+                        HandleTrackEvent(e);
+                        break;
+
+                    case TelemetryType.Event:
+                        var eventItem = JsonSerializer.Deserialize<Event>(json);
+                        _telemetryService.TrackEvent(eventItem.Name, eventItem.Properties, eventItem.Metrics);
+                        break;
+
+                    case TelemetryType.Metric:
+                        var metric = JsonSerializer.Deserialize<Metric>(json);
+                        _telemetryService.TrackMetric(metric.Name, metric.Sum, metric.Properties);
+                        break;
+
+                    case TelemetryType.PageView:
+                        var pv = JsonSerializer.Deserialize<PageView>(json);
+                        // new Uri throws when TargetUrl is null or not an absolute URI.
+                        _telemetryService.TrackPageView(pv.PageName, new Uri(pv.TargetUrl), pv.StartTime,
+                            TimeSpan.FromMilliseconds(pv.Duration), pv.Properties, pv.Metrics);
+                        break;
+
+                    case TelemetryType.Trace:
+                        var t = JsonSerializer.Deserialize<Trace>(json);
+                        _telemetryService.TrackTrace(t.Message, t.SeverityLevel, t.Properties);
+                        break;
+
+                    default:
+                        throw new NotImplementedException($"Unsupported telemetry type: {(TelemetryType) teleMetryType}");
+                }
+            });
+
+            return NoContent();
+        }
+
+        /// <summary>
+        /// Task events with a known name are republished through the event aggregator; any other
+        /// name is tracked as a plain event.
+        /// </summary>
+        private void HandleTrackEvent(TaskEvent taskEvent)
+        {
+            var task = _modelConverter.Convert(taskEvent.Task);
+
+            switch (taskEvent.Name)
+            {
+                case "Send":
+                    _eventAggregator.GetEvent<TelemetryTaskSendEvent>().Publish(new TelemetryTaskSendEventArgs(task, taskEvent.Properties));
+                    break;
+
+                case "Save":
+                    // Both Save and Discard publish a closed event with false as the first
+                    // argument.
+                    _eventAggregator.GetEvent<TelemetryTaskClosedEvent>().Publish(new TelemetryTaskClosedEventArgs(false, task, taskEvent.Properties));
+                    break;
+
+                case "Discard":
+                    _eventAggregator.GetEvent<TelemetryTaskClosedEvent>().Publish(new TelemetryTaskClosedEventArgs(false, task, taskEvent.Properties));
+                    break;
+
+                default:
+                    _telemetryService.TrackEvent(taskEvent.Name, taskEvent.Properties, taskEvent.Metrics);
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace TalraLio.Module.Tasks.Models
+{
+    using Client.API.Model;
+
+    /// <summary>
+    /// A deadline state together with the actions available from it.
+    /// </summary>
+    internal class DeadlineState
+    {
+        public int Id { get; set; }
+        public string Text { get; set; }
+        public Deadline.DeadlineStateOptions Options { get; set; }
+        public string ShortText { get; set; }
+        public DeadlineAction[] Actions { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace TalraLio.Client.API.Common.Constants
+{
+    /// <summary>
+    /// The values are fixed explicitly, so stored numbers keep their meaning if members are
+    /// reordered.
+    /// </summary>
+    public enum TalraLioApplication
+    {
+        Hub = 1,
+        CapMan = 2,
+        Now = 3,
+        NowDesigner = 4,
+        SystemAdministration = 5
+    }
+}
