@@ -12,6 +12,7 @@ using TalraLio.Audio.FileConverter.Apple;
 using TalraLio.Audio.FileConverter.NAudio;
 using TalraLio.Audio.FileConverter.Structures;
 using TalraLio.Audio.FileConverter.Wav;
+using WaveFormatEx = TalraLio.Audio.FileConverter.Structures.WaveFormatEx;
 
 namespace TalraLio.Audio.FileConverter
 {

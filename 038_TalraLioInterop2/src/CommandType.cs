@@ -33,6 +33,19 @@ namespace TalraLio.Interop2
         BHCOMMAND_CLOSE					= 18,
 		BHCOMMAND_JUMP_MARKBEGIN		= 19,
 		BHCOMMAND_JUMP_MARKEND			= 20,
+		// Button and command codes of the hand-held control devices (Philips SpeechMike driver).
+		btnPlayStop						= 21,
+		btnRewind						= 22,
+		btnFFwd							= 23,
+		btnIndex						= 24,
+		btnInsOvr						= 25,
+		btnMove							= 26,
+		cmdRecord						= 27,
+		cmdDetailPlay					= 28,
+		cmdInsModeOn					= 29,
+		cmdInsModeOff					= 30,
+		cmdMoveTailEOL					= 31,
+		cmdEOMPosition					= 32,
     }
 #endregion
 }

@@ -12,7 +12,7 @@ namespace TalraLio.Audio.FileConverter.Wav
     {
         private readonly IFileUtilities _fileUtilities;
         private readonly IAudioCommon _audioCommon;
-        private readonly IAudioConverter _audioConverter;
+        private readonly NAudio.IAudioConverter _audioConverter;
         private readonly IFileAccessor _fileAccessor;
         private readonly IAudioEventLogger _eventLogger;
 
@@ -24,7 +24,7 @@ namespace TalraLio.Audio.FileConverter.Wav
         internal WavConverter(
             IFileUtilities fileUtilities, 
             IAudioCommon audioCommon, 
-            IAudioConverter audioConverter,
+            NAudio.IAudioConverter audioConverter,
             IFileAccessor fileAccessor, 
             IAudioEventLogger eventLogger)
         {

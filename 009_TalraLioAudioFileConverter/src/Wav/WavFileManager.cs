@@ -11,7 +11,7 @@ namespace TalraLio.Audio.FileConverter.Wav
     {
         private readonly IConversionManager _conversionManager;
         private readonly IWavConverter _wavConverter;
-        private readonly IAudioConverter _audioConverter;
+        private readonly NAudio.IAudioConverter _audioConverter;
 
         /// <inheritdoc />
         public WavFileManager(IAudioEventLogger logger) :
@@ -24,7 +24,7 @@ namespace TalraLio.Audio.FileConverter.Wav
         internal WavFileManager(
             IConversionManager conversionManager,
             IWavConverter wavConverter,
-            IAudioConverter audioConverter)
+            NAudio.IAudioConverter audioConverter)
         {
             _conversionManager = conversionManager;
             _wavConverter = wavConverter;
