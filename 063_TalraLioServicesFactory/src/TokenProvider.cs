@@ -94,7 +94,7 @@ namespace TalraLio.Services.Factory
                 case AuthenticateResult.Offline:
                     errorMessage = string.Format(errorMessage, "service is currently offline");
                     break;
-                case AuthenticateResult.InvalidCredentials:
+                case AuthenticateResult.Rejected:
                     errorMessage = string.Format(errorMessage, "invalid username or password");
                     break;
                 default:

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Security.Claims;
 using TalraLio.Core.Claims;
 using IdentityModel;
+using TalraLioRoles = TalraLio.Core.Claims.TalraLioClaimValues.Roles;
 
 namespace TalraLio.Security.Identity.Policy
 {

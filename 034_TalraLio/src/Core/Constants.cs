@@ -32,7 +32,19 @@ namespace TalraLio.Core
 		ForcePasswordChange = 10,
 		AccountInactive = 11,
 		PasswordExpired = 12,
-		AccountDisabled = 13
+		AccountDisabled = 13,
+
+		// Results the client API (018) names.
+		Failed = 14,
+		Invalid = 15,
+		NotSupported = 16,
+		ServiceRestartRequired = 17,
+		LicenceAuthenticationFailed = 18,
+		ServerPasswordUpdateRequired = 19,
+		FailedToConnectToServices = 20,
+		UnknownAccessToProject = 21,
+		Disabled = AccountDisabled,
+		PasswordMustChange = ForcePasswordChange
 	}
 
 	public enum AuthenticationType
@@ -66,7 +78,13 @@ namespace TalraLio.Core
 		[Obsolete("MModal support removed")]
 		TranscriptionCda,
 		Notes,
-		Healthcare = 6
+		Healthcare = 6,
+
+		// Names the client uses (018 REST task mapping, 066): the transcription's text and
+		// index files, and a new draft transcription.
+		TranscribedText = Transcription,
+		IndexData = TranscriptionIdx,
+		Draft = 7
 	}
 
 	public enum AdditionalFeature

@@ -36,6 +36,19 @@ namespace TalraLio.Core
         [Obsolete("No longer in use")]
         ServiceProviderGateway = 19,
         MobileAPI = 20,
-        Api = 21
+        Api = 21,
+
+        // Sources the client names (018 REST task mapping, 019, 066); new numbers, none reused.
+        Unknown = Unspecified,
+        Template = 22,
+        Pc = 23,
+        Web = 24,
+        Ios = 25,
+        Email = 26,
+        RingCentral = 27,
+        MSTeams = 28,
+        IProgress = 29,
+        ePad = 30,
+        WorkbenchTask = 31
     }
 }

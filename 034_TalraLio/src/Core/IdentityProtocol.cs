@@ -6,6 +6,9 @@ namespace TalraLio.Core
     public enum IdentityProtocol
     {
         OpenIdConnect,
-        WSTrust
+        WSTrust,
+
+        // The name the login module (010) gives its OIDC identity server.
+        IdentityServer = OpenIdConnect
     }
 }

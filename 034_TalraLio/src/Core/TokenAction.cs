@@ -6,6 +6,13 @@ namespace TalraLio.Core
     public enum TokenAction
     {
         Issued,
-        ActAs
+        ActAs,
+
+        // Names the service factories (063) and the client API (018) pass.
+        None,
+        DoNothing = None,
+        Reissue,
+        SessionOpen,
+        Exclusive
     }
 }

@@ -58,6 +58,15 @@ namespace TalraLio.NetCommon
 
 		/// <summary/>
 		Clinician = 64,
+
+		/// <summary>Same value as Undefined (name used by 018).</summary>
+		None = Undefined,
+
+		/// <summary>Same value as FeeEarner: the "Author" role claim (014, 018).</summary>
+		Author = FeeEarner,
+
+		/// <summary>Same value as Secretary: the "Assistant" role claim (014, 018).</summary>
+		Assistant = Secretary,
 	}
 
 	/// <summary/>

@@ -14,6 +14,12 @@ namespace TalraLio.NetCommon
         WorkAdmin = 4,
         System = 8,
         Server = 16,
-        Clinician = 64
+        Clinician = 64,
+
+        // Names 041 uses for relationship searches: a User (author) is paired with secretaries,
+        // an Employee (secretary) with anyone.
+        User = FeeEarner,
+        Employee = Secretary,
+        Any = FeeEarner | Secretary
     }
 }

@@ -1,5 +1,4 @@
 using System.ServiceModel;
-using TalraLio.Core.DataContracts.Transcription;
 using TalraLio.WcfServices.Faults;
 
 

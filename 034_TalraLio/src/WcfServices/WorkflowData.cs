@@ -5,8 +5,6 @@ using System.ServiceModel;
 using TalraLio.Core;
 using TalraLio.NetCommon;
 using System.Runtime.Serialization;
-using TalraLio.Admin;
-using TalraLio.NetCommon.Status;
 using TalraLio.WcfServices.FileTransfer;
 
 namespace TalraLio.WcfServices

@@ -7,7 +7,6 @@ using System.ServiceModel.Security.Tokens;
 using System.Xml;
 using TalraLio.Services.Common.ServiceModel;
 using TalraLio.Services.Common.ServiceModel.Description;
-using TalraLio.Services.Common.ServiceModel.Interfaces;
 using TalraLio.Services.Factory.Interfaces;
 using TransactionFlowBindingElement = System.ServiceModel.Channels.TransactionFlowBindingElement;
 

@@ -2,10 +2,8 @@ using System.Security.Cryptography.X509Certificates;
 using TalraLio.Services.Common.Extensions;
 using TalraLio.Services.Common.ServiceModel;
 using TalraLio.Services.Factory.Credentials;
-using TalraLio.Services.Factory.EncoderFactories.Gzip;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using TalraLio.Services.Common.ServiceModel.Bindings;
 
 namespace TalraLio.Services.Factory.Providers
 {

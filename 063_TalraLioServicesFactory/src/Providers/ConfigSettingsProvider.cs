@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Security;
 using TalraLio.Core;
-using TalraLio.Interfaces;
+using TalraLio.Client.Common.Configuration;
 using TalraLio.Services.Common.Configuration;
 using TalraLio.Services.Common.Interfaces;
 using TalraLio.Services.Common.ServiceModel;

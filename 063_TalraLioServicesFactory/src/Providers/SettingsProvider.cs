@@ -7,7 +7,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.ServiceModel.Security;
-using TalraLio.Services.Common.Credentials;
 using TalraLio.Services.Common.ServiceModel;
 using TalraLio.Services.Common.ServiceModel.Description;
 using TalraLio.Services.Factory.Interfaces;

@@ -46,6 +46,42 @@ namespace TalraLio.Core.Authentication
 
         AccountDisabled,
 
-        PasswordExpired
+        PasswordExpired,
+
+        // Results the client API (018) and the login module (010) name. New results first (they
+        // count on from PasswordExpired), then other names for results above.
+        CouldNotRetrieveUserData,
+        DuplicateLogin,
+        FailedToConnectToSecurityBroker,
+        FailedToConnectToServices,
+        FailedToConnectToSqlSession,
+        LockFileFailure,
+        NoSecurePolicy,
+        NotAuthorised,
+        RegisterResyncFailed,
+        STSAuthenticationFailure,
+        ServerPasswordChange,
+        ServiceRestartRequired,
+        SessionNotStarted,
+        SiteDetailsRetrievalFailed,
+        TooManyUsers,
+        Unauthorised,
+        UserBlocked,
+
+        Succeeded = Success,
+        CredentialsRejected = Rejected,
+        InvalidCredentials = Rejected,
+        InvalidLogin = Rejected,
+        Locked = AccountLocked,
+        ChangeCredentials = ChangePassword,
+        PasswordChangeRequired = ChangePassword,
+        ClientNotLicensed = ApplicationNotLicensed,
+        // 018 throws NotSupported from the compatibility check and Session looks for
+        // InvalidClientVersion there: both are the version rejection.
+        NotSupported = ApplicationVersionNotSupported,
+        InvalidClientVersion = ApplicationVersionNotSupported,
+        STSInvalidSecurityToken = InvalidSecurityToken,
+        // A TLS trust failure when starting the session.
+        CertificateProblem = RemoteServerUntrusted
     }
 }

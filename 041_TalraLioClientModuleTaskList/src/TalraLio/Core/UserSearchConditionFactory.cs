@@ -1,8 +1,6 @@
 namespace TalraLio.Core
 {
     using System;
-    using TalraLio.Client.Common.Infrastructure;
-    using TalraLio.Rest.Client.Org;
 
     /// <summary>
     /// Provides the <see cref="UserSearchCondition"/> for the specific user type and search term.

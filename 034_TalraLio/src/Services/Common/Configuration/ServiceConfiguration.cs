@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using TalraLio.Client.Common.Configuration;
 using TalraLio.Core;
 using TalraLio.Services.Common.Configuration.Factories;
 using TalraLio.WcfComms.Common.Interfaces;

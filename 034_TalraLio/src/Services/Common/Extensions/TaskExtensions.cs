@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using TalraLio.Services.Common.Model;
 using TalraLio.Services.Common.Model.v2;
+using Task = TalraLio.Services.Common.Model.v2.Task;
 
 namespace TalraLio.Services.Common.Extensions
 {

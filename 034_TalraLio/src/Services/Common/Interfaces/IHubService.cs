@@ -8,10 +8,10 @@ namespace TalraLio.Services.Common.Interfaces
     using TalraLio.Core;
 	using TalraLio.Services.Common.Faults;
 	using TalraLio.Services.Common.Model;
-	using TalraLio.Services.Common.Model.Dashboards;
 	using TalraLio.Services.Common.Model.Deadline;
 	using TalraLio.Services.Common.Model.Search;
 	using TalraLio.Services.Common.Model.v2;
+	using Task = TalraLio.Services.Common.Model.v2.Task;
 	using TalraLio.NetCommon;
 
 	/// <summary>

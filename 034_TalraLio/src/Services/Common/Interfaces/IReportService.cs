@@ -4,11 +4,8 @@ namespace TalraLio.Services.Common.Interfaces
 	using System.Collections.Generic;
 	using System.ServiceModel;
 
-	using TalraLio.Library.Extensions.Dashboards;
 	using TalraLio.Services.Common.Faults;
 	using TalraLio.Services.Common.Model;
-	using TalraLio.Services.Common.Model.Charts;
-	using TalraLio.Services.Common.Model.Dashboards;
 
 	/// <summary>
 	/// Provides report graphs and historic reporting data.

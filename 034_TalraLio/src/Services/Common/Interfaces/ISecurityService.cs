@@ -5,7 +5,6 @@ namespace TalraLio.Services.Common.Interfaces
 	using System.Collections.Generic;
 	using System.ServiceModel;
 
-	using TalraLio.Services.Common.Interfaces.Security.ClaimsEnrichment;
 
 	using TalraLio.Core;
 	using TalraLio.Services.Common.Faults;

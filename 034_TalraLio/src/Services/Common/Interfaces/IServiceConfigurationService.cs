@@ -2,8 +2,6 @@ namespace TalraLio.Services.Common.Interfaces
 {
     using TalraLio.Services.Common.Faults;
     using TalraLio.Services.Common.Model;
-    using TalraLio.Services.Common.Model.ApprovedSenders;
-    using TalraLio.Services.Common.Model.Workflows;
     using System;
     using System.ServiceModel;
 

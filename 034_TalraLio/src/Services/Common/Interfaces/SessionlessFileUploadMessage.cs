@@ -1,6 +1,7 @@
 using System.ServiceModel;
 using System.IO;
 using TalraLio.Services.Common.Model.Files;
+using File = TalraLio.Services.Common.Model.Files.File;
 using System;
 
 namespace TalraLio.Services.Common.Interfaces

@@ -9,6 +9,18 @@ namespace TalraLio.Services.Common.ServiceModel
         ActiveDirectory,
         Certificate,
         UserNameActiveDirectory,
-        TokenExchange
+        TokenExchange,
+
+        // Names the service factory (063) and the client API (018) use: the first three are the
+        // same values as above, under the names of the issuer addresses they select.
+        UsernameAndPassword = UserName,
+        ActiveDirectoryUsername = UserNameActiveDirectory,
+        BearerToken = TokenExchange,
+        None,
+        Kerberos,
+        FullTrust,
+        TransportWithMessageCredential,
+        MutualCertificate,
+        WCFSTS
     }
 }

@@ -4,6 +4,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.ServiceModel.Security;
+using TalraLio.Client.Common.Configuration;
 using TalraLio.Core;
 
 namespace TalraLio.Services.Common.Configuration.Factories

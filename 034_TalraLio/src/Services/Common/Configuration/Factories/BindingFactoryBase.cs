@@ -4,6 +4,7 @@ using System.ServiceModel.Channels;
 using System.ServiceModel.Security;
 using System.ServiceModel.Security.Tokens;
 using System.Xml;
+using TalraLio.Client.Common.Configuration;
 using TalraLio.Core;
 using TalraLio.WcfComms.Common.Interfaces;
 using TalraLio.WcfServices;

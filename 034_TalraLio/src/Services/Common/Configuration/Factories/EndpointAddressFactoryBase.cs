@@ -2,6 +2,7 @@ using System;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Security;
+using TalraLio.Client.Common.Configuration;
 using TalraLio.Core;
 using TalraLio.WcfComms.Common.Interfaces;
 using TalraLio.WcfServices;

@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 
 using TalraLio.NetCommon;
-using TalraLio.NetCommon.Interface;
 
 namespace TalraLio.Services.Common.Model.Search
 {

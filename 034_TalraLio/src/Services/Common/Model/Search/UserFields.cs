@@ -1,4 +1,3 @@
-using TalraLio.Services.Common.Model.Common;
 
 namespace TalraLio.Services.Common.Model.Search
 {

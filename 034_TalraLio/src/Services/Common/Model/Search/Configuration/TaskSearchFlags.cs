@@ -38,6 +38,17 @@ namespace TalraLio.Services.Common.Model.Search.Configuration
                      IncludeExternalReferences | IncludeCustomAttributes | IncludeComments |
                      IncludeDeadlineInformation | IncludePriority | IncludeFiles |
                      IncludeTaskState | IncludeWorkType |
-                     IncludeWorkflowStep | IncludeRelatedTasks
+                     IncludeWorkflowStep | IncludeRelatedTasks,
+
+        // Options the client API (018) and the tasks module (066) ask for.
+        ExcludeInitialState = 1 << 17,
+        IncludeAdTypeValues = 1 << 18,
+        IncludeFormNames = 1 << 19,
+        IncludePriorityValues = 1 << 20,
+        IncludeStateToken = 1 << 21,
+        IncludeTaskNames = 1 << 22,
+        AllMetaData = 1 << 23,
+        GetTaskProperties = 1 << 24,
+        GetTaskRelationships = 1 << 25
     }
 }
