@@ -261,7 +261,7 @@ namespace Refit.Implementation {
                 // throws InvalidCastException at run time. ConfigureAwait(false) keeps the
                 // continuation off any captured synchronization context. Without it, a caller that
                 // blocks on the result from a UI or classic ASP.NET context could deadlock.
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileConfiguration>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileConfiguration>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -273,7 +273,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { body, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("CreateMetadata", ______typeParameters0);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -284,7 +284,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { id, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("GetMetadata", ______typeParameters1);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -295,7 +295,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { id, fileVersion, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("GetMetadata", ______typeParameters2);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -306,7 +306,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { id, fileVersion, patch, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("UpdateMetadata", ______typeParameters3);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -318,7 +318,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { metadata, content, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("UploadFile", ______typeParameters4);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileUploadResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileUploadResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -328,7 +328,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { id, metadata, content, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("UploadFileVersion", ______typeParameters5);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileUploadResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileUploadResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -339,7 +339,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { id, fileVersion, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("DownloadFileVersion", ______typeParameters6);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::System.IO.Stream>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::System.IO.Stream>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -350,7 +350,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { id, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("DownloadFile", ______typeParameters7);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::System.IO.Stream>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::System.IO.Stream>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -361,7 +361,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { id, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("DeleteFile", ______typeParameters8);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -372,7 +372,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { request, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("StartUpload", ______typeParameters9);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.StartUploadResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.StartUploadResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -383,7 +383,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { fileId, request, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("StartUpload", ______typeParameters10);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.StartUploadResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.StartUploadResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -395,7 +395,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { uploadId, content, contentRange, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("UploadChunk", ______typeParameters11);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.UploadChunkResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.UploadChunkResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -406,7 +406,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { uploadId, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("GetUploadStatus", ______typeParameters12);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -416,14 +416,14 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { body, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("CreateLink", ______typeParameters13);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             public async global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>> GetLink(global::System.Guid id, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { id, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("GetLink", ______typeParameters14);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -434,7 +434,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { id, body, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("UpdateLink", ______typeParameters15);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -444,7 +444,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { id, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("DeleteLink", ______typeParameters16);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -454,7 +454,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { body, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("SetOwnership", ______typeParameters17);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Owner>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Owner>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
                     
             /// <summary>
@@ -465,7 +465,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { patch, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("PatchOwnership", ______typeParameters18);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             /// <summary>
             /// Explicit interface implementation. Calls made through IFileServiceV1 land here,
@@ -480,14 +480,14 @@ namespace Refit.Implementation {
                 var ______arguments = new object[] { cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("GetConfiguration", ______typeParameters19);
                 // The cast must match the declared return type here as well.
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileConfiguration>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileConfiguration>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>> global::TalraLio.Rest.Client.Files.IFileServiceV1.CreateMetadata(global::TalraLio.Rest.Client.Files.Models.FileMetadataCreateRequest body, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { body, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("CreateMetadata", ______typeParameters20);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             /// <summary>
@@ -498,35 +498,35 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { id, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("GetMetadata", ______typeParameters21);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>> global::TalraLio.Rest.Client.Files.IFileServiceV1.GetMetadata(global::System.Guid id, int fileVersion, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { id, fileVersion, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("GetMetadata", ______typeParameters22);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>> global::TalraLio.Rest.Client.Files.IFileServiceV1.UpdateMetadata(global::System.Guid id, int fileVersion, global::Microsoft.AspNetCore.JsonPatch.JsonPatchDocument<global::TalraLio.Rest.Client.Files.Models.FileMetadataUpdateRequest> patch, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { id, fileVersion, patch, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("UpdateMetadata", ______typeParameters23);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileMetadataResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileUploadResponse>> global::TalraLio.Rest.Client.Files.IFileServiceV1.UploadFile(global::TalraLio.Rest.Client.Files.Models.FileCreateRequest metadata, global::Refit.StreamPart content, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { metadata, content, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("UploadFile", ______typeParameters24);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileUploadResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileUploadResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileUploadResponse>> global::TalraLio.Rest.Client.Files.IFileServiceV1.UploadFileVersion(global::System.Guid id, global::TalraLio.Rest.Client.Files.Models.FileCreateRequest metadata, global::Refit.StreamPart content, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { id, metadata, content, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("UploadFileVersion", ______typeParameters25);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileUploadResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.FileUploadResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             /// <summary>
@@ -536,28 +536,28 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { id, fileVersion, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("DownloadFileVersion", ______typeParameters26);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::System.IO.Stream>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::System.IO.Stream>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::System.IO.Stream>> global::TalraLio.Rest.Client.Files.IFileServiceV1.DownloadFile(global::System.Guid id, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { id, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("DownloadFile", ______typeParameters27);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::System.IO.Stream>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::System.IO.Stream>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse> global::TalraLio.Rest.Client.Files.IFileServiceV1.DeleteFile(global::System.Guid id, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { id, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("DeleteFile", ______typeParameters28);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.StartUploadResponse>> global::TalraLio.Rest.Client.Files.IFileServiceV1.StartUpload(global::TalraLio.Rest.Client.Files.Models.StartUploadRequest request, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { request, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("StartUpload", ______typeParameters29);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.StartUploadResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.StartUploadResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             /// <summary>
@@ -568,7 +568,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { fileId, request, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("StartUpload", ______typeParameters30);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.StartUploadResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.StartUploadResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             /// <summary>
@@ -579,49 +579,49 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { uploadId, content, contentRange, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("UploadChunk", ______typeParameters31);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.UploadChunkResponse>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.UploadChunkResponse>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse> global::TalraLio.Rest.Client.Files.IFileServiceV1.GetUploadStatus(global::System.Guid uploadId, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { uploadId, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("GetUploadStatus", ______typeParameters32);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>> global::TalraLio.Rest.Client.Files.IFileServiceV1.CreateLink(global::TalraLio.Rest.Client.Files.Models.LinkCreateRequest body, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { body, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("CreateLink", ______typeParameters33);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>> global::TalraLio.Rest.Client.Files.IFileServiceV1.GetLink(global::System.Guid id, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { id, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("GetLink", ______typeParameters34);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>> global::TalraLio.Rest.Client.Files.IFileServiceV1.UpdateLink(global::System.Guid id, global::TalraLio.Rest.Client.Files.Models.LinkUpdateRequest body, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { id, body, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("UpdateLink", ______typeParameters35);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Link>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse> global::TalraLio.Rest.Client.Files.IFileServiceV1.DeleteLink(global::System.Guid id, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { id, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("DeleteLink", ______typeParameters36);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             async global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Owner>> global::TalraLio.Rest.Client.Files.IFileServiceV1.SetOwnership(global::TalraLio.Rest.Client.Files.Models.OwnerCreateRequest body, global::System.Threading.CancellationToken cancellationToken)
             {
                 var ______arguments = new object[] { body, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("SetOwnership", ______typeParameters37);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Owner>>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse<global::TalraLio.Rest.Client.Files.Models.Owner>>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
             
             /// <summary>
@@ -632,7 +632,7 @@ namespace Refit.Implementation {
             {
                 var ______arguments = new object[] { patch, cancellationToken };
                 var ______func = requestBuilder.BuildRestResultFuncForMethod("PatchOwnership", ______typeParameters38);
-                return await (global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments).ConfigureAwait(false);
+                return await ((global::System.Threading.Tasks.Task<global::Refit.IApiResponse>)______func(Client, ______arguments)).ConfigureAwait(false);
             }
         }
     }

@@ -1,0 +1,8 @@
+namespace TalraLio.Rest.Client.Org.Models
+{
+    public enum SiteType
+    {
+        Standard = 0,
+        Healthcare = 1
+    }
+}
