@@ -3,7 +3,7 @@ using TalraLio.Devices.Configuration.Configuration;
 using TalraLio.Devices.Configuration.Factories;
 using TalraLio.Devices.Configuration.Services;
 using TalraLio.Devices.Detection.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 
 namespace TalraLio.Devices.Configuration

@@ -427,14 +427,13 @@ namespace TalraLio.Devices.PhilipsSpeechMike
         {
             _callbackEvent = new System.Threading.AutoResetEvent(false);
             _callbackThread = new System.Threading.Thread(ThreadProc);
+            // Set before any COM call is made on this thread (before it starts: a running thread's state cannot be set under Mono).
+            _callbackThread.SetApartmentState(System.Threading.ApartmentState.MTA);
             _callbackThread.Start();
         }
 
         private void ThreadProc()
         {
-            // Set before any COM call is made on this thread.
-            System.Threading.Thread.CurrentThread.SetApartmentState(System.Threading.ApartmentState.MTA);
-
             while (_continue)
             {
                 _callbackEvent.WaitOne(WaitTimeout, false);

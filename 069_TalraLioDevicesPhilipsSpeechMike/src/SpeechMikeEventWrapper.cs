@@ -7,7 +7,7 @@ namespace TalraLio.Devices.PhilipsSpeechMike
     /// Re-raises device button events through SpmEventButtonWrapper, to which the workers
     /// subscribe.
     /// </summary>
-    internal class SpeechMikeEventWrapper : ISpeechMikeControlEvents
+    internal partial class SpeechMikeEventWrapper : ISpeechMikeControlEvents
     {
         private void SPMEventButtonEventHandler(int lDeviceID, spmControlDeviceEvent EventId)
         {

@@ -15,5 +15,8 @@ namespace TalraLio.Rest.Client.Common
     public interface IApiClientSettingsProvider
     {
         ApiClientSetting Get(Type type);
+
+        /// <summary>True when tasks go through the REST task service rather than the WCF hub service.</summary>
+        bool IsRestTaskService { get; }
     }
 }

@@ -35,6 +35,7 @@ namespace TalraLio.Rest.Tests
             private readonly Uri _address;
             public Settings(Uri address) => _address = address;
             public ApiClientSetting Get(Type type) => new ApiClientSetting { BaseAddress = _address, Timeout = TimeSpan.FromSeconds(20) };
+            public bool IsRestTaskService => true;
         }
 
         private sealed class Token : IAccessTokenProvider

@@ -5,7 +5,7 @@ using TalraLio.Devices.Configuration.Services;
 using TalraLio.Devices.Configuration.Writers;
 using TalraLio.Devices.Detection;
 using TalraLio.Devices.Detection.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity; using Unity.Lifetime; using Unity.Injection;
 using TalraLio.Common.Devices.Accessors;
 using TalraLio.Devices.Configuration.Configuration;
 

@@ -1,5 +1,5 @@
 using TalraLio.Devices.Configuration.Model;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace TalraLio.Devices.Configuration.Services
 {

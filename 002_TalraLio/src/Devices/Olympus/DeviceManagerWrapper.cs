@@ -11,7 +11,7 @@ namespace TalraLio.Devices.Olympus;
 /// this wrapper was created for.
 /// </summary>
 [ExcludeFromCodeCoverage]
-internal class DeviceManagerWrapper : IDeviceManagerWrapper
+internal partial class DeviceManagerWrapper : IDeviceManagerWrapper
 {
     /// <summary>
     /// Static like the manager it guards, so every wrapper instance serialises on the same lock.
@@ -111,7 +111,7 @@ internal class DeviceManagerWrapper : IDeviceManagerWrapper
 
     private static bool IsDeviceConnected(IOADevice device)
     {
-        return device != null && device.State != oaDeviceState.OA_DEVICE_DISCONNECT;
+        return device != null && device.State != oaDeviceState.OA_DEVICESTATE_DISCONNECT;
     }
 
     private void SetUpRecMicLED(OADevice device)

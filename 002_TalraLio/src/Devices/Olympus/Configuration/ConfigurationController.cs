@@ -15,7 +15,7 @@ namespace TalraLio.Devices.Olympus.Configuration
             get
             {
                 // True only when the host reports the player running in a Citrix session.
-                return (_configurationData.CitrixConfiguration == (uint)CitrixConfigurationType.BH_PLAYER_IN_CITRIX);
+                return (_configurationData.CitrixConfiguration == (uint)CitrixConfigurationType.TerminalClient);
             }
         }
 

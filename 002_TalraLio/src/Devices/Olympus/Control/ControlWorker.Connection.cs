@@ -1,0 +1,50 @@
+using TalraLio.Interop2;
+
+namespace TalraLio.Devices.Olympus.Control
+{
+	// Connecting the worker to the recorder: listen to the device manager, take a device of this type that
+	// is already connected and listen to its buttons; disconnecting undoes it.
+	internal partial class ControlWorker
+	{
+		public void Connect(IBHCommand pICommand)
+		{
+			_bhCommand = pICommand;
+			_deviceManagerWrapper.OnDeviceNotify += DeviceManager_OnDeviceNotify;
+
+			if (_device == null)
+			{
+				_device = _deviceManagerWrapper.GetFirstDevice();
+				if (_device != null)
+				{
+					SetupDevice();
+				}
+			}
+		}
+
+		public void Disconnect()
+		{
+			_deviceManagerWrapper.OnDeviceNotify -= DeviceManager_OnDeviceNotify;
+
+			if (_device != null)
+			{
+				DisconnectDevice();
+			}
+
+			_deviceManagerWrapper.Terminate();
+			_bhCommand = null;
+		}
+
+		private void SetupDevice()
+		{
+			_device.add_OnButtonNotify(DeviceOnButtonNotify);
+			ResetDevice();
+		}
+
+		private void DisconnectDevice()
+		{
+			_device.remove_OnButtonNotify(DeviceOnButtonNotify);
+			_marshal.ReleaseComObject(_device);
+			_device = null;
+		}
+	}
+}
