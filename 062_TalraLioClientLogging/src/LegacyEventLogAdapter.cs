@@ -185,21 +185,21 @@ namespace TalraLio.Client.Logging
                 || logger.IsEnabled(Serilog.Events.LogEventLevel.Verbose)
                 || logger.IsEnabled(Serilog.Events.LogEventLevel.Information))
             {
-                return LogLevel.Verbose;
+                return LogLevel.LOG_INFO;
             }
 
             if (logger.IsEnabled(Serilog.Events.LogEventLevel.Warning))
             {
-                return LogLevel.Warning;
+                return LogLevel.LOG_WARNINGS;
             }
 
             if (logger.IsEnabled(Serilog.Events.LogEventLevel.Error)
                 || logger.IsEnabled(Serilog.Events.LogEventLevel.Fatal))
             {
-                return LogLevel.Error;
+                return LogLevel.LOG_ERRORS;
             }
 
-            return LogLevel.Verbose;
+            return LogLevel.LOG_INFO;
         }
     }
 }

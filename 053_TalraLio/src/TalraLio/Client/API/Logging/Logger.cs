@@ -10,7 +10,7 @@ namespace TalraLio.Client.API.Logging
     /// Adapts the API-level logging interface onto the client logging wrapper, so callers never
     /// reference that wrapper directly.
     /// </summary>
-    internal class Logger : ILogger
+    public class Logger : ILogger
     {
         private readonly TalraLio.Client.Logging.ILogger _logger;
 
