@@ -1,4 +1,3 @@
-using TalraLio.Server.Common;
 using TalraLio.Services.Common;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -15,6 +15,9 @@ namespace TalraLio.Rest.Client.Org
     [PublicAPI]
     public interface IEnvironmentServiceV1 : IApiContract
     {
+        /// <summary>The HttpClient the Refit client sends with (018 disposes it after the one-off endpoint lookup).</summary>
+        System.Net.Http.HttpClient Client { get; }
+
         /// <summary>
         /// Get application settings for Hub application.
         /// </summary>

@@ -37,7 +37,7 @@ namespace TalraLio.Rest.Client.Tasks
         /// <summary>Patch a task; a workflow step option, when given, is taken at the same time.</summary>
         [Patch("/tasks/v1/tasks/{id}")]
         Task<IApiResponse> UpdateTask(Guid id, [Body] JsonPatchDocument<TaskUpdateRequest> patch,
-            [Header("If-Match")] string eTag, [Query] Guid? workflowStepOptionId, CancellationToken cancellationToken = default);
+            [Header("If-Match")] string eTag, [Query] Guid? workflowStepOptionId = null, CancellationToken cancellationToken = default);
 
         /// <summary>Whether the caller may use the given HTTP method on the task (the status tells).</summary>
         [Head("/tasks/v1/tasks/{id}/access")]

@@ -156,7 +156,7 @@ namespace TalraLio.Client.API.Data.Entity
             // one-to-many with cascade delete
             modelBuilder.Entity<Task>()
                 .HasMany(t => t.CustomAttributes)
-                .WithOptional()
+                .WithRequired()
                 .HasForeignKey(ca => ca.TaskId)
                 .WillCascadeOnDelete();
 
@@ -314,7 +314,7 @@ namespace TalraLio.Client.API.Data.Entity
             // Task - PerformanceData : one to many
             modelBuilder.Entity<Task>()
                 .HasMany(t => t.PerformanceData)
-                .WithOptional()
+                .WithRequired()
                 .HasForeignKey(p => p.TaskId)
                 .WillCascadeOnDelete();
 

@@ -4,7 +4,6 @@ namespace TalraLio.Client.API.Data.Migrations
     using System.CodeDom.Compiler;
     using System.Data.Entity.Migrations;
     
-    [GeneratedCode("EntityFramework.Migrations", "6.1.1-30610")]
     public sealed partial class Upgrade_4_7_3_0 : DbMigration
     {
         public override void Up()

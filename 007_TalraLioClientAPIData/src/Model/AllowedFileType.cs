@@ -1,4 +1,3 @@
-using TalraLio.Client.API.Common.BaseModels;
 using System;
 using System.ComponentModel.DataAnnotations;
 

@@ -1,4 +1,3 @@
-using TalraLio.Client.API.Common.BaseModels;
 using System;
 
 namespace TalraLio.Client.API.Data.Model

@@ -1,4 +1,3 @@
-using TalraLio.Client.API.Common.BaseModels;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 

@@ -1,4 +1,3 @@
-using TalraLio.Client.API.Common.BaseModels;
 
 namespace TalraLio.Client.API.Data.Model
 {

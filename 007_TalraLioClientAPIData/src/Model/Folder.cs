@@ -1,5 +1,4 @@
 using AutoMapper;
-using TalraLio.Client.API.Data.Model.Transforms;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

@@ -1,4 +1,3 @@
-using TalraLio.Client.API.Data.Model.Transforms;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

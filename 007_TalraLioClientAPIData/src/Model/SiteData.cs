@@ -1,5 +1,4 @@
 using AutoMapper;
-using TalraLio.Client.API.Data.Model.Transforms;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System;

@@ -9,6 +9,9 @@ namespace TalraLio.Client.API.Data.Model
         Create,
         Update,
         Delete,
-        Split
+        Split,
+        // Added for TaskRepository (incoming task of unknown action) and FullRefreshDatabaseInitialiser (tasks kept for upload).
+        Upload,
+        Unknown = -1
     }
 }

@@ -461,7 +461,7 @@ namespace TalraLio.Client.API.Data.Model
         /// Not mapped so that it can be setup when a Task entitiy is created
         /// </summary>
         [NotMapped]
-        public TaskFile AudioFile { get { return Files.FirstOrDefault(f => f.Type == FileType.SourceFile); } }
+        public TaskFile AudioFile { get { return Files.FirstOrDefault(f => f.Type == TaskFileTypes.Audio); } }
         #endregion
 
         #region NAVIGATIONAL PROPERTIES
@@ -501,7 +501,7 @@ namespace TalraLio.Client.API.Data.Model
         /// to that attribute during sync updates applies to this collection as well as to the
         /// scalar property.
         /// </summary>
-        [InverseProperty("Task"), IgnoreOnSyncUpdate]
+        [InverseProperty("Tasks"), IgnoreOnSyncUpdate]
         public virtual ICollection<Folder> Folders { get; set; } = new List<Folder>();
         #endregion
 

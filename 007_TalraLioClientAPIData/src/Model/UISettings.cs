@@ -1,5 +1,4 @@
 using AutoMapper;
-using TalraLio.Client.API.Data.Model.Transforms;
 using TalraLio.Client.API.Model;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -7,7 +7,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Security;
 using System.Security.Principal;
-using TalraLio.Client.API.Data.Model.Transforms;
 
 namespace TalraLio.Client.API.Data.Model
 {
@@ -53,6 +52,19 @@ namespace TalraLio.Client.API.Data.Model
         /// Not initialised by the constructor, so it is null until set.
         /// </summary>
         public ICollection<string> UserEmails { get; set; }
+
+        /// <summary>
+        /// Roles and site type of the server's user record (set by the mapping profile); the cache schema has no
+        /// column for them, so they are not stored.
+        /// </summary>
+        [NotMapped]
+        public TalraLio.NetCommon.UserRole Roles { get; set; }
+
+        /// <summary>
+        /// A <see cref="Staff.UserSiteType"/> value.
+        /// </summary>
+        [NotMapped]
+        public int UserSiteType { get; set; }
 
         /// <summary>
         /// Hash uses only Id; Equals is inherited from BaseModel.

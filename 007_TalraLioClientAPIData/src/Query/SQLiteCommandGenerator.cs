@@ -1,4 +1,3 @@
-using TalraLio.Client.API.Common.BaseModels;
 using TalraLio.Client.API.Logging;
 using Devart.Data.SQLite;
 using System;

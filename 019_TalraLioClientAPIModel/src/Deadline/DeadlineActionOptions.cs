@@ -11,6 +11,10 @@ namespace TalraLio.Client.API.Model.Deadline
         None = 0,
         RequiresDeadline = 1,
         Invokable = 2,
-        Revisit = 4
+        Revisit = 4,
+        // Read by 024 and 040.
+        NoNowTaskCreation = 8,
+        ShouldModifyOtherTasks = 16,
+        CarbonCopyAction = 32
     }
 }

@@ -4,6 +4,9 @@ namespace TalraLio.Client.API.Model.Deadline
     {
         None = 0,
         Missed = 1,
-        Delivered = 2
+        Delivered = 2,
+        // Read by 024 and 040.
+        Delivery = Delivered,
+        BackToWork = 3
     }
 }

@@ -11,6 +11,13 @@ namespace TalraLio.Client.API.Model.Deadline
         None = 0,
         DefaultState = 1,
         MissedState = 2,
-        DeliveredState = 4
+        DeliveredState = 4,
+        // Read by 024 and 040.
+        IsDefaultState = DefaultState,
+        DueDateLimit = 8,
+        Timed = 16,
+        NoDeadline = 32,
+        OverriddenByManager = 64,
+        Recordable = 128
     }
 }

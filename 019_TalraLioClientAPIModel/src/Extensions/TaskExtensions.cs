@@ -1,6 +1,7 @@
 using System;
 using TalraLio.NetCommon;
-using TalraLio.NetCommon.Forms;
+using TalraLio.Core;
+using static TalraLio.NetCommon.Forms;
 
 namespace TalraLio.Client.API.Model.Extensions
 {
@@ -84,7 +85,7 @@ namespace TalraLio.Client.API.Model.Extensions
 		/// </summary>
 		public static bool IsMergeWaiting(this Task task, bool isSplit = false)
 		{
-			if (task.Source == DictationSource.Template)
+			if (task.Source == (int)DictationSource.Template)
 			{
 				if (isSplit)
 				{
@@ -114,7 +115,7 @@ namespace TalraLio.Client.API.Model.Extensions
 		/// </summary>
 		public static bool IsTriage(this Task task)
 		{
-			if (task.Source == DictationSource.Template)
+			if (task.Source == (int)DictationSource.Template)
 			{
 				if (task.WorkType == null || task.WorkType == Guid.Empty)
 				{

@@ -20,5 +20,6 @@ namespace TalraLio.Rest.Client.Org.Models
         public UserType Type { get; set; }
         public ContactInfoResponse ContactInfo { get; set; } = new ContactInfoResponse();
         public UserRelationship[] UserRelationships { get; set; } = Array.Empty<UserRelationship>();
+        public UserFlags Flags { get; set; } = new UserFlags();
     }
 }

@@ -84,7 +84,14 @@ namespace TalraLio.Core
 		// index files, and a new draft transcription.
 		TranscribedText = Transcription,
 		IndexData = TranscriptionIdx,
-		Draft = 7
+		Draft = 7,
+
+		// Aux data kinds the client reads (018 replication and mapping).
+		Link = 8,
+		EditorInkFile = 9,
+		Image = 10,
+		DatHealthPatientIdentifierRetained = 11,
+		DatHealthPatientIdentifierDeleted = 12
 	}
 
 	public enum AdditionalFeature

@@ -651,5 +651,8 @@ namespace TalraLio.Core
         WorkflowUnavailable = 10230,
         WorkstationNotRegistered = 10231,
         WrongFileType = 10232,
+
+        // 018 TaskService: a task cannot be deleted while a local update of it is still queued.
+        TaskHasPendingUpdate = 10233,
     }
 }

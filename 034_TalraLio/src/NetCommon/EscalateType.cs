@@ -11,6 +11,12 @@ namespace TalraLio.NetCommon
 
         WithinPeriod,
 
-        PromptedDate
+        PromptedDate,
+
+        // 024 priority fields: a due-by/escalating priority asks the user for its date;
+        // EscalatesAtDateTime escalates at the date set.
+        DueBy = PromptedDate,
+        Escalate = PromptedDate,
+        EscalatesAtDateTime = SetDate
     }
 }

@@ -19,6 +19,17 @@ namespace TalraLio.NetCommon
 
 		/// <summary/>
 		Group = 3,
+
+		// Task types the client names (018 task service and REST task mapping): the REST task
+		// service's four types, and the client's names for voice, quick-pick and transcription tasks.
+		Basic = 4,
+		Listening = 5,
+		GeneralTask = 6,
+		FormTask = 7,
+		Standard = Dictation,
+		Quickpick = 8,
+		Transcription = 9,
+		TRANSTASK = Transcription,
 	}
 
 	/// <summary/>
@@ -67,6 +78,13 @@ namespace TalraLio.NetCommon
 
 		/// <summary>Same value as Secretary: the "Assistant" role claim (014, 018).</summary>
 		Assistant = Secretary,
+		/// <summary>The REST API's role names (036 maps them both ways): SystemAdministrator is SystemAdmin, the others are roles of their own.</summary>
+		Users = 128,
+		SystemAdministrator = SystemAdmin,
+		TaskViewerEditor = 256,
+		UserAdministrator = 512,
+		Manager = 1024,
+		GeneralOffice = 2048,
 	}
 
 	/// <summary/>
@@ -83,6 +101,18 @@ namespace TalraLio.NetCommon
 
 		/// <summary/>
 		FormTemplates = 3,
+		/// <summary>Search by user name, e-mail, name or full name (036 maps them to the REST API's search types).</summary>
+		Username = 4,
+		Email = 5,
+		Name = 6,
+		FullName = 7,
+		// 018 UserWorker: who may be chosen as author or as transcriptionist of a task.
+		Authors = 8,
+		Transcriptionists = 9,
+		// 024 user search strategies (FormTemplate is FormTemplates).
+		FormTemplate = FormTemplates,
+		Secretary = 10,
+		All = 11,
 	}
 
 	/// <summary/>
@@ -122,6 +152,13 @@ namespace TalraLio.NetCommon
 
 		/// <summary/>
 		Now = 2,
+
+		// 018 TaskService: a standard (voice) work type and one offered for quick pick.
+		Standard = Voice,
+		Quickpick = 4,
+		// 024 WorkTypeDataProvider: task (Now) and voice work types.
+		TaskWork = Now,
+		VoiceWork = Voice,
 	}
 
 	#endregion Enums

@@ -668,5 +668,30 @@ namespace TalraLio.NetCommon
                 {"profiling_notes", new List<Guid>{ ProfilingNotes } }
             };
         }
+
+        // Codes the client's local cache stores (018 REST task mapping, folder counts):
+        // TaskFile.Action / TaskComment.Action, AuxFileData.Type, Task.SyncStatus.
+        public static class TaskOperation
+        {
+            public const int None = 0;
+            public const int Added = 1;
+            public const int Updated = 2;
+            public const int Removed = 3;
+        }
+
+        public static class AuxFileType
+        {
+            public const int File = (int)TalraLio.Core.AuxiliaryFileType.Attachment;
+            public const int Transcription = (int)TalraLio.Core.AuxiliaryFileType.Transcription;
+            public const int IndexFile = (int)TalraLio.Core.AuxiliaryFileType.TranscriptionIdx;
+            public const int Link = (int)TalraLio.Core.AuxiliaryFileType.Link;
+        }
+
+        public enum SyncStatus
+        {
+            None = 0,
+            Pending = 1,
+            Error = 2
+        }
     }
 }

@@ -10,6 +10,8 @@ namespace TalraLio.Client.API.Common.Constants
         CapMan = 2,
         Now = 3,
         NowDesigner = 4,
-        SystemAdministration = 5
+        SystemAdministration = 5,
+        // 018 TaskWorker: the translation application keeps created tasks out of the local folder.
+        Translation = 6
     }
 }

@@ -61,7 +61,7 @@ namespace TalraLio.Client.API.Data.Repositories.EF
             var originalModel = _typeMapper.Map<Task, Task>(currentTask);
 
             // update fields on the current task that shouldn't be changed locally
-            if (task.SyncAction == SyncAction.Create || task.SyncAction == SyncAction.Unknown)
+            if (task.SyncAction == (int)SyncAction.Create || task.SyncAction == (int)SyncAction.Unknown)
             {
                 currentTask.Author = task.Author;
                 currentTask.AuthorName = task.AuthorName;
@@ -116,9 +116,9 @@ namespace TalraLio.Client.API.Data.Repositories.EF
             // A task still pending creation keeps Create when the incoming action is Update, so
             // the create is not lost; the attempt is only logged with a stack trace. Any other
             // incoming action replaces it.
-            if (currentTask.SyncAction == SyncAction.Create)
+            if (currentTask.SyncAction == (int)SyncAction.Create)
             {
-                if (task.SyncAction == SyncAction.Update)
+                if (task.SyncAction == (int)SyncAction.Update)
                 {
                     _logger.Warn($"The task {task.Id} was about to change sync action from create to update: {Environment.NewLine}{Environment.StackTrace}");
                 }
@@ -189,7 +189,7 @@ namespace TalraLio.Client.API.Data.Repositories.EF
                     // Reset the file path (so any library files are recopied) if we were about to receive
                     // an update with a new version, but would tell us to overwrite locally 
                     // (e.g. the task was already processed locally)
-                    if (existingFile.AuxFileData?.Type != Model.AuxiliaryFileType.LibraryFile &&
+                    if (existingFile.AuxFileData?.Type != AuxilaryTaskFileTypes.Reference &&
                         existingFile.Version < file.Version &&
                         existingFile.Action != 1)
                     {

@@ -16,6 +16,8 @@ namespace TalraLio.Rest.Client.Tasks.Models.Task.Enums
         FailedSplit,
         Merged,
         Archived,
-        Deleted
+        Deleted,
+        // A recalled task goes back to the author's voice stage (018 Rest TaskServiceWrapper.Recall).
+        TO_VOICE
     }
 }

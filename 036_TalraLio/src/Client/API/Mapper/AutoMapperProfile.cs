@@ -27,18 +27,18 @@ namespace TalraLio.Client.API.Mapper
             // Roles arrive as an array and collapse into one flag value; a null or empty array
             // gives zero. UserSiteType is stored as an int: Clinical only when the clinician-only
             // flag is set, otherwise Admin.
-            CreateMap<UserResponse, DataModel.User>()
+            CreateMap<UserResponse, DataModel.User>(MemberList.None)
                 .ForMember(d => d.Roles, o => o.MapFrom(s => s.Roles.ToLocalModel()))
                 .ForMember(d => d.UserSiteType, o => o.MapFrom(s => s.Flags.IsClinicianOnly ? (int)UserSiteType.Clinical : (int)UserSiteType.Admin))
-                .ForMember(d => d.Emails, o => o.MapFrom(s => s.Emails.Select(x => x.Address).ToList()))
+                .ForMember(d => d.UserEmails, o => o.MapFrom(s => s.Emails.Select(x => x.Address).ToList()))
                 .ReverseMap();
 
-            CreateMap<UserResponse, Model.User>()
-                .ForMember(d => d.Emails, o => o.MapFrom(s => s.Emails.Select(x => x.Address).ToList()))
+            CreateMap<UserResponse, Model.User>(MemberList.None)
+                .ForMember(d => d.UserEmails, o => o.MapFrom(s => s.Emails.Select(x => x.Address).ToList()))
                 .ForMember(d => d.OfficeId, o => o.MapFrom(s => s.Office != null ? s.Office.Id : (Guid?)null))
                 .ReverseMap();
 
-            CreateMap<ServicesModel.v2.Task, Model.Task>()
+            CreateMap<ServicesModel.v2.Task, Model.Task>(MemberList.None)
                 .ForMember(d => d.Status, o =>
                 {
                     // Prefers the state record for its display name; without one the status
@@ -47,7 +47,7 @@ namespace TalraLio.Client.API.Mapper
                         ? new Model.Status { Id = s.TaskState.Id, DisplayName = s.TaskState.Name }
                         : new Model.Status { Id = s.State });
                 })
-                .ForMember(d => d.UserId, o => o.MapFrom(s => s.Lock != null ? s.Lock.UserId : null))
+                .ForMember(d => d.LockedBy, o => o.MapFrom(s => s.Lock != null ? s.Lock.UserId : null))
                 .ForMember(d => d.Created, o => o.MapFrom(s => new DateTimeOffset(DateTime.SpecifyKind(s.Created.ToLocalTime(), DateTimeKind.Unspecified), TimeSpan.FromMinutes(s.SourceTimezone))))
                 .ForMember(d => d.Priority, o =>
                 {
@@ -64,14 +64,14 @@ namespace TalraLio.Client.API.Mapper
                         : null as Model.Priority);
                 })
                 .ForMember(d => d.EscalateIndicator, o => o.MapFrom(s => new EscalateIndicator {Id = s.EscalateIndicator}))
-                .ForMember(d => d.Attributes,
+                .ForMember(d => d.CustomAttributes,
                     o => o.MapFrom(s => s.CustomAttributes != null
                         ? s.CustomAttributes.ToDictionary(x => x.AttributeName, x => x.AttributeValue)
                         : null))
                 .ReverseMap();
 
             CreateMap<ServicesModel.FormTemplate, Model.FormTemplate>()
-                .ForMember(d => d.Attributes, o => o.MapFrom(s => s.FormTemplateAttributes.ToDictionary(attribute => attribute.Name, attribute => attribute.Value)))
+                .ForMember(d => d.FormTemplateAttributes, o => o.MapFrom(s => s.FormTemplateAttributes.ToDictionary(attribute => attribute.Name, attribute => attribute.Value)))
                 .ReverseMap();
         }
     }

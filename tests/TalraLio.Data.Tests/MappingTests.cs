@@ -1,0 +1,35 @@
+using System;
+using TalraLio.Client.API.Mapping;
+using TalraLio.Rest.Client.Org.Models;
+using Xunit;
+using DataModel = TalraLio.Client.API.Data.Model;
+
+namespace TalraLio.Data.Tests
+{
+    public class MappingTests
+    {
+        /// <summary>
+        /// A user record from the Org REST API becomes the cached user through the project's type mapper: its role
+        /// array collapses into the role flags and a clinician-only user is a Clinical site user.
+        /// </summary>
+        [Fact]
+        public void TypeMapperMapsServerUserToCachedUser()
+        {
+            var response = new UserResponse
+            {
+                Id = Guid.NewGuid(),
+                DisplayName = "Dr Jane Doe",
+                Roles = new[] { UserRole.Users, UserRole.Clinician },
+                Emails = new[] { new UserEmailReference { Address = "jane@example.org" } },
+                Flags = new UserFlags { IsClinicianOnly = true },
+            };
+
+            var user = TypeMapper.Instance.Map<UserResponse, DataModel.User>(response);
+
+            Assert.Equal("Dr Jane Doe", user.DisplayName);
+            Assert.Equal(TalraLio.NetCommon.UserRole.Users | TalraLio.NetCommon.UserRole.Clinician, user.Roles);
+            Assert.Equal((int)DataModel.Staff.UserSiteType.Clinical, user.UserSiteType);
+            Assert.Equal(new[] { "jane@example.org" }, user.UserEmails);
+        }
+    }
+}
