@@ -1,0 +1,185 @@
+// Stand-in for the TalraLio sync service: the SignalR hub (MessagePack protocol, part 015's contracts) that the client
+// API's SyncServiceClient opens: StartSession, StartSync, and "OnMessage" pushes of task changes; plus the REST
+// ExtendSession (ISyncServiceV1). The data it sends is the tasks the client stored through the REST API.
+using System.Text.Json.Nodes;
+using MessagePack;
+using MessagePack.Resolvers;
+using Microsoft.AspNetCore.SignalR;
+using TalraLio.Api.Sync.Contracts.Sync;
+using SyncTask = TalraLio.Api.Sync.Contracts.Sync.TaskResponse;
+
+namespace TalraLio.Server;
+
+public sealed class SyncHub : Hub
+{
+    public const string Path = "/sync/v1/hub";
+    public static readonly TimeSpan SessionLifetime = TimeSpan.FromMinutes(5);
+
+    private readonly Store _store;
+
+    public SyncHub(Store store) => _store = store;
+
+    /// <summary>The resolvers of the client's SyncServiceClient, in the same order (Guid, DateTime, decimal native).</summary>
+    public static IFormatterResolver Resolver { get; } = CompositeResolver.Create(
+        NativeGuidResolver.Instance,
+        NativeDateTimeResolver.Instance,
+        NativeDecimalResolver.Instance,
+        BuiltinResolver.Instance,
+        AttributeFormatterResolver.Instance,
+        StandardResolverAllowPrivate.Instance,
+        PrimitiveObjectResolver.Instance,
+        DynamicContractlessObjectResolverAllowPrivate.Instance);
+
+    public override Task OnConnectedAsync()
+    {
+        // The sync hub serves signed-in users only (the middleware has read the bearer token).
+        if (Context.User?.Identity?.IsAuthenticated != true)
+        {
+            Context.Abort();
+        }
+        return base.OnConnectedAsync();
+    }
+
+    public override Task OnDisconnectedAsync(Exception exception)
+    {
+        lock (_store.Gate)
+        {
+            _store.Sessions.Remove(Context.ConnectionId);
+        }
+        return base.OnDisconnectedAsync(exception);
+    }
+
+    public SessionResponse StartSession()
+    {
+        lock (_store.Gate)
+        {
+            _store.Sessions[Context.ConnectionId] = DateTimeOffset.UtcNow.Add(SessionLifetime);
+        }
+        return new SessionResponse { ConnectionId = Context.ConnectionId };
+    }
+
+    public ReSyncResponse StartSync(ClientVersion version, long timestamp, DateTimeOffset? lastFullRefresh, DateTimeOffset lastReSync, int locale, bool localeChanged)
+    {
+        lock (_store.Gate)
+        {
+            if (!_store.Sessions.TryGetValue(Context.ConnectionId, out var expires) || expires < DateTimeOffset.UtcNow)
+            {
+                return new ReSyncResponse { Message = new ReSyncError { ErrorCode = 1, ErrorMessage = "No session: call StartSession first." } };
+            }
+            if (version == null)
+            {
+                return new ReSyncResponse { Message = new ReSyncError { ErrorCode = 2, ErrorMessage = "The client version is required." } };
+            }
+
+            // A client with nothing (timestamp 0) or whose locale changed gets everything again.
+            var full = timestamp <= 0 || localeChanged;
+            var data = new SyncData();
+            foreach (var entry in _store.Tasks.Values.Where(t => full ? !t.Deleted : t.Timestamp > timestamp).OrderBy(t => t.Timestamp))
+            {
+                data.Tasks.Add(ToSync(entry));
+            }
+            if (full || lastFullRefresh == null)
+            {
+                foreach (var p in _store.SeedList("priorities").OfType<JsonObject>())
+                {
+                    data.Priorities.Add(new PriorityResponse
+                    {
+                        Id = Json.GuidOf(Json.Prop(p, "Id")) ?? Guid.Empty,
+                        DescriptionId = Json.NameGuid(Json.Str(p, "Description")),
+                        SortOrder = (int)(Json.Prop(p, "Order")?.GetValue<int>() ?? 0),
+                        IsDefault = Json.Prop(p, "IsDefault")?.GetValue<bool>() ?? false,
+                        EscalateType = 0,
+                    });
+                }
+            }
+            return new ReSyncResponse
+            {
+                Message = new ReSyncMessage
+                {
+                    Header = new ReSyncHeader
+                    {
+                        UserGuid = Guid.TryParse(Context.User?.FindFirst("sub")?.Value, out var user) ? user : Guid.Empty,
+                        MaxTimestamp = _store.CurrentTimestamp,
+                        SyncTime = DateTimeOffset.UtcNow,
+                        IsFullRefresh = full,
+                    },
+                    Data = data,
+                }
+            };
+        }
+    }
+
+    /// <summary>A stored task (REST TaskResponse JSON) as the sync contract carries it.</summary>
+    public static ITaskResponse ToSync(TaskEntry entry)
+    {
+        var t = entry.Task;
+        var id = Json.GuidOf(Json.Prop(t, "Id")) ?? Guid.Empty;
+        if (entry.Deleted)
+        {
+            return new DeletedTaskResponse(id);
+        }
+        var author = Json.Prop(t, "Author") as JsonObject;
+        var lockRef = Json.Prop(t, "Lock") as JsonObject;
+        var lockedBy = Json.Prop(lockRef, "LockedBy") as JsonObject;
+        var locked = Json.Prop(lockRef, "Locked")?.GetValue<bool>() == true;
+        var attributes = new Dictionary<string, string>();
+        if (Json.Prop(t, "DataFields") is JsonArray fields)
+        {
+            foreach (var f in fields.OfType<JsonObject>())
+            {
+                var name = Json.Str(f, "Name") ?? Json.Str(f, "Key");
+                if (name != null) attributes[name] = Json.Str(f, "Value");
+            }
+        }
+        return new SyncTask
+        {
+            TaskGuid = id,
+            Title = Json.Str(t, "Title"),
+            CustomAttributes = attributes,
+            Author = Json.IdOf(t, "Author") ?? Guid.Empty,
+            AuthorName = Json.Str(author, "Name"),
+            StateGuid = Json.NameGuid(Json.Str(t, "State")),
+            WorkflowGuid = Json.IdOf(t, "Workflow"),
+            WorkflowStepGuid = Json.IdOf(Json.Prop(t, "Workflow") as JsonObject, "CurrentStep"),
+            PriorityGuid = Json.IdOf(t, "Priority") ?? Guid.Empty,
+            LockUser = locked ? Json.Str(lockedBy, "Name") : null,
+            LockUserGuid = locked ? Json.IdOf(lockRef, "LockedBy") : null,
+            CompletionDate = DateTimeOffset.TryParse(Json.Str(t, "Completed"), out var completed) ? completed.UtcDateTime : null,
+            RequiredBy = DateTimeOffset.TryParse(Json.Str(t, "RequiredBy"), out var requiredBy) ? requiredBy.UtcDateTime : null,
+            CompanyGuid = Json.GuidOf(Json.Prop(t, "CompanyId")) ?? Guid.Empty,
+            Confidential = Json.Prop(t, "Confidential")?.GetValue<bool>() ?? false,
+            TaskType = Enum.TryParse<RestTaskType>(Json.Str(t, "Type"), true, out var type) ? (int)type : 0,
+            CreatedBy = Json.IdOf(t, "CreatedBy") ?? Guid.Empty,
+            HasComments = (Json.Prop(t, "Comments") as JsonArray)?.Count ?? 0,
+            SubmittedBy = Json.IdOf(t, "SubmittedBy"),
+            ReferenceId = int.TryParse(Json.Str(t, "RefId"), out var refId) ? refId : 0,
+            ClientCreationDate = DateTimeOffset.TryParse(Json.Str(t, "Created"), out var created) ? created : DateTimeOffset.MinValue,
+            ClientSentDate = DateTimeOffset.TryParse(Json.Str(t, "Sent"), out var sent) ? sent : null,
+            ETag = entry.ETag,
+            Open = !locked,
+            AuxFileTimestamp = entry.Timestamp,
+        };
+    }
+
+    /// <summary>The names of the REST API's TaskType (054), in order: their positions are the sync contract's ints.</summary>
+    private enum RestTaskType { Basic, Listening, GeneralTask, FormTask }
+
+    /// <summary>Pushes changed tasks to every open session.</summary>
+    public static Task Push(IHubContext<SyncHub> hub, Store store, params TaskEntry[] entries)
+    {
+        SyncMessage message;
+        lock (store.Gate)
+        {
+            if (store.Sessions.Count == 0) return Task.CompletedTask;
+            var data = new SyncData();
+            foreach (var e in entries) data.Tasks.Add(ToSync(e));
+            message = new SyncMessage
+            {
+                Id = (ulong)entries.Max(e => e.Timestamp),
+                Header = new SyncHeader { MaxTimestamp = store.CurrentTimestamp, SyncTime = DateTimeOffset.UtcNow },
+                Data = data,
+            };
+        }
+        return hub.Clients.All.SendAsync("OnMessage", message);
+    }
+}
