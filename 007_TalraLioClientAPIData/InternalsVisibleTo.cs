@@ -2,3 +2,4 @@
 // part's test project reach its internal classes.
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("TalraLio.Client.API")]
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("TalraLio.Data.Tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("TalraLio.ClientApi.Tests")]

@@ -470,7 +470,7 @@ namespace TalraLio.Shared.WebBrowserControl
             // open.
             switch (DefaultInterceptionBehaviour){
                 case DefaultBehaviour.NotFound:
-                    e.Response = WebResourceResponse.Create(HttpStatusCode.NotFound, null, null)
+                    e.Response = WebResourceResponse.Create(HttpStatusCode.NotFound)
                                                     .ToCoreWebView2Response(environment, null);
                     deferral.Complete();
                     break;

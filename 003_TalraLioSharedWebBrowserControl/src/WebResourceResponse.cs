@@ -16,6 +16,11 @@ namespace TalraLio.Shared.WebBrowserControl
         public Stream Content { get; }
         public Dictionary<string, string> Headers { get; }
 
+        // Read by WebResourceResponseBaseExtensions (Extensions.cs): the same status, body and reason phrase in WebView2's terms.
+        public Stream Contents => Content;
+        public int StatusCode => (int)Code;
+        public string ReasonPhrase => "Intercepted by TalraLio WebBrowser control";
+
         /// <summary>
         /// Content may be null, giving a reply with no body, as the 400 and 404 answers use.
         /// </summary>

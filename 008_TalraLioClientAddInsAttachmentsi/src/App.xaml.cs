@@ -55,7 +55,7 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.UI
             }
 
             // Preset so any path that reaches neither branch below reports UnhandledException.
-            BrowserResult = BrowserProcessResult.UnhandledException;
+            BrowserResult = BrowserProcessResult.UnknownErrorOccurred;
 
             base.OnStartup(e);
 
@@ -85,7 +85,7 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.UI
                     ErrorMessage = ex.Message
                 };
                 serializer.Serialize(imanageDialogResultInfo, _settingsProvider.DialogResultPath);
-                BrowserResult = ex is ImanageConnectionException ? BrowserProcessResult.NetworkConnectionException : BrowserProcessResult.GenericException;
+                BrowserResult = ex is ImanageConnectionException ? BrowserProcessResult.ErrorConnectingToServer : BrowserProcessResult.UnknownErrorOccurred;
 
                 // HandleException ends the process with UiReturnValue.Fail.
                 HandleException(ex);
@@ -212,7 +212,7 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.UI
             DiagnosticsTrace.Error($"HandleException: {ex.GetType()} {ex.Message} {ex.StackTrace} \n InnerException if any: {ex.InnerException?.GetType()} {ex.InnerException?.Message} {ex.InnerException?.StackTrace}");
 
             // Prefers the inner exception's message, then the outer one, then UnspecifiedError.
-            MessageBox.Show(string.Format(Resources.UnhandledException, ex?.InnerException?.Message ?? ex?.Message ?? Resources.UnspecifiedError), Resources.AddInTitle);
+            MessageBox.Show(string.Format(UI.Properties.Resources.UnhandledException, ex?.InnerException?.Message ?? ex?.Message ?? UI.Properties.Resources.UnspecifiedError), UI.Properties.Resources.AddInTitle);
 
             // Closed here because Environment.Exit ends the process straight after.
             DiagnosticsTrace.TraceSource.Close();

@@ -33,6 +33,7 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.UI
         }
 
         public override string UriMatch { get; set; }
+        public override HttpMethod[] Methods { get; } = { HttpMethod.Get };
 
         /// <summary>
         /// Order matters: the status checks run before the cookie, so a 401 or 500 response never

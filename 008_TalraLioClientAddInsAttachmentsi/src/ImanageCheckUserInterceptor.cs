@@ -33,6 +33,7 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.UI
 		public delegate void ShowWebBrowserEventHandler();
 
 		public override string UriMatch { get; set; }
+		public override HttpMethod[] Methods { get; } = { HttpMethod.Get };
 
 		public event ShowWebBrowserEventHandler? ShowWebBrowser;
 

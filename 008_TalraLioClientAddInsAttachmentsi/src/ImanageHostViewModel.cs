@@ -12,7 +12,7 @@ using TalraLio.Client.AddIns.Attachments.iManage.Common;
 using TalraLio.Client.AddIns.Attachments.iManage.UI.Properties;
 using TalraLio.Client.Common.Configuration;
 using TalraLio.Diagnostics;
-using Prism.Mvvm;
+using Microsoft.Practices.Prism.Mvvm;
 using System.Text;
 using System.Web;
 using Resources = TalraLio.Client.AddIns.Attachments.iManage.UI.Properties.Resources;
@@ -142,19 +142,19 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.UI
                             case SelectAction.Link:
                                 DialogResult.SelectedFiles =  _linkService.CreateLinks(fileIds);
                                 break;
-                            case SelectAction.Nrl:
+                            case SelectAction.NrlLink:
                                 // A failed NRL creation yields an empty array and still reports
                                 // success.
                                 DialogResult.SelectedFiles = CreateNrlLinks(fileIds);
                                 break;
                         }
 
-                        DialogResult.Result = ImanageDialogResult.DialogSuccess;
+                        DialogResult.Result = ImanageDialogResult.FilesSelected;
                     }
                 }
                 else if (queryString["message"].Equals("cancel", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    DialogResult.Result = ImanageDialogResult.DialogCancelled;
+                    DialogResult.Result = ImanageDialogResult.Cancelled;
                 }
                 else if (uri.ToString().Contains("error"))
                 {

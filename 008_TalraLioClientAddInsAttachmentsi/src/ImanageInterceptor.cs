@@ -58,6 +58,7 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.UI
         }
 
         public override string UriMatch { get; set; }
+        public override HttpMethod[] Methods { get; } = { HttpMethod.Get };
 
         public override async Task<WebResourceResponse> Handle(
             IWebResourceRequest request,

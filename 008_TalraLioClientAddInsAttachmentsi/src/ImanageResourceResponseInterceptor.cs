@@ -33,6 +33,7 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.UI
         }
 
         public override string UriMatch { get; set; }
+        public override HttpMethod[] Methods { get; } = { HttpMethod.Get };
 
         /// <summary>
         /// Unlike the init-data handler, a 500 here is not treated as an error and returns no

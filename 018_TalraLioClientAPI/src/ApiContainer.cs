@@ -1,5 +1,5 @@
 using TalraLio.Client.API.Configuration;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 
 namespace TalraLio.Client.API

@@ -2,7 +2,7 @@ using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Services.Workers.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 
 namespace TalraLio.Client.API

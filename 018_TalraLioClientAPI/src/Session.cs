@@ -1,4 +1,3 @@
-using TalraLio.Api.Sync.Contracts.Messaging;
 using TalraLio.Core.Authentication;
 using TalraLio.Core.Credentials;
 using TalraLio.Diagnostics;

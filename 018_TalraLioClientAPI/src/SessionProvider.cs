@@ -1,6 +1,6 @@
 using TalraLio.Services.Factory.Interfaces;
 using TalraLio.Client.API.Configuration;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 
 namespace TalraLio.Client.API

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace TalraLio.Client.AddIns.Attachments.NetDocuments
 {
-    internal sealed class NetDocumentsManager : IDocumentManagementSystem
+    internal sealed class NetDocumentsManager : IDocumentManagementSystem, IDisposable
     {
         private readonly INetDocumentsConfiguration _configuration;
         private readonly INetDocumentsManagerFactory _netDocumentsFactory;

@@ -8,6 +8,7 @@ using TalraLio.Client.API.Common.Wrappers;
 using System;
 using System.IO;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using IServiceProvider = TalraLio.Client.API.IServiceProvider;
 
 namespace TalraLio.Client.Common.Infrastructure

@@ -9,7 +9,7 @@ using TalraLio.Client.AddIns.Attachments.iManage.Common.Serialization;
 using TalraLio.Client.AddIns.Attachments.iManage.Configuration;
 using TalraLio.Client.AddIns.Attachments.iManage.iManage;
 using TalraLio.Client.AddIns.Common;
-using Microsoft.Practices.Unity;
+using Unity;
 using ImanageBrowserFactory = TalraLio.Client.AddIns.Attachments.iManage.iManage.ImanageBrowserFactory;
 using ImanageConfiguration = TalraLio.Client.AddIns.Attachments.iManage.Configuration.ImanageConfiguration;
 using ImanageConfigurationValidator = TalraLio.Client.AddIns.Attachments.iManage.Configuration.ImanageConfigurationValidator;
@@ -66,7 +66,7 @@ namespace TalraLio.Client.AddIns.Attachments.iManage
             {
                 // When the helper reports a cancel, this returns null rather than an empty array.
                 // Every other failure is wrapped with the add-in name.
-                return _browser.SelectFiles(SelectAction.Attachment).SelectedFiles.Select(f => new ImanageFileAttachment
+                return _browser.SelectFiles(SelectAction.Download).SelectedFiles.Select(f => new ImanageFileAttachment
                 {
                     FileName = f.FileName,
                     FilePath = f.FilePath,

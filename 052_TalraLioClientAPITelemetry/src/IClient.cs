@@ -36,5 +36,8 @@ namespace TalraLio.Client.API.Telemetry
         void SetSessionInfo(Guid? companyId, Guid userId, UserRole role);
         void Flush();
         Task<bool> FlushAsync(CancellationToken cancellationToken);
+
+        /// <summary>Sets up the channel for the site and user (018 calls it at logon, online and offline).</summary>
+        void Init(Configuration configuration);
     }
 }

@@ -6,6 +6,7 @@ namespace TalraLio.Client.API.Data.Events
     public enum UpdateType
     {
         EFTransactionalUpdate,
-        TransactionalUpdate
+        TransactionalUpdate,
+        Incremental
     }
 }

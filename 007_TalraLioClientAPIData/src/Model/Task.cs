@@ -13,7 +13,7 @@ namespace TalraLio.Client.API.Data.Model
     /// </summary>
     [Serializable]
     [Table("Tasks")]
-    public class Task : BaseModel, IModel<Guid>
+    public class Task : BaseModel, IModel<Guid>, ICommittable
     {
         /// <inheritdoc />
         public Task()

@@ -11,6 +11,10 @@ namespace TalraLio.Client.API.Data.Model
     [Table("UserData")]
     public class UserData : BaseModel
     {
+        /// <summary>Failed offline logons (018 UserNameCredentialsManager); kept in memory only, its column was dropped.</summary>
+        [NotMapped]
+        public int FailedLocalLoginAttempts { get; set; }
+
         [Key]
         public string UserId { get; set; }
         public string Password { get; set; }

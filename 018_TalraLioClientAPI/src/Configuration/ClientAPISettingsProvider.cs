@@ -8,7 +8,7 @@ using TalraLio.Services.Factory.Credentials;
 using TalraLio.Services.Factory.Interfaces;
 using TalraLio.Services.Factory.Providers;
 using TalraLio.WcfServices;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using AutoMapper;
 using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Model;
-using TalraLio.Client.API.Validation;
 using TalraLio.NetCommon;
 using TalraLio.Services.Common.Model;
 using TalraLio.Services.Common.Model.Files;
@@ -16,13 +15,18 @@ using System.Collections.Generic;
 using System.Linq;
 using TalraLio.Client.API.Constants;
 using TalraLio.Rest.Client.Org.Models;
+using TalraLio.Client.API.Mapping;
 using FormTemplate = TalraLio.Client.API.Data.Model.FormTemplate;
 using ServiceFormTemplate = TalraLio.Services.Common.Model.FormTemplate;
 using EmailInboxMapping = TalraLio.Services.Common.Model.EmailInboxMapping;
-using static TalraLio.Client.API.Common.Utilities.DotNetExtensions;
+using CustomAttribute = TalraLio.Services.Common.Model.CustomAttribute;
+using LanguageText = TalraLio.Client.API.Data.Model.LanguageText;
+using TaskCommentType = TalraLio.Client.API.Model.TaskCommentType;
+using AuxiliaryFileType = TalraLio.Core.AuxiliaryFileType;
 
 namespace TalraLio.Client.API.Configuration
 {
+    using Mapper = TalraLio.Client.API.Mapping.Mapper;
     /// <summary>
     /// Holds every conversion between stored records, local view objects and remote service
     /// objects. All maps are registered once, in the static constructor, when the class is first
@@ -179,9 +183,9 @@ namespace TalraLio.Client.API.Configuration
 
             // The aux data Id is not copied. The service object identifies the file through the
             // owning FileData instead.
-            Mapper.CreateMap<Data.Model.AuxFileData, Services.Common.Model.AuxFileData>((entity, objects) =>
+            Mapper.CreateMap<Data.Model.AuxFileData, TalraLio.Services.Common.Model.AuxFileData>((entity, objects) =>
                                      {
-                                         var result = new Services.Common.Model.AuxFileData
+                                         var result = new TalraLio.Services.Common.Model.AuxFileData
                                                           {
                                                               Description = entity.Description,
                                                               Imported = entity.Imported,
@@ -195,7 +199,7 @@ namespace TalraLio.Client.API.Configuration
                                          return result;
                                      });
 
-            Mapper.CreateMap<Data.Model.Task, Services.Common.Model.v2.Task>((Data.Model.Task dataTask, object[] objects) =>
+            Mapper.CreateMap<Data.Model.Task, TalraLio.Services.Common.Model.v2.Task>((Data.Model.Task dataTask, object[] objects) =>
                                                 {
                                                     // The stored Created time is local to the client,
                                                     // and CreatedOffset holds that client's offset. The
@@ -204,7 +208,7 @@ namespace TalraLio.Client.API.Configuration
                                                     var clientCreatedDate = ConvertToDateTimeOffset(dataTask.Created, dataTask.CreatedOffset);
                                                     var submittedBy = dataTask.SubmittedBy == null ? null : new UserRef { Id = dataTask.SubmittedBy.Value };
                                                     var serviceTask =
-                                                        new Services.Common.Model.v2.Task
+                                                        new TalraLio.Services.Common.Model.v2.Task
                                                             {
                                                                 Author =
                                                                     new UserRef
@@ -300,10 +304,10 @@ namespace TalraLio.Client.API.Configuration
                                                     // performance data.
                                                     if (perfData != null && perfData.Count > 0)
                                                     { 
-                                                        var stats = new List<Services.Common.Model.Performance>();
+                                                        var stats = new List<TalraLio.Services.Common.Model.Performance>();
                                                         foreach (var dataPerformance in dataTask.PerformanceData)
                                                         {
-                                                            stats.Add(new Services.Common.Model.Performance
+                                                            stats.Add(new TalraLio.Services.Common.Model.Performance
                                                                           {
                                                                               Ended = dataPerformance.TaskEnd,
                                                                               Started = dataPerformance.TaskStart,
@@ -321,7 +325,7 @@ namespace TalraLio.Client.API.Configuration
                                                         var comments = new List<TalraLio.Services.Common.Model.TaskComment>();
                                                         foreach (var comment in dataTask.Comments)
                                                         {
-                                                            comments.Add(new Services.Common.Model.TaskComment
+                                                            comments.Add(new TalraLio.Services.Common.Model.TaskComment
                                                                              {
                                                                 Id = comment.Id,
                                                                 TaskId = comment.TaskId,
@@ -344,7 +348,7 @@ namespace TalraLio.Client.API.Configuration
 
             // Converts a task from the service into a stored record. Author, ClientCreatedDate and
             // TaskFiles must be present, because they are read without null checks.
-            Mapper.CreateMap<Services.Common.Model.v2.Task, Data.Model.Task>((Services.Common.Model.v2.Task serviceTask, object[] objects) =>
+            Mapper.CreateMap<TalraLio.Services.Common.Model.v2.Task, Data.Model.Task>((TalraLio.Services.Common.Model.v2.Task serviceTask, object[] objects) =>
                                     {
                                         var modelTask = new Data.Model.Task
                                                             {
@@ -465,7 +469,7 @@ namespace TalraLio.Client.API.Configuration
                                             // Audio files become Audio entries. Every other file
                                             // kind is stored as a Link entry, with aux data filled
                                             // in only for an Attachment or a Link.
-                                            if (serviceFile.File is Services.Common.Model.Files.AudioFile)
+                                            if (serviceFile.File is TalraLio.Services.Common.Model.Files.AudioFile)
                                             {
                                                 file.Type = (int)TaskFileType.Audio;
                                             }
@@ -516,7 +520,7 @@ namespace TalraLio.Client.API.Configuration
                                         // AuxFileTimestamp is the highest timestamp among the
                                         // auxiliary files, or 0 when there are none. Max alone
                                         // would throw on an empty list.
-                                        var auxiliaries = serviceTask.TaskFiles.Select(t => t.File).OfType<Services.Common.Model.Files.AuxiliaryFile>().ToList();
+                                        var auxiliaries = serviceTask.TaskFiles.Select(t => t.File).OfType<TalraLio.Services.Common.Model.Files.AuxiliaryFile>().ToList();
                                         modelTask.AuxFileTimestamp = auxiliaries.Any() ? auxiliaries.Max(f => f.AuxFileTimestamp) : 0;
             
                                         // Comments and CustomAttributes are always set to a list,
@@ -565,7 +569,7 @@ namespace TalraLio.Client.API.Configuration
 
                                         return modelTask;
                                     });
-            Mapper.CreateMap<Services.Common.Model.Form, Data.Model.Form>((Services.Common.Model.Form serviceForm, object[] objects) =>
+            Mapper.CreateMap<TalraLio.Services.Common.Model.Form, Data.Model.Form>((TalraLio.Services.Common.Model.Form serviceForm, object[] objects) =>
                 {
                     var modelForm = new Data.Model.Form
                     {
@@ -603,13 +607,13 @@ namespace TalraLio.Client.API.Configuration
                                             if (serviceFormTemplate.FormTemplateAttributes == null)
                                             {
                                                 serviceFormTemplate.FormTemplateAttributes =
-                                                    new List<Services.Common.Model.FormTemplateValue>();
+                                                    new List<TalraLio.Services.Common.Model.FormTemplateValue>();
                                             }
                                             foreach (var formTemplateValue in
                                                 entityFormTemplate.FormTemplateAttributes)
                                             {
                                                 serviceFormTemplate.FormTemplateAttributes.Add(
-                                                    new Services.Common.Model.FormTemplateValue
+                                                    new TalraLio.Services.Common.Model.FormTemplateValue
                                                         {
                                                             Name = formTemplateValue.Name,
                                                             Value = formTemplateValue.Value,
@@ -639,7 +643,7 @@ namespace TalraLio.Client.API.Configuration
                                     if (serviceFormTemplate.FormTemplateAttributes == null)
                                     {
                                         serviceFormTemplate.FormTemplateAttributes =
-                                            new List<Services.Common.Model.FormTemplateValue>();
+                                            new List<TalraLio.Services.Common.Model.FormTemplateValue>();
                                     }
                                     foreach (var formTemplateValue in serviceFormTemplate.FormTemplateAttributes)
                                     {
@@ -666,7 +670,7 @@ namespace TalraLio.Client.API.Configuration
                                         {
                                             FilePath = dataFile.FilePath,
                                             Id = dataFile.Id,
-                                            Action = (TaskFileAction)dataFile.Action,
+                                            Action = dataFile.Action,
                                             Type = dataFile.Type,
                                             OwnerId = dataFile.OwnerId,
                                             Version = dataFile.Version,
@@ -810,11 +814,11 @@ namespace TalraLio.Client.API.Configuration
                                                     var fileData = new FileData 
                                                                         {
                                                                             Id = dataModelTaskFile.Id,
-                                                                            Type = (TaskFileType)dataModelTaskFile.Type,
+                                                                            Type = dataModelTaskFile.Type,
                                                                             OwnerId = dataModelTaskFile.OwnerId,
                                                                             SourceId = dataModelTaskFile.SourceId,
                                                                             AuxiliaryData = dataModelTaskFile.AuxFileData != null
-                                                                                ? dataModelTaskFile.AuxFileData.Map<Data.Model.AuxFileData, Services.Common.Model.AuxFileData>()
+                                                                                ? dataModelTaskFile.AuxFileData.Map<Data.Model.AuxFileData, TalraLio.Services.Common.Model.AuxFileData>()
                                                                                 : null
                                                                                 
                                                                         };
@@ -869,7 +873,7 @@ namespace TalraLio.Client.API.Configuration
                                                     });
 
             // Only the header is copied. Steps and states come through their own maps.
-            Mapper.CreateMap<Services.Common.Model.Workflow, Workflow>((Services.Common.Model.Workflow workflow, object[] args) =>
+            Mapper.CreateMap<TalraLio.Services.Common.Model.Workflow, Workflow>((TalraLio.Services.Common.Model.Workflow workflow, object[] args) =>
                                     {
                                         var modelWorkflow = new Workflow
                                                                 {
@@ -884,7 +888,7 @@ namespace TalraLio.Client.API.Configuration
                                         return modelWorkflow;
                                     });
 
-            Mapper.CreateMap<Services.Common.Model.WorkflowStep, WorkflowStep>((Services.Common.Model.WorkflowStep workflowStep, object[] args) =>
+            Mapper.CreateMap<TalraLio.Services.Common.Model.WorkflowStep, WorkflowStep>((TalraLio.Services.Common.Model.WorkflowStep workflowStep, object[] args) =>
                                     {
                                         var modelWorkflowStep = new WorkflowStep
                                                                     {
@@ -897,7 +901,7 @@ namespace TalraLio.Client.API.Configuration
                                         return modelWorkflowStep;
                                     });
 
-            Mapper.CreateMap<Services.Common.Model.WorkflowStepState, WorkflowState>((Services.Common.Model.WorkflowStepState workflowStepState, object[] args) =>
+            Mapper.CreateMap<TalraLio.Services.Common.Model.WorkflowStepState, WorkflowState>((TalraLio.Services.Common.Model.WorkflowStepState workflowStepState, object[] args) =>
                                     {
                                         var workflowData = new WorkflowState
                                                                {
@@ -1075,7 +1079,7 @@ namespace TalraLio.Client.API.Configuration
         /// report's Id must therefore be set before this is called, as it is in the ReportGraph
         /// map.
         /// </summary>
-        private static ICollection<Data.Model.GraphView> ConvertGraphViews(IEnumerable<Services.Common.Model.GraphView> remoteGraphViews, Data.Model.ReportGraph dataReportGraph)
+        private static ICollection<Data.Model.GraphView> ConvertGraphViews(IEnumerable<TalraLio.Services.Common.Model.GraphView> remoteGraphViews, Data.Model.ReportGraph dataReportGraph)
         {
             var views = new List<Data.Model.GraphView>();
             // Views, GraphItems and KeyValues are enumerated without null checks. The service must
@@ -1096,7 +1100,7 @@ namespace TalraLio.Client.API.Configuration
             return views;
         }
 
-        private static ICollection<Data.Model.GraphItem> ConvertGraphItems(IEnumerable<Services.Common.Model.GraphItem> remoteGraphItems)
+        private static ICollection<Data.Model.GraphItem> ConvertGraphItems(IEnumerable<TalraLio.Services.Common.Model.GraphItem> remoteGraphItems)
         {
             var graphItems = new List<Data.Model.GraphItem>();
             foreach (var remoteGraphItem in remoteGraphItems)
@@ -1113,7 +1117,7 @@ namespace TalraLio.Client.API.Configuration
         }
 
 
-        private static ICollection<Data.Model.GraphKeyValue> ConvertKeyValues(List<Services.Common.Model.GraphKeyValue> remoteKeyValues)
+        private static ICollection<Data.Model.GraphKeyValue> ConvertKeyValues(List<TalraLio.Services.Common.Model.GraphKeyValue> remoteKeyValues)
         {
             var keyValues = new List<Data.Model.GraphKeyValue>();
             // The key-value Type is not copied here, so it keeps its default in the stored record.

@@ -40,7 +40,8 @@ namespace TalraLio.Client.API.Constants
             /// Members are numbered from zero in the order they are written.
             /// </summary>
             Department,
-            Priority
+            Priority,
+            Grid
         }
 
         /// <summary>

@@ -4,7 +4,6 @@ using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Model.Constants;
 using TalraLio.Client.API.Services.Helpers;
 using TalraLio.NetCommon;
-using TalraLio.TaskList;
 
 namespace TalraLio.Client.API.Converters
 {

@@ -10,7 +10,7 @@ namespace TalraLio.Client.API.Converters
     /// Converts deadline rule sets from service to data and from data to client; the other
     /// directions throw.
     /// </summary>
-    class DeadlineRuleSetConverter : IFullModelConverter<DeadlineRuleSet, Model.Deadline.DeadlineRuleSet, Services.Common.Model.Deadline.DeadlineRuleSet>
+    class DeadlineRuleSetConverter : IFullModelConverter<DeadlineRuleSet, Model.Deadline.DeadlineRuleSet, TalraLio.Services.Common.Model.Deadline.DeadlineRuleSet>
     {
         private readonly IMapper _typeMapper;
 
@@ -19,18 +19,18 @@ namespace TalraLio.Client.API.Converters
             _typeMapper = mapper ?? throw new ArgumentNullException(nameof(mapper));
         }
 
-        public DeadlineRuleSet ToDataModel(Services.Common.Model.Deadline.DeadlineRuleSet deadlineRuleSet)
+        public DeadlineRuleSet ToDataModel(TalraLio.Services.Common.Model.Deadline.DeadlineRuleSet deadlineRuleSet)
         {
             // Reasons are collected by Id across the whole rule set, so an action that shares a
             // reason links to one shared instance.
             var reasons = new Dictionary<int, DeadlineChangeReason>();
             // A null rule set is handed to the mapper; the states loop below treats missing states
             // as empty.
-            var ruleSet = _typeMapper.Map<Services.Common.Model.Deadline.DeadlineRuleSet, DeadlineRuleSet>(deadlineRuleSet);
+            var ruleSet = _typeMapper.Map<TalraLio.Services.Common.Model.Deadline.DeadlineRuleSet, DeadlineRuleSet>(deadlineRuleSet);
             var states = deadlineRuleSet?.States;
-            foreach (var state in states ?? Enumerable.Empty<Services.Common.Model.Deadline.DeadlineState>())
+            foreach (var state in states ?? Enumerable.Empty<TalraLio.Services.Common.Model.Deadline.DeadlineState>())
             {
-                var newState = _typeMapper.Map<Services.Common.Model.Deadline.DeadlineState, Data.Model.DeadlineState>(state);
+                var newState = _typeMapper.Map<TalraLio.Services.Common.Model.Deadline.DeadlineState, Data.Model.DeadlineState>(state);
                 // Each state gets a back reference to the rule set, the rule set Id and the rule
                 // set Version.
                 newState.RuleSet = ruleSet;
@@ -39,7 +39,7 @@ namespace TalraLio.Client.API.Converters
                 // Handle nested reasons/statechanges
                 foreach (var serviceAction in state.Actions)
                 {
-                    var dataAction = _typeMapper.Map<Services.Common.Model.Deadline.StateAction, Data.Model.DeadlineStateAction>(serviceAction);
+                    var dataAction = _typeMapper.Map<TalraLio.Services.Common.Model.Deadline.StateAction, Data.Model.DeadlineStateAction>(serviceAction);
                     foreach (var serviceReason in serviceAction.AssociatedReasons)
                     {
                         // The first time a reason Id appears, a new reason is created and both
@@ -47,7 +47,7 @@ namespace TalraLio.Client.API.Converters
                         if (!reasons.ContainsKey(serviceReason.Id))
                         {
                             var newReason =
-                                _typeMapper.Map<Services.Common.Model.Deadline.ChangeReason, Data.Model.DeadlineChangeReason>(
+                                _typeMapper.Map<TalraLio.Services.Common.Model.Deadline.ChangeReason, Data.Model.DeadlineChangeReason>(
                                     serviceReason);
                             dataAction.Reasons.Add(newReason);
                             newReason.Actions.Add(dataAction);
@@ -69,12 +69,12 @@ namespace TalraLio.Client.API.Converters
             return ruleSet;
         }
 
-        public Services.Common.Model.Deadline.DeadlineRuleSet ToServiceModel(DeadlineRuleSet dataModel)
+        public TalraLio.Services.Common.Model.Deadline.DeadlineRuleSet ToServiceModel(DeadlineRuleSet dataModel)
         {
             throw new NotSupportedException();
         }
 
-        public IEnumerable<DeadlineRuleSet> ToDataModels(IEnumerable<Services.Common.Model.Deadline.DeadlineRuleSet> deadlineRuleSets)
+        public IEnumerable<DeadlineRuleSet> ToDataModels(IEnumerable<TalraLio.Services.Common.Model.Deadline.DeadlineRuleSet> deadlineRuleSets)
         {
             // The sequence is evaluated lazily, so every enumeration converts the rule sets again.
             return deadlineRuleSets.Select(ToDataModel);

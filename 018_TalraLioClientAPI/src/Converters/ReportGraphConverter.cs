@@ -1,6 +1,7 @@
 using TalraLio.Client.API.Configuration;
 
 using System;
+using TalraLio.Client.API.Mapping;
 using model = TalraLio.Client.API.Model;
 
 namespace TalraLio.Client.API.Converters

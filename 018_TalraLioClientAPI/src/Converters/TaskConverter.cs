@@ -194,7 +194,7 @@ namespace TalraLio.Client.API.Converters
                 case TalraLio.NetCommon.EscalateIndicator.Imminent:
                     return "Icons\\Imminent-16x16.png";
 
-                case TalraLio.NetCommon.EscalateIndicator.Overdue:
+                case TalraLio.NetCommon.EscalateIndicator.Occurred:
                     return "Icons\\Overdue-16x16.png";
 
                 default:

@@ -5,7 +5,6 @@ using TalraLio.Rest.Client.Common;
 using TalraLio.Rest.Client.Org;
 using Refit;
 using System;
-using TalraLio.Client.API.Common.Extensions;
 using TalraLio.Client.API.Services.Wrappers.Rest;
 using TalraLio.Rest.Client.Common.ApiMessages;
 
@@ -21,8 +20,8 @@ namespace TalraLio.Client.API.Extensions
         {
             if (!response.IsSuccessStatusCode)
             {
-                if (!response.Error.IsNull())
-                    logger.Error(response.Error, $"Response body: {response.Error.Content}");
+                if (response.Error != null)
+                    logger.Error(response.Error, $"Response body: {(response.Error as Refit.ApiException)?.Content}");
 
                 // The provider is called only on failure.
                 var (code, message) = errorDetailsProvider();

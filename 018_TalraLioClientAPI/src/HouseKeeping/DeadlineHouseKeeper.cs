@@ -1,13 +1,11 @@
 using TalraLio.Client.API.Common.Utility;
 using TalraLio.Client.API.Data.Entity;
-using TalraLio.Client.API.Data.Enums;
 using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Data.Repositories;
 using TalraLio.Client.API.Logging;
 using System;
 using System.Linq;
 using System.Threading;
-using TalraLio.Client.API.Common.Extensions;
 
 namespace TalraLio.Client.API.HouseKeeping
 {

@@ -25,10 +25,14 @@ using TalraLio.Services.Common.Model;
 using TalraLio.Services.Common.Model.Files;
 using TalraLio.Services.Factory.Interfaces;
 using File = TalraLio.Services.Common.Model.Files.File;
-using TalraLio.Core.Settings;
 using TalraLio.Client.API.Common.Wrappers;
 using TalraLio.Client.API.Common.Utility;
 using TalraLio.Client.API.Logging;
+using TalraLio.Client.API.Mapping;
+using SiteData = TalraLio.Client.API.Model.SiteData;
+using Task = System.Threading.Tasks.Task;
+using TaskFile = TalraLio.Client.API.Data.Model.TaskFile;
+using AuxFileData = TalraLio.Client.API.Data.Model.AuxFileData;
 
 namespace TalraLio.Client.API.Replication
 {

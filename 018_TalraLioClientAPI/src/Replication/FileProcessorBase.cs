@@ -28,8 +28,14 @@ namespace TalraLio.Client.API.Replication
     using TalraLio.Services.Common.Faults;
     using TalraLio.Services.Common.Model;
     using Refit;
+    using TalraLio.Client.API.Mapping;
 
     using AccessorIFileAccessor = TalraLio.Client.API.Common.Wrappers.IFileAccessor;
+    using SiteData = TalraLio.Client.API.Model.SiteData;
+    using Task = System.Threading.Tasks.Task;
+    using TaskFile = TalraLio.Client.API.Data.Model.TaskFile;
+    using AuxFileData = TalraLio.Client.API.Data.Model.AuxFileData;
+    using ApiException = TalraLio.Client.API.ApiException;
 
     /// <summary>
     /// Base for replicating a job's files. It checks a job's file set, streams each file to the
@@ -96,13 +102,22 @@ namespace TalraLio.Client.API.Replication
         /// Changes are only registered with the unit of work. Nothing is saved here, so the caller
         /// must save.
         /// </summary>
+        /// <summary>
+        /// The REST file API needs no hub session: the files go the same way as
+        /// IRestFileProcessor.Process sends them.
+        /// </summary>
+        public void Process(IEnumerable<TaskFile> taskFiles, Guid sessionId, int taskType, CancellationToken cancellationToken)
+        {
+            ((IRestFileProcessor)this).Process(taskFiles, taskType, cancellationToken);
+        }
+
         public void ClearFileAction(IUnitOfWork unitOfWork, IEnumerable<TaskFile> files)
         {
             IRepository<TaskFile> fileRepository = unitOfWork.GetRepository<TaskFile>();
 
-            foreach (TaskFile file in files.Where(f => f.Action != FileAction.None))
+            foreach (TaskFile file in files.Where(f => f.Action != (int)FileAction.None))
             {
-                file.Action = FileAction.None;
+                file.Action = (int)FileAction.None;
                 fileRepository.Update(file);
             }
         }
@@ -172,7 +187,7 @@ namespace TalraLio.Client.API.Replication
                 {
                     // Add creates a new server file. Any other action uploads a new version under
                     // file.Id, so that id must already be a server id.
-                    if (file.Action == FileAction.Add)
+                    if (file.Action == (int)FileAction.Add)
                     {
                         response = await apiFileService.UploadFile(
                             fileUploadRequest.request,

@@ -12,5 +12,8 @@ namespace TalraLio.Client.API.Replication
         /// </summary>
         void ClearFileAction(IUnitOfWork unitOfWork, IEnumerable<TaskFile> files);
         void RemoveFiles(IUnitOfWork unitOfWork, IEnumerable<TaskFile> files);
+
+        /// <summary>Sends the files' pending actions (upload, update, delete) for a task under the hub session.</summary>
+        void Process(IEnumerable<TaskFile> taskFiles, System.Guid sessionId, int taskType, System.Threading.CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,6 @@
 namespace TalraLio.Client.API.Replication
 {
+    using System;
     using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.Linq;
@@ -20,6 +21,9 @@ namespace TalraLio.Client.API.Replication
     using TalraLio.Services.Common.Model;
     using Refit;
     using AccessorIFileAccessor = TalraLio.Client.API.Common.Wrappers.IFileAccessor;
+    using Task = System.Threading.Tasks.Task;
+    using TaskFile = TalraLio.Client.API.Data.Model.TaskFile;
+    using AuxFileData = TalraLio.Client.API.Data.Model.AuxFileData;
 
     /// <summary>
     /// Uploads a job's files in parallel, four at a time by default. After a successful Add, it
@@ -160,7 +164,7 @@ namespace TalraLio.Client.API.Replication
             var apiFileService = ApiFileServiceFactory.Create();
             IApiResponse<Link> response;
 
-            if (file.Action == FileAction.Add)
+            if (file.Action == (int)FileAction.Add)
             {
                 response = await apiFileService.CreateLink(
                     new LinkCreateRequest { Name = file.AuxFileData.Name, Path = file.FilePath },
@@ -186,7 +190,7 @@ namespace TalraLio.Client.API.Replication
                             $"Link file upload failed, statusCode: {response.StatusCode}, reasonPhrase: {response.ReasonPhrase}");
                     }
 
-                    var apiException = response.Error;
+                    var apiException = response.Error as Refit.ApiException ?? throw response.Error;
 
                     Logger.Error(
                         apiException,

@@ -15,6 +15,7 @@ using TalraLio.Services.Common;
 using TalraLio.Services.Common.Model;
 using TalraLio.Services.Common.Model.v2;
 using Task = TalraLio.Client.API.Data.Model.Task;
+using CustomAttribute = TalraLio.Services.Common.Model.CustomAttribute;
 
 namespace TalraLio.Client.API.Replication
 {
@@ -27,16 +28,23 @@ namespace TalraLio.Client.API.Replication
         private IRestTaskServiceWrapper _restTaskService;
         readonly IRestFileProcessor _fileProcessor;
 
+        public RestTaskUploadProcessor(IRestTaskServiceWrapper restTaskService, IUnitOfWorkProvider unitOfWorkProvider, IRestFileProcessor fileProcessor, ILogger logger, INotificationService notificationService)
+            : base(unitOfWorkProvider, notificationService, fileProcessor, logger)
+        {
+            _restTaskService = restTaskService ?? throw new ArgumentNullException(nameof(restTaskService));
+            _fileProcessor = fileProcessor;
+        }
+
         public override void Update(Task task, Job job)
         {
-            if (task.SyncAction == SyncAction.None)
+            if (task.SyncAction == (int)SyncAction.None)
             {
                 return;
             }
 
             // Any action other than Create or Modify is logged and thrown here, so nothing reaches
             // the service for it.
-            if (task.SyncAction != SyncAction.Create && task.SyncAction != SyncAction.Modify)
+            if (task.SyncAction != (int)SyncAction.Create && task.SyncAction != (int)SyncAction.Update)
             {
                 Logger.Error("Action not supported by the rest upload processor. TaskId: {TaskId}, Action: {Action}", task.Id, task.SyncAction);
                 throw new InvalidOperationException("Rest service only supports creating and updating tasks.");
@@ -44,7 +52,7 @@ namespace TalraLio.Client.API.Replication
 
             // For a modified task, files are processed before the update so the server already
             // holds them when the task is committed.
-            if (task.SyncAction == SyncAction.Modify)
+            if (task.SyncAction == (int)SyncAction.Update)
             {
                 ProcessFiles(task, job);
             }
@@ -55,7 +63,7 @@ namespace TalraLio.Client.API.Replication
             {
                 job.Status = JobStatus.Committing;
 
-                if (task.SyncAction == SyncAction.Create)
+                if (task.SyncAction == (int)SyncAction.Create)
                 {
                     var taskCreationParams = 
                     new TaskCreationParams

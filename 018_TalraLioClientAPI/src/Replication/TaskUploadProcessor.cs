@@ -14,6 +14,7 @@ using TalraLio.Client.API.Services.Providers;
 using TalraLio.Client.API.Wrappers;
 using TalraLio.Core;
 using TalraLio.Services.Common.Interfaces;
+using TalraLio.Client.API.Mapping;
 
 namespace TalraLio.Client.API.Replication
 {

@@ -12,6 +12,7 @@ using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Logging;
 using TalraLio.Services.Common.Model;
 using TalraLio.Services.Common.Model.v2;
+using TalraLio.Client.API.Mapping;
 using Task = TalraLio.Client.API.Data.Model.Task;
 
 namespace TalraLio.Client.API.Replication
@@ -46,7 +47,7 @@ namespace TalraLio.Client.API.Replication
 
             var serviceTask = ConvertToServiceTask(task);
 
-            var sessionId = CreateSession(serviceTask, task.SyncAction, task.SplitTaskId);
+            var sessionId = CreateSession(serviceTask, (SyncAction)task.SyncAction, task.SplitTaskId);
 
             // A null session means the action had no case (for example None) and is treated as
             // nothing to do, so there is no commit and no clean-up.
@@ -134,7 +135,7 @@ namespace TalraLio.Client.API.Replication
 
                         return hubServiceClient.CreateSplit(splitTaskId.Value, task);
 
-                    case SyncAction.Modify:
+                    case SyncAction.Update:
                         return hubServiceClient.Update(task);
                 }
             }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using TalraLio.Client.API.Data.Model;
-using TalraLio.Client.API.DataAccess;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 
 namespace TalraLio.Client.API.Services

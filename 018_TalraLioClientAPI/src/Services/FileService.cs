@@ -4,12 +4,12 @@ using System;
 using System.Threading.Tasks;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Services.Workers;
-using TalraLio.Client.API.Services.Workers.Clients;
 using TalraLio.Core;
 using System.IO;
 using System.Threading;
 using TalraLio.Client.API.Comms.Session;
 using TalraLio.Client.API.Model;
+using SiteData = TalraLio.Client.API.Model.SiteData;
 
 namespace TalraLio.Client.API.Services
 {

@@ -1,5 +1,4 @@
 using TalraLio.Client.API.Comms.Session;
-using TalraLio.Client.API.Exceptions;
 using TalraLio.Client.API.Extensions;
 using TalraLio.Client.API.Logging;
 using TalraLio.Client.API.Model;
@@ -7,6 +6,7 @@ using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.Client.Logging;
 using System;
+using ILogger = TalraLio.Client.API.Logging.ILogger;
 
 namespace TalraLio.Client.API.Services
 {

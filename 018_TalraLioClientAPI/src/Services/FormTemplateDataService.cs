@@ -12,6 +12,7 @@ using TalraLio.Client.API.Services.Models;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.Rest.Client.Tasks.Queries;
 using TalraLio.Services.Factory;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Client.API.Services
 {

@@ -8,6 +8,7 @@ using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.Core;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Client.API.Services
 {

@@ -6,13 +6,15 @@ using TalraLio.Client.API.Logging;
 using TalraLio.Client.API.Services.Providers;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.Services.Common.Model;
-using TalraLio.Services.Common.Model.Report;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Interfaces;
 using ReportGraph = TalraLio.Client.API.Model.ReportGraph;
+using GraphItem = TalraLio.Client.API.Model.GraphItem;
+using GraphView = TalraLio.Client.API.Model.GraphView;
+using SettingsGraphItem = TalraLio.Client.API.Model.SettingsGraphItem;
 
 #endregion
 

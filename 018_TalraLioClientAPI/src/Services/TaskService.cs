@@ -22,9 +22,10 @@ using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.NetCommon;
 using TalraLio.Services.Common.Model;
 using TalraLio.Services.Common.Model.Search;
-using Microsoft.Practices.ObjectBuilder2;
+using TalraLio.Client.API.Extensions;
 using TalraLio.Client.API.Model.Profiling;
 using Task = TalraLio.Client.API.Model.Task;
+using WorkType = TalraLio.Client.API.Model.Profiling.WorkType;
 
 namespace TalraLio.Client.API.Services
 {

@@ -9,7 +9,6 @@ using TalraLio.Client.API.Replication.JobHandling;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Core;
 using TalraLio.NetCommon;
-using AttachmentHelper = TalraLio.Client.API.Helpers.AttachmentHelper;
 
 namespace TalraLio.Client.API.Services
 {
@@ -81,9 +80,9 @@ namespace TalraLio.Client.API.Services
                     // An update that carries a non-main file linked to a main files or forms
                     // entry, and is not a delete, goes in at batch priority; all other updates run
                     // immediately.
-                    bool hasPatchFile = task.Files.Any(x => x.Type != TalraLioFolderType.FilesMain &&
-                                                             (x.AuxiliaryFile?.Type == TalraLioFolderType.FilesMain ||
-                                                              x.AuxiliaryFile?.Type == TalraLioFolderType.FormsMain) &&
+                    bool hasPatchFile = task.Files.Any(x => x.Type != (int)TalraLioFolderType.FilesMain &&
+                                                             (x.AuxiliaryFile?.Type == (int)TalraLioFolderType.FilesMain ||
+                                                              x.AuxiliaryFile?.Type == (int)TalraLioFolderType.FormsMain) &&
                                                              x.Action != TalraLioFileAction.DeleteFile);
                     UpdateTaskJob taskJob = new UpdateTaskJob
                     {
@@ -117,9 +116,9 @@ namespace TalraLio.Client.API.Services
                     // once for the whole set.
                     foreach (Task task in tasks)
                     {
-                        bool hasPatchFile = task.Files.Any(x => x.Type != TalraLioFolderType.FilesMain &&
-                                                                 (x.AuxiliaryFile?.Type == TalraLioFolderType.FilesMain ||
-                                                                  x.AuxiliaryFile?.Type == TalraLioFolderType.FormsMain) &&
+                        bool hasPatchFile = task.Files.Any(x => x.Type != (int)TalraLioFolderType.FilesMain &&
+                                                                 (x.AuxiliaryFile?.Type == (int)TalraLioFolderType.FilesMain ||
+                                                                  x.AuxiliaryFile?.Type == (int)TalraLioFolderType.FormsMain) &&
                                                                  x.Action != TalraLioFileAction.DeleteFile);
                         UpdateTaskJob taskJob = new UpdateTaskJob
                         {

@@ -11,7 +11,6 @@ using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.Core;
 using TalraLio.NetCommon;
-using TalraLio.NetCommon.Rest;
 using WorkerUserRight = TalraLio.Client.API.Data.Model.UserRight;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services;

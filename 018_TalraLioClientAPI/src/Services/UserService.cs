@@ -11,10 +11,11 @@ using WorkerUser = TalraLio.Client.API.Data.Model.User;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using TalraLio.NetCommon;
-using TalraLio.NetCommon.Rest;
 using TalraLio.Client.API.Comms.Session;
 using TalraLio.Client.API.Model;
 using TalraLio.Rest.Client.Org.Queries;
+using Task = System.Threading.Tasks.Task;
+using States = TalraLio.Client.API.Comms.Session.States;
 
 namespace TalraLio.Client.API.Services
 {

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using TalraLio.Client.API.Comms.Session;
 using TalraLio.Client.API.Services.Models;
+using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.Core;
 using ILogger = TalraLio.Client.API.Logging.ILogger;

@@ -11,6 +11,8 @@ using TalraLio.Client.API.Extensions;
 using TalraLio.NetCommon;
 
 using TalraLio.Client.API.Model;
+using Task = System.Threading.Tasks.Task;
+using States = TalraLio.Client.API.Comms.Session.States;
 
 namespace TalraLio.Client.API.Services
 {

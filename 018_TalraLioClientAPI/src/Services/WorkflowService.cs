@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using TalraLio.Client.API.Logging;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Services.Workers.Interfaces;
-using TalraLio.NetCommon.Rest;
 using TalraLio.Rest.Client.Tasks.Queries;
 using TalraLio.Client.API.Model;
 

@@ -11,7 +11,7 @@ namespace TalraLio.Client.API.Synchronisation
     [Serializable, XmlRoot(ElementName = "productColumn", Namespace = "", IsNullable = false)]
     public class Column : IModelWrapper
     {
-        private readonly Data.Model.Column _model;
+        private Data.Model.Column _model;
 
         public Column()
         {
@@ -142,6 +142,12 @@ namespace TalraLio.Client.API.Synchronisation
         /// Hands out the wrapped instance itself, so later changes made through the wrapper still
         /// show up in it.
         /// </summary>
+        /// <summary>Wraps an existing model (the one built from a sync response).</summary>
+        public static implicit operator Column(Data.Model.Column model)
+        {
+            return new Column { _model = model };
+        }
+
         public static implicit operator Data.Model.Column(Column column)
         {
             return (Data.Model.Column)column.Model;

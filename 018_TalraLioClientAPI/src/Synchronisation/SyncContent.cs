@@ -227,7 +227,7 @@ namespace TalraLio.Client.API.Synchronisation
 		{
 			if (folderObjectResponse == null) throw new ArgumentNullException(nameof(folderObjectResponse));
 
-			return new FolderObject() { FolderId = folderObjectResponse.OutputFolder, ObjectId = folderObjectResponse.ObjectGuid, Deleted = folderObjectResponse.Deleted };
+			return new FolderObject() { SourceId = folderObjectResponse.OutputFolder, ObjectId = folderObjectResponse.ObjectGuid, Deleted = folderObjectResponse.Deleted ? -1 : 0 };
 		}
 
 		internal static LanguageText CreateFrom(LanguagesTextResponse languagesTextResponse)
@@ -239,7 +239,7 @@ namespace TalraLio.Client.API.Synchronisation
 				Id = languagesTextResponse.Guid,
 				Locale = languagesTextResponse.Locale,
 				Text = languagesTextResponse.Text,
-				Deleted = languagesTextResponse.Deleted
+				Deleted = languagesTextResponse.Deleted ? -1 : 0
 			};
 		}
 

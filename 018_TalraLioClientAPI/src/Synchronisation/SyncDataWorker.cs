@@ -7,6 +7,7 @@ using TalraLio.Client.API.Data;
 using TalraLio.Client.API.Data.Events;
 using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Logging;
+using SyncHeader = TalraLio.Client.API.Data.Model.SyncHeader;
 
 namespace TalraLio.Client.API.Synchronisation
 {

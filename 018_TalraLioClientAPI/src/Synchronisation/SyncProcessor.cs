@@ -36,7 +36,7 @@ namespace TalraLio.Client.API.Synchronisation
         private readonly IOrderedMessageBuffer _messageBuffer;
         private readonly Func<ClientSettings> _getClientSettings;
         private readonly IDateTimeWrapper _dateTimeWrapper;
-        private Task _task;
+        private System.Threading.Tasks.Task _task;
         private CancellationTokenSource _tokenSource;
         private bool _reSyncCompleted;
 

@@ -6,7 +6,7 @@ namespace TalraLio.Client.API.Synchronisation
     using TalraLio.Client.API.Data.Model;
     using TalraLio.Client.API.Synchronisation.Helpers;
     using TalraLio.NetCommon;
-    using Microsoft.Practices.ObjectBuilder2;
+    using TalraLio.Client.API.Extensions;
 
     /// <summary>
     /// Reads a server task element into a Data.Model.Task by hand, mapping each XML attribute to a

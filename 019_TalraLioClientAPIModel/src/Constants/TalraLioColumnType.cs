@@ -13,6 +13,9 @@ namespace TalraLio.Client.API.Model.Constants
         Numeric,
         LocalFilename,
         TextId,
-        DateType
+        DateType,
+
+        // Appended for 041 (column and cell template selectors, column view models).
+        Icon, DisplayName, Checkbox, Environment, Machine, Speaker, DateLastSaved, DateCreated, FieldName, Bool, TextTypeAheadDynamic, Date, Chronometer
     }
 }

@@ -91,7 +91,19 @@ namespace TalraLio.Core
 		EditorInkFile = 9,
 		Image = 10,
 		DatHealthPatientIdentifierRetained = 11,
-		DatHealthPatientIdentifierDeleted = 12
+		DatHealthPatientIdentifierDeleted = 12,
+
+		// 066 transcription provider: an unfinished transcription and the karaoke audio timing file.
+		IncompleteTranscription = 13,
+		KaraokeAudioFileInfo = 14
+	}
+
+	// AuxiliaryFile.AuxSubType (a byte; 0 when the server sends no sub type): 066 stores a
+	// transcription as a rich-edit document.
+	public enum AuxiliaryFileSubType : byte
+	{
+		None = 0,
+		RichEditDocument = 1
 	}
 
 	public enum AdditionalFeature

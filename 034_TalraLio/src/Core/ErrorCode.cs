@@ -654,5 +654,8 @@ namespace TalraLio.Core
 
         // 018 TaskService: a task cannot be deleted while a local update of it is still queued.
         TaskHasPendingUpdate = 10233,
+
+        // 017 WavExporter: the password given to export a protected dictation was wrong.
+        WAV_EXPORT_INCORRECT_PASSWORD = 10234,
     }
 }

@@ -17,6 +17,8 @@ namespace TalraLio.NetCommon
         // EscalatesAtDateTime escalates at the date set.
         DueBy = PromptedDate,
         Escalate = PromptedDate,
-        EscalatesAtDateTime = SetDate
+        EscalatesAtDateTime = SetDate,
+        // 017 recorder top bar: the due-by priority whose date and time the user picks.
+        DueByTime = PromptedDate
     }
 }

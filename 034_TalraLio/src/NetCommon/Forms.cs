@@ -244,7 +244,8 @@ namespace TalraLio.NetCommon
             TextBoxProfile,
             TextMedical,
             TextMulti,
-            TextSingle
+            TextSingle,
+            Label2D
 		}
 	}
 }

@@ -30,6 +30,31 @@ namespace TalraLio.NetCommon
 		Quickpick = 8,
 		Transcription = 9,
 		TRANSTASK = Transcription,
+		// 043: the telemetry and task-opened event names (QUERY is the default of a queried task; a task
+		// with no task reports Normal) and the draft task type that needs no dictation file.
+		Query = 10,
+		Marker = 11,
+		Normal = 12,
+		Draft = 13,
+		// 029: the telemetry of a task split (HubTelemetryHelper reports split tasks apart from other types).
+		SplitTask = 14,
+		// 017 recorder: a voice (dictation) task, and the work-type picker's new task.
+		Voice = Dictation,
+		DictationTask = Dictation,
+		WorkType = 15,
+		// 017 AudioControlsViewModel: a speech-recognition (correction) task's selected comment.
+		SR = 16,
+		// 066 task window: the now (action) and group tasks under their client names, a new dictation
+		// task started from audio or from typed text, and the form template user picker's task type.
+		NowTask = Now,
+		GroupTask = Group,
+		DictationAudioTask = Dictation,
+		DictationTextTask = 17,
+		FormTemplates = 18,
+		// 041 task notifications: the icons of voice, action and stencil (form template) tasks.
+		VoiceTask = Dictation,
+		ActionTask = Now,
+		StencilTask = 19,
 	}
 
 	/// <summary/>
@@ -85,6 +110,9 @@ namespace TalraLio.NetCommon
 		UserAdministrator = 512,
 		Manager = 1024,
 		GeneralOffice = 2048,
+
+		/// <summary>Appended for 041 (alerts are offered to supervisors).</summary>
+		Supervisor = 4096,
 	}
 
 	/// <summary/>
@@ -138,6 +166,13 @@ namespace TalraLio.NetCommon
 
 		/// <summary/>
 		ExternalUser = 64,
+
+		/// <summary>Appended for 041 (user Type flags it tests).</summary>
+		Alerter = 128,
+
+		WorkerCreator = 256,
+
+		ServiceUser = Service,
 	}
 
 	/// <summary/>

@@ -693,5 +693,19 @@ namespace TalraLio.NetCommon
             Pending = 1,
             Error = 2
         }
+
+        // Task.TaskType (int) of the task window's tasks (066 PutTaskHandler): voice = dictation,
+        // action = now task.
+        public static class TaskType
+        {
+            public const int Voice = (int)TalraLio.NetCommon.TaskType.Dictation;
+            public const int Action = (int)TalraLio.NetCommon.TaskType.Now;
+        }
+
+        // TaskFile.Action codes (066 PutTaskHandler marks an edited transcript for upload).
+        public static class TaskFileAction
+        {
+            public const int Update = TaskOperation.Updated;
+        }
     }
 }

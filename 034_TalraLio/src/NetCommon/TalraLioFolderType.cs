@@ -91,6 +91,8 @@ namespace TalraLio.NetCommon
         Transcription = 153,
         UserFolder = 154,
         Wastebasket = 155,
-        WorkGroup = 156
+        WorkGroup = 156,
+        BackupOutbox = 157,
+        Recordings = 158
     }
 }

@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Data;
 using TalraLio.Client.API.Common.Wrappers;
 using TalraLio.Client.Common.Infrastructure.Helpers;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace TalraLio.Client.Common.Infrastructure.Converters
 {

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity.Injection;
 using System;
 
 namespace TalraLio.Client.Common.Infrastructure.Factories

@@ -6,7 +6,7 @@ using TalraLio.NetCommon;
 using System;
 using System.Threading.Tasks;
 using TalraLio.Client.API.Model;
-using TalraLio.NetCommon.PelriRo;
+using static TalraLio.NetCommon.PelriRo;
 using User = TalraLio.Client.API.Model.User;
 
 namespace TalraLio.Client.Common.Infrastructure.Helpers

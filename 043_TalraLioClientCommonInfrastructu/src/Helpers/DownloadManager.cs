@@ -8,6 +8,8 @@ using TalraLio.Client.API.Common.Wrappers;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Core;
+using Task = System.Threading.Tasks.Task;
+using SiteData = TalraLio.Client.API.Model.SiteData;
 
 namespace TalraLio.Client.Common.Infrastructure.Helpers
 {

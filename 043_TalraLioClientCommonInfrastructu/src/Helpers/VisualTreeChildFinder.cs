@@ -11,7 +11,7 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
         /// Depth-first search for the first descendant of type T. Given a name, only a
         /// FrameworkElement with that name matches. Returns null if nothing matches.
         /// </summary>
-        public static T FindChildControlByName<T>(DependencyObject parent, string childName) where T : DependencyObject
+        public static T FindChildControlByName<T>(this DependencyObject parent, string childName) where T : DependencyObject
         {
             // Confirm parent is valid. 
             if (parent == null)

@@ -14,7 +14,7 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
         /// <typeparam name="T">Type of visual to search for.</typeparam>
         /// <param name="childObject">Visual object on which parent need to find it.</param>
         /// <returns>Found visual parent.</returns>
-        public static T GetVisualParent<T>(object childObject) where T : Visual
+        public static T GetVisualParent<T>(this object childObject) where T : Visual
         {
             // A non-DependencyObject argument becomes null here, so the method then returns null
             // rather than throwing.

@@ -16,6 +16,18 @@ namespace TalraLio.Client.Common.Infrastructure.Interfaces
 
         Offline = 4,
 
-        Task = 5
+        Task = 5,
+
+        Error = 6,
+
+        Info = 7,
+
+        Warning = 8,
+
+        ConnectionOn = 9,
+
+        ConnectionOff = 10,
+
+        Complete = 11
     }
 }

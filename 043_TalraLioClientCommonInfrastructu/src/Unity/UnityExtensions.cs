@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity; using Unity.Lifetime; using Unity.Injection;
 using System;
 using TalraLio.Client.Common.Infrastructure.Factories;
 
@@ -68,34 +68,34 @@ namespace TalraLio.Client.Common.Infrastructure.Unity
         /// <summary>
         /// The factory builds the member that supplies a TViewModel as the view's DataContext.
         /// </summary>
-        public static void RegisterView<TInterface, TView, TViewModel>(this IUnityContainer unityContainer, LifetimeManager lifetimeManager, IInjectionMemberFactory injectionMemberFactory) where TView : class, TInterface
+        public static IUnityContainer RegisterView<TInterface, TView, TViewModel>(this IUnityContainer unityContainer, LifetimeManager lifetimeManager, IInjectionMemberFactory injectionMemberFactory) where TView : class, TInterface
         {
             var injectionMember = injectionMemberFactory.CreateForDataContext(typeof(TViewModel));
-            unityContainer.RegisterType<TInterface, TView>(lifetimeManager, injectionMember);
+            return unityContainer.RegisterType<TInterface, TView>((ITypeLifetimeManager)lifetimeManager, injectionMember);
         }
 
-        public static void RegisterView<TInterface, TView, TViewModel>(this IUnityContainer unityContainer, LifetimeManager lifetimeManager) where TView : class, TInterface
+        public static IUnityContainer RegisterView<TInterface, TView, TViewModel>(this IUnityContainer unityContainer, LifetimeManager lifetimeManager) where TView : class, TInterface
         {
             // Unity sets DataContext after construction with a TViewModel resolved from the
             // container. The view model's own registration decides whether views share an
             // instance.
             InjectionProperty injectionMember = new InjectionProperty("DataContext", new ResolvedParameter(typeof(TViewModel)));
-            unityContainer.RegisterType<TInterface, TView>(lifetimeManager, injectionMember);
+            return unityContainer.RegisterType<TInterface, TView>((ITypeLifetimeManager)lifetimeManager, injectionMember);
         }
 
-        public static void RegisterView<TInterface, TView, TViewModel>(this IUnityContainer unityContainer, IInjectionMemberFactory injectionMemberFactory) where TView : class, TInterface
+        public static IUnityContainer RegisterView<TInterface, TView, TViewModel>(this IUnityContainer unityContainer, IInjectionMemberFactory injectionMemberFactory) where TView : class, TInterface
         {
             var injectionMember = injectionMemberFactory.CreateForDataContext(typeof(TViewModel));
             // Registered under TView's full type name, so an unnamed resolve of TInterface does
             // not find it. This lets several views share one interface. No lifetime manager is
             // given, so it is transient.
-            unityContainer.RegisterType<TInterface, TView>(typeof(TView).FullName, injectionMember);
+            return unityContainer.RegisterType<TInterface, TView>(typeof(TView).FullName, injectionMember);
         }
 
-        public static void RegisterView<TInterface, TView, TViewModel>(this IUnityContainer unityContainer, string name, LifetimeManager lifetimeManager) where TView : class, TInterface
+        public static IUnityContainer RegisterView<TInterface, TView, TViewModel>(this IUnityContainer unityContainer, string name, LifetimeManager lifetimeManager) where TView : class, TInterface
         {
             InjectionProperty injectionMember = new InjectionProperty("DataContext", new ResolvedParameter(typeof(TViewModel)));
-            unityContainer.RegisterType<TInterface, TView>(name, lifetimeManager, injectionMember);
+            return unityContainer.RegisterType<TInterface, TView>(name, (ITypeLifetimeManager)lifetimeManager, injectionMember);
         }
     }
 }

@@ -21,6 +21,20 @@ namespace TalraLio.Devices.Configuration.Enum
         /// <summary>
         /// Union of every single change flag; test with a bitwise AND rather than equality.
         /// </summary>
-        Any = RecordingVolumeChanged | PlaybackVolumeChanged | WindingSpeedChanged | PlaybackSpeedChanged | DeviceChanged | ToneChanged
+        Any = RecordingVolumeChanged | PlaybackVolumeChanged | WindingSpeedChanged | PlaybackSpeedChanged | DeviceChanged | ToneChanged,
+        // Names the audio client (037 RecordingBase, AudioSettingsViewModelBase; 017 AudioPreferencesViewModel) reads.
+        INTERACTIVE_RECORD_VOLUME_CHANGED = RecordingVolumeChanged,
+        INTERACTIVE_PLAY_VOLUME_CHANGED = PlaybackVolumeChanged,
+        INTERACTIVE_WIND_SPEED_CHANGED = WindingSpeedChanged,
+        INTERACTIVE_PLAY_SPEED_CHANGED = PlaybackSpeedChanged,
+        RecordingVolume = RecordingVolumeChanged,
+        PlaybackVolume = PlaybackVolumeChanged,
+        WindingSpeed = WindingSpeedChanged,
+        PlaybackSpeed = PlaybackSpeedChanged,
+        Tone = ToneChanged,
+        ControlDevice = DeviceChanged,
+        SettingDSS = 0x0010,
+        SettingABS = 0x0020,
+        SettingSpeechThresholds = 0x0040
     }
 }

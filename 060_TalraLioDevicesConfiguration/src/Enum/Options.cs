@@ -21,7 +21,13 @@ namespace TalraLio.Devices.Configuration.Enum
         ShowNoisereduction = 0x00000040,
         AudioCalibration = 0x00000080,
         HideMainVolume = 0x00000100,
-        ReloadDevice = 0x00000200
+        ReloadDevice = 0x00000200,
+        // 017 AudioPreferencesViewModel names the option of each audio setting.
+        RecordingVolume = ShowRecordingVol,
+        PlaybackVolume = ShowPlaybackVol,
+        PlaybackSpeed = ShowPlaybackSpeed,
+        WindingSpeed = ShowWindingSpeed,
+        Tone = ShowTone
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace TalraLio.Devices.Detection.Interfaces
@@ -31,10 +32,36 @@ namespace TalraLio.Devices.Detection.Interfaces
     /// <summary>A TalraLio control or sync device (members: as the client's DeviceManager reads them).</summary>
     public interface IDevice
     {
+        Capabilities Capabilities { get; }
+
+        string VendorId { get; }
+
+        string ProductId { get; }
+
+        string DisplayName { get; }
+
+        string AudioDisplayName { get; }
+
+        Guid ControlDriver { get; }
+
+        Guid SyncDriver { get; }
+
+        string ControlDeviceSpecificInfo { get; }
+
+        bool IsDefaultDevice { get; }
+
+        bool Connected { get; }
     }
 
     /// <summary>An audio endpoint (members: as the client's DeviceManager reads them).</summary>
     public interface IAudioDevice
     {
+        string Id { get; }
+
+        AudioDeviceType Type { get; }
+
+        string FriendlyName { get; }
+
+        string DeviceName { get; }
     }
 }

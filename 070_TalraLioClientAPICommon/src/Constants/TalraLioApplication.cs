@@ -12,6 +12,8 @@ namespace TalraLio.Client.API.Common.Constants
         NowDesigner = 4,
         SystemAdministration = 5,
         // 018 TaskWorker: the translation application keeps created tasks out of the local folder.
-        Translation = 6
+        Translation = 6,
+        // 043 FileValidator: notifications raised in the recorder take the recorder's title.
+        Recorder = 7
     }
 }

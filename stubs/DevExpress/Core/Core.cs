@@ -181,6 +181,15 @@ namespace DevExpress.Xpf.Core.Native
             (value is Visibility v && v == Visibility.Visible) != Invert;
     }
 
+    public static class RectExtensions
+    {
+        /// <summary>The horizontal middle of the rectangle.</summary>
+        public static double CenterX(this Rect rect) => rect.Left + rect.Width / 2;
+
+        /// <summary>The vertical middle of the rectangle.</summary>
+        public static double CenterY(this Rect rect) => rect.Top + rect.Height / 2;
+    }
+
     public static class CollectionExtensions
     {
         public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items) { foreach (var item in items) collection.Add(item); }

@@ -88,7 +88,7 @@ namespace DevExpress.XtraRichEdit
         {
             switch (Path.GetExtension(fileName)?.ToLowerInvariant())
             {
-                case ".docx": return DocumentFormat.OpenXml;
+                case ".docx": case ".dotx": case ".docm": case ".dotm": return DocumentFormat.OpenXml;
                 case ".rtf": case ".doc": return DocumentFormat.Rtf;
                 case ".htm": case ".html": return DocumentFormat.Html;
                 default: return DocumentFormat.PlainText;

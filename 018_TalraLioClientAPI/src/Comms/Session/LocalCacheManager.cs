@@ -10,6 +10,7 @@ using TalraLio.Rest.Client.Org.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UserRole = TalraLio.NetCommon.UserRole;
 
 namespace TalraLio.Client.API.Comms.Session
 {

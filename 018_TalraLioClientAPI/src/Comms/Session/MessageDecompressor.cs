@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
+using TalraLio.Client.API.Comms.Session.Helper;
 
 namespace TalraLio.Client.API.Comms.Session
 {

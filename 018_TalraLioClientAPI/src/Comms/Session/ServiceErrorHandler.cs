@@ -11,7 +11,6 @@ namespace TalraLio.Client.API.Comms.Session
     using TalraLio.Client.API.Wrappers;
     using TalraLio.Core;
     using TalraLio.Services.Factory;
-    using TalraLio.Services.Factory.Model;
 
     /// <summary>
     /// Maps service exceptions to session actions: disconnect, or ask again for credentials when

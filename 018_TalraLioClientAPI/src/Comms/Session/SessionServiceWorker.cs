@@ -6,20 +6,14 @@ namespace TalraLio.Client.API.Comms.Session
     using System.Linq;
     using System.Threading.Tasks;
     using TalraLio.Api.Sync.Contracts;
-    using TalraLio.Api.Sync.Contracts.Faults;
     using TalraLio.Client.API.Comms.Session.Helper;
     using TalraLio.Client.API.Common.Constants;
     using TalraLio.Client.API.Common.Logging;
-    using TalraLio.Client.API.Common.Session;
     using TalraLio.Client.API.Data.Constants;
-    using TalraLio.Client.API.Data.Interfaces;
     using TalraLio.Client.API.Data.Model;
-    using TalraLio.Client.API.Data.Types;
     using TalraLio.Client.API.Extensions;
     using TalraLio.Client.API.Logging;
     using TalraLio.Client.API.Mapping;
-    using TalraLio.Client.API.Mapping.Interfaces;
-    using TalraLio.Client.API.Mapping.Model;
     using TalraLio.Client.API.Properties;
     using TalraLio.Client.API.Telemetry;
     using TalraLio.Core;
@@ -32,6 +26,8 @@ namespace TalraLio.Client.API.Comms.Session
     using TalraLio.Services.Common.Model.Headers;
     using Client.API.Model;
     using TalraLio.Client.Common.Configuration;
+    using Task = System.Threading.Tasks.Task;
+    using SiteData = TalraLio.Client.API.Data.Model.SiteData;
 
     /// <summary>
     /// Service layer for TalraLio application.
@@ -367,7 +363,7 @@ namespace TalraLio.Client.API.Comms.Session
                 Application = _clientApplication.Application,
                 ApplicationVersion = _clientApplication.Version,
                 ComputerName = "Not captured",
-                BrokerAddress = siteData.SiteMode != TalraLio.Client.API.Data.Constants.SiteMode.OnPremise ? new Uri(_configEditor.GetAppSetting("ApiGatewayBaseAddress")).Host : string.Empty,
+                BrokerAddress = siteData.SiteMode != (int)TalraLio.Rest.Client.Org.Models.SiteMode.OnPremise ? new Uri(_configEditor.GetAppSetting("ApiGatewayBaseAddress")).Host : string.Empty,
                 IsOffline = true
             });
         }

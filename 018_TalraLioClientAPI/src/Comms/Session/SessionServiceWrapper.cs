@@ -16,6 +16,7 @@ using TalraLio.Client.API.Wrappers;
 using TalraLio.Core;
 using TalraLio.Core.Authentication;
 using TalraLio.Core.Credentials;
+using ICredentials = TalraLio.Core.Credentials.ICredentials;
 
 namespace TalraLio.Client.API.Comms.Session
 {

@@ -14,6 +14,7 @@ using System;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Client.API.Comms.Session
 {

@@ -8,7 +8,6 @@ namespace TalraLio.Client.API.Comms.Session
     using TalraLio.Client.API.Common.Logging;
     using TalraLio.Client.API.Data.Model;
     using TalraLio.Client.API.Logging;
-    using TalraLio.Client.API.Mapping.Model;
     using TalraLio.Core.Authentication;
     using TalraLio.Core.Credentials;
 

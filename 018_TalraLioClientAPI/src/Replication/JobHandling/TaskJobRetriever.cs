@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using TalraLio.Client.API.Common.Extensions;
 using TalraLio.Client.API.Data.Entity;
 using TalraLio.Client.API.Data.Repositories;
 using TaskModel = TalraLio.Client.API.Data.Model.Task;

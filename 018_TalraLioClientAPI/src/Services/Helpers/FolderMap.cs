@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TalraLio.Client.API.Model;
 using TalraLio.NetCommon;
-using Microsoft.Practices.ObjectBuilder2;
+using TalraLio.Client.API.Extensions;
 
 namespace TalraLio.Client.API.Services.Helpers
 {

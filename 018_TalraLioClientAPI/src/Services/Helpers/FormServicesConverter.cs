@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Serialization;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using TalraLio.Services.Common;
 
 namespace TalraLio.Client.API.Services.Helpers

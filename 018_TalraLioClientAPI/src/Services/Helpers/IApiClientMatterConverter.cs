@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using AutoMapper;
 using TalraLio.Client.API.Model;
 using TalraLio.Rest.Client.Tasks.Models.Profile;
-using TalraLio.Services.Common.Constants;
 using TalraLio.Services.Common.Model;
-using TalraLio.Core.Extensions;
 
 namespace TalraLio.Client.API.Services.Helpers
 {

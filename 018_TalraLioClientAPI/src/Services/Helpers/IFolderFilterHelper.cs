@@ -2,11 +2,7 @@ using System;
 using System.Linq.Expressions;
 using TalraLio.Client.API.Constants;
 using TalraLio.Client.API.Data.Model;
-using TalraLio.Client.API.Services.Repositories;
-using TalraLio.Core.Extensions;
 using TalraLio.NetCommon;
-using TalraLio.NetCommon.Constants;
-using ExpressionExtensions = TalraLio.Client.API.Data.Repositories.ExpressionExtensions;
 
 namespace TalraLio.Client.API.Services.Helpers
 {

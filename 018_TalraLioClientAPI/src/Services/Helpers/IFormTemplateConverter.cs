@@ -1,11 +1,9 @@
 using AutoMapper;
 using TalraLio.Client.API.Model;
 using TalraLio.Rest.Client.Tasks.Models.FormTemplate;
-using TalraLio.NetCommon.Constants;
 using TalraLio.Services.Common.Model;
 using DataModel = TalraLio.Client.API.Data.Model;
 using ServiceModel = TalraLio.Services.Common.Model;
-using DataSource = TalraLio.Client.API.Data.Model.DataSource;
 
 namespace TalraLio.Client.API.Services.Helpers
 {

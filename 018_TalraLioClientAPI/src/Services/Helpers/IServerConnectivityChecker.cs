@@ -1,4 +1,3 @@
-using TalraLio.Client.API.Services.Exceptions;
 
 namespace TalraLio.Client.API.Services.Helpers
 {

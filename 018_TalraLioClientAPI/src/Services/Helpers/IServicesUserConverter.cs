@@ -1,5 +1,4 @@
 using TalraLio.Client.API.Data.Model;
-using TalraLio.Client.API.Data.Repositories.Snapshots;
 using ServicesModel = TalraLio.Services.Common.Model;
 
 namespace TalraLio.Client.API.Services.Helpers

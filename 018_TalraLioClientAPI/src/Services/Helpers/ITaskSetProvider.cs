@@ -3,7 +3,7 @@ using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Data.Repositories;
 using TalraLio.Client.API.Model;
 using Priority = TalraLio.Client.API.Model.Priority;
-using TalraLio.Core.Extensions;
+using UserSetting = TalraLio.Client.API.Data.Model.UserSetting;
 
 
 namespace TalraLio.Client.API.Services.Helpers

@@ -1,7 +1,6 @@
 using System;
 using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Data.Repositories;
-using TalraLio.Client.API.Services.Exceptions;
 using DataModel = TalraLio.Client.API.Data.Model;
 
 namespace TalraLio.Client.API.Services.Helpers

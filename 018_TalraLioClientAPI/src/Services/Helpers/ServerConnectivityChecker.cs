@@ -1,6 +1,5 @@
 using System;
 using TalraLio.Client.API.Comms.Session.States;
-using TalraLio.Client.API.Exceptions;
 using TalraLio.Core;
 
 namespace TalraLio.Client.API.Services.Helpers

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using TalraLio.Client.API.Model;
 using TalraLio.Core;
 using TalraLio.Rest.Client.Tasks.Queries;
-using DataSource = TalraLio.Client.API.Data.Model.DataSource;
 
 namespace TalraLio.Client.API.Services.Interfaces
 {

@@ -6,6 +6,7 @@ using TalraLio.NetCommon;
 using TalraLio.Services.Common.Model;
 using TalraLio.Services.Common.Model.Search;
 using Priority = TalraLio.Client.API.Model.Priority;
+using Task = TalraLio.Client.API.Model.Task;
 
 namespace TalraLio.Client.API.Services.Interfaces
 {

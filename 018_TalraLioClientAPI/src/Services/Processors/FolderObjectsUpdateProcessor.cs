@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using TalraLio.Client.API.Data.Events;
 using TalraLio.Client.API.Services.Workers.Interfaces;
-using Model = TalraLio.Client.API.Data.Model;
 using ApiModel = TalraLio.Client.API.Model;
 
 namespace TalraLio.Client.API.Services.Processors
 {
+    using Model = TalraLio.Client.API.Data.Model;
     /// <summary>
     /// Update processor for processing model updates relating to folder objects
     /// </summary>

@@ -6,7 +6,6 @@ namespace TalraLio.Client.API.Services.Processors
 {
     using Task = Model.Task;
     using DataTask = Data.Model.Task;
-    using DataTaskAttachment = Data.Model.TaskAttachment;
 
     /// <summary>
     /// Task update processor. It extends the base add, update and remove handling with

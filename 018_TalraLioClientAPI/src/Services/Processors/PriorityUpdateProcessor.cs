@@ -1,9 +1,9 @@
 using TalraLio.Client.API.Services.Workers.Interfaces;
-using Model = TalraLio.Client.API.Data.Model;
 using ApiModel = TalraLio.Client.API.Model;
 
 namespace TalraLio.Client.API.Services.Processors
 {
+    using Model = TalraLio.Client.API.Data.Model;
     /// <summary>
     /// Update processor for processing model updates relating to priorities
     /// </summary>

@@ -7,11 +7,11 @@ using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Services.Helpers;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.NetCommon;
-using Model = TalraLio.Client.API.Data.Model;
 using ApiModel = TalraLio.Client.API.Model;
 
 namespace TalraLio.Client.API.Services.Processors
 {
+    using Model = TalraLio.Client.API.Data.Model;
     /// <summary>
     /// Update processor for processing model updates relating to tasks
     /// </summary>
@@ -145,7 +145,7 @@ namespace TalraLio.Client.API.Services.Processors
                         && newLocalFolder != null && newLocalFolder.FolderType == TalraLioFolderType.Completed)
                     {
                         // If moving to Completed, consider hte retention date before removing task from follow-up folder
-                        int numberOfCompletedDaysToShow = _userSettingsWorker.GetLocalSetting<int>(Constants.UserSettingKeys.FoldersWIPCompletedDays);
+                        int numberOfCompletedDaysToShow = _userSettingsWorker.GetLocalSetting<int>(Data.Constants.UserSettingKeys.FoldersWIPCompletedDays);
                         // A setting of zero turns off the retention check, so the task is always
                         // removed from FollowUp.
                         if (numberOfCompletedDaysToShow != 0)

@@ -9,6 +9,7 @@ namespace TalraLio.Client.API.Services.Providers
     using TalraLio.Api.Files.Client;
     using TalraLio.Api.Files.Client.Infrastructure;
     using TalraLio.Api.Files.Client.Models;
+    using TalraLio.Rest.Client.Common;
     using TalraLio.Client.API.Services.Interfaces;
 
     /// <summary>

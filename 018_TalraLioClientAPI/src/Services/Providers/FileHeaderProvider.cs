@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using System.Text;
 using TalraLio.Client.API.Common.Encryption;
 using TalraLio.Client.API.Common.Wrappers;
-using TalraLio.Client.API.Data.Models;
 using TalraLio.Client.API.Services.Helpers;
 
 namespace TalraLio.Client.API.Services.Providers
@@ -40,7 +39,7 @@ namespace TalraLio.Client.API.Services.Providers
             header.TestPhraseSalt = GenerateInitializationVector();
 
             /*-- Encrypt test phrase to create test phrase bytes */
-            var cryptoSettings = new CryptoSettings { CryptoService = CryptoService.RijndaelManaged , IVBytes = header.TestPhraseSalt, KeyBytes = keyBytes };
+            var cryptoSettings = new CryptoSettings { CryptoService = CryptoService.Rijndael , IVBytes = header.TestPhraseSalt, KeyBytes = keyBytes };
             var transform = _cryptoProvider.GetEncryptor(cryptoSettings);
             // The encrypted test phrase is what later proves a key is correct, so it must use the
             // same key and the test phrase salt as its IV.
@@ -96,7 +95,7 @@ namespace TalraLio.Client.API.Services.Providers
 
         private bool IsHeaderValid(FileHeader header, byte[] keyBytes)
         {
-            var cryptoSettings = new CryptoSettings { CryptoService = CryptoService.RijndaelManaged , IVBytes = header.TestPhraseSalt, KeyBytes = keyBytes };
+            var cryptoSettings = new CryptoSettings { CryptoService = CryptoService.Rijndael , IVBytes = header.TestPhraseSalt, KeyBytes = keyBytes };
             var transform = _cryptoProvider.GetDecryptor(cryptoSettings);
             string testPhrase = Encoding.UTF8.GetString(Transform(header.TestPhrase, transform));
 

@@ -3,7 +3,6 @@ using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Services.Providers.Interfaces;
 using TalraLio.NetCommon;
-using TalraLio.NetCommon.BusinessLogic;
 
 using System;
 

@@ -6,11 +6,12 @@ using System.Threading.Tasks;
 using TalraLio.Client.API.Common.Utility;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Logging;
+using TalraLio.Client.API.Logging.Extensions;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Core;
-using TalraLio.Diagnostics.Core;
 using TalraLio.Rest.Client.Common;
 using TalraLio.Rest.Client.Files;
+using SiteData = TalraLio.Client.API.Model.SiteData;
 
 namespace TalraLio.Client.API.Services.Workers
 {

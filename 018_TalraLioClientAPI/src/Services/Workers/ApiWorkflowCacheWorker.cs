@@ -9,6 +9,8 @@ using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Helpers;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 using User = TalraLio.Client.API.Data.Model.User;
+using Task = System.Threading.Tasks.Task;
+using Workflow = TalraLio.Client.API.Data.Model.Workflow;
 
 namespace TalraLio.Client.API.Services.Workers
 {

@@ -14,6 +14,7 @@ using System.Net;
 using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Client.API.Services.Workers
 {
@@ -101,7 +102,7 @@ namespace TalraLio.Client.API.Services.Workers
                 using var response = await ConfigService.GetAudioSettings(cancellationToken).ConfigureAwait(false);
                 if (!response.IsSuccessStatusCode)
                 {
-                    throw MapStatusToApiException(response.StatusCode);
+                    throw MapStatusToApiException(response.StatusCode.GetValueOrDefault());
                 }
 
                 return response.Content ?? throw new ApiException(ErrorCode.AudioConfigError, ErrorMessage);

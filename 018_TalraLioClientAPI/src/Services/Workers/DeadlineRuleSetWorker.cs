@@ -21,18 +21,18 @@ namespace TalraLio.Client.API.Services.Workers
         #region ctor
 
         public DeadlineRuleSetWorker(IUnitOfWorkProvider uowProvider, IHubServiceProvider hubServiceProvider, ILogger logger, IConverterProvider converterProvider) 
-            : base(uowProvider)
+            : base(uowProvider, null)
         {
             _logger = logger;
             _hubServiceProvider = hubServiceProvider;
 
             _deadlineRuleSetConverter = converterProvider.Get<DeadlineRuleSet,
                                                                 Model.Deadline.DeadlineRuleSet,
-                                                                Services.Common.Model.Deadline.DeadlineRuleSet>();
+                                                                TalraLio.Services.Common.Model.Deadline.DeadlineRuleSet>();
 
             _deadlineActionConverter = converterProvider.Get<DeadlineStateAction,
                                                                DeadlineStateAction,
-                                                               Services.Common.Model.Deadline.StateAction>();
+                                                               TalraLio.Services.Common.Model.Deadline.StateAction>();
         }
 
         #endregion
@@ -41,8 +41,8 @@ namespace TalraLio.Client.API.Services.Workers
 
         private readonly ILogger _logger;
         private readonly IHubServiceProvider _hubServiceProvider;
-        private readonly IFullModelConverter<DeadlineRuleSet, Model.Deadline.DeadlineRuleSet, Services.Common.Model.Deadline.DeadlineRuleSet> _deadlineRuleSetConverter;
-        private readonly IFullModelConverter<DeadlineStateAction, DeadlineStateAction, Services.Common.Model.Deadline.StateAction> _deadlineActionConverter;
+        private readonly IFullModelConverter<DeadlineRuleSet, Model.Deadline.DeadlineRuleSet, TalraLio.Services.Common.Model.Deadline.DeadlineRuleSet> _deadlineRuleSetConverter;
+        private readonly IFullModelConverter<DeadlineStateAction, DeadlineStateAction, TalraLio.Services.Common.Model.Deadline.StateAction> _deadlineActionConverter;
 
         #endregion
 
@@ -91,9 +91,9 @@ namespace TalraLio.Client.API.Services.Workers
         /// Brings the local default rule set in line with the service one and returns the stored
         /// result.
         /// </summary>
-        private Model.Deadline.DeadlineRuleSet UpdateAndGetDefaultRuleset(Services.Common.Model.Deadline.DeadlineRuleSet serviceRuleset)
+        private Model.Deadline.DeadlineRuleSet UpdateAndGetDefaultRuleset(TalraLio.Services.Common.Model.Deadline.DeadlineRuleSet serviceRuleset)
         {
-            var serviceStateActions = new List<Services.Common.Model.Deadline.StateAction>();
+            var serviceStateActions = new List<TalraLio.Services.Common.Model.Deadline.StateAction>();
             var actionsToDelete = new List<DeadlineStateAction>();
 
             using (var unitOfWork = UowProvider.GetUnitOfWork())

@@ -5,6 +5,8 @@ using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Logging;
 using TalraLio.Core;
+using SiteData = TalraLio.Client.API.Model.SiteData;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Client.API.Services.Workers
 {

@@ -94,7 +94,7 @@ namespace TalraLio.Client.API.Services.Workers
                     // database never keeps pointing at a file that was removed.
                     try
                     {
-                        _dictationPathHelper.DeleteFile(path);
+                        _dictationPathHelper.DeleteFile(path, false);
                     }
                     catch (Exception ex)
                     {

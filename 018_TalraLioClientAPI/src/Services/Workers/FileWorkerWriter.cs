@@ -6,6 +6,8 @@ using TalraLio.Client.API.Common.Wrappers;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Replication;
 using TalraLio.Client.API.Services.Interfaces;
+using Task = System.Threading.Tasks.Task;
+using SiteData = TalraLio.Client.API.Model.SiteData;
 
 namespace TalraLio.Client.API.Services.Workers
 {

@@ -3,8 +3,6 @@ using AutoMapper.QueryableExtensions;
 using TalraLio.Client.API.Converters;
 using TalraLio.Client.API.Data.Entity;
 using TalraLio.Client.API.Data.Repositories;
-using TalraLio.Client.API.Data.Repositories.Filter.Conditions;
-using TalraLio.Client.API.Data.Repositories.Filter.Initializers;
 using TalraLio.Client.API.Services.Helpers;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.NetCommon;

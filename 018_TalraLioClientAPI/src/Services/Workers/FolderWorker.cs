@@ -5,19 +5,16 @@ using TalraLio.Client.API.Converters;
 using TalraLio.Client.API.Data.Entity;
 using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Data.Repositories;
-using TalraLio.Client.API.Helpers;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Helpers;
 using TalraLio.Client.API.Services.Workers.Interfaces;
-using TalraLio.Client.API.Tasks.Model;
-using TalraLio.Client.API.Tasks.Model.Collection;
 using TalraLio.Core;
 using TalraLio.Services.Factory;
-using TalraLio.Utils;
 
 using Folder = TalraLio.Client.API.Model.Folder;
 using ClientTask = TalraLio.Client.API.Data.Model.Task;
 using NetCommon = TalraLio.NetCommon;
+using LanguageText = TalraLio.Client.API.Data.Model.LanguageText;
 
 namespace TalraLio.Client.API.Services.Workers
 {
@@ -271,7 +268,7 @@ namespace TalraLio.Client.API.Services.Workers
 
             // Optimistic locking is enabled here, so Save can fail if the folders were changed
             // elsewhere after they were read.
-            using (var uow = GetUnitOfWork(typeAccessValidation: true, optimisticLocking: true))
+            using (var uow = GetUnitOfWork(true, true))
             {
                 var folderRepo = uow.GetRepository<TalraLio.Client.API.Data.Model.Folder>();
 

@@ -21,6 +21,7 @@ using System.Net;
 using System.ServiceModel;
 using System.Threading.Tasks;
 using RestFormTemplate = TalraLio.Rest.Client.Tasks.Models.FormTemplate.FormTemplate;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Client.API.Services.Workers
 {

@@ -24,6 +24,8 @@ using TalraLio.Services.Common.Model;
 using Form = TalraLio.Services.Common.Model.Form;
 using FormControlProperty = TalraLio.Services.Common.Model.FormControlProperty;
 using FormDM = TalraLio.Client.API.Data.Model.Form;
+using Task = System.Threading.Tasks.Task;
+using Profiling = TalraLio.NetCommon.Forms.Profiling;
 
 namespace TalraLio.Client.API.Services.Workers
 {
@@ -234,12 +236,12 @@ namespace TalraLio.Client.API.Services.Workers
             // still adjusted.
             if (freeTextChild != null)
             {
-                freeTextChild.Type = ControlType.FreeText;
+                freeTextChild.Type = (int)ControlType.FreeText;
             }
 
             if (freeTextParent != null)
             {
-                freeTextParent.Type = ControlType.FreeText;
+                freeTextParent.Type = (int)ControlType.FreeText;
             }
         }
 
@@ -262,7 +264,7 @@ namespace TalraLio.Client.API.Services.Workers
 
             // Repeated calls on the same object would add a second display-mode property; each
             // fetch builds a new form, so it runs once per form.
-            profilingDateControl.Type = ControlType.Date;
+            profilingDateControl.Type = (int)ControlType.Date;
             var formControlProperty = new FormControlProperty {PropertyName = TalraLio.NetCommon.Forms.DisplayModeProperty, Value = "Date"};
 
             if (profilingDateControl.Properties is null)
@@ -343,10 +345,10 @@ namespace TalraLio.Client.API.Services.Workers
             {
                 // if this is the profiling form, remove the stored copy from the db before the new one is added
                 var oldProfilingForm = formRepository.GetAll().Include(f => f.Pages
-                                       .Select(p => p.Sections)
-                                       .Select(s => s.ControlContainers)
-                                       .Select(cc => cc.Controls)
-                                       .Select(c => c.Properties))
+                                       .Select(p => p.Sections
+                                       .Select(s => s.ControlContainers
+                                       .Select(cc => cc.Controls
+                                       .Select(c => c.Properties)))))
                     .Include(f => f.FormTitleSettings)
                     .FirstOrDefault(f => f.Id == modelForm.Id);
 

@@ -9,10 +9,10 @@ using TalraLio.Client.API.Logging;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.Core;
-using TalraLio.Diagnostics.Core;
 using TalraLio.Rest.Client.Common;
 using TalraLio.Rest.Client.Healthcare;
 using TalraLio.Rest.Client.Healthcare.Models;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Client.API.Services.Workers
 {

@@ -6,19 +6,19 @@ using TalraLio.Client.API.Converters;
 using TalraLio.Client.API.Data.Entity;
 using TalraLio.Client.API.Data.Extensions;
 using TalraLio.Client.API.Data.Model;
-using TalraLio.Client.API.Data.Queries;
 using TalraLio.Client.API.Logging;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.Rest.Client.Common;
 using TalraLio.Rest.Client.Tasks;
 using TalraLio.Rest.Client.Tasks.Queries;
 using TalraLio.Services.Common.Model;
-using Integration = TalraLio.Rest.Client.Tasks.Models.Config.Integration;
 using IntegrationConfiguration = TalraLio.Client.API.Model.IntegrationConfiguration;
 using IntegrationConfigurationOrm = TalraLio.Client.API.Data.Model.IntegrationConfiguration;
 
 namespace TalraLio.Client.API.Services.Workers
 {
+    using Integration = TalraLio.Rest.Client.Tasks.Models.Config.Integration;
+    using Task = System.Threading.Tasks.Task;
     /// <summary>
     /// Fetches integration configurations from the config service, refreshes the local cache, and
     /// answers requests from that cache.

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using TalraLio.Client.API.Common.Telemetry;
 using TalraLio.Client.API.Converters;
 using TalraLio.Client.API.Data.Entity;
 using TalraLio.Client.API.Data.Repositories;
-using TalraLio.Client.API.Services.Instrumentation.MetricNames;
 using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.Client.Logging;
 using TalraLio.Core;
@@ -14,10 +12,10 @@ using TalraLio.Rest.Client.Common;
 using TalraLio.Rest.Client.Tasks;
 using ApiModel = TalraLio.Client.API.Model.Priority;
 using ApiPriority = TalraLio.Rest.Client.Tasks.Models.Priority.Priority;
-using Model = TalraLio.Client.API.Data.Model.Priority;
 
 namespace TalraLio.Client.API.Services.Workers
 {
+    using Model = TalraLio.Client.API.Data.Model.Priority;
     /// <summary>
     /// Reads priorities from the remote task service and logs and rethrows any failed call.
     /// </summary>

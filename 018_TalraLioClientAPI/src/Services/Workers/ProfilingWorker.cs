@@ -30,6 +30,12 @@ namespace TalraLio.Client.API.Services.Workers
 
         public ISessionInfo SessionInfo { get; set; }
 
+        /// <summary>The user's cached work types for one usage (voice, now...).</summary>
+        public IEnumerable<Model.Profiling.WorkType> GetWorkTypesForUser(Guid userId, TalraLio.NetCommon.WorkTypeUsage usage)
+        {
+            return GetLocalWorkTypes(userId).Where(workType => workType.Usage == usage).ToList();
+        }
+
         public IEnumerable<Model.Profiling.WorkType> GetLocalWorkTypes(Guid userId)
         {
             using (IUnitOfWork uow = this.UowProvider.GetUnitOfWork(false, false))

@@ -9,8 +9,10 @@ using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Data.Repositories;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Workers.Interfaces;
-using Microsoft.Practices.ObjectBuilder2;
+using TalraLio.Client.API.Extensions;
 using TalraLio.Services.Common.Model;
+using TalraLio.Client.API.Mapping;
+using GraphItemType = TalraLio.Client.API.Constants.Reports.GraphItemType;
 
 namespace TalraLio.Client.API.Services.Workers
 {
@@ -107,7 +109,7 @@ namespace TalraLio.Client.API.Services.Workers
                                                                                          IEnumerable<Data.Model.GraphItem>>
                                                                    (x => x.GraphItems.Where(item => item
                                                                                                    .GraphItemType ==
-                                                                                               GraphItemType
+                                                                                               (int)GraphItemType
                                                                                                   .Grid)).ToList();
                 if (list.Count > 0)
                 {

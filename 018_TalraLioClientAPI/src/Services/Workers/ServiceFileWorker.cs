@@ -8,8 +8,9 @@ namespace TalraLio.Client.API.Services.Workers
     using TalraLio.Core;
     using TalraLio.Services.Common.Interfaces;
     using TalraLio.Services.Factory.Interfaces;
-    using CodeContracts;
     using Logging;
+    using SiteData = TalraLio.Client.API.Model.SiteData;
+    using Task = System.Threading.Tasks.Task;
 
     /// <summary>
     /// Downloads a file through the file service channel and writes it to local storage. Each call
@@ -90,7 +91,7 @@ namespace TalraLio.Client.API.Services.Workers
                     // set after this call returns.
                     if (forceNoEncryption)
                     {
-                        siteData.EncryptionMode = TalraLio.NetCommon.EncryptionModeEnum.NoEncryption;
+                        siteData.EncryptionMode = (int)TalraLio.Rest.Client.Org.Models.EncryptionMode.Disabled;
                     }
 
                     try
@@ -136,7 +137,7 @@ namespace TalraLio.Client.API.Services.Workers
                     {
                         if (forceNoEncryption)
                         {
-                            siteData.EncryptionMode = TalraLio.NetCommon.EncryptionModeEnum.NoEncryption;
+                            siteData.EncryptionMode = (int)TalraLio.Rest.Client.Org.Models.EncryptionMode.Disabled;
                         }
 
                         try

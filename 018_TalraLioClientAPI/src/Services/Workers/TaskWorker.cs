@@ -10,17 +10,18 @@ using TalraLio.Client.API.Data.Entity;
 using TalraLio.Client.API.Data.Extensions;
 using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Data.Repositories;
-using TalraLio.Client.API.Data.Repositories.Extensions;
 using TalraLio.Client.API.Extensions;
 using TalraLio.Client.API.Logging;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Helpers;
 using TalraLio.Client.API.Services.Models;
+using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.Client.API.Services.Providers;
 using TalraLio.Client.API.Services.Providers.Interfaces;
 using TalraLio.Client.API.Services.Wrappers;
 using TalraLio.Client.API.Telemetry;
 using TalraLio.Client.API.Wrappers;
+using IDateTimeOffsetWrapper = TalraLio.Client.API.Wrappers.IDateTimeOffsetWrapper;
 using TalraLio.NetCommon;
 using TalraLio.Services.Common.Model.Search;
 using TalraLio.Services.Common.Model.v2;
@@ -32,8 +33,13 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
+using TalraLio.Client.API.Mapping;
 using NetTaskType = TalraLio.NetCommon.TaskType;
 using ServiceTask = TalraLio.Services.Common.Model.v2.Task;
+using LanguageText = TalraLio.Client.API.Data.Model.LanguageText;
+using Folder = TalraLio.Client.API.Data.Model.Folder;
+using TaskFile = TalraLio.Client.API.Data.Model.TaskFile;
+using CustomAttribute = TalraLio.Services.Common.Model.CustomAttribute;
 
 namespace TalraLio.Client.API.Services.Workers
 {

@@ -1,5 +1,4 @@
 using AutoMapper;
-using TalraLio.Client.API.Common.Configuration;
 using TalraLio.Client.API.Common.Utility;
 using TalraLio.Client.API.Converters;
 using TalraLio.Client.API.Data.Entity;
@@ -24,6 +23,8 @@ using System.Threading.Tasks;
 using User = TalraLio.Client.API.Data.Model.User;
 using UserSearchType = TalraLio.NetCommon.UserSearchType;
 using UserRelationship = TalraLio.Rest.Client.Org.Models.UserRelationship;
+using Task = System.Threading.Tasks.Task;
+using UserRole = TalraLio.NetCommon.UserRole;
 
 namespace TalraLio.Client.API.Services.Workers
 {
@@ -309,6 +310,30 @@ namespace TalraLio.Client.API.Services.Workers
             var users = GetUsers(query, out totalCount);
 
             return users;
+        }
+
+        /// <summary>
+        /// Runs the org service's legacy user search; the total is the count the service reports
+        /// with the results (0 when none came back).
+        /// </summary>
+        private Model.User[] GetUsers(UserLegacySearchQuery query, out int totalCount)
+        {
+            using var response = this.UserService.GetUsersLegacy(query).ConfigureAwait(false).GetAwaiter().GetResult();
+            response.VerifySuccess(this._logger, () => (ErrorCode.UserRetrievalFail, "Failed to search users"));
+
+            var results = response.Content ?? new UserLegacySearchResponse[0];
+            totalCount = results.Length > 0 ? results[0].TotalCount : 0;
+
+            return results.Select(x => new Model.User
+            {
+                UserGuid = x.Id,
+                DisplayName = x.DisplayName,
+                FirstName = x.FirstName,
+                LastName = x.LastName,
+                JobTitle = x.JobTitle,
+                UserEmails = string.IsNullOrEmpty(x.EmailAddress) ? new List<string>() : new List<string> { x.EmailAddress },
+                Type = (int)(x.Roles ?? new Rest.Client.Org.Models.UserRole[0]).ToLocalModel()
+            }).ToArray();
         }
 
         private static JsonPatchDocument<UserUpdateRequest> GetRelationshipsPatchDocument(Model.User user, IEnumerable<Guid> initialRelatedUserIds)

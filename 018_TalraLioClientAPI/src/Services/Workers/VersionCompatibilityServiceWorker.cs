@@ -52,12 +52,12 @@ namespace TalraLio.Client.API.Services.Workers
                     if (response.StatusCode == HttpStatusCode.BadRequest)
                     {
                         _logger.Error("Compatibility check rejected, status code {0}, content {1}",
-                            response.StatusCode, response.Error?.Content);
+                            response.StatusCode, (response.Error as Refit.ApiException)?.Content);
                         return CompatibilityCheckResult.Failed;
                     }
 
                     _logger.Error("Unable to complete compatibility check, status code {0}, content {1}",
-                        response.StatusCode, response.Error?.Content);
+                        response.StatusCode, (response.Error as Refit.ApiException)?.Content);
                     // Any other status, including 200, counts as "Unable" rather than passed.
                     return CompatibilityCheckResult.Unable;
                 }

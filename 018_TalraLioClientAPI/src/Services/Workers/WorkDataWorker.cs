@@ -10,6 +10,7 @@ using System;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Client.API.Services.Workers
 {

@@ -5,7 +5,6 @@ using TalraLio.Client.API.Logging;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Model.Profiling;
 using TalraLio.Core;
-using TalraLio.NetCommon.BusinessLogic;
 using TalraLio.Rest.Client.Common;
 using TalraLio.Rest.Client.Tasks;
 using TalraLio.Rest.Client.Tasks.Models.Config;
@@ -22,6 +21,7 @@ using System.Threading.Tasks;
 using IWorkTypeServiceClient = TalraLio.Rest.Client.Tasks.IWorkTypeServiceV1;
 using IWorkTypeServiceWorker = TalraLio.Client.API.Services.Workers.Interfaces.IWorkTypeWorker;
 using RestWorkType = TalraLio.Rest.Client.Tasks.Models.WorkType.WorkType;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Client.API.Services.Workers
 {

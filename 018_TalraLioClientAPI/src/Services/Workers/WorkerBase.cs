@@ -5,8 +5,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
 using System.Threading.Tasks;
-using TalraLio.Client.API.Common.Exceptions;
-using TalraLio.Client.API.Common.Serialization;
+using TalraLio.Client.API.Comms.Session;
 using TalraLio.Client.API.Converters;
 using TalraLio.Client.API.Data.Entity;
 using TalraLio.Client.API.Data.Model;
@@ -29,6 +28,8 @@ namespace TalraLio.Client.API.Services.Workers
         protected readonly IUnitOfWorkProvider UowProvider;
         protected readonly IConverterProvider ConverterProvider;
         protected readonly IModelConverter<TDataModel, TApiModel> ModelConverter;
+
+        public ISessionInfo SessionInfo { get; set; }
 
         protected WorkerBase(IUnitOfWorkProvider uowProvider, IConverterProvider converterProvider)
         {
@@ -144,6 +145,9 @@ namespace TalraLio.Client.API.Services.Workers
         /// <summary>
         /// Gets a <see cref="IUnitOfWork"/> from the current <see cref="UowProvider"/>. Remember to dispose.
         /// </summary>
+        /// <summary>A unit of work that may save (writable), without automatic change detection.</summary>
+        protected IUnitOfWork GetUnitOfWork() => GetUnitOfWork(true);
+
         protected IUnitOfWork GetUnitOfWork(bool writable, bool trackChanges = false)
         {
             return UowProvider.GetUnitOfWork(writable, trackChanges);

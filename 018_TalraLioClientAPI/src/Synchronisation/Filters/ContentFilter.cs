@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using TalraLio.Client.API.Data.Model;
-using Microsoft.Practices.ObjectBuilder2;
+using TalraLio.Client.API.Extensions;
 
 namespace TalraLio.Client.API.Synchronisation.Filters
 {

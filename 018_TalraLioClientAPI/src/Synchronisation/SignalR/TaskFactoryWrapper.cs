@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 
 namespace TalraLio.Client.API.Synchronisation.SignalR
 {
+    using Task = System.Threading.Tasks.Task;
     internal class TaskFactoryWrapper : ITaskFactoryWrapper
     {
         private readonly TaskFactory _taskFactory;

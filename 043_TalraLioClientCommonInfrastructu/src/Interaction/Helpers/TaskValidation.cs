@@ -2,6 +2,7 @@ namespace TalraLio.Client.Common.Infrastructure.Interaction.Helpers
 {
     using System.Collections.Generic;
     using System.Linq;
+    using API;
     using API.Model;
     using Core;
     using Infrastructure.Helpers;

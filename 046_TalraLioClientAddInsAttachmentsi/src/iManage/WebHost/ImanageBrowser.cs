@@ -79,13 +79,13 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.iManage.WebHost
                     lock (_lock)
                     {
                         var result = (BrowserProcessResult)_browserProcess.ExitCode;
-                        if (result == BrowserProcessResult.Ok)
+                        if (result == BrowserProcessResult.Success)
                         {
                             // The result file is read only after an Ok exit. A Cancel recorded in
                             // the file is still a cancel, and a non-empty ErrorMessage becomes an
                             // exception.
                             var response = new Deserializer().Deserialize<ImanageDialogResultInfo>(_configuration.DialogResultPath);
-                            if (response.Result == ImanageDialogResult.Cancel)
+                            if (response.Result == ImanageDialogResult.Cancelled)
                             {
                                 throw new OperationCanceledException();
                             }
@@ -98,12 +98,12 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.iManage.WebHost
                             return response;
                         }
 
-                        if (result == BrowserProcessResult.Cancel)
+                        if (result == BrowserProcessResult.Cancelled)
                         {
                             throw new OperationCanceledException();
                         }
 
-                        if (result == BrowserProcessResult.NoConnection)
+                        if (result == BrowserProcessResult.ErrorConnectingToServer)
                         {
                             throw new Exception(TalraLio.Client.AddIns.Attachments.iManage.Properties.Resources.CouldNotConnectToServer);
                         }

@@ -8,5 +8,10 @@ namespace TalraLio.Common.Devices.Accessors
         {
             return Directory.Exists(path);
         }
+
+        public DirectoryInfo GetParent(string path)
+        {
+            return Directory.GetParent(path);
+        }
     }
 }

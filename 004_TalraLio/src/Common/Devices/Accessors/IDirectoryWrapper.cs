@@ -4,5 +4,8 @@ namespace TalraLio.Common.Devices.Accessors
     public interface IDirectoryWrapper
     {
         bool Exists(string path);
+
+        // 017 DictationRecoveryHelper finds the dictation folder that holds the temp copies.
+        System.IO.DirectoryInfo GetParent(string path);
     }
 }

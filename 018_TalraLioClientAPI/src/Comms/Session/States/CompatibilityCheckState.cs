@@ -1,7 +1,5 @@
 using TalraLio.Client.API.Comms.Session.Commands;
-using TalraLio.Client.API.Comms.Session.Components;
 using TalraLio.Client.API.Data;
-using TalraLio.Client.API.Exceptions;
 using TalraLio.Client.API.Services;
 using TalraLio.Client.API.Services.Models;
 using TalraLio.Core;

@@ -1,13 +1,13 @@
 using TalraLio.Client.API.Model;
 using TalraLio.Rest.Client.Tasks.Queries;
 using Model = TalraLio.Client.API.Model;
-using Data = TalraLio.Client.API.Data.Model;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
 namespace TalraLio.Client.API.Services.Workers.Interfaces
 {
+    using Data = TalraLio.Client.API.Data.Model;
     /// <summary>
     /// Worker for form template data, with the same operations as IFormTemplateDataService.
     /// </summary>

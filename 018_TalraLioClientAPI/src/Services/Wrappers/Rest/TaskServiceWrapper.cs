@@ -16,6 +16,7 @@ using TalraLio.Rest.Client.Tasks.Models.Task.Requests;
 using TalraLio.Rest.Client.Tasks.Models.Task.Responses;
 using System.Globalization;
 using TalraLio.Client.Logging;
+using TaskState = TalraLio.Rest.Client.Tasks.Models.Task.Enums.TaskState;
 
 namespace TalraLio.Client.API.Services.Wrappers.Rest
 {

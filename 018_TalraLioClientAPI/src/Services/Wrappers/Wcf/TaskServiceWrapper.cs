@@ -9,6 +9,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Wcf
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using TalraLio.Client.API.Mapping;
     using Task = TalraLio.Services.Common.Model.v2.Task;
 
     /// <summary>
@@ -73,7 +74,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Wcf
         {
             // Selecting a step option is this back end's form of a transition; the eTag is not
             // passed.
-            Task serviceTask = _hubServiceProvider.GetInstance().SelectOption(taskGuid, workflowGuid, stepGuid, optionId);
+            Task serviceTask = _hubServiceProvider.GetInstance().SelectOption(taskGuid, workflowGuid, stepGuid, optionId, null);
 
             return serviceTask == null ? null : serviceTask.Map<Task, M.Task>();
         }

@@ -8,7 +8,6 @@ using TalraLio.Client.AddIns.Attachments.AddInView;
 using TalraLio.Client.API;
 using TalraLio.Client.Common.Infrastructure.Constants;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
-using TalraLio.Client.Common.Infrastructure.Managers;
 
 namespace TalraLio.Client.AddIns.AttachmentsAddIn
 {

@@ -7,9 +7,10 @@ using System.Text.Json;
 using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Services.Wrappers.Rest.Mapping;
 using TalraLio.Client.API.Services.Workers.Interfaces;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using TalraLio.Rest.Client.Tasks.Models.Task;
 using TalraLio.Services.Common.Model;
+using DataField = TalraLio.Rest.Client.Tasks.Models.Task.DataField;
 
 namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
 {

@@ -8,6 +8,10 @@ using TalraLio.Services.Common.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DataField = TalraLio.Rest.Client.Tasks.Models.Task.DataField;
+using CustomAttribute = TalraLio.Services.Common.Model.CustomAttribute;
+using TaskComment = TalraLio.Services.Common.Model.TaskComment;
+using TaskCommentType = TalraLio.Rest.Client.Tasks.Models.Task.TaskCommentType;
 
 namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
 {

@@ -10,6 +10,7 @@ using TaskResponse = TalraLio.Rest.Client.Tasks.Models.Task.Responses.TaskRespon
 using TaskType = TalraLio.NetCommon.TaskType;
 using TaskCommentType = TalraLio.Client.API.Model.TaskCommentType;
 using TalraLio.Core;
+using TaskState = TalraLio.Rest.Client.Tasks.Models.Task.Enums.TaskState;
 
 namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
 {
@@ -248,7 +249,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
                         Title = comment.CreatedBy.Name,
                         ModifiedDate = comment.ModifiedAt?.UtcDateTime,
                         CopyFromId = null,
-                        Type = (TaskCommentType?)comment.Type ?? TaskCommentType.Comment
+                        Type = (TaskCommentType?)comment.Type ?? TaskCommentType.Generic
                     };
 
                     comments.Add(taskComment);

@@ -6,6 +6,7 @@ using TalraLio.Rest.Client.Tasks.Models.Task.Requests;
 using TalraLio.Services.Common.Model;
 
 using TaskSplit = TalraLio.Rest.Client.Tasks.Models.Task.Requests.TaskSplit;
+using TaskState = TalraLio.Rest.Client.Tasks.Models.Task.Enums.TaskState;
 
 namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
 {

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.JsonPatch;
 using TalraLio.Client.API.Services.Wrappers.Rest.Mapping;
-using TalraLio.NetCommon.PelriRo;
+using static TalraLio.NetCommon.PelriRo;
 using System;
 using System.Collections.Generic;
 using System.Linq;

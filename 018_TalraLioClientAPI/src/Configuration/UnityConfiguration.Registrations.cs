@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using TalraLio.Api.Files.Client.Infrastructure;
+using TalraLio.Client.API.Comms;
+using TalraLio.Client.API.Services.Wrappers;
+using TalraLio.Client.API.Synchronisation;
+using TalraLio.Client.Common.Configuration;
+using TalraLio.Rest.Client.Common;
+using TalraLio.Rest.Client.Common.Factories;
+using Unity;
+using Unity.Injection;
+using Unity.Lifetime;
+
+namespace TalraLio.Client.API.Configuration
+{
+    public static partial class UnityConfiguration
+    {
+        /// <summary>
+        /// The assemblies whose classes implement the client API's interfaces: the API itself, its
+        /// local cache, its common helpers, its telemetry, the WCF service factory and the configuration.
+        /// </summary>
+        private static readonly string[] ImplementationAssemblies =
+        {
+            "TalraLio.Client.API", "TalraLio.Client.API.Data", "TalraLio.Client.API.Common", "TalraLio.Client.API.Telemetry",
+            "TalraLio.Services.Factory", "TalraLio.Client.Common.Configuration"
+        };
+
+        /// <summary>Marker and model interfaces: nothing is resolved through them.</summary>
+        private static readonly HashSet<string> SkippedInterfaces = new HashSet<string>
+        {
+            "IModel", "IModel`1", "ICommittable", "IModelWrapper", "IClientService", "IApiContract"
+        };
+
+        private static void RegisterTypes(IUnityContainer container)
+        {
+            RegisterByConvention(container);
+
+            // Logging, mapping, configuration and threading the API's classes take.
+            container.RegisterFactory<TalraLio.Client.Logging.ILogger>(c => TalraLio.Client.Logging.Logger.Log, new ContainerControlledLifetimeManager());
+            container.RegisterFactory<TalraLio.Client.API.Logging.ILogger>(c => new TalraLio.Client.API.Logging.Logger(c.Resolve<TalraLio.Client.Logging.ILogger>()), new ContainerControlledLifetimeManager());
+            container.RegisterFactory<AutoMapper.IMapper>(c => TalraLio.Client.API.Mapping.TypeMapper.Instance, new ContainerControlledLifetimeManager());
+            container.RegisterFactory<IConfigEditor>(c => new ConfigEditor(), new ContainerControlledLifetimeManager());
+            container.RegisterInstance(TaskScheduler.Default);
+            container.RegisterInstance(System.Threading.Tasks.Task.Factory);
+
+            // The REST clients: one factory per API contract, the settings (base address, timeout,
+            // REST or WCF task service) and the bearer token of the session.
+            container.RegisterType<RestApiSettingsProvider>(new ContainerControlledLifetimeManager());
+            container.RegisterFactory<IRestApiSettingsProvider>(c => c.Resolve<RestApiSettingsProvider>());
+            container.RegisterFactory<IApiClientSettingsProvider>(c => c.Resolve<RestApiSettingsProvider>());
+            container.RegisterType(typeof(IApiClientFactory<>), typeof(ApiClientFactory<>), new ContainerControlledLifetimeManager());
+            container.RegisterFactory<IBasicApiClientFactory>(
+                c => new BasicApiClientFactory(new Uri(c.Resolve<IConfigEditor>().GetAppSetting("ApiGatewayBaseAddress"))),
+                new ContainerControlledLifetimeManager());
+            container.RegisterType<AccessTokenProvider>(new ContainerControlledLifetimeManager());
+            container.RegisterFactory<TalraLio.Rest.Client.Common.IAccessTokenProvider>(c => c.Resolve<AccessTokenProvider>());
+            container.RegisterFactory<TalraLio.Client.API.Comms.IAccessTokenProvider>(c => c.Resolve<AccessTokenProvider>());
+            container.RegisterType<IFileApiClientsFactory, FileApiClientsFactory>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IRestTaskServiceWrapper, Services.Wrappers.Rest.TaskServiceWrapper>(new ContainerControlledLifetimeManager());
+
+            try
+            {
+                RegisterWcfServices(container);
+            }
+            catch (Exception exception) when (exception is TypeLoadException || exception is TypeInitializationException)
+            {
+                // A runtime without the whole of WCF (Mono has no WS-Trust) cannot load the WCF
+                // service factory: the REST services and the local cache still work.
+            }
+
+            // Interfaces with more than one implementation: the one the API runs with.
+            container.RegisterType<SessionCredentialsProvider>(new ContainerControlledLifetimeManager());
+            container.RegisterType<TalraLio.Core.Credentials.ICredentialsProvider, SessionCredentialsProvider>();
+            container.RegisterType<IClientCredentialsProvider, SessionCredentialsProvider>();
+            container.RegisterType<ClientAPISettingsProvider>(new ContainerControlledLifetimeManager());
+            container.RegisterType<TalraLio.Services.Factory.Interfaces.ISettingsProvider, ClientAPISettingsProvider>();
+            container.RegisterType<IMessageValidator, MessageValidator>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IMessageProcessor, MessageProcessorAsync>(new ContainerControlledLifetimeManager());
+            // Sync content goes through the composite filter (folder filter, then language filter).
+            container.RegisterType<IContentFilter, TalraLio.Client.API.Synchronisation.Filters.ContentFilter>(new ContainerControlledLifetimeManager());
+        }
+
+        /// <summary>The WCF services (hub, files...): one channel factory per service contract.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void RegisterWcfServices(IUnityContainer container)
+        {
+            container.RegisterFactory<TalraLio.Services.Factory.Interfaces.IServiceResolver>(c => TalraLio.Services.Factory.ServiceResolver.Instance, new ContainerControlledLifetimeManager());
+            // The session's security token (WS-Trust or OpenID), renewed by the token manager.
+            container.RegisterType<SecurityTokenManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ISecurityTokenManager, SecurityTokenManager>();
+            container.RegisterType<TalraLio.Services.Factory.Interfaces.ISecurityTokenProvider, SecurityTokenManager>();
+            container.RegisterType<TalraLio.Client.API.Tokens.ISecurityTokenProviderFactory, TalraLio.Client.API.Tokens.SecurityTokenProviderFactory>(new ContainerControlledLifetimeManager());
+            container.RegisterType(typeof(TalraLio.Services.Factory.Interfaces.IServiceFactory<>), typeof(TalraLio.Services.Factory.ServiceFactory<>), new ContainerControlledLifetimeManager());
+        }
+
+        /// <summary>
+        /// Maps each of the API's interfaces that exactly one class implements to that class, one
+        /// instance per container (the API's services, workers' helpers, converters, providers and
+        /// wrappers).
+        /// </summary>
+        private static void RegisterByConvention(IUnityContainer container)
+        {
+            var implementations = new Dictionary<Type, List<Type>>();
+
+            foreach (var assembly in ImplementationAssemblies.Select(Assembly.Load))
+            {
+                foreach (var type in GetLoadableTypes(assembly))
+                {
+                    if (!type.IsClass || type.IsAbstract || type.IsGenericTypeDefinition || type.IsNested ||
+                        !HasLoadablePublicConstructor(type) ||
+                        type.Namespace == null || type.Namespace.Contains(".Migrations") ||
+                        type.Namespace.EndsWith(".Model") || type.Namespace.Contains(".Model.") || type.Namespace.EndsWith(".Models"))
+                    {
+                        continue;
+                    }
+
+                    foreach (var contract in type.GetInterfaces())
+                    {
+                        if (contract.Namespace == null || !contract.Namespace.StartsWith("TalraLio.") ||
+                            SkippedInterfaces.Contains(contract.Name) || contract.ContainsGenericParameters)
+                        {
+                            continue;
+                        }
+
+                        if (!implementations.TryGetValue(contract, out var list))
+                        {
+                            implementations[contract] = list = new List<Type>();
+                        }
+
+                        list.Add(type);
+                    }
+                }
+            }
+
+            // One instance per class, whichever of its interfaces it is asked for (the session's
+            // error handler, credentials and settings are each shared by several users).
+            foreach (var type in implementations.Values.Where(list => list.Count == 1).Select(list => list[0]).Distinct())
+            {
+                container.RegisterType(type, new ContainerControlledLifetimeManager());
+            }
+
+            foreach (var pair in implementations.Where(p => p.Value.Count == 1))
+            {
+                container.RegisterType(pair.Key, pair.Value[0]);
+            }
+        }
+
+        /// <summary>
+        /// False for a class without a public constructor, and for one whose members name types this
+        /// runtime does not have (e.g. the WS-Trust channel of the WCF token provider under Mono).
+        /// </summary>
+        private static bool HasLoadablePublicConstructor(Type type)
+        {
+            try
+            {
+                return type.GetConstructors().Length > 0;
+            }
+            catch (Exception exception) when (exception is TypeLoadException || exception is TypeInitializationException)
+            {
+                return false;
+            }
+        }
+
+        private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException exception)
+            {
+                return exception.Types.Where(t => t != null);
+            }
+        }
+    }
+}

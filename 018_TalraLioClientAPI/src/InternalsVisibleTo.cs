@@ -1,0 +1,2 @@
+// The client API's test project reaches its internal workers, converters and sync pipeline.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("TalraLio.ClientApi.Tests")]
