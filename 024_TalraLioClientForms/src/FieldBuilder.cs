@@ -11,7 +11,7 @@ using TalraLio.Client.Forms.Factory.Interfaces;
 using TalraLio.Client.Forms.Interfaces;
 using TalraLio.Client.Forms.Properties;
 using TalraLio.Client.Forms.ViewModels;
-using Microsoft.Practices.Unity;
+using Unity;
 using static TalraLio.NetCommon.Forms;
 
 namespace TalraLio.Client.Forms

@@ -8,7 +8,7 @@ using TalraLio.Client.Forms.Interfaces;
 using TalraLio.Client.Forms.ViewModels;
 using TalraLio.Client.Forms.ViewModels.DesignerViewModel;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,7 +37,7 @@ namespace TalraLio.Client.Forms
         /// callers that have no container.
         /// </summary>
         public FormDesignerController(IFormDesignerDataProvider dataProvider, IEventAggregator eventAggregator, IInteractionRequestService interactionRequestService) : this(
-            new FormDesignerFactory(new FieldDesignerBuilder(new FieldDesignerDataProviderFactory(dataProvider), new SearchDataProviderFactory(appointmentDataService: null), new TalraLio.Client.Common.Infrastructure.Presentation.ApplicationDispatcherWrapper(dispatcher: null), eventAggregator), dataProvider, eventAggregator, interactionRequestService),
+            new FormDesignerFactory(new FieldDesignerBuilder(new FieldDesignerDataProviderFactory(dataProvider), new SearchDataProviderFactory(session: null), new TalraLio.Client.Common.Infrastructure.Presentation.ApplicationDispatcherWrapper(dispatcher: null), eventAggregator), dataProvider, eventAggregator, interactionRequestService),
             new CustomAttributeProvider(), eventAggregator)
         {
         }

@@ -7,6 +7,7 @@ using TalraLio.Rest.Client.Tasks.Queries;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Client.Forms
 {

@@ -7,6 +7,8 @@ using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.Common.Infrastructure;
 using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Wrappers;
+using IDateTimeWrapper = TalraLio.Client.Common.Infrastructure.Wrappers.IDateTimeWrapper;
+using DateTimeWrapper = TalraLio.Client.Common.Infrastructure.Wrappers.DateTimeWrapper;
 using TalraLio.Client.Models.Deadline;
 using TalraLio.Client.Models.Helpers;
 using TalraLio.NetCommon;
@@ -456,7 +458,7 @@ namespace TalraLio.Client.Models
             }
         }
 
-        public EscalateIndicator EscalateIndicator
+        public API.Model.EscalateIndicator EscalateIndicator
         {
             get
             {
@@ -618,7 +620,7 @@ namespace TalraLio.Client.Models
         /// </summary>
         public void AddEffort(TimeSpan effort)
         {
-            _timeTracker?.AddEffort(effort);
+            (_timeTracker as ITimeTracker)?.AddEffort(effort);
         }
 
         /// <summary>
@@ -655,7 +657,7 @@ namespace TalraLio.Client.Models
         /// </summary>
         private void SetWorkTypes(IEnumerable<WorkType> workTypes, Guid workTypeId, TaskType type)
         {
-            bool isVoiceFile = (type == TalraLio.Client.API.Model.TaskType.Voice);
+            bool isVoiceFile = (type == TalraLio.NetCommon.TaskType.Dictation);
             if (isVoiceFile && !_userRightService.UserHasRight(PelriRo.UserRights.ProfileVoiceFiles))
             {
                 WorkType = null;

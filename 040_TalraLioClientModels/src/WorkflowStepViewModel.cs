@@ -42,7 +42,7 @@ namespace TalraLio.Client.Models
 
             // Options is a flag set, so Delivery is tested by masking; the other flags set
             // alongside it do not change the result.
-            DeliveryStep = (_step.Options & WorkflowStepOptions.Delivery) == WorkflowStepOptions.Delivery;
+            DeliveryStep = ((WorkflowStepOptions)_step.Options & WorkflowStepOptions.DeliveryStep) == WorkflowStepOptions.DeliveryStep;
         }
 
         #endregion Constructor

@@ -88,7 +88,11 @@ namespace TalraLio.Client.Models
 
         public Guid Id => _workflow.Id;
 
+        public Guid IconId => _workflow.IconId;
+
         public string Name => _workflow.Name;
+
+        public string Description => _workflow.Description;
 
         public string Caption => _workflow.Caption;
 

@@ -38,6 +38,7 @@ namespace TalraLio.Common.Tests
             public void SetSessionInfo(Guid? companyId, Guid userId, UserRole role) { }
             public void Flush() { }
             public Task<bool> FlushAsync(CancellationToken cancellationToken) => Task.FromResult(true);
+            public void Init(Configuration configuration) { }
         }
 
         [Fact]

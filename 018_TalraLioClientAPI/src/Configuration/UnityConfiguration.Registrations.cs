@@ -77,6 +77,12 @@ namespace TalraLio.Client.API.Configuration
             container.RegisterType<IClientCredentialsProvider, SessionCredentialsProvider>();
             container.RegisterType<ClientAPISettingsProvider>(new ContainerControlledLifetimeManager());
             container.RegisterType<TalraLio.Services.Factory.Interfaces.ISettingsProvider, ClientAPISettingsProvider>();
+            container.RegisterType<TalraLio.Client.API.Telemetry.IClient, TalraLio.Client.API.Telemetry.ApplicationInsights.Client>(new ContainerControlledLifetimeManager());
+            // The session's link to the sync service, by name: SignalR with the REST task service, WCF otherwise.
+            container.RegisterType<TalraLio.Client.API.Comms.Session.ISyncServiceWrapper, TalraLio.Client.API.Comms.Session.SyncServiceWrapper>("SignalR", new ContainerControlledLifetimeManager());
+            container.RegisterType<TalraLio.Client.API.Comms.Session.ISyncServiceWrapper, TalraLio.Client.API.Comms.Session.SessionServiceWrapper>("WCF", new ContainerControlledLifetimeManager());
+            container.RegisterFactory<Func<string, TalraLio.Client.API.Comms.Session.ISyncServiceWrapper>>(
+                c => new Func<string, TalraLio.Client.API.Comms.Session.ISyncServiceWrapper>(name => c.Resolve<TalraLio.Client.API.Comms.Session.ISyncServiceWrapper>(name)));
             container.RegisterType<IMessageValidator, MessageValidator>(new ContainerControlledLifetimeManager());
             container.RegisterType<IMessageProcessor, MessageProcessorAsync>(new ContainerControlledLifetimeManager());
             // Sync content goes through the composite filter (folder filter, then language filter).

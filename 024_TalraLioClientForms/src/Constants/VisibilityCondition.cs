@@ -1,4 +1,4 @@
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 
 namespace TalraLio.Client.Forms.Constants
 {

@@ -12,7 +12,7 @@ namespace TalraLio.Client.Forms.DataProviders
    /// <summary>
    /// Search strategy over one data value source; SourceId must be non-empty at construction.
    /// </summary>
-   public class DataValueDataProviderStrategy : IDataProviderStrategy<SearchCondition>
+   public partial class DataValueDataProviderStrategy : IDataProviderStrategy<SearchCondition>
    {
 
       private readonly IDataValueService _dataValueService;

@@ -115,7 +115,7 @@ namespace TalraLio.Client.Forms.DataProviders
                     return null;
                 }
 
-                return ConvertToFieldOptions(this._formTemplateDataService.GetFormTemplateInfo(Author, this.WorkType.Id, this.WorkType.FormId.Value).ToList());
+                return ConvertToFieldOptions(this._formTemplateDataService.GetFormTemplateInfo(new TalraLio.Rest.Client.Tasks.Queries.FilteredQueryParameters { Filter = $"authorId eq {Author} and workTypeId eq {this.WorkType.Id} and formId eq {this.WorkType.FormId.Value}" }, Author, this.WorkType.Id, this.WorkType.FormId.Value).GetAwaiter().GetResult().ToList());
             }
             catch (ApiException)
             {

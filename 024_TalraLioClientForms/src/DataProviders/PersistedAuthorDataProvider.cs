@@ -64,21 +64,26 @@ namespace TalraLio.Client.Forms.DataProviders
         private User GetUser(Guid requiredById)
         {
             var searchPredicate = Search<UserSearch>.Where(x => x.Id == requiredById);
+            Guid? assistantId = null;
             // Without the right to create tasks for all users, the search is narrowed to authors
             // whose assistant is the current user.
             if (!this._userRightService.UserHasRight(PelriRo.UserRights.CreateNowTaskOnBehalfOfAllUsers))
             {
-                var user = this._userService.GetCurrentUser(true);
+                var user = this._userService.GetCurrentUserAsync(true).GetAwaiter().GetResult();
                 if (user != null)
                 {
                     searchPredicate = searchPredicate.And(x => x.AssistantId == user.UserGuid);
+                    assistantId = user.UserGuid;
                 }
             }
 
             // Asks for one row on page 1; SingleOrDefault then returns null when nothing matches.
             var searchParams = new UserSearchParams(1, 1, searchPredicate) { Options = UserSearchFlags.IncludeDepartment | UserSearchFlags.IncludeOffice | UserSearchFlags.IncludeEmails };
             int totalCount;
-            return this._userService.GetUsers(searchParams, out totalCount).SingleOrDefault();
+            // The REST user service looks users up by id; the assistant condition is checked on the
+            // author's relationships.
+            var found = this._userService.GetUsers(new[] { requiredById }).SingleOrDefault();
+            return found != null && (assistantId == null || found.Relationships?.Any(r => r.UserId == assistantId.Value) == true) ? found : null;
         }
 
         public void SaveAuthorForSecretary(UserSearchFieldOption author)

@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Client.Forms.DataProviders
 {
@@ -82,6 +83,11 @@ namespace TalraLio.Client.Forms.DataProviders
       public void RequestDataForUser(Guid userId)
       {
          GetAll();
+      }
+
+      public void RequestData(string parentValue)
+      {
+         throw new NotSupportedException();
       }
    }
 }

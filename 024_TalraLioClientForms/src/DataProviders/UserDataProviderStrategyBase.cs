@@ -9,7 +9,7 @@ using TalraLio.Client.Forms.DataProviders.Interfaces;
 
 namespace TalraLio.Client.Forms.DataProviders
 {
-   public abstract class UserDataProviderStrategyBase<T> : IDataProviderStrategy<T>
+   public abstract partial class UserDataProviderStrategyBase<T> : IDataProviderStrategy<T>
       where T : SearchCondition
    {
       public abstract IEnumerable<object> GetData(T searchCondition, object filterValue);

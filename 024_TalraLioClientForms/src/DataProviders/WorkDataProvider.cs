@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using TalraLio.Client.API;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Interfaces;
@@ -117,6 +118,11 @@ namespace TalraLio.Client.Forms.DataProviders
          // a new one.
          return _task == null || _task.Status == TaskStatus.RanToCompletion;
       }
+      public void RequestData(string parentValue)
+      {
+         throw new NotSupportedException();
+      }
+
       #endregion
 
       public void SetWorkData(WorkData workData)

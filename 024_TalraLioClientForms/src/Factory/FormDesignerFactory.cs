@@ -11,7 +11,8 @@ using TalraLio.Client.Forms.Interfaces;
 using TalraLio.Client.Forms.Interfaces.DesignerInterfaces;
 using TalraLio.Client.Forms.ViewModels.DesignerViewModel;
 using TalraLio.Core;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
+using FormControlConstants = TalraLio.NetCommon.Forms;
 using Microsoft.Practices.Prism.PubSubEvents;
 
 namespace TalraLio.Client.Forms.Factory

@@ -10,8 +10,8 @@ namespace TalraLio.Client.Forms.Factory
     using Client.Forms.ViewModels;
     using Client.Common.Infrastructure.Forms;
     using Core;
-    using NetCommon.Forms;
-    using Microsoft.Practices.Unity;
+    using static NetCommon.Forms;
+    using Unity;
 
     /// <summary>
     /// Factory for forms that uses API REST services to obtain forms.

@@ -23,7 +23,7 @@ namespace TalraLio.Client.Forms.Factory
     using Client.Common.UI.UserSearch.ViewModel;
     using System;
     using System.Threading.Tasks;
-    using NetCommon.Forms;
+    using static NetCommon.Forms;
 
     /// <summary>
     /// Creates the standard task form fields.

@@ -2,7 +2,7 @@ namespace TalraLio.Client.Forms.Factory
 {
     using Client.Forms.Factory.Interfaces;
     using Client.Forms.Interfaces;
-    using NetCommon.Forms;
+    using static NetCommon.Forms;
     using Microsoft.Practices.Prism.PubSubEvents;
     using ViewModels.DesignerTemplatesViewModel;
 

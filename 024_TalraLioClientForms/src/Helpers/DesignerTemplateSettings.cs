@@ -1,5 +1,5 @@
 using TalraLio.Client.Forms.Model;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using System;
 using System.Windows;
 using System.Windows.Controls;

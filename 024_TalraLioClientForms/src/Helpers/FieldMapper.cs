@@ -2,12 +2,8 @@ using System;
 using TalraLio.Client.Common.Infrastructure;
 using TalraLio.Client.Forms.Interfaces;
 using TalraLio.Client.Forms.Model;
-using TalraLio.Client.Forms.ViewModel.DesignerViewModel;
-using TalraLio.Client.Common.Infrastructure.Logging;
-using TalraLio.Services.Common.Logging;
-using TalraLio.Tasks.Common;
 using TalraLio.Client.Forms.View.DesignerView;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 
 namespace TalraLio.Client.Forms.Helpers
 {

@@ -2,7 +2,7 @@ using TalraLio.Client.Forms.ViewModels;
 using TalraLio.Client.Forms.Interfaces;
 using System.Collections.ObjectModel;
 using Microsoft.Practices.Prism.Mvvm;
-using Microsoft.Practices.Unity;
+using Unity;
 using TalraLio.Client.Forms.ViewModels.DesignerViewModel;
 using static TalraLio.NetCommon.Forms;
 

@@ -1,5 +1,5 @@
 using TalraLio.Client.Forms.ViewModels.DesignerViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows;
 using TalraLio.Client.Forms.Interfaces;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using TalraLio.Client.Forms.ViewModels;
 using TalraLio.Client.Common.Infrastructure.Forms;
 using TalraLio.Client.Common.UI.DatePicker.Interfaces;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 
 namespace TalraLio.Client.Forms.Interfaces
 {

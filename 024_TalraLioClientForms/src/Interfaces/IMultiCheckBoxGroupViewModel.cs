@@ -14,7 +14,7 @@ namespace TalraLio.Client.Forms.Interfaces
         /// </summary>
         void SetOtherOptionValue(IFormField field);
 
-        ObservableCollection<DesignerTemplatesViewModel.FieldOption> Options { get; set; }
-        DesignerTemplatesViewModel.FieldOption SelectedItem { get; set; }
+        ObservableCollection<ViewModels.DesignerTemplatesViewModel.FieldOption> Options { get; set; }
+        ViewModels.DesignerTemplatesViewModel.FieldOption SelectedItem { get; set; }
     }
 }

@@ -1,5 +1,5 @@
 using TalraLio.Client.Forms.Helpers;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using System.Collections.ObjectModel;
 
 namespace TalraLio.Client.Forms.Interfaces

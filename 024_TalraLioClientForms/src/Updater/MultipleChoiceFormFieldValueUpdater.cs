@@ -4,7 +4,8 @@ using System.Linq;
 using TalraLio.Client.Common.Infrastructure.FormFieldOptions;
 using TalraLio.Client.Forms.Interfaces;
 using TalraLio.Logging;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
+using FormConstants = TalraLio.NetCommon.Forms;
 
 namespace TalraLio.Client.Forms.Updater
 {

@@ -1,6 +1,5 @@
 using TalraLio.Client.Common.Infrastructure.Events;
 using TalraLio.Client.Common.UI.DatePicker.Interfaces;
-using TalraLio.Client.Common.UI.Helpers;
 using TalraLio.Client.Forms.Helpers;
 using TalraLio.Client.Forms.Model;
 using TalraLio.Client.Models.Deadline;

@@ -1,12 +1,9 @@
 using TalraLio.Client.Common.Infrastructure.Events;
 using TalraLio.Client.Forms.Events;
-using TalraLio.Client.Forms.Services.Interfaces;
 using TalraLio.Client.Models;
-using TalraLio.Client.Models.FormDesigner;
-using TalraLio.Services.Common.Exceptions;
 using Microsoft.Practices.Prism;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("TalraLio.Client.Forms.Test")] 

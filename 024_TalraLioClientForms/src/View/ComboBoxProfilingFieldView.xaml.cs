@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
-using TalraLio.Client.Forms.ViewModel;
 using DevExpress.Xpf.Editors;
 using TalraLio.Client.Forms.Interfaces;
 using TalraLio.Client.Common.Infrastructure.Controls;

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Controls;
 using TalraLio.Client.Forms.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace TalraLio.Client.Forms.View
 {

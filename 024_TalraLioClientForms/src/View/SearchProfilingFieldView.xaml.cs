@@ -6,6 +6,7 @@ namespace TalraLio.Client.Forms.View
 	using System.Windows.Input;
 	using System.Windows.Media;
 	using TalraLio.Client.Common.Infrastructure.Helpers;
+	using TalraLio.Client.Forms.View.DesignerView;
 	using DevExpress.Xpf.Core;
 
 	[ExcludeFromCodeCoverage]

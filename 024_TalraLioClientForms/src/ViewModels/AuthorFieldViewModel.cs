@@ -11,6 +11,7 @@ namespace TalraLio.Client.Forms.ViewModels
     using TalraLio.Client.Common.Infrastructure.Forms.FormFieldOptions;
     using TalraLio.Client.Common.Infrastructure.Interfaces;
     using TalraLio.Client.Common.Infrastructure.Presentation;
+    using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
     using TalraLio.Client.Common.UI.UserSearch.Interfaces;
     using TalraLio.Client.Forms.Interfaces;
     using TalraLio.NetCommon;

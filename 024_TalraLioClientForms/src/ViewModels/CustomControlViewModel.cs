@@ -10,7 +10,7 @@ namespace TalraLio.Client.Forms.ViewModels
     using TalraLio.Client.Common.Infrastructure.Forms;
     using TalraLio.Client.Forms.DesignerEvents;
     using TalraLio.Client.Forms.Interfaces;
-    using TalraLio.NetCommon.Forms;
+    using static TalraLio.NetCommon.Forms;
     using TalraLio.Services.Common.Extensions;
     using Microsoft.Practices.Prism.Mvvm;
     using Microsoft.Practices.Prism.PubSubEvents;
@@ -186,7 +186,7 @@ namespace TalraLio.Client.Forms.ViewModels
             {
                 // Any exception is swallowed and only logged, so a bad definition leaves the
                 // control invalid rather than crashing the designer.
-                Logging.CalriNor.Error($"Custom Control {_customControl.Name} has invalid JSON for fields.");
+                TalraLio.Logging.CalriNor.Error($"Custom Control {_customControl.Name} has invalid JSON for fields.");
             }
         }
 

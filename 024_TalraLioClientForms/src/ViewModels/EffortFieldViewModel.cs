@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using TalraLio.Client.Common.Infrastructure.Forms;
 using TalraLio.Client.Forms.Interfaces;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using Microsoft.Practices.Prism.Mvvm;
 
 namespace TalraLio.Client.Forms.ViewModels

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Microsoft.Practices.Prism.Mvvm;
 using TalraLio.Client.Forms.Interfaces;
 using System.ComponentModel;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using TalraLio.Client.Common.Infrastructure.Forms;
 
 namespace TalraLio.Client.Forms.ViewModels

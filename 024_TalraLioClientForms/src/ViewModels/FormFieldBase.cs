@@ -1,6 +1,6 @@
 using TalraLio.Client.Common.Infrastructure.Forms;
 using TalraLio.Client.Forms.Interfaces;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using Microsoft.Practices.Prism.Mvvm;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using System.Windows.Data;
 using System.Windows.Threading;
 using TalraLio.Client.Common.Infrastructure.FormFieldOptions;
 using TalraLio.Client.Common.Infrastructure.Forms;
-using TalraLio.Client.Common.Infrastructure.Forms.Events;
 using TalraLio.Client.Common.Infrastructure.Forms.FormFieldOptions;
 using TalraLio.Client.Forms.Helpers;
 using TalraLio.Client.Forms.Interfaces;

@@ -8,7 +8,6 @@ using TalraLio.Client.Common.Infrastructure.Forms;
 using TalraLio.Client.Common.Infrastructure.Forms.FormFieldOptions;
 using TalraLio.Client.Common.UI.UserSearch.Interfaces;
 using TalraLio.Client.Forms.Interfaces;
-using TalraLio.Client.Forms.Validator;
 
 using Microsoft.Practices.Prism.Commands;
 using FormsResources = TalraLio.Client.Forms.Properties.Resources;

@@ -17,7 +17,7 @@ namespace TalraLio.Client.Forms.ViewModels
     /// <summary>
     /// One section of a form: its fields, display order, visibility condition and emphasis flag.
     /// </summary>
-    public class SectionViewModel : BindableBase, ISectionViewModel
+    public partial class SectionViewModel : BindableBase, ISectionViewModel
     {
         private string _name;
         

@@ -2,7 +2,8 @@ using TalraLio.Client.Common.Infrastructure.Factories;
 using TalraLio.Client.Common.UI.DatePicker.Interfaces;
 using TalraLio.Client.Common.UI.DatePicker.View;
 using TalraLio.Client.Common.UI.DatePicker.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace TalraLio.Client.Common.UI.DatePicker
 {

@@ -1,5 +1,6 @@
 using TalraLio.Client.Common.Infrastructure.Factories;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 using TalraLio.Client.Common.UI.UserSearch.Interfaces;
 using TalraLio.Client.Common.UI.UserSearch.View;

@@ -55,6 +55,8 @@ namespace TalraLio.NetCommon
 		VoiceTask = Dictation,
 		ActionTask = Now,
 		StencilTask = 19,
+		// 001 local task service: the voice task another application on this machine asks for.
+		VoiceFile = Dictation,
 	}
 
 	/// <summary/>
@@ -113,6 +115,9 @@ namespace TalraLio.NetCommon
 
 		/// <summary>Appended for 041 (alerts are offered to supervisors).</summary>
 		Supervisor = 4096,
+
+		/// <summary>Appended for 013 (the system tray skips task tracking for virtual agent users).</summary>
+		VirtualAgent = 8192,
 	}
 
 	/// <summary/>
@@ -173,6 +178,12 @@ namespace TalraLio.NetCommon
 		WorkerCreator = 256,
 
 		ServiceUser = Service,
+
+		// 066 GetUsersHandler: the user types the REST users query filters on, sent by name
+		// (with Service) as in the Org API's UserType.
+		Full = 512,
+		Boss = 1024,
+		Profnet = 2048,
 	}
 
 	/// <summary/>

@@ -11,7 +11,11 @@ namespace TalraLio.Client.Common.Infrastructure.Events
     {
         NowWindow = 0x1,
         ProfilerWindow = 0x2,        
-        AllWindows = NowWindow | ProfilerWindow
+        AllWindows = NowWindow | ProfilerWindow,
+        // The task window opened from the task list (041 re-enables Open when it closes), and the
+        // name 066's task manager gives the Now window.
+        OpenTaskWindow = 0x4,
+        NowTaskWindow = NowWindow
     }
 
     public class CloseWindowEventArgs

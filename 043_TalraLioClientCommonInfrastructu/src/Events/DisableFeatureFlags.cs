@@ -13,6 +13,7 @@ namespace TalraLio.Client.Common.Infrastructure.Events
         ExportButton = 2,
         SelmeriaExportImport = 4,
         Task = 8,
-        All = OpenButton | ExportButton | SelmeriaExportImport | Task
+        Recorder = 16,
+        All = OpenButton | ExportButton | SelmeriaExportImport | Task | Recorder
     }
 }

@@ -13,6 +13,7 @@ namespace TalraLio.Client.Common.Infrastructure.Events
         Right = 1 << 1,
         Bottom = 1 << 2,
         All = Left | Right | Bottom,
+        Top = 1 << 3,
     }
 
     [ExcludeFromCodeCoverage] //Simple eventargs

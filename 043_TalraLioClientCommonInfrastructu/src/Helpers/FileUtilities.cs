@@ -3,7 +3,7 @@ using System.IO;
 
 namespace TalraLio.Client.Common.Infrastructure.Helpers
 {
-    public class FileUtilities
+    public static class FileUtilities
     {
         public static string ReplaceIllegalFileNameCharacters(string fileName)
         {
@@ -19,7 +19,7 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
             return result;
         }
 
-        public static bool IsValidUrl(string url)
+        public static bool IsValidUrl(this string url)
         {
             // Only absolute http or https addresses pass. Relative paths and other schemes such as
             // ftp fail.

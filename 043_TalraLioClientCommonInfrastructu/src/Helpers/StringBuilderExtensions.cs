@@ -10,7 +10,7 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
         /// Appends the given number of Environment.NewLine sequences; zero or a negative amount
         /// appends nothing.
         /// </summary>
-        public static void NewLines(this StringBuilder builder, int amount)
+        public static void NewLines(this StringBuilder builder, int amount = 1)
         {
             for (var i = 0; i < amount; i++)
             {

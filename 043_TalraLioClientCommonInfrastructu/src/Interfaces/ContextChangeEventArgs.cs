@@ -16,5 +16,7 @@ namespace TalraLio.Client.Common.Infrastructure.Interfaces
         public RecorderContext Context { get; }
 
         public bool IsInitializing { get; }
+
+        public bool IsInitialising => IsInitializing;
     }
 }

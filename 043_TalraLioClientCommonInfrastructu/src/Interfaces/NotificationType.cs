@@ -8,6 +8,8 @@ namespace TalraLio.Client.Common.Infrastructure.Interfaces
         /// <summary>
         /// Values start at 1, so a default of zero matches none of these types.
         /// </summary>
+        Default = 0,
+
         Sending = 1,
 
         Success = 2,

@@ -2,20 +2,28 @@ using System;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
+using Unity;
 
 namespace TalraLio.Client.Common.Infrastructure.Presentation
 {
     /// <summary>
-    /// IApplicationDispatcherWrapper over the application's dispatcher (or, without an
-    /// application, the dispatcher of the thread that made it).
+    /// IApplicationDispatcherWrapper over the given dispatcher, else the application's (or, without
+    /// an application, the dispatcher of the thread that made it). The container uses the
+    /// parameterless constructor.
     /// </summary>
     public class ApplicationDispatcherWrapper : IApplicationDispatcherWrapper
     {
         private readonly Dispatcher _dispatcher;
 
+        [InjectionConstructor]
         public ApplicationDispatcherWrapper()
+            : this(null)
         {
-            _dispatcher = Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher;
+        }
+
+        public ApplicationDispatcherWrapper(Dispatcher dispatcher)
+        {
+            _dispatcher = dispatcher ?? Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher;
         }
 
         public void Invoke(Action action)

@@ -14,6 +14,10 @@ namespace TalraLio.Client.API.Common.Constants
         // 018 TaskWorker: the translation application keeps created tasks out of the local folder.
         Translation = 6,
         // 043 FileValidator: notifications raised in the recorder take the recorder's title.
-        Recorder = 7
+        Recorder = 7,
+        // 066 PostTaskHandler: tasks created from the ePad application take the ePad dictation source.
+        ePad = 8,
+        // 006 AddInManager: the main client (hub) application, whose notifications take the client's title.
+        Pentana = Hub
     }
 }

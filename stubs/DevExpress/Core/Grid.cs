@@ -451,6 +451,16 @@ namespace DevExpress.Xpf.CodeView
 {
     // Named by a using directive in part 041; nothing of it is called.
     internal static class NamespaceAnchor { }
+
+    public static class ListExtensions
+    {
+        // 041 TaskGridViewModel.ClearColumns: Columns.RemoveRange(0) empties the column list: every item from index on goes.
+        public static void RemoveRange<T>(this IList<T> list, int index)
+        {
+            for (var i = list.Count - 1; i >= index; i--)
+                list.RemoveAt(i);
+        }
+    }
 }
 
 namespace DevExpress.Xpf.Grid.TreeList

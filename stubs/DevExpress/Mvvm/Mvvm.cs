@@ -327,6 +327,9 @@ namespace DevExpress.Mvvm.Native
     {
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action) { foreach (var item in source) action(item); }
         public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items) { foreach (var item in items) collection.Add(item); }
+        // 041 FolderNotificationFilter/ClientNotificationManager: a sort whose direction is given as a value.
+        public static IOrderedEnumerable<T> OrderBy<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector, System.ComponentModel.ListSortDirection direction) =>
+            direction == System.ComponentModel.ListSortDirection.Descending ? source.OrderByDescending(keySelector) : source.OrderBy(keySelector);
     }
 
     public static class VisualTreeExtensions

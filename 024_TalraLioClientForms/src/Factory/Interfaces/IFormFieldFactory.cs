@@ -2,7 +2,7 @@ using TalraLio.Client.API.Model;
 using TalraLio.Client.Common.Infrastructure.FormFieldOptions;
 using TalraLio.Client.Forms.Interfaces;
 using TalraLio.Client.Forms.ViewModels;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 
 namespace TalraLio.Client.Forms.Factory.Interfaces
 {

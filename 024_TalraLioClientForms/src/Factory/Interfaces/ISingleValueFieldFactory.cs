@@ -1,5 +1,5 @@
 using TalraLio.Client.Forms.Interfaces;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 
 namespace TalraLio.Client.Forms.Factory.Interfaces
 {

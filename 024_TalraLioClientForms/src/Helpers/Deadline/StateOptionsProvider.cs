@@ -83,7 +83,7 @@ namespace TalraLio.Client.Forms.Helpers.Deadline
         /// </summary>
         public List<IDeadlineReasonViewModel> GetMissedReasons(IDeadlineStateViewModel currentState)
         {
-            var state = currentState.MissedActions;
+            IEnumerable<IDeadlineActionViewModel> state = currentState.MissedActions;
             // Under a due-date limit only carbon-copy actions count as missed; other states keep
             // every missed action.
             if ((currentState.Options & DeadlineStateOptions.DueDateLimit) == DeadlineStateOptions.DueDateLimit)

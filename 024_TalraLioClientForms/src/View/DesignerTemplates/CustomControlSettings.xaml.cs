@@ -1,6 +1,6 @@
 using TalraLio.Client.Forms.Helpers;
 using TalraLio.Client.Forms.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using TalraLio.Client.Forms.Helpers;
 using TalraLio.Client.Forms.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace TalraLio.Client.Forms.View.DesignerTemplates
 {

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using TalraLio.Client.Forms.Helpers;
 using TalraLio.Client.Forms.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace TalraLio.Client.Forms.View.DesignerTemplates
 {

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using TalraLio.Client.Forms.Helpers;
 using TalraLio.Client.Forms.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace TalraLio.Client.Forms.View.DesignerTemplates
 {

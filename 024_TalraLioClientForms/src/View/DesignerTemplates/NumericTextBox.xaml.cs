@@ -5,7 +5,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using TalraLio.Client.Forms.Helpers;
 using TalraLio.Client.Forms.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Globalization;
 

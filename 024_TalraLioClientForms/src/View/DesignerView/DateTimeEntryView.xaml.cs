@@ -1,4 +1,3 @@
-using TalraLio.Client.Common.UI.Utilities;
 using TalraLio.Client.Forms.Helpers;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;

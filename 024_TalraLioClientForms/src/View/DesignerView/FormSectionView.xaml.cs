@@ -22,9 +22,9 @@ using TalraLio.Client.Forms.Properties;
 using TalraLio.Client.Forms.ViewModels;
 using TalraLio.Client.Forms.ViewModels.DesignerViewModel;
 using TalraLio.Client.Forms.Constants;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace TalraLio.Client.Forms.View.DesignerView
 {
@@ -372,7 +372,7 @@ namespace TalraLio.Client.Forms.View.DesignerView
                 // The placeholder is removed before any real insertion, so the indexes below refer
                 // to the real fields only.
                 if (_dummyField != null && viewModel != null)
-                    viewModel.RemoveFormFields(_dummyField, removeFromCustomControl: false, removeFromSection: true);
+                    viewModel.RemoveFormFields(_dummyField, isRequired: false, suppressVisibilityConditionCheck: true);
 
                 // DropData means a new field was dropped from the toolbox. Any other payload is a
                 // reorder of an existing field described by UnityHelper.FormField.
@@ -457,7 +457,7 @@ namespace TalraLio.Client.Forms.View.DesignerView
                     if (isMatterProfileFieldPresent && clientMatterIndex + 1 == this.InsertIndex)
                     {
                         var formField = UnityHelper.FormField;
-                        _targetSection.RemoveFormFields(formField, removeFromCustomControl: false, removeFromSection: true);
+                        _targetSection.RemoveFormFields(formField, isRequired: false, suppressVisibilityConditionCheck: true);
                         clientMatterIndex = _targetSection.FormFields.IndexOf(clientMatterProfileItem);
                         UnityHelper.InsertIndex = clientMatterIndex;
                         _targetSection.AddFormFields(formField, "DragDrop", true);
@@ -466,7 +466,7 @@ namespace TalraLio.Client.Forms.View.DesignerView
 
 
 
-                    _targetSection.RemoveFormFields(UnityHelper.FormField, removeFromCustomControl: false, removeFromSection: true);
+                    _targetSection.RemoveFormFields(UnityHelper.FormField, isRequired: false, suppressVisibilityConditionCheck: true);
                     _targetSection.AddFormFields(UnityHelper.FormField, "DragDrop", true);
                     return;
                 }
@@ -478,14 +478,14 @@ namespace TalraLio.Client.Forms.View.DesignerView
                 if (isMatterProfileFieldPresent && clientMatterIndex + 1 == this.InsertIndex)
                 {
                     var formField = UnityHelper.FormField;
-                    _targetSection.RemoveFormFields(formField, removeFromCustomControl: false, removeFromSection: true);
+                    _targetSection.RemoveFormFields(formField, isRequired: false, suppressVisibilityConditionCheck: true);
                     clientMatterIndex = _targetSection.FormFields.IndexOf(clientMatterProfileItem);
                     UnityHelper.InsertIndex = clientMatterIndex;
                     _targetSection.AddFormFields(formField, "DragDrop", true);
                     return;
                 }
 
-                _targetSection.RemoveFormFields(UnityHelper.FormField, removeFromCustomControl: false, removeFromSection: true);
+                _targetSection.RemoveFormFields(UnityHelper.FormField, isRequired: false, suppressVisibilityConditionCheck: true);
                 _targetSection.AddFormFields(UnityHelper.FormField, "DragDrop", true);
 
                 return;
@@ -496,14 +496,14 @@ namespace TalraLio.Client.Forms.View.DesignerView
             if (isMatterProfileFieldPresent && clientMatterIndex + 1 == this.InsertIndex)
             {
                 var formField = UnityHelper.FormField;
-                UnityHelper.DrggingSection.RemoveFormFields(formField, removeFromCustomControl: false, removeFromSection: true);
+                UnityHelper.DrggingSection.RemoveFormFields(formField, isRequired: false, suppressVisibilityConditionCheck: true);
                 clientMatterIndex = _targetSection.FormFields.IndexOf(clientMatterProfileItem);
                 UnityHelper.InsertIndex = clientMatterIndex;
                 _targetSection.AddFormFields(formField, "DragDrop", true);
                 return;
             }
 
-            UnityHelper.DrggingSection.RemoveFormFields(UnityHelper.FormField, removeFromCustomControl: false, removeFromSection: true);
+            UnityHelper.DrggingSection.RemoveFormFields(UnityHelper.FormField, isRequired: false, suppressVisibilityConditionCheck: true);
             _targetSection.AddFormFields(UnityHelper.FormField, "DragDrop", true);
         }
 
@@ -511,7 +511,7 @@ namespace TalraLio.Client.Forms.View.DesignerView
         /// The MatterProfile field is always moved together with its ClientMatterProfile row. The
         /// profile row is placed first, and the matter field is then inserted at the profile row's
         /// index plus one, so the pair stays contiguous and in that order. Both removals pass
-        /// removeFromSection: false.
+        /// isRequired: false (a move, not a deletion).
         /// </summary>
         private void ReorderClientMatterField()
         {
@@ -520,22 +520,22 @@ namespace TalraLio.Client.Forms.View.DesignerView
                 if (_targetSection.FormFields.IndexOf(UnityHelper.FormField) > this.InsertIndex)
                 {
                     var profileField = _targetSection.FormFields.Where(item => item.Type == ControlType.ClientMatterProfile).FirstOrDefault();
-                    _targetSection.RemoveFormFields(profileField, removeFromCustomControl: false, removeFromSection: false);
+                    _targetSection.RemoveFormFields(profileField, isRequired: false, suppressVisibilityConditionCheck: true);
                     _targetSection.AddFormFields(profileField, string.Empty, true);
 
-                    _targetSection.RemoveFormFields(UnityHelper.FormField, removeFromCustomControl: false, removeFromSection: false);
+                    _targetSection.RemoveFormFields(UnityHelper.FormField, isRequired: false, suppressVisibilityConditionCheck: true);
                     UnityHelper.InsertIndex = _targetSection.FormFields.IndexOf(profileField) + 1;
                     _targetSection.AddFormFields(UnityHelper.FormField, "DragDrop", true);
                     return;
                 }
 
                 var profileField1 = _targetSection.FormFields.Where(item => item.Type == ControlType.ClientMatterProfile).FirstOrDefault();
-                _targetSection.RemoveFormFields(profileField1, removeFromCustomControl: false, removeFromSection: false);
+                _targetSection.RemoveFormFields(profileField1, isRequired: false, suppressVisibilityConditionCheck: true);
                 // Same-section move downward. The profile row goes to InsertIndex - 1 to allow for
                 // its own removal. The matter field is then placed directly after it.
                 UnityHelper.InsertIndex = this.InsertIndex - 1;
                 _targetSection.AddFormFields(profileField1, string.Empty, true);
-                _targetSection.RemoveFormFields(UnityHelper.FormField, removeFromCustomControl: false, removeFromSection: false);
+                _targetSection.RemoveFormFields(UnityHelper.FormField, isRequired: false, suppressVisibilityConditionCheck: true);
                 UnityHelper.InsertIndex = _targetSection.FormFields.IndexOf(profileField1) + 1;
                 _targetSection.AddFormFields(UnityHelper.FormField, "DragDrop", true);
                 return;
@@ -545,10 +545,10 @@ namespace TalraLio.Client.Forms.View.DesignerView
             // first, then the matter field is added at InsertIndex + 1 so that it follows the row
             // just inserted.
             var clientMatterItem = UnityHelper.DrggingSection.FormFields.Where(item => item.Type == ControlType.ClientMatterProfile).FirstOrDefault();
-            UnityHelper.DrggingSection.RemoveFormFields(clientMatterItem, removeFromCustomControl: false, removeFromSection: false);
+            UnityHelper.DrggingSection.RemoveFormFields(clientMatterItem, isRequired: false, suppressVisibilityConditionCheck: true);
             _targetSection.AddFormFields(clientMatterItem, string.Empty, true);
             UnityHelper.InsertIndex = this.InsertIndex + 1;
-            UnityHelper.DrggingSection.RemoveFormFields(UnityHelper.FormField, removeFromCustomControl: false, removeFromSection: false);
+            UnityHelper.DrggingSection.RemoveFormFields(UnityHelper.FormField, isRequired: false, suppressVisibilityConditionCheck: true);
             _targetSection.AddFormFields(UnityHelper.FormField, "DragDrop", true);
         }
 
@@ -746,7 +746,7 @@ namespace TalraLio.Client.Forms.View.DesignerView
 
                 if (_dummyField != null)
                 {
-                    viewModel.RemoveFormFields(_dummyField, removeFromCustomControl: false, removeFromSection: true);
+                    viewModel.RemoveFormFields(_dummyField, isRequired: false, suppressVisibilityConditionCheck: true);
                     // Removing the old placeholder shifts every later row up by one, so the
                     // computed index is corrected to match. For example, if the placeholder sat at
                     // 2 and the pointer now points at 5, the real target becomes 4 once the

@@ -13,7 +13,7 @@ namespace TalraLio.Client.Forms.View.DesignerView
         /// <summary>
         /// Initializes a new instance of the <see cref="FormView" /> class.
         /// </summary>
-        [Microsoft.Practices.Unity.InjectionConstructor]
+        [Unity.InjectionConstructor]
         public FormView()
         {
             // Unity builds the view through this constructor because of InjectionConstructor, so a

@@ -4,7 +4,7 @@ using TalraLio.Client.Forms.Interfaces;
 using TalraLio.Client.Forms.ViewModels.DesignerViewModel;
 using Microsoft.Practices.Prism.Mvvm;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -1,7 +1,7 @@
 using TalraLio.Client.Common.Infrastructure.Forms;
 using TalraLio.Client.Forms.Interfaces;
 using TalraLio.Client.Forms.ViewModels.DesignerViewModel;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using Microsoft.Practices.Prism.Mvvm;
 
 namespace TalraLio.Client.Forms.ViewModels.DesignerTemplatesViewModel

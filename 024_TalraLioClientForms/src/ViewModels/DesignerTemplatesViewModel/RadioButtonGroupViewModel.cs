@@ -7,7 +7,7 @@ using TalraLio.Client.Forms.ViewModels.DesignerViewModel;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Mvvm;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

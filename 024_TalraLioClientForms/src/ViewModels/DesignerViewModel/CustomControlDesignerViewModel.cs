@@ -5,14 +5,14 @@ using TalraLio.Client.Forms.Helpers;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Media = System.Windows.Media;
 using TalraLio.Client.Forms.Properties;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 
 namespace TalraLio.Client.Forms.ViewModels.DesignerViewModel
 {
     /// <summary>
     /// A user-defined form field.
     /// </summary>
-    public class CustomControlDesignerViewModel : FormFieldDesignerViewModelBase<object>
+    public partial class CustomControlDesignerViewModel : FormFieldDesignerViewModelBase<object>
     {
         /// <summary>
         /// Designer view model for a custom control: it loads the preview image and copies the

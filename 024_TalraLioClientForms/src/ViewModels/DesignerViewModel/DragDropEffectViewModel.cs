@@ -9,7 +9,7 @@ namespace TalraLio.Client.Forms.ViewModels.DesignerViewModel
     /// Field view model used for the drag and drop effects in the Form Designer.
     /// </summary>
      [ExcludeFromCodeCoverage]
-    public class DragDropEffectViewModel<T>: FieldViewModelBase<T>
+    public partial class DragDropEffectViewModel<T>: FieldViewModelBase<T>
     {
         protected bool _hasPendingChanges;
         protected bool _isDirty;

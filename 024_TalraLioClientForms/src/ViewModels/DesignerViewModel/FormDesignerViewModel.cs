@@ -1,6 +1,6 @@
 using TalraLio.Client.Forms.DesignerEvents;
 using TalraLio.Client.Forms.Interfaces;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using Microsoft.Practices.Prism.PubSubEvents;
 using System;
 using System.Collections.ObjectModel;

@@ -2,13 +2,14 @@ using TalraLio.Client.API.Model;
 using TalraLio.Client.Common.Infrastructure.Interaction;
 using TalraLio.Client.Common.Infrastructure.Interaction.Models;
 using TalraLio.Client.Common.Infrastructure.Presentation;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 using TalraLio.Client.Forms.Constants;
 using TalraLio.Client.Forms.DesignerEvents;
 using TalraLio.Client.Forms.Events;
 using TalraLio.Client.Forms.Helpers;
 using TalraLio.Client.Forms.Interfaces;
 using TalraLio.Client.Forms.Properties;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
 using Microsoft.Practices.Prism.Mvvm;
@@ -26,7 +27,7 @@ namespace TalraLio.Client.Forms.ViewModels.DesignerViewModel
     /// aggregator events so the rest of the designer reacts to adds, removals, renames and
     /// selection.
     /// </summary>
-    public class SectionDesignerViewModel : BindableBase, ISectionViewModel
+    public partial class SectionDesignerViewModel : BindableBase, ISectionViewModel
     {
         private readonly IInteractionRequestService _interactionRequestService;
         private InteractionRequest<INotification> _notificationRequest;

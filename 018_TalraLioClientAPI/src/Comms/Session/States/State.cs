@@ -17,6 +17,8 @@ namespace TalraLio.Client.API.Comms.Session.States
         Offline            = 6,
         RequireCredentials = 7,
         LogOut             = 8,
-        CompatibilityCheck = 9
+        CompatibilityCheck = 9,
+        /// <summary>The name callers use for a logged-in, active session (066).</summary>
+        LoggedIn           = Active
     }
 }

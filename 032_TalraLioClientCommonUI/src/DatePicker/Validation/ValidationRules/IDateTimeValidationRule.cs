@@ -9,7 +9,9 @@ namespace TalraLio.Client.Common.UI.DatePicker.Validation.ValidationRules
     {
         Valid,
         Invalid,
-        Warn
+        Warn,
+        DateNotSet,
+        InPast
     }
 
     public interface IDateTimeValidationRule

@@ -10,7 +10,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
     /// Maps legacy dictation state ids to the current task states. Several legacy states collapse
     /// into Active, so this mapping cannot be reversed one-to-one.
     /// </summary>
-    public class StateMapper
+    public static class StateMapper
     {
         private static readonly Dictionary<Guid, TaskState> ClassicToRest = new Dictionary<Guid, TaskState>
         {
@@ -54,7 +54,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
         /// <param name="classicState">The classic state to map.</param>
         /// <returns>The corresponding rest <see cref="TaskState"/> equivalent.</returns>
         /// <exception cref="ArgumentException"></exception>
-        public static TaskState MapToRest(Guid classicState)
+        public static TaskState MapToRest(this Guid classicState)
         {
             if (TryMapToRest(classicState, out var state))
             {

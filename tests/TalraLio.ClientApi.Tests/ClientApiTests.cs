@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using TalraLio.Api.Sync.Contracts.Sync;
+using TalraLio.Client.API.Comms.Session;
+using TalraLio.Client.API.Comms.Session.States;
+using TalraLio.Client.API.Common.Constants;
+using TalraLio.Client.API.Common.Databases;
+using TalraLio.Client.API.Configuration;
+using TalraLio.Client.API.Data;
+using TalraLio.Client.API.Data.Connection;
+using TalraLio.Client.API.Data.Cryptography;
+using TalraLio.Client.API.Data.Entity;
+using TalraLio.Client.API.Data.Events;
+using TalraLio.Client.API.Data.Initialisation;
+using TalraLio.Client.API.Services.Providers;
+using TalraLio.Client.API.Services.Workers.Interfaces;
+using TalraLio.Client.API.Synchronisation;
+using TalraLio.Client.Common.Configuration;
+using TalraLio.NetCommon;
+using Unity;
+using Xunit;
+using ApiModel = TalraLio.Client.API.Model;
+using DataModel = TalraLio.Client.API.Data.Model;
+
+namespace TalraLio.ClientApi.Tests
+{
+    /// <summary>
+    /// The client API on its local cache: a SQLite file in a temporary folder, opened and migrated by the data
+    /// part's own initialiser, and the API's classes taken from its own container (UnityConfiguration) as the
+    /// program takes them. Nothing here reaches a server.
+    /// </summary>
+    public sealed class LocalCacheFixture : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "TalraLio.ClientApi.Tests", Guid.NewGuid().ToString("N"));
+
+        public LocalCacheFixture()
+        {
+            Directory.CreateDirectory(_folder);
+            var file = Path.Combine(_folder, "ClientCache.db");
+
+            var connectionProvider = new DbConnectionProvider(new FolderPathManager(file), new FixedKeyManager(),
+                new ConfigEditor(typeof(ClientApiTests).Assembly.Location + ".config"), new DatabaseProvider());
+            using (var context = new DatabaseContextProvider().GetDbContext(connectionProvider.CreateDbConnection(), true))
+            {
+                context.Initialise();
+            }
+
+            UnitOfWorkProvider = new UnitOfWorkProvider(new DatabaseContextProvider(), connectionProvider,
+                new TransactionalUpdateFactory(() => new NoEventDispatcher()),
+                new TalraLio.Client.API.Logging.Logger(TalraLio.Client.Logging.Logger.Log),
+                TalraLio.Client.API.Mapping.TypeMapper.Instance);
+
+            // The API's own (process-wide) container, with this cache and a signed-in user in it.
+            Container = UnityConfiguration.Container;
+            Container.RegisterInstance(UnitOfWorkProvider);
+            Container.RegisterInstance<IDbConnectionProvider>(connectionProvider);
+            // Model change notifications of the cache: none is listened to here.
+            Container.RegisterInstance<IEventDispatcher>(new NoEventDispatcher());
+            Container.RegisterInstance<INotificationQueue>(new NoNotificationQueue());
+            Container.RegisterInstance<ISessionInfo>(new ClientApiTests.SignedInSession());
+            // No WCF hub here (and Mono cannot build the WCF service factory): the cache-only paths under test never call it.
+            Container.RegisterInstance<IHubServiceProvider>(new NoHubService());
+            // Nobody is signed in to a server here: no security token.
+            Container.RegisterInstance<TalraLio.Services.Factory.Interfaces.ISecurityTokenProvider>(new NoSecurityToken());
+        }
+
+        public IUnitOfWorkProvider UnitOfWorkProvider { get; }
+
+        public IUnityContainer Container { get; }
+
+        public void Dispose()
+        {
+            System.Data.SQLite.SQLiteConnection.ClearAllPools();
+            try { Directory.Delete(_folder, true); } catch (IOException) { }
+        }
+
+        private sealed class NoSecurityToken : TalraLio.Services.Factory.Interfaces.ISecurityTokenProvider
+        {
+            public System.IdentityModel.Tokens.SecurityToken GetSecurityToken() => null;
+        }
+
+        private sealed class NoHubService : IHubServiceProvider
+        {
+            public TalraLio.Services.Common.Interfaces.IHubService GetInstance() => throw new InvalidOperationException("No hub service in these tests.");
+
+            public void Reset() { }
+
+            public void Close() { }
+        }
+
+        private sealed class FolderPathManager : IDBPathManager
+        {
+            private readonly string _file;
+
+            public FolderPathManager(string file) { _file = file; }
+
+            public string GetDataSourcePath() => _file;
+
+            public string GetDataSourcePath(bool createDirectoryIfMissing) => _file;
+
+            public bool DoesDataSourceExist() => File.Exists(_file);
+        }
+
+        private sealed class FixedKeyManager : IDatabaseKeyManager
+        {
+            public string GetKey(bool replaceIfExists) => "test-key";
+        }
+
+        private sealed class NoNotificationQueue : INotificationQueue
+        {
+            public void Queue(ITransactionalUpdate update) { }
+
+            public void Start() { }
+
+            public void Stop() { }
+        }
+
+        private sealed class NoEventDispatcher : IEventDispatcher
+        {
+            public void EnqueueAddEvent<T>(T model) where T : class, DataModel.IModel { }
+
+            public void EnqueueUpdateEvent<T>(T oldModel, T newModel) where T : class, DataModel.IModel { }
+
+            public void EnqueueDeleteEvent<T>(T model) where T : class, DataModel.IModel { }
+
+            public void Fire(UpdateType updateType) { }
+        }
+    }
+
+    public class ClientApiTests : IClassFixture<LocalCacheFixture>
+    {
+        private static long _lastTimestamp = DateTime.UtcNow.Ticks;
+        private readonly IUnitOfWorkProvider _unitOfWorkProvider;
+        private readonly IUnityContainer _container;
+
+        public ClientApiTests(LocalCacheFixture cache)
+        {
+            _unitOfWorkProvider = cache.UnitOfWorkProvider;
+            _container = cache.Container;
+        }
+
+        [Fact]
+        public void TaskCreatedThroughTheTaskWorkerIsReadBackFromTheLocalCache()
+        {
+            // The client API as an application takes it: through its ApiContainer.
+            var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
+            var taskWorker = api.Resolve<IWorkerFactory>().CreateWorker<ITaskWorker>();
+            taskWorker.SessionInfo = _container.Resolve<ISessionInfo>();
+            var workflow = new ApiModel.Workflow { Id = Guid.NewGuid(), Name = "Typing" };
+            workflow.WorkflowSteps.Add(new ApiModel.WorkflowStep { StepId = Guid.NewGuid(), WorkflowId = workflow.Id, IsInitial = true });
+            var priority = new ApiModel.Priority { Id = Guid.NewGuid(), DisplayName = "Normal" };
+
+            var created = taskWorker.Create(TaskType.Dictation, workflow, priority);
+
+            var readBack = taskWorker.RetrieveById(created.Id);
+            Assert.NotNull(readBack);
+            Assert.Equal(created.Id, readBack.Id);
+            using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(false))
+            {
+                var stored = unitOfWork.GetRepository<DataModel.Task>().GetById(created.Id);
+                // A new task waits in the cache to be sent: created locally, pending.
+                Assert.Equal((int)DataModel.SyncAction.Create, stored.SyncAction);
+                Assert.Equal((int)DataModel.SyncStatus.Pending, stored.SyncStatus);
+                Assert.Equal(SignedInSession.User, stored.Author);
+                Assert.Equal(workflow.Id, stored.Workflow);
+            }
+        }
+
+        [Fact]
+        public void SyncMessageIsAppliedToTheLocalCache()
+        {
+            var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
+            var worker = api.Resolve<ISyncDataWorker>();
+            var textId = Guid.NewGuid();
+            var message = new SyncMessage
+            {
+                Id = 1,
+                Header = new SyncHeader { UserGuid = SignedInSession.User, MaxTimestamp = NextTimestamp(), SyncTime = DateTimeOffset.UtcNow },
+                Data = new SyncData { LanguagesText = { new LanguagesTextResponse { Guid = textId, Locale = 0, Text = "Urgent" } } }
+            };
+
+            worker.ProcessSyncMessage(message, _container.Resolve<ISessionInfo>().UserInfo);
+
+            using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(false))
+            {
+                var text = unitOfWork.GetRepository<DataModel.LanguageText>().GetAll().Single(t => t.Id == textId);
+                Assert.Equal("Urgent", text.Text);
+            }
+            Assert.Equal(message.Header.MaxTimestamp, _container.Resolve<ISyncUpdateHandler>().GetExistingTimestamps().Timestamp);
+        }
+
+        [Fact]
+        public void SyncMessageNotNewerThanTheCacheIsNotApplied()
+        {
+            var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
+            var worker = api.Resolve<ISyncDataWorker>();
+            var user = _container.Resolve<ISessionInfo>().UserInfo;
+            var textId = Guid.NewGuid();
+            var timestamp = NextTimestamp();
+            worker.ProcessSyncMessage(TextMessage(textId, "First", timestamp), user);
+
+            // Same timestamp again, with other content: already applied, so the cache keeps what it has.
+            worker.ProcessSyncMessage(TextMessage(textId, "Second", timestamp), user);
+
+            using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(false))
+            {
+                Assert.Equal("First", unitOfWork.GetRepository<DataModel.LanguageText>().GetAll().Single(t => t.Id == textId).Text);
+            }
+        }
+
+        [Fact]
+        public void TaskIsNotCreatedWithoutASignedInUser()
+        {
+            var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
+            var taskWorker = api.Resolve<IWorkerFactory>().CreateWorker<ITaskWorker>();
+            var workflow = new ApiModel.Workflow { Id = Guid.NewGuid() };
+            workflow.WorkflowSteps.Add(new ApiModel.WorkflowStep { StepId = Guid.NewGuid(), WorkflowId = workflow.Id, IsInitial = true });
+
+            var error = Assert.Throws<TalraLio.Client.API.ApiException>(() => taskWorker.Create(TaskType.Dictation, workflow, new ApiModel.Priority { Id = Guid.NewGuid() }));
+
+            Assert.Equal(TalraLio.Core.ErrorCode.ST_NO_USER_SESSION, error.ErrorCode);
+        }
+
+        /// <summary>Each message of these tests is newer than every one before it.</summary>
+        private static long NextTimestamp() => System.Threading.Interlocked.Increment(ref _lastTimestamp);
+
+        private static SyncMessage TextMessage(Guid textId, string text, long timestamp)
+        {
+            return new SyncMessage
+            {
+                Id = 1,
+                Header = new SyncHeader { UserGuid = SignedInSession.User, MaxTimestamp = timestamp, SyncTime = DateTimeOffset.UtcNow },
+                Data = new SyncData { LanguagesText = { new LanguagesTextResponse { Guid = textId, Locale = 0, Text = text } } }
+            };
+        }
+
+        /// <summary>A signed-in user of the Hub application.</summary>
+        internal sealed class SignedInSession : ISessionInfo
+        {
+            public static readonly Guid User = Guid.NewGuid();
+
+            public State State => State.Active;
+            public Guid SessionId { get; set; } = Guid.NewGuid();
+            public TalraLio.Client.API.Comms.Session.UserInfo UserInfo { get; } =
+                new TalraLio.Client.API.Comms.Session.UserInfo { UserId = User, UserName = "jsmith", DisplayName = "J Smith", CompanyId = Guid.NewGuid(), Locale = 2057 };
+            public IReadOnlyCollection<ApiModel.ClientApplicationLicenceState> LicenceStates { get; } = new List<ApiModel.ClientApplicationLicenceState>();
+            public TalraLioApplication Application => TalraLioApplication.Hub;
+        }
+    }
+}

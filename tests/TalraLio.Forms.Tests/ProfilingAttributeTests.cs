@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using TalraLio.Client.Forms.DataProviders;
+using TalraLio.Client.Forms.Helpers;
+using TalraLio.Client.Forms.Interfaces;
+using TalraLio.Client.Forms.ViewModels;
+using Xunit;
+
+namespace TalraLio.Forms.Tests
+{
+    /// <summary>
+    /// Job 4 (profiling fields): the values of a submitted form's profiling fields become the
+    /// task's custom attributes, tagged with the form instance.
+    /// </summary>
+    public class ProfilingAttributeTests
+    {
+        [Fact]
+        public void Profiling_field_values_become_custom_attributes_with_the_form_instance()
+        {
+            var client = new TextFieldViewModel(new EmptyDataProvider()) { CustomProfilingFieldName = "ClientName" };
+            client.CurrentValue = "Acme Ltd";
+            var instanceId = Guid.NewGuid();
+
+            var attributes = new CustomAttributeProvider().Generate(new List<IFormField> { client }, instanceId);
+
+            Assert.Equal("Acme Ltd", attributes["ClientName"]);
+            Assert.Equal(instanceId.ToString(), attributes["BHFormInstanceId"]);
+        }
+
+        [Fact]
+        public void A_form_without_an_instance_id_is_refused()
+        {
+            Assert.Throws<ArgumentException>(() => new CustomAttributeProvider().Generate(new List<IFormField>(), Guid.Empty));
+        }
+    }
+}
