@@ -17,7 +17,7 @@ using TalraLio.Client.Module.Attachments.View;
 using TalraLio.Client.Module.Attachments.ViewModel;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.Unity;
+using Unity; using Unity.Lifetime;
 
 namespace TalraLio.Client.Module.Attachments
 {

@@ -5,7 +5,7 @@ namespace TalraLio.Client.Module.Login
     /// <summary>
     /// Resolves and holds the identity provider used for sign-in.
     /// </summary>
-    public interface ILoginManager
+    public partial interface ILoginManager
     {
 	    IdentityProvider Initialise();
 	    IdentityProvider Authority { get; }

@@ -9,14 +9,13 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Model;
 using Newtonsoft.Json;
-using TalraLio.Core.Diagnostics;
 using TalraLio.Core.Credentials;
 using System.Security.Principal;
 using TalraLio.Client.Oidc;
 
 namespace TalraLio.Client.Module.Login
 {
-    internal interface ILoginManager
+    public partial interface ILoginManager
     {
     }
 

@@ -36,8 +36,8 @@ namespace TalraLio.Client.Module.Login
             {
                 return
                     WebResourceResponse.Create(
-                        status: HttpStatusCode.BadRequest,
-                        stream: null,
+                        code: HttpStatusCode.BadRequest,
+                        content: (Stream)null,
                         headers: null);
             }
 
@@ -72,8 +72,8 @@ namespace TalraLio.Client.Module.Login
             {
                 return
                     WebResourceResponse.Create(
-                        status: HttpStatusCode.NotFound,
-                        stream: null,
+                        code: HttpStatusCode.NotFound,
+                        content: (Stream)null,
                         headers: null);
             }
 
@@ -81,8 +81,8 @@ namespace TalraLio.Client.Module.Login
 
             return
                 WebResourceResponse.Create(
-                status: HttpStatusCode.OK,
-                stream: logoStream,
+                code: HttpStatusCode.OK,
+                content: logoStream,
                 headers: headers);
         }
     }

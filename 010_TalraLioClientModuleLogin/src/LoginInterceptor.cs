@@ -12,6 +12,7 @@ namespace TalraLio.Client.Module.Login
         private readonly Webview2Settings _webview2Settings;
         private readonly IResponseProcessor _responseProcessor;
         public override string UriMatch { get; set; } = "bhapp://native.talralio.com/(now|hub).*";
+        public override HttpMethod[] Methods => new[] { HttpMethod.Get };
 
         public LoginInterceptor(IResponseProcessor responseProcessor)
         {

@@ -25,7 +25,8 @@ using TalraLio.Services.Common.Faults;
 using TalraLio.Shared.WebBrowserControl;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using System;
 using System.ServiceModel;
 using System.Threading.Tasks;
@@ -62,7 +63,7 @@ namespace TalraLio.Client.Module.Login
             // These registrations run before the initialisation task starts, so everything it
             // resolves is already in the container.
             _container.RegisterType<IDataProtectorFactory, DataProtectorFactory>(new TransientLifetimeManager());
-            _container.RegisterType<ISerializer, TalraLio.Client.API.Serialization.JsonSerializer>(new ContainerControlledLifetimeManager());
+            _container.RegisterType<TalraLio.Client.API.Serialization.ISerializer, TalraLio.Client.API.Serialization.JsonSerializer>(new ContainerControlledLifetimeManager());
             _container.RegisterType<TalraLio.Client.API.Serialization.IJsonSerializer, TalraLio.Client.API.Serialization.JsonSerializer>(new ContainerControlledLifetimeManager());
             _container.RegisterType<IAuthorityManager, AuthorityManager>(new TransientLifetimeManager());
             _container.RegisterType<ILoginManager, LoginManager>(new ContainerControlledLifetimeManager());

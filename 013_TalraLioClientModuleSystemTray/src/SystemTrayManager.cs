@@ -34,7 +34,7 @@ namespace TalraLio.Client.Module.SystemTray
             // Virtual agent users get an icon with no task tracking. No service events are hooked
             // up and no folders are loaded. A null UserInfo is also skipped.
             if (_session.SessionInfo.UserInfo != null && (_session.SessionInfo.UserInfo.UserRole &
-                TalraLioUserRole.VirtualAgent) != TalraLioUserRole.VirtualAgent)
+                UserRole.VirtualAgent) != UserRole.VirtualAgent)
             {
                 _folderService.FoldersAdded += FolderServiceOnFolderAdded;
                 _folderService.FoldersUpdated += FolderServiceOnFolderUpdated;

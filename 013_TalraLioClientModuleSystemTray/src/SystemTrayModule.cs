@@ -1,7 +1,7 @@
 using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
 using Microsoft.Practices.Prism.Modularity;
-using Microsoft.Practices.Unity;
+using Unity; using Unity.Lifetime;
 using TalraLio.Client.Module.SystemTray;
 
 namespace TalraLio.Client.Module.SystemTray

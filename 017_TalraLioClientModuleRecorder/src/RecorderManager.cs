@@ -23,7 +23,7 @@ namespace TalraLio.Client.Module.Recorder
     /// Listens for sign-in, recorder close and task list updates for its whole lifetime; nothing
     /// here unsubscribes, so the container is expected to hold one instance.
     /// </summary>
-    internal sealed class RecorderManager : IRecorderManager
+    internal sealed partial class RecorderManager : IRecorderManager
     {
         private readonly IRecorderShellService _shellService;
         private readonly IEventAggregator _eventAggregator;

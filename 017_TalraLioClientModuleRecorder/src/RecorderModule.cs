@@ -3,7 +3,6 @@ using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.Audio.Interfaces;
 using TalraLio.Client.Common.Infrastructure;
 using TalraLio.Client.Common.Infrastructure.Factories;
-using TalraLio.Client.Common.Infrastructure.Loader;
 using TalraLio.Client.Infrastructure;
 using TalraLio.Client.Infrastructure.States;
 using TalraLio.Client.Module.Recorder.Helpers;
@@ -11,7 +10,7 @@ using TalraLio.Client.Module.Recorder.Interfaces;
 using TalraLio.Client.Module.Recorder.View;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace TalraLio.Client.Module.Recorder
 {
@@ -22,7 +21,7 @@ namespace TalraLio.Client.Module.Recorder
     [Module(ModuleName = "RecorderModule")]
     [ModuleDependency("TasksModule")]
     [ModuleDependency("DevicesModule")]
-    public class RecorderModule : IModule
+    public partial class RecorderModule : IModule
     {
         private readonly IUnityContainer _container;
         private readonly IInjectionMemberFactory _injectionMemberFactory;

@@ -7,7 +7,9 @@ namespace TalraLio.Client.API
 	{
 		Unknown,
         PasswordChanged,
-        PasswordExpired
+        PasswordExpired,
+        // 051 StatusBarViewModel: the server no longer accepts the stored credentials (relaunch needed).
+        CredentialsRejected
 	}
 
 	public delegate void ConnectionStatusChangedHandler(object sender, TalraLio.Client.API.Comms.Session.ConnectionStatusChangedArgs args);

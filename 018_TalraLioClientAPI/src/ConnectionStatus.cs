@@ -6,6 +6,8 @@ namespace TalraLio.Client.API
 	public enum ConnectionStatus
 	{
 		Connected,
-		Disconnected
+		Disconnected,
+		// 029 SplitVoiceTaskHelper: the link is up.
+		Online = Connected
 	}
 }

@@ -2,7 +2,7 @@ using TalraLio.Client.Common.Infrastructure.Interaction.Models;
 using TalraLio.Client.Module.ToastNotification.Handler;
 using DevExpress.Mvvm;
 using Microsoft.Practices.Prism.Modularity;
-using Microsoft.Practices.Unity;
+using Unity; using Unity.Lifetime;
 using ToastNotificationActivity = TalraLio.Client.Common.Infrastructure.Interaction.Models.ToastNotification;
 using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
 using Microsoft.Practices.Prism.PubSubEvents;

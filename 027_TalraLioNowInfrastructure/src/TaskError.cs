@@ -34,5 +34,10 @@ namespace TalraLio.Now.Infrastructure
         MandatoryFieldMissingCantEdit,
         UnableToPreviewTask,
         PreviewTriage,
+
+        // Errors the task module (066) reports; appended so the values above stay as they are.
+        DriverChange,
+        GeneralPreviewErrorMessage,
+        GeneralOpenErrorMessage,
     }
 }

@@ -16,6 +16,12 @@ namespace TalraLio.Client.Audio
         AudioChannelTerminalServerAddOns,
         DeviceManagerNotInitialised,
         NoDeviceDetected,
-        PlaybackDeviceRemoved
+        PlaybackDeviceRemoved,
+        // Names the recorder module (017) and the devices module (021) read.
+        AudioError = General,
+        AudioChannelTerminalServer = AudioChannelRequiresTerminalServer,
+        NoDevice = NoDeviceDetected,
+        RecorderUnavailable,
+        ControlDeviceUnavailable
     }
 }

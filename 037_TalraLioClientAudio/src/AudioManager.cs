@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using TalraLio.Client.API;
 using TalraLio.Client.API.Model;
 using TalraLio.Interop2;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity; using Unity.Lifetime; using Unity.Injection;
 
 namespace TalraLio.Client.Module.TaskList
 {
@@ -18,7 +18,7 @@ namespace TalraLio.Client.Module.TaskList
             // The Lazy wrapper delays Resolve<T> until Value is first read. The lifetime manager
             // controls the Lazy itself, so a shared Lazy resolves T once and keeps that instance,
             // while a transient Lazy resolves again for each new wrapper.
-            container.RegisterType<System.Lazy<T>>(lifetimeManager, new InjectionFactory(x => new System.Lazy<T>(() => x.Resolve<T>())));
+            container.RegisterType<System.Lazy<T>>((ITypeLifetimeManager)lifetimeManager, new InjectionFactory(x => new System.Lazy<T>(() => x.Resolve<T>())));
         }
     }
 }

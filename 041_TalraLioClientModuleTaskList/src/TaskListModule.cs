@@ -3,14 +3,12 @@ namespace TalraLio.Client.Module.TaskList
     using System.Windows;
     using System.Windows.Threading;
     using TalraLio.Client.API.Model;
-    using TalraLio.Client.Common.Configuration.Model;
     using TalraLio.Client.Common.Infrastructure;
     using TalraLio.Client.Common.Infrastructure.Factories;
     using TalraLio.Client.Common.Infrastructure.Helpers;
     using TalraLio.Client.Common.Infrastructure.Presentation;
     using TalraLio.Client.Common.Infrastructure.Unity;
     using TalraLio.Client.Common.Infrastructure.Wrappers;
-    using TalraLio.Client.Common.UI.Services;
     using TalraLio.Client.Infrastructure;
     using TalraLio.Client.Infrastructure.Helpers;
     using TalraLio.Client.Module.TaskList.Helpers;
@@ -22,7 +20,7 @@ namespace TalraLio.Client.Module.TaskList
     using TalraLio.Core;
     using Microsoft.Practices.Prism.Modularity;
     using Microsoft.Practices.Prism.Regions;
-    using Microsoft.Practices.Unity;
+    using Unity; using Unity.Lifetime; using Unity.Injection;
 
     /// <summary>
     /// Represents the task list module after login.

@@ -8,7 +8,7 @@ using TalraLio.Client.Module.StatusBar.ViewModel;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.Unity;
+using Unity; using Unity.Lifetime;
 
 namespace TalraLio.Client.Module.StatusBar;
 

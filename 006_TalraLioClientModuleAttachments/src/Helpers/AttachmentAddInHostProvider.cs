@@ -1,13 +1,12 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using TalraLio.Client.AddIns.Attachments.Host;
+using TalraLio.Client.AddIns.Attachments.Host; using TalraLio.Client.Common.Infrastructure.AddIns.Attachments;
 using TalraLio.Client.API;
 using TalraLio.Client.API.Common.Utility;
 using TalraLio.Client.API.Serialization;
 using TalraLio.Client.Module.Attachments.Events;
 using Microsoft.Practices.Prism.PubSubEvents;
 using ILoggerService = TalraLio.Client.API.ILoggerService;
-using ILoggingServiceFactory = TalraLio.Client.API.ILoggingServiceFactory;
 
 namespace TalraLio.Client.Module.Attachments.Helpers
 {

@@ -72,7 +72,7 @@ namespace TalraLio.Client.Module.Login.ViewModel
 					// replaces the remembered user.
 					SaveLastLoggedInUsername(credentials);
 
-					if (_clientApplication.Application == Constants.TalraLioApplication.CommSc80)
+					if (_clientApplication.Application == TalraLio.Client.API.Common.Constants.TalraLioApplication.CommSc80)
 					{
 						// When the user authentication is successful for COMMs-SC80
 						// we must switch the State so that the View will close the browser window

@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace TalraLio.Client.Module.Login.ViewModel
 {

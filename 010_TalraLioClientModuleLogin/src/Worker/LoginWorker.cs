@@ -17,7 +17,7 @@ namespace TalraLio.Client.Module.Login.Worker
     /// Drives the OpenID Connect client: it configures the client, prepares login and logout, and
     /// turns browser responses into credentials.
     /// </summary>
-    internal class LoginWorker : ILoginWorker, ICredentialsProvider, IResponseProcessor
+    internal class LoginWorker : ILoginWorker, Credentials.ICredentialsProvider, IResponseProcessor
     {
         public const string ServiceRegistryValidate = "wf.serviceregistry.validate";
 
@@ -173,6 +173,14 @@ namespace TalraLio.Client.Module.Login.Worker
             // NotSupportedException.
             switch (_application.Application)
             {
+                case TalraLioApplication.Hub:
+                    return ClientIds.Hub;
+                case TalraLioApplication.Now:
+                    return ClientIds.Now;
+                case TalraLioApplication.NowDesigner:
+                    return ClientIds.NowDesigner;
+                case TalraLioApplication.CapMan:
+                    return ClientIds.CapMan;
                 case TalraLioApplication.TaskManager:
                     return "TASK_MANAGER_CLIENT_ID";
                 case TalraLioApplication.FormsDesigner:

@@ -6,7 +6,6 @@ namespace TalraLio.Client.Module.Recorder.Converters
     using System.Windows.Media.Imaging;
     using TalraLio.Client.Common.Infrastructure;
     using TalraLio.Client.Infrastructure.States;
-    using TalraLio.Client.Module.Recorder.Model.Events;
 
     /// <summary>
     /// Provides methods to get active and inactive buttons 

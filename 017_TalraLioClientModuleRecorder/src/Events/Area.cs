@@ -6,5 +6,6 @@ namespace TalraLio.Client.Module.Recorder.Events
     public enum Area
     {
         Details,
+        Detail = Details,
     }
 }

@@ -4,5 +4,7 @@ namespace TalraLio.Client.Module.Recorder.Events
     {
         Expand,
         Collapse,
+        Open = Expand,
+        Close = Collapse,
     }
 }

@@ -70,7 +70,7 @@ namespace TalraLio.Client.Module.Recorder.Helpers
                 // Only dictation tasks that carry a dictation file are recovered, which guarantees
                 // the First call below always finds a match.
                 var tasksRequiringRecovery = _taskService.GetTasksRequiringRecovery()
-                    .Where(x => x.TaskType == TaskType.DictationTask &&
+                    .Where(x => x.TaskType == (int)TaskType.DictationTask &&
                         x.Files.Any(y => y.Type == TaskFileType.Dictation))
                     .ToList();
 

@@ -1,5 +1,6 @@
 using TalraLio.Audio.Container.Selmeria.Models;
 using TalraLio.Audio.FileConverter;
+using TalraLio.Audio.Conversion.Common;
 using TalraLio.Audio.FileConverter.Structures;
 using TalraLio.Client.Module.Recorder.Constants;
 

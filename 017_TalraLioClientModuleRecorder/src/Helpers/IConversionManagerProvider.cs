@@ -5,7 +5,7 @@ namespace TalraLio.Client.Module.Recorder.Helpers
     /// <summary>
     /// Creates a new conversion manager on each call.
     /// </summary>
-    internal interface IConversionManagerProvider
+    public interface IConversionManagerProvider
     {
         IConversionManager CreateConversionManger();
     }

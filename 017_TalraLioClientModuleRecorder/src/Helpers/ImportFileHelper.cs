@@ -9,6 +9,7 @@ namespace TalraLio.Client.Module.Recorder.Helpers
     using TalraLio.Audio.FileConverter.Extensions;
     using TalraLio.Client.API;
     using TalraLio.Client.API.Common.Wrappers;
+    using IFileAccessor = TalraLio.Client.API.Common.Wrappers.IFileAccessor;
     using TalraLio.Client.API.Services.Interfaces;
     using TalraLio.Client.Audio.Interfaces;
     using TalraLio.Client.Common.Infrastructure.Helpers;

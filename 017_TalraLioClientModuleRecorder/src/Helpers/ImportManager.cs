@@ -1,7 +1,6 @@
 using TalraLio.Client.API;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Interfaces;
-using TalraLio.Client.Common.Infrastructure.Dialogs;
 using TalraLio.Client.Common.Infrastructure.Events;
 using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Interaction;

@@ -11,6 +11,7 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using TalraLio.Client.Devices.Events;
 using TalraLio.Client.API;
 using TalraLio.Client.API.Services.Interfaces;
+using ClientFeatures = TalraLio.Client.Common.Infrastructure.Events.DisableFeatureFlags;
 
 namespace TalraLio.Client.Module.Recorder.Helpers
 {

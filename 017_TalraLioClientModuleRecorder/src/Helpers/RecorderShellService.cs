@@ -8,7 +8,8 @@ using TalraLio.Client.Module.Recorder.Constants;
 using TalraLio.Client.Module.Recorder.Interfaces;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Resolution;
 using System.Linq;
 using System.Windows;
 

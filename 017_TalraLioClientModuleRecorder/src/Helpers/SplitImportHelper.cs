@@ -20,6 +20,8 @@ using TalraLio.NetCommon;
 using Microsoft.Practices.Prism.PubSubEvents;
 using System;
 using System.Linq;
+using IFileAccessor = TalraLio.Client.API.Common.Wrappers.IFileAccessor;
+using SiteData = TalraLio.Client.API.Model.SiteData;
 
 namespace TalraLio.Client.Module.Recorder.Helpers
 {

@@ -16,6 +16,8 @@ using TalraLio.Client.Models;
 using TalraLio.Core;
 using IServiceProvider = TalraLio.Client.API.IServiceProvider;
 using SessionState = TalraLio.Client.API.Comms.Session.States.State;
+using Task = System.Threading.Tasks.Task;
+using ViewModes = TalraLio.Client.Models.TaskViewMode;
 
 namespace TalraLio.Client.Module.Recorder.Helpers
 {

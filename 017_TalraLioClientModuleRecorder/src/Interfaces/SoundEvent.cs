@@ -7,5 +7,7 @@ namespace TalraLio.Client.Module.Recorder.Interfaces
     {
         ReachedStartOfAudio,
         ReachedEndOfAudio,
+        RecordingComplete,
+        ErrorAppeared,
     }
 }

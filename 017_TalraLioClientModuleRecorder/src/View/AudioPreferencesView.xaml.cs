@@ -1,7 +1,7 @@
 using System.Windows;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
 using TalraLio.Client.Module.Recorder.Interfaces;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace TalraLio.Client.Module.Recorder.View
 {

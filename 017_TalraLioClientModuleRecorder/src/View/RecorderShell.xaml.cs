@@ -17,7 +17,6 @@ using TalraLio.Client.Common.Infrastructure.Interfaces;
 using TalraLio.Client.Common.UI.Interfaces;
 using TalraLio.Client.Module.Recorder.Interfaces;
 using TalraLio.Client.Module.Recorder.Model;
-using CommonResources = TalraLio.Client.Common.UI.Resources;
 
 namespace TalraLio.Client.Module.Recorder.View
 {

@@ -11,6 +11,7 @@ using TalraLio.Client.Common.Infrastructure.Interfaces;
 using TalraLio.Client.Infrastructure.Interfaces;
 using TalraLio.Client.Module.Recorder.Interfaces;
 using TalraLio.Client.Models;
+using ViewMode = TalraLio.Client.Models.TaskViewMode;
 
 namespace TalraLio.Client.Module.Recorder.View
 {

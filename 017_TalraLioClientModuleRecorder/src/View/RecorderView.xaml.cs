@@ -21,7 +21,7 @@ using DevExpress.Xpf.Docking.Base;
 using DevExpress.Xpf.Layout.Core;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace TalraLio.Client.Module.Recorder.View
 {

@@ -8,7 +8,7 @@ using TalraLio.Client.Models;
 using TalraLio.Client.Module.Recorder.Events;
 using TalraLio.Client.Module.Recorder.Interfaces;
 using TalraLio.Client.Module.Recorder.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.PubSubEvents;
 

@@ -781,7 +781,7 @@ namespace TalraLio.Client.Module.Recorder.ViewModel
 
         private void UpdateSelectedComment(SelectedCommentChangedEventArgs args)
         {
-            if (args.TaskType == TaskType.SR)
+            if (args.TaskType == (int)TalraLio.NetCommon.TaskType.SR)
             {
                 int? position = args.Comment?.Position;
                 if (args.Comment?.ParentId != null)

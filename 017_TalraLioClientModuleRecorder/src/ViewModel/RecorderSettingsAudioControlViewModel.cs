@@ -11,6 +11,7 @@ using TalraLio.Client.Module.Recorder.Helpers.ControlBuilders;
 using TalraLio.Client.Module.Recorder.Interfaces;
 using TalraLio.Devices.Shared;
 using Microsoft.Practices.Prism.PubSubEvents;
+using DevExpress.Mvvm.Native;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

@@ -8,7 +8,6 @@ using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Interaction;
 using TalraLio.Client.Common.Infrastructure.Interaction.Models;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
-using TalraLio.Client.Common.Infrastructure.Logging;
 using TalraLio.Client.Infrastructure.Commands;
 using TalraLio.Client.Infrastructure.Events;
 using TalraLio.Client.Infrastructure.Interfaces;
@@ -378,7 +377,7 @@ namespace TalraLio.Client.Module.Recorder.ViewModel
 
         private void RecorderContextManager_ContextChangeRequested(object sender, ContextChangeEventArgs args)
         {
-            if (!args.IsInitialising)
+            if (!args.IsInitializing)
             {
                 OnHideRequested(EventArgs.Empty);
             }
@@ -435,7 +434,7 @@ namespace TalraLio.Client.Module.Recorder.ViewModel
 
             // The window is hidden when a change is requested and shown again here once it is
             // repositioned. During initialisation it is neither hidden nor shown.
-            if (!e.IsInitialising)
+            if (!e.IsInitializing)
             {
                 OnShowRequested(EventArgs.Empty);
             }

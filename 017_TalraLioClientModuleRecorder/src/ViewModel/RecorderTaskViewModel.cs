@@ -3,7 +3,6 @@ using TalraLio.Client.API;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.Module.Recorder.Interfaces;
 using TalraLio.Client.Models;
-using TalraLio.Common.API.Services;
 using TalraLio.NetCommon;
 using Microsoft.Practices.Prism.Mvvm;
 

@@ -5,6 +5,7 @@ using TalraLio.Client.API;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.Common.Infrastructure;
 using TalraLio.Client.Common.Infrastructure.Presentation;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 using TalraLio.Client.Infrastructure.Events;
 using TalraLio.Client.Infrastructure.Helpers;
 using TalraLio.Client.Infrastructure.Helpers.ActionHelpers;

@@ -31,18 +31,19 @@ using TalraLio.Client.Infrastructure.Helpers.ActionHelpers;
 using TalraLio.Client.Infrastructure.Interfaces;
 using TalraLio.Client.Models;
 using TalraLio.Client.Module.Recorder.Constants;
-using TalraLio.Client.Module.Recorder.Delegates;
 using TalraLio.Client.Module.Recorder.Events;
 using TalraLio.Client.Module.Recorder.Helpers;
 using TalraLio.Client.Module.Recorder.Interfaces;
 using TalraLio.Client.Module.Recorder.Properties;
 using TalraLio.NetCommon;
-using TalraLio.NetCommon.Interfaces;
 using Microsoft.Practices.Prism;
 using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
 using Microsoft.Practices.Prism.Mvvm;
 using Microsoft.Practices.Prism.PubSubEvents;
+using DevExpress.Mvvm.Native;
 using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
+using EscalateIndicator = TalraLio.Client.API.Model.EscalateIndicator;
+using RecordViewMode = TalraLio.Client.Models.TaskViewMode;
 
 namespace TalraLio.Client.Module.Recorder.ViewModel
 {

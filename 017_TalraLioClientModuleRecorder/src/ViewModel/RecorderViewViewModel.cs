@@ -9,7 +9,6 @@ using TalraLio.Client.Common.Infrastructure.Interfaces;
 using TalraLio.Client.Infrastructure.Interfaces;
 using TalraLio.Client.Models;
 using TalraLio.Client.Module.Recorder.Events;
-using TalraLio.Common.API.Services;
 using TalraLio.NetCommon;
 using DevExpress.Mvvm;
 using Microsoft.Practices.Prism.Mvvm;

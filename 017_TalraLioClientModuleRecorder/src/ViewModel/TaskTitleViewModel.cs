@@ -5,7 +5,7 @@ using TalraLio.Client.Common.Infrastructure.Properties;
 using TalraLio.Client.Models;
 using Microsoft.Practices.Prism.Mvvm;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace TalraLio.Client.Module.Recorder.ViewModel
 {

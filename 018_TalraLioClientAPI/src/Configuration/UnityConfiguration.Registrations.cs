@@ -60,6 +60,11 @@ namespace TalraLio.Client.API.Configuration
             container.RegisterFactory<TalraLio.Client.API.Comms.IAccessTokenProvider>(c => c.Resolve<AccessTokenProvider>());
             container.RegisterType<IFileApiClientsFactory, FileApiClientsFactory>(new ContainerControlledLifetimeManager());
             container.RegisterType<IRestTaskServiceWrapper, Services.Wrappers.Rest.TaskServiceWrapper>(new ContainerControlledLifetimeManager());
+            // The REST settings read the user's client settings (REST or WCF task service) through the session's
+            // settings service, which the session's service factory makes (its worker has no public constructor).
+            container.RegisterFactory<TalraLio.Client.API.Services.Interfaces.IUserSettingsService>(
+                c => c.Resolve<TalraLio.Client.API.Services.Interfaces.IClientServiceFactory>()
+                      .CreateService<TalraLio.Client.API.Services.Interfaces.IUserSettingsService>(c.Resolve<ISession>().SessionInfo));
 
             try
             {
@@ -83,6 +88,13 @@ namespace TalraLio.Client.API.Configuration
             container.RegisterType<TalraLio.Client.API.Comms.Session.ISyncServiceWrapper, TalraLio.Client.API.Comms.Session.SessionServiceWrapper>("WCF", new ContainerControlledLifetimeManager());
             container.RegisterFactory<Func<string, TalraLio.Client.API.Comms.Session.ISyncServiceWrapper>>(
                 c => new Func<string, TalraLio.Client.API.Comms.Session.ISyncServiceWrapper>(name => c.Resolve<TalraLio.Client.API.Comms.Session.ISyncServiceWrapper>(name)));
+            // The sync processors wait for work on their own event, which resets as it lets them through (they never Reset).
+            container.RegisterType<TalraLio.Client.API.Common.Wrappers.IWaitEvent, TalraLio.Client.API.Common.Events.AutoResetWaitEvent>(new TransientLifetimeManager());
+            // A new hub client for each session start (SyncServiceManager takes a Func and "always starts fresh").
+            container.RegisterType<TalraLio.Client.API.Comms.Session.SignalR.ISyncServiceClient, TalraLio.Client.API.Comms.Session.SignalR.SyncServiceClient>(new TransientLifetimeManager());
+            container.RegisterType<TalraLio.Client.API.Comms.Session.SignalR.SyncServiceClient>(new TransientLifetimeManager());
+            // The session's OpenID token provider turns access tokens into security tokens with the services' converter.
+            container.RegisterType<TalraLio.Services.Common.ISecurityTokenConverter, TalraLio.Services.Common.SecurityTokenConverter>(new ContainerControlledLifetimeManager());
             container.RegisterType<IMessageValidator, MessageValidator>(new ContainerControlledLifetimeManager());
             container.RegisterType<IMessageProcessor, MessageProcessorAsync>(new ContainerControlledLifetimeManager());
             // Sync content goes through the composite filter (folder filter, then language filter).

@@ -29,7 +29,7 @@ using WorkType = TalraLio.Client.API.Model.Profiling.WorkType;
 
 namespace TalraLio.Client.API.Services
 {
-    internal class TaskService : BaseService<Data.Model.Task, Model.Task>, ITaskService
+    internal partial class TaskService : BaseService<Data.Model.Task, Model.Task>, ITaskService
     {
         private readonly ITasksUpdateProcessor _tasksUpdateProcessor;
         private readonly ILogger _logger;

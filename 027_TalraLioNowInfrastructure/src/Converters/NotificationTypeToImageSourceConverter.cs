@@ -28,7 +28,7 @@ namespace TalraLio.Now.Infrastructure.Converters
                 }
             }
             // This fallback points at a different assembly path than the warning icon above.
-            return new BitmapImage(new Uri("/TalraLio.Client.Now;component/Resources/ToastWarningSml.png", UriKind.Relative));
+            return new BitmapImage(new Uri("/TalraLio.Now.Infrastructure;component/Resources/ToastWarningSml.png", UriKind.Relative));
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using TalraLio.Client.Common.Infrastructure.Helpers;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace TalraLio.Now.Infrastructure.Converters
 {

@@ -1,5 +1,7 @@
 using System;
+using TalraLio.Client.Common.Configuration;
 using TalraLio.Core;
+using TalraLio.Logging;
 using TalraLio.NetCommon;
 using TalraLio.Now.Infrastructure.Interfaces;
 

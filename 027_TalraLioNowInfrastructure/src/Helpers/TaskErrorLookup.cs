@@ -122,8 +122,8 @@ namespace TalraLio.Now.Infrastructure.Helpers
 
                 case TaskError.FormTemplateDuplicateName:
                     {
-                        notification.Caption = Resources.FormTemplateDuplicateName;
-                        notification.Content = Resources.FormTemplateDuplicateNameDescription;
+                        notification.Caption = Resources.EncoreFormDuplicateName;
+                        notification.Content = Resources.EncoreFormDuplicateNameDescription;
 
                         notification.MessageType = MessageType.Fatal;
 

@@ -15,7 +15,7 @@ namespace TalraLio.Client.Infrastructure.Helpers
     /// binding) before the methods do anything.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public class AutoHidePanelService : ServiceBase, IAutoHidePanelService
+    public partial class AutoHidePanelService : ServiceBase, IAutoHidePanelService
     {
         /// <summary>
         /// Registered as a dependency property so the layout manager can be bound from XAML when

@@ -7,7 +7,6 @@ using TalraLio.Client.Common.Infrastructure;
 using TalraLio.Client.Common.Infrastructure.Events;
 using TalraLio.Client.Common.Infrastructure.Forms;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
-using TalraLio.Client.Common.UI.Helpers;
 using TalraLio.Client.Common.UI.UserSearch.Interfaces;
 using TalraLio.Client.Common.UI.UserSearch.ViewModel;
 using TalraLio.Client.Forms;

@@ -5,36 +5,28 @@ namespace TalraLio.Client.Infrastructure.Helpers
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
     using ActionHelpers;
-    using API.Comms.Events;
+    using API;
     using API.Comms.Session;
     using API.Comms.Session.States;
-    using API.Events;
     using API.Model;
     using API.Services.Interfaces;
     using TalraLio.Client.Infrastructure.Events;
     using TalraLio.Client.Models;
     using TalraLio.Core;
-    using TalraLio.DictationServices;
     using TalraLio.Interop2;
     using TalraLio.NetCommon;
     using Common.Infrastructure;
     using Common.Infrastructure.Events;
-    using Common.Infrastructure.Events.EventArgs;
     using Common.Infrastructure.Helpers;
-    using Common.Infrastructure.Helpers.Interfaces;
     using Common.Infrastructure.Interaction.Helpers;
     using Common.Infrastructure.Interaction.Models;
     using Common.Infrastructure.Interfaces;
     using Common.UI;
-    using Common.UI.Helpers;
-    using Common.UI.Model;
     using Forms;
     using Logging;
     using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
     using Microsoft.Practices.Prism.PubSubEvents;
-    using Collections;
     using Properties;
-    using ViewModels;
 
     /// <summary>
     /// Split action for voice tasks: offers part and overlap choices, tracks connection state and

@@ -6,6 +6,9 @@ namespace TalraLio.Client.Infrastructure.States
     public enum RecordMode
     {
         Overwrite = 0,
-        Insert = 1
+        Insert = 1,
+
+        // The recorder's (017) other name for Overwrite.
+        Overtype = Overwrite
     }
 }

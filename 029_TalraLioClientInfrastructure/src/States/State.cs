@@ -10,6 +10,17 @@ namespace TalraLio.Client.Infrastructure.States
         Recording,
         Playing,
         Rewinding,
-        FastForwarding
+        FastForwarding,
+        Paused,
+
+        // Other names the recorder (017) and the task module (066) use for the same states; the
+        // recording is Stopped (Idle) once stopped.
+        Idle = Stopped,
+        Stop = Stopped,
+        Record = Recording,
+        Play = Playing,
+        Rewind = Rewinding,
+        FastForward = FastForwarding,
+        Fastforwarding = FastForwarding
     }
 }

@@ -2,6 +2,7 @@ using TalraLio.Client.API;
 using TalraLio.Client.API.Model;
 using System;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Client.Audio.Interfaces
 {

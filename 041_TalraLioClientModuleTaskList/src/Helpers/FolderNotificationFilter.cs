@@ -1,6 +1,6 @@
 using TalraLio.Client.API.Model;
 using DevExpress.Mvvm.Native;
-using NetCommon;
+using TalraLio.NetCommon;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -2,7 +2,7 @@ using TalraLio.Client.API;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.Module.TaskList.Events;
 using Microsoft.Practices.Prism.PubSubEvents;
-using NetCommon;
+using TalraLio.NetCommon;
 
 namespace TalraLio.Client.Module.TaskList.Helpers
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Input;
 using TalraLio.Client.API.Model.Extensions;
 using TalraLio.Client.Common.Infrastructure.Presentation;
+using Microsoft.Practices.Prism.Commands;
 using TalraLio.Client.Infrastructure.Helpers;
 using TalraLio.Client.Infrastructure.Helpers.ActionHelpers;
 using TalraLio.Client.Module.TaskList.TaskGridViewModelCommands.Interfaces;

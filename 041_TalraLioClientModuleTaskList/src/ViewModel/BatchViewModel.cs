@@ -6,7 +6,7 @@ using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Interaction.Models;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
 using TalraLio.Client.Common.Infrastructure.ViewModel;
-using TalraLio.Client.Common.Infrastructure.ViewModel.Interfaces;
+using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
 using TalraLio.Client.Module.TaskList.Helpers;
 using TalraLio.Client.Module.TaskList.Properties;
 using TalraLio.NetCommon;
@@ -22,6 +22,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using System.Windows.Input;
 
 namespace TalraLio.Client.Module.TaskList.ViewModel

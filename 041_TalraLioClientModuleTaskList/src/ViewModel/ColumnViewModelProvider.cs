@@ -1,4 +1,5 @@
 using TalraLio.Client.API.Model;
+using TalraLio.Client.Module.TaskList.Helpers;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 

@@ -6,6 +6,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
     using TalraLio.Client.Common.Infrastructure.Presentation;
     using TalraLio.Client.Infrastructure;
     using TalraLio.Client.Infrastructure.Events;
+    using Microsoft.Practices.Prism.Commands;
     using Microsoft.Practices.Prism.Mvvm;
     using Microsoft.Practices.Prism.PubSubEvents;
     using Microsoft.Practices.Prism.Regions;

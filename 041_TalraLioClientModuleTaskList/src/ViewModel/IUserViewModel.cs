@@ -50,6 +50,8 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
 
         string Timezone { get; set; }
 
+        UserShift Shift { get; set; }
+
         /// <summary>
         /// Save changes to the current user and relationships to the server
         /// </summary>

@@ -145,7 +145,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
 				{
 					// Any failure to read the current user counts as "no alerts", so the binding
 					// never throws.
-					return (_currentUserManager.CurrentUser.Type & UserType.Alerter) == UserType.Alerter;
+					return ((UserType)_currentUserManager.CurrentUser.Type & UserType.Alerter) == UserType.Alerter;
 				}
 				catch
 				{

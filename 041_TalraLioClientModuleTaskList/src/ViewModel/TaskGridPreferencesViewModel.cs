@@ -3,7 +3,6 @@ using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.Common.Infrastructure.Commands;
 using TalraLio.Client.Common.Infrastructure.Properties;
 using TalraLio.Client.Common.Infrastructure.ViewModel;
-using TalraLio.Client.Common.Infrastructure.ViewModel.Interfaces;
 using TalraLio.Client.Module.TaskList.Constants;
 using Microsoft.Practices.Prism.PubSubEvents;
 

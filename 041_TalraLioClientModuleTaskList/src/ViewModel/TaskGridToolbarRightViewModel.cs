@@ -136,7 +136,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
 				{
 					// Alerts are shown only for Alerter users, and only while healthcare is not
 					// toggled on.
-					return (currentUser.Type & UserType.Alerter) == UserType.Alerter && !_isHealthcareChecked;
+					return ((UserType)currentUser.Type & UserType.Alerter) == UserType.Alerter && !_isHealthcareChecked;
 				}
 				return false;
 			}
@@ -179,7 +179,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
 		        {
 					// Shown for WorkerCreator or Alerter users who also have the works-for
 					// management right. Any service failure hides it.
-					return ((_currentUserManager.CurrentUser.Type & UserType.WorkerCreator) == UserType.WorkerCreator || (_currentUserManager.CurrentUser.Type & UserType.Alerter) == UserType.Alerter) && _userRightService.UserHasRight(PelriRo.UserRights.EnableWorksForManagement);
+					return (((UserType)_currentUserManager.CurrentUser.Type & UserType.WorkerCreator) == UserType.WorkerCreator || ((UserType)_currentUserManager.CurrentUser.Type & UserType.Alerter) == UserType.Alerter) && _userRightService.UserHasRight(PelriRo.UserRights.EnableWorksForManagement);
 				}
 		        catch
 		        {

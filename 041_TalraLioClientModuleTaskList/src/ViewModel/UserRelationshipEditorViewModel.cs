@@ -16,7 +16,6 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
     using Client.Module.TaskList.View;
 
     using Properties;
-    using Microsoft.Practices.Prism.Commands;
     using Microsoft.Practices.Prism.Mvvm;
     using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
     using Microsoft.Practices.Prism.PubSubEvents;
@@ -50,7 +49,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
             // Without session info the editor starts offline until the first connection status
             // event.
             if (session.SessionInfo != null)
-                _isOnline = session.SessionInfo.State == States.State.Online;
+                _isOnline = session.SessionInfo.State == Client.API.Comms.Session.States.State.Online;
             session.ConnectionStatusChanged += OnConnectionStatusChanged;
         }
 

@@ -22,7 +22,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
     using TalraLio.Client.Module.TaskList.Virtualisation;
     using TalraLio.Core;
     using TalraLio.NetCommon;
-    using Microsoft.Practices.ObjectBuilder2;
+    using DevExpress.Mvvm.Native;
     using Microsoft.Practices.Prism.Commands;
     using Microsoft.Practices.Prism.Mvvm;
     using Microsoft.Practices.Prism.PubSubEvents;

@@ -11,6 +11,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
     using TalraLio.Client.Common.Infrastructure.Helpers;
     using Microsoft.Practices.Prism.Mvvm;
     using System.Threading.Tasks;
+    using Task = System.Threading.Tasks.Task;
 
     /// <summary>
     /// Holds the user being edited and saves relationship changes against the relationship ids they
@@ -66,6 +67,18 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
                 if (_user != null)
                 {
                     _user.Timezone = value;
+                }
+            }
+        }
+
+        public UserShift Shift
+        {
+            get => _user?.ShiftHours;
+            set
+            {
+                if (_user != null)
+                {
+                    _user.ShiftHours = value;
                 }
             }
         }

@@ -2,7 +2,6 @@ using System;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.Common.Infrastructure.Virtualisation;
 using TalraLio.NetCommon;
-using TalraLio.Rest.Client.Org.ApiResponses;
 
 namespace TalraLio.Client.Module.TaskList.Virtualisation
 {

@@ -18,6 +18,12 @@ namespace TalraLio.Client.API.Common.Constants
         // 066 PostTaskHandler: tasks created from the ePad application take the ePad dictation source.
         ePad = 8,
         // 006 AddInManager: the main client (hub) application, whose notifications take the client's title.
-        Pentana = Hub
+        Pentana = Hub,
+        // 010 LoginWorker/LoginViewModel: the other client applications that sign in through OpenID Connect.
+        TaskManager = 9,
+        FormsDesigner = 10,
+        ServerConfiguration = 11,
+        ExcelAddIn = 12,
+        CommSc80 = 13
     }
 }

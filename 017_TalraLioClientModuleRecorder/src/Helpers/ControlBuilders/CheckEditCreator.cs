@@ -3,6 +3,8 @@ using System.Windows.Automation;
 using System.Windows.Controls;
 using DevExpress.Xpf.Editors;
 
+using TalraLio.Common.Devices.Layout;
+
 namespace TalraLio.Client.Module.Recorder.Helpers.ControlBuilders
 {
     /// <summary>

@@ -1,3 +1,5 @@
+using TalraLio.Common.Devices.Layout;
+
 namespace TalraLio.Client.Module.Recorder.Helpers.ControlBuilders
 {
     using System.Windows;

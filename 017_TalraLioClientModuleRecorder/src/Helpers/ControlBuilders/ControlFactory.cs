@@ -4,6 +4,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
+using TalraLio.Common.Devices.Layout;
+
 namespace TalraLio.Client.Module.Recorder.Helpers.ControlBuilders
 {
     public class ControlFactory : IControlFactory

@@ -1,6 +1,6 @@
 using System;
-using TalraLio.Audio.Container;
 using TalraLio.Audio.Container.Selmeria.Exceptions;
+using TalraLio.Core;
 using TalraLio.Audio.FileConverter.Structures;
 using TalraLio.Client.API;
 using TalraLio.Client.API.Model;

@@ -10,6 +10,13 @@ namespace TalraLio.Client.API.Comms.Session
 		Reconnecting,
 		Waiting,
 		Connecting,
-		AuthenticationRequired
+		AuthenticationRequired,
+		// 051 StatusBarViewModel: no recovery in progress (its starting value), waiting for the next
+		// attempt, no network to try on, recovery stopped, and recovery giving up.
+		Connected = None,
+		WaitingToReconnect = Waiting,
+		NoNetwork = Disconnected,
+		Aborted = 6,
+		Abandoning = 7
 	}
 }

@@ -155,5 +155,11 @@ namespace TalraLio.Client.API.Services.Interfaces
         /// Returns whether the merge succeeded. TaskMerge reports the merge.
         /// </summary>
         bool Merge(Guid taskId, TaskMergeInfo taskMergeInfo);
+
+        /// <summary>
+        /// Creates a task as Create does and also hands back the options it was created with (017 recorder:
+        /// an imported or new dictation is opened with them).
+        /// </summary>
+        Task Create(TaskType type, out TaskOptions taskOptions, ITaskParameters parameters);
     }
 }

@@ -6,6 +6,7 @@ using Talralio.Client.Common.Infrastructure.Interfaces;
 using TalraLio.Client.Common.Infrastructure.Factories.Dialogs;
 using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
+using TalraLio.Logging;
 using TalraLio.NetCommon;
 using Api = TalraLio.Client.API;
 
@@ -20,7 +21,7 @@ namespace TalraLio.Now.Infrastructure.Dialogs.Factories
         /// </summary>
         private ICollection<string> _allowedFileTypes;
 
-        public OpenFileDialogFactory(IFileExtensionHelper fileExtensionHelper, Api.ISession session)
+        public OpenFileDialogFactory(IFileExtensionHelper fileExtensionHelper, TalraLio.Client.API.ISession session)
             : base(fileExtensionHelper)
         {
             _allowedFileTypeService = session.GetService<IAllowedFileTypeService>();
@@ -34,7 +35,7 @@ namespace TalraLio.Now.Infrastructure.Dialogs.Factories
                 {
                     // If the service throws, the error is logged and the dialog is still built,
                     // using whatever value was cached before (possibly null).
-                    _allowedFileTypes = _allowedFileTypeService.AllowedFileTypes;
+                    _allowedFileTypes = _allowedFileTypeService.GetAllowedFileTypesAsync().GetAwaiter().GetResult();
                 }
                 catch (Exception exception)
                 {

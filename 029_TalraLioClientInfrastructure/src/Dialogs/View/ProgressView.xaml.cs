@@ -2,9 +2,8 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
-using TalraLio.Client.Common.Infrastructure.Components.Views;
 using TalraLio.Client.Infrastructure.Dialogs.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 namespace TalraLio.Client.Infrastructure.Dialogs.View 
 {
     [ExcludeFromCodeCoverage]

@@ -15,6 +15,7 @@ using TalraLio.Client.API.Extensions;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Rest.Client.Tasks.Queries;
 using DevExpress.Mvvm.Native;
+using Role = TalraLio.NetCommon.UserRole;
 
 namespace TalraLio.Client.Module.TaskList.Helpers.Notifications
 {

@@ -27,11 +27,11 @@ namespace TalraLio.Client.Module.TaskList.Helpers.Notifications
       // A login bundle always produces one summary alert, whatever the count.
       if(firstNotification)
       {
-        _taskNotificationDispatcher.DispatchBundledDesktopAlert(tasks.Count, folder, isLogin: true);
+        _taskNotificationDispatcher.DispatchBundledDesktopAlert(tasks.Count, folder, login: true);
       }
       else if(tasks.Count > 3)
       {
-        _taskNotificationDispatcher.DispatchBundledDesktopAlert(tasks.Count, folder, isLogin: false);
+        _taskNotificationDispatcher.DispatchBundledDesktopAlert(tasks.Count, folder, login: false);
       }
       else
       {

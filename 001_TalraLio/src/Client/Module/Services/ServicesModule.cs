@@ -10,9 +10,9 @@ using TalraLio.Client.Module.Services.Workers;
 using TalraLio.Client.Services.Common;
 using TalraLio.Client.Services.Common.CustomBindings;
 using TalraLio.Client.Services.Common.Interfaces;
-using Microsoft.Practices.ObjectBuilder2;
+using Unity.Lifetime;
 using Microsoft.Practices.Prism.Modularity;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace TalraLio.Client.Module.Services
 {
@@ -50,7 +50,7 @@ namespace TalraLio.Client.Module.Services
             _container.RegisterType<ISessionService, SessionService>(new ContainerControlledLifetimeManager());
             // Transient, so SessionService and the worker each get their own manager and wait
             // event, each set by its own subscription.
-            _container.RegisterType<ISessionManager, SessionManager>(new TransientLifetimeManager());
+            _container.RegisterType<Workers.ISessionManager, SessionManager>(new TransientLifetimeManager());
 
             _container.RegisterType<IWaitEvent, API.Common.Events.ManualResetWaitEvent>(new TransientLifetimeManager());
 

@@ -3,7 +3,7 @@ using System.ServiceModel;
 using TalraLio.Client.Module.Services.Helpers;
 using TalraLio.Client.Module.Services.Workers;
 using TalraLio.Client.Services.Common;
-using TalraLio.Client.Services.Common.Faults;
+using TalraLio.Services.Common.Faults;
 using TalraLio.Client.Services.Common.Interfaces;
 
 namespace TalraLio.Client.Module.Services

@@ -2,7 +2,7 @@ using System;
 using System.ServiceModel;
 using TalraLio.Client.Module.Services.Workers;
 using TalraLio.Client.Services.Common;
-using TalraLio.Client.Services.Common.Faults;
+using TalraLio.Services.Common.Faults;
 using TalraLio.Client.Services.Common.Interfaces;
 using TalraLio.NetCommon;
 

@@ -4,7 +4,7 @@ using TalraLio.Now.Infrastructure.Events;
 using TalraLio.Now.Module.DockingModule.Interfaces;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity; using Unity.Lifetime;
 
 namespace TalraLio.Now.Module.DockingModule
 {

@@ -1,5 +1,5 @@
 using System;
-using System.Diagnostics.CodeAnalysis;
+using System.Diagnostics.CodeAnalysis; using TalraLio.Client.Services.Common.CustomBindings;
 
 namespace TalraLio.Client.Module.Services.Helpers
 {

@@ -6,7 +6,8 @@ using TalraLio.Client.Common.Infrastructure.Unity;
 using TalraLio.Client.Common.Module.Lifecycle.Application;
 using TalraLio.Client.Common.Module.Lifecycle.Preloading;
 using Microsoft.Practices.Prism.Modularity;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using System;
 using System.Collections.Generic;
 

@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using TalraLio.Client.API.Data.Entity;
+using TalraLio.Client.API.Logging;
+using TalraLio.Core;
+using TalraLio.Rest.Client.Common;
+using Unity;
+using TaskModel = TalraLio.Client.API.Data.Model.Task;
+
+namespace TalraLio.Client.API.Replication.JobHandling
+{
+    /// <summary>
+    /// Runs one replication job: reads the job's entity as it is now in the local cache and hands it
+    /// to the upload processor of the task service in use (REST or WCF, as the settings say). An
+    /// error the upload processor counts as passing (connection, server load) asks for a retry; any
+    /// other error is reported on the entity and the job ends.
+    /// </summary>
+    internal class JobProcessor : IJobProcessor
+    {
+        private readonly IUnitOfWorkProvider _unitOfWorkProvider;
+        private readonly IApiClientSettingsProvider _settingsProvider;
+        private readonly IUnityContainer _container;
+        private readonly ILogger _logger;
+
+        public bool Retry { get; private set; }
+
+        public JobProcessor(IUnitOfWorkProvider unitOfWorkProvider, IApiClientSettingsProvider settingsProvider, IUnityContainer container, ILogger logger)
+        {
+            _unitOfWorkProvider = unitOfWorkProvider ?? throw new ArgumentNullException(nameof(unitOfWorkProvider));
+            _settingsProvider = settingsProvider ?? throw new ArgumentNullException(nameof(settingsProvider));
+            _container = container ?? throw new ArgumentNullException(nameof(container));
+            _logger = logger;
+        }
+
+        public void Process(UpdateTaskJob job)
+        {
+            if (job == null) throw new ArgumentNullException(nameof(job));
+            Retry = false;
+
+            TaskModel task = ReadTask(job.Id);
+            // Nothing left to send: the task was removed or already committed.
+            if (task == null || !task.DoCommit)
+            {
+                job.Status = JobStatus.Committed;
+                return;
+            }
+
+            IUploadProcessor<TaskModel> uploadProcessor = _settingsProvider.IsRestTaskService
+                ? (IUploadProcessor<TaskModel>)_container.Resolve<RestTaskUploadProcessor>()
+                : _container.Resolve<TaskUploadProcessor>();
+
+            try
+            {
+                uploadProcessor.Update(task, job);
+                job.Status = JobStatus.Committed;
+                uploadProcessor.NotifyCommit(task);
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                var errorCode = (ex as ApiException)?.ErrorCode ?? (ex as FileException)?.ErrorCode ?? ErrorCode.Unknown;
+                _logger?.Error(ex, "Upload of task {TaskId} failed with {ErrorCode}", task.Id, errorCode);
+                job.Status = JobStatus.Pending;
+                Retry = !uploadProcessor.IsErrorFatal(errorCode);
+                if (!Retry)
+                {
+                    uploadProcessor.NotifyError(task, errorCode);
+                }
+            }
+        }
+
+        private TaskModel ReadTask(Guid id)
+        {
+            using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(false))
+            {
+                var task = unitOfWork.GetRepository<TaskModel>().GetAll().SingleOrDefault(x => x.Id == id);
+                if (task != null)
+                {
+                    // Read while the unit of work is open: the upload reads them afterwards.
+                    task.Files?.ToList();
+                    task.Comments?.ToList();
+                    task.PerformanceData?.ToList();
+                    task.CustomAttributes?.ToList();
+                    task.Folders?.ToList();
+                    task.DeadlineEntries?.ToList();
+                }
+                return task;
+            }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using Moq;
+using TalraLio.Client.API;
+using TalraLio.Client.API.Model;
+using TalraLio.Client.Common.Configuration;
+using TalraLio.Client.Module.TaskList.Helpers;
+using TalraLio.Client.Module.TaskList.ViewModel;
+using TalraLio.Client.Module.TaskList.Virtualisation;
+using TalraLio.NetCommon;
+using Xunit;
+using Resources = TalraLio.Client.Module.TaskList.Properties.Resources;
+
+namespace TalraLio.TaskList.Tests
+{
+    /// <summary>
+    /// The status column of the task grid and the page size of the user list of the relationships editor.
+    /// </summary>
+    public class StatusAndUsersTests
+    {
+        static StatusViewModelFactory Factory() => new StatusViewModelFactory(new Mock<ISession> { DefaultValue = DefaultValue.Mock }.Object);
+
+        [Fact]
+        public void A_task_in_progress_held_by_the_transcription_server_shows_as_system_processing()
+        {
+            var task = new Task
+            {
+                Status = new Status { Id = PelriRo.DictationState.InProgress, DisplayName = "In progress" },
+                LockedBy = PelriRo.Users.TranscriptionServer,
+            };
+
+            var status = Factory().Create(task);
+
+            Assert.Equal(StatusViewModel.SystemProcessing, status.Id);
+            Assert.Equal(Resources.SystemProcessing, status.DisplayName);
+            Assert.Equal(Resources.TranscriptionServerTooltip, status.ToolTip);
+        }
+
+        [Fact]
+        public void A_pending_task_shows_its_speech_recognition_status_and_a_task_without_status_none()
+        {
+            var task = new Task
+            {
+                Status = new Status { Id = PelriRo.DictationState.Pending, DisplayName = "Pending" },
+                TranscriptionStatus = new Status { Id = PelriRo.Icons.SRProofReading },
+            };
+
+            var status = Factory().Create(task);
+
+            Assert.Equal(PelriRo.Icons.SRProofReading, status.Id);
+            Assert.Equal(Resources.SRProofReading, status.DisplayName);
+            Assert.Null(Factory().Create(new Task()));
+        }
+
+        [Theory]
+        [InlineData(null, 50)]
+        [InlineData("0", 50)]
+        [InlineData("3", 5)]
+        [InlineData("120", 120)]
+        public void The_user_list_page_size_comes_from_the_PageSize_setting(string setting, int pageSize)
+        {
+            var config = new Mock<IConfigEditor>();
+            config.Setup(c => c.GetAppSetting(UserProvider.PageSizeAppSettingName)).Returns(setting);
+
+            Assert.Equal(pageSize, new UserProvider(config.Object, new Mock<ISession> { DefaultValue = DefaultValue.Mock }.Object).PageSize);
+        }
+    }
+}
