@@ -57,6 +57,8 @@ namespace TalraLio.NetCommon
 		StencilTask = 19,
 		// 001 local task service: the voice task another application on this machine asks for.
 		VoiceFile = Dictation,
+		// 068 healthcare: a new task made from an ambient (listening) session's result.
+		Ambient = 20,
 	}
 
 	/// <summary/>

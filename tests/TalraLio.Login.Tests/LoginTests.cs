@@ -1,0 +1,342 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Microsoft.Practices.Prism.PubSubEvents;
+using TalraLio.Client.API;
+using TalraLio.Client.API.Common.Constants;
+using TalraLio.Client.API.Common.Encryption;
+using TalraLio.Client.API.Configuration;
+using TalraLio.Client.Common.Configuration;
+using TalraLio.Client.Module.Login;
+using TalraLio.Client.Module.Login.Credentials;
+using TalraLio.Client.Module.Login.Providers;
+using TalraLio.Client.Module.Login.States;
+using TalraLio.Client.Module.Login.Tokens;
+using TalraLio.Client.Module.Login.Worker;
+using TalraLio.Client.Oidc;
+using TalraLio.Client.Oidc.Serialization;
+using TalraLio.Core;
+using TalraLio.Core.Credentials;
+using TalraLio.Core.IdentityProviders;
+using TalraLio.Server.Tests;
+using Unity;
+using Xunit;
+
+namespace TalraLio.Login.Tests
+{
+    /// <summary>
+    /// The stand-in server on a free loopback port, and the client API's session created through its own
+    /// SessionProvider with the client's gateway setting pointed at that server. Mono has no WS-Trust, so the WCF
+    /// half of the API (service resolver, WS-Trust token factory, hub service) is replaced by parts that refuse
+    /// to be used; the login path under test is REST and OpenID Connect only.
+    /// </summary>
+    public sealed class LoginFixture : IDisposable
+    {
+        public LoginFixture()
+        {
+            Server = new ServerProcess();
+            Application = new ClientApplication(TalraLioApplication.Hub);
+
+            ConfigEditor = new ConfigEditor(typeof(LoginFixture).Assembly.Location + ".config");
+            ConfigEditor.SetAppSetting("ApiGatewayBaseAddress", Server.BaseAddress.AbsoluteUri.TrimEnd('/'));
+
+            var container = UnityConfiguration.Container;
+            container.RegisterInstance<IConfigEditor>(ConfigEditor);
+            container.RegisterInstance<TalraLio.Services.Factory.Interfaces.IServiceResolver>(new NoWcf());
+            container.RegisterInstance<TalraLio.Client.API.Services.Providers.IHubServiceProvider>(new NoWcf());
+            container.RegisterInstance<TalraLio.Client.API.Tokens.ISecurityTokenProviderFactory>(new OpenIdOnly(container));
+
+            Session = new SessionProvider().CreateSession(Application);
+            SettingsProvider = container.Resolve<TalraLio.Services.Factory.Interfaces.ISettingsProvider>();
+        }
+
+        public ServerProcess Server { get; }
+
+        public IClientApplication Application { get; }
+
+        public ConfigEditor ConfigEditor { get; }
+
+        public ISession Session { get; }
+
+        public TalraLio.Services.Factory.Interfaces.ISettingsProvider SettingsProvider { get; }
+
+        public void Dispose() => Server.Dispose();
+
+        /// <summary>The API's token provider factory without its WS-Trust half: token credentials get the API's OpenID token provider.</summary>
+        private sealed class OpenIdOnly : TalraLio.Client.API.Tokens.ISecurityTokenProviderFactory
+        {
+            private readonly IUnityContainer _container;
+            public OpenIdOnly(IUnityContainer container) { _container = container; }
+            public TalraLio.Services.Factory.Interfaces.ISecurityTokenProvider Create(TalraLio.Core.Credentials.ICredentialsProvider credentialsProvider) =>
+                credentialsProvider.GetCredentials() is ITokenCredentials
+                    ? new TalraLio.Client.API.Tokens.OpenIdSecurityTokenProvider(credentialsProvider, _container.Resolve<TalraLio.Services.Common.ISecurityTokenConverter>(),
+                        _container.Resolve<TalraLio.Client.API.Logging.ILogger>(), _container.Resolve<TalraLio.Client.API.Common.Wrappers.IDateTimeWrapper>())
+                    : throw new NotSupportedException("No WS-Trust under Mono.");
+        }
+
+        private sealed class NoWcf : TalraLio.Services.Factory.Interfaces.IServiceResolver, TalraLio.Client.API.Services.Providers.IHubServiceProvider
+        {
+            private static Exception None() => new NotSupportedException("No WCF services under Mono.");
+            public Uri GetRelativeAddress(Type serviceType) => throw None();
+            public string GetEndpointName(Type serviceType) => throw None();
+            public bool ShouldUseIdentityConfiguration(Type serviceType) => false;
+            public System.ServiceModel.Channels.Binding GetBinding(Type contractType, TalraLio.Services.Factory.Interfaces.ISettingsProvider settingsProvider,
+                TalraLio.Services.Factory.Interfaces.IEndpointAddressFactory endpointAddressFactory) => throw None();
+            public Type GetIdentityType(Type serviceType, TalraLio.Services.Common.ServiceModel.AuthenticationType activeDirectory) => throw None();
+            public void EnableFederatedLegacyServices() { }
+            public TalraLio.Services.Common.Interfaces.IHubService GetInstance() => throw None();
+            public void Reset() { }
+            public void Close() { }
+        }
+    }
+
+    public class LoginTests : IClassFixture<LoginFixture>
+    {
+        private readonly LoginFixture _f;
+
+        public LoginTests(LoginFixture fixture)
+        {
+            _f = fixture;
+        }
+
+        /// <summary>The login module's objects, made as its LoginModule registers them.</summary>
+        private sealed class Login
+        {
+            public LoginManager Manager;
+            public OidcClientWrapper Client;
+            public TokenProtector Protector;
+            public LoginWorker Worker;
+        }
+
+        private Login MakeLogin()
+        {
+            var login = new Login();
+            login.Manager = new LoginManager(_f.SettingsProvider, new AuthorityManager(_f.Session), new EventAggregator(), _f.Session);
+            login.Client = new OidcClientWrapper(new JsonSerializer(), new LanguageHelper());
+            login.Protector = new TokenProtector(new DataProtectorFactory());
+            var credentialsFactory = new CredentialsFactory(new TokenManagerFactory(new TokenRefreshHandler(login.Manager, login.Client, login.Protector)), login.Protector);
+            login.Worker = new LoginWorker(_f.Application, login.Client, _f.ConfigEditor, new CredentialsManager(_f.Application, credentialsFactory, _f.Session));
+            return login;
+        }
+
+        /// <summary>The browser: the provider's sign-in page, sent back with the user's name and password; gives the redirect.</summary>
+        private async Task<HttpResponseMessage> SignIn(string startUrl, string userName, string password)
+        {
+            using (var browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }))
+            {
+                var page = await browser.GetStringAsync(startUrl);
+                var fields = Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]*)\" value=\"([^\"]*)\"/>").Cast<Match>()
+                    .ToDictionary(m => WebUtility.HtmlDecode(m.Groups[1].Value), m => WebUtility.HtmlDecode(m.Groups[2].Value));
+                fields["username"] = userName;
+                fields["password"] = password;
+                return await browser.PostAsync(new Uri(_f.Server.BaseAddress, "/connect/authorize"), new FormUrlEncodedContent(fields));
+            }
+        }
+
+        private async Task<(Login Login, LogonResult Result)> SignedIn()
+        {
+            var login = MakeLogin();
+            var authority = (OidcIdentityProvider)login.Manager.Initialise();
+            authority.Settings = await login.Worker.GetOpenIdSettings(authority.Url);
+            login.Worker.Initialise(authority);
+            var startUrl = await login.Worker.PrepareLoginAsync();
+
+            var redirect = await SignIn(startUrl, "author", "author-pass");
+            Assert.Equal(HttpStatusCode.Redirect, redirect.StatusCode);
+
+            var done = new TaskCompletionSource<LogonResult>();
+            login.Worker.LoginEvent += (s, r) => done.TrySetResult(r);
+            login.Worker.ProcessResponse(redirect.Headers.Location.AbsoluteUri);
+            var result = await done.Task.TimeoutAfter(TimeSpan.FromSeconds(30));
+            return (login, result);
+        }
+
+        [Fact]
+        public async Task Job2_login_finds_the_identity_provider_and_signs_in_with_token_credentials()
+        {
+            var (login, result) = await SignedIn();
+
+            Assert.Equal(_f.Server.BaseAddress.AbsoluteUri.TrimEnd('/'), login.Manager.Authority.Url.TrimEnd('/'));
+            Assert.True(login.Manager.Authority.UseOpenIdConnect);
+            Assert.False(result.IsError, result.ErrorMessage);
+            Assert.Equal("0b7e5a52-33f4-4d8e-9a0c-6c1f2d3e4a01", result.Credentials.User.FindFirst("sub").Value);
+            Assert.False(string.IsNullOrEmpty(result.Credentials.AccessToken));
+            // The server's token API takes the access token the login gave.
+            using (var client = new HttpClient())
+            {
+                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", result.Credentials.AccessToken);
+                var me = await client.GetAsync(new Uri(_f.Server.BaseAddress, "/connect/userinfo"));
+                Assert.Equal(HttpStatusCode.OK, me.StatusCode);
+            }
+        }
+
+        [Fact]
+        public async Task Refresh_replaces_the_tokens_and_keeps_the_refresh_token_encrypted()
+        {
+            var (login, result) = await SignedIn();
+            var tokens = result.Credentials.TokenManager.Tokens;
+            var before = tokens.AccessToken;
+            var storedBefore = tokens.RefreshToken;
+
+            Assert.Equal(ErrorCode.Success, await result.Credentials.TokenManager.RefreshTokensAsync("author"));
+
+            Assert.NotEqual(storedBefore, tokens.RefreshToken);
+            // What is stored is the protected form; its plain form is the server's token, which refreshes again.
+            var plain = login.Protector.Decrypt(tokens.RefreshToken);
+            Assert.NotEqual(plain, tokens.RefreshToken);
+            Assert.False(string.IsNullOrEmpty(tokens.AccessToken));
+            Assert.False((await login.Client.RefreshTokenAsync(plain)).IsError);
+        }
+
+        [Fact]
+        public async Task A_refresh_token_the_server_rejects_means_the_credentials_have_expired()
+        {
+            var (login, _) = await SignedIn();
+            var factory = new CredentialsFactory(new TokenManagerFactory(new TokenRefreshHandler(login.Manager, login.Client, login.Protector)), login.Protector);
+            var stale = factory.Create("author", login.Protector.Encrypt("not-a-token-of-this-server"));
+
+            Assert.Equal(ErrorCode.LoginCredentialExpired, await stale.TokenManager.RefreshTokensAsync("author"));
+            Assert.Null(stale.AccessToken);
+        }
+
+        [Fact]
+        public async Task Without_a_refresh_token_no_refresh_is_tried()
+        {
+            var login = MakeLogin();
+            var factory = new CredentialsFactory(new TokenManagerFactory(new TokenRefreshHandler(login.Manager, login.Client, login.Protector)), login.Protector);
+
+            Assert.Equal(ErrorCode.LoginFailed, await factory.Create("author", null).TokenManager.RefreshTokensAsync("author"));
+        }
+
+        [Fact]
+        public async Task Login_states_run_from_connecting_through_the_browser_to_logged_in()
+        {
+            var login = MakeLogin();
+            var context = new Context(_f.Session, (OidcIdentityProvider)login.Manager.Initialise());
+            var browserOpened = context.Reached(StateType.Waiting);
+            var loggedIn = context.Reached(StateType.LoggedIn);
+
+            context.ChangeState(new ConnectingState(context, login.Worker));
+            await browserOpened.TimeoutAfter(TimeSpan.FromSeconds(30));
+            Assert.NotNull(context.Authority.Settings);
+
+            var redirect = await SignIn(context.OpenedUrl, "author", "author-pass");
+            login.Worker.ProcessResponse(redirect.Headers.Location.AbsoluteUri);
+            await loggedIn.TimeoutAfter(TimeSpan.FromSeconds(30));
+
+            Assert.Equal(new[] { StateType.Connecting, StateType.Online, StateType.Waiting, StateType.LoggedIn }, context.States.ToArray());
+            Assert.True(context.OidcCompleted);
+            var credentials = Assert.IsAssignableFrom<ITokenCredentials>(context.LoggedOnWith);
+            Assert.False(string.IsNullOrEmpty(credentials.AccessToken));
+        }
+
+        [Fact]
+        public async Task A_code_the_server_does_not_know_ends_the_login_in_error()
+        {
+            var login = MakeLogin();
+            var context = new Context(_f.Session, (OidcIdentityProvider)login.Manager.Initialise());
+            var browserOpened = context.Reached(StateType.Waiting);
+            var errored = context.Reached(StateType.Errored);
+
+            context.ChangeState(new ConnectingState(context, login.Worker));
+            await browserOpened.TimeoutAfter(TimeSpan.FromSeconds(30));
+            var redirect = await SignIn(context.OpenedUrl, "author", "author-pass");
+            var forged = Regex.Replace(redirect.Headers.Location.AbsoluteUri, "code=[^&]*", "code=forged");
+            login.Worker.ProcessResponse(forged);
+            await errored.TimeoutAfter(TimeSpan.FromSeconds(30));
+
+            Assert.Equal(ErrorCode.FailedToLogon, context.Error);
+            Assert.Null(context.LoggedOnWith);
+        }
+
+        [Fact]
+        public async Task With_the_identity_provider_unreachable_and_no_earlier_logon_the_login_ends_offline_in_error()
+        {
+            var login = MakeLogin();
+            login.Manager.Initialise();
+            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var deadPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var context = new Context(_f.Session, new OidcIdentityProvider { Url = $"http://127.0.0.1:{deadPort}", AllowEmbeddedBrowser = true });
+            var errored = context.Reached(StateType.Errored);
+
+            context.ChangeState(new ConnectingState(context, login.Worker));
+            await errored.TimeoutAfter(TimeSpan.FromSeconds(60));
+
+            Assert.Equal(new[] { StateType.Connecting, StateType.Offline, StateType.Errored }, context.States.ToArray());
+            Assert.Equal(ErrorCode.IdentityServerOffline, context.Error);
+        }
+
+        /// <summary>
+        /// The login view model's part in the flow (ILoginContext), without its window: it changes state as the view
+        /// model does (exit, enter, announce, log on), records what the states ask of it.
+        /// </summary>
+        private sealed class Context : ILoginContext
+        {
+            private ILoginState _current;
+            private readonly List<(StateType Type, TaskCompletionSource<bool> Done)> _waits = new List<(StateType, TaskCompletionSource<bool>)>();
+
+            public Context(ISession session, OidcIdentityProvider authority)
+            {
+                Authority = authority;
+                Logger = ((TalraLio.Client.API.IServiceProvider)session).GetService<ILoggerService>();
+            }
+
+            public List<StateType> States { get; } = new List<StateType>();
+            public string OpenedUrl { get; private set; }
+            public TalraLio.Core.Credentials.ICredentials LoggedOnWith { get; private set; }
+            public bool OidcCompleted { get; private set; }
+            public ErrorCode? Error { get; private set; }
+
+            public OidcIdentityProvider Authority { get; }
+            public StateType CurrentState => _current.GetState();
+            public ILoggerService Logger { get; }
+            public TaskScheduler TaskScheduler => TaskScheduler.Default;
+            public event Action<StateType> StateChanged = delegate { };
+
+            public Task Reached(StateType type)
+            {
+                var done = new TaskCompletionSource<bool>();
+                lock (_waits) _waits.Add((type, done));
+                return done.Task;
+            }
+
+            public void Logon(string url) => OpenedUrl = url;
+            public void Logon(TalraLio.Core.Credentials.ICredentials credentials) => LoggedOnWith = credentials;
+            public void OidcLogonComplete() => OidcCompleted = true;
+            public void HandleError(ErrorCode errorCode) => Error = errorCode;
+
+            public void ChangeState(ILoginState state)
+            {
+                _current?.ExitState();
+                _current = state;
+                _current.EnterState();
+                var type = _current.GetState();
+                lock (States) States.Add(type);
+                StateChanged(type);
+                _current.Logon();
+                lock (_waits) foreach (var w in _waits.Where(w => w.Type == type)) w.Done.TrySetResult(true);
+            }
+        }
+    }
+
+    internal static class TaskTimeouts
+    {
+        public static async Task TimeoutAfter(this Task task, TimeSpan timeout)
+        {
+            if (await Task.WhenAny(task, Task.Delay(timeout)) != task) throw new TimeoutException();
+            await task;
+        }
+
+        public static async Task<T> TimeoutAfter<T>(this Task<T> task, TimeSpan timeout)
+        {
+            if (await Task.WhenAny(task, Task.Delay(timeout)) != task) throw new TimeoutException();
+            return await task;
+        }
+    }
+}
