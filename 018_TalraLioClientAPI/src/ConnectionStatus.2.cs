@@ -9,7 +9,10 @@ namespace TalraLio.Client.API
         PasswordChanged,
         PasswordExpired,
         // 051 StatusBarViewModel: the server no longer accepts the stored credentials (relaunch needed).
-        CredentialsRejected
+        CredentialsRejected,
+        // 035 PebbleWindowViewModel: the same reasons under the names it reads.
+        AuthenticationFailure = CredentialsRejected,
+        OutOfDatePassword = PasswordExpired
 	}
 
 	public delegate void ConnectionStatusChangedHandler(object sender, TalraLio.Client.API.Comms.Session.ConnectionStatusChangedArgs args);

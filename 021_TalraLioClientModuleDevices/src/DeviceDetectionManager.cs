@@ -151,7 +151,7 @@ namespace TalraLio.Client.Module.Devices
                 OnTaskOpened,
                 _threadOptionProvider.Background,
                 true,
-                x => x.TaskType == TaskType.Record);
+                x => x.TaskType == TaskType.Dictation);
             _eventAggregator.GetEvent<TaskClosedEvent>().Subscribe(OnTaskClosed, _threadOptionProvider.Background);
         }
 

@@ -39,5 +39,9 @@ namespace TalraLio.Now.Infrastructure
         DriverChange,
         GeneralPreviewErrorMessage,
         GeneralOpenErrorMessage,
+
+        // 035 pebble: its names for the offline and no-permission errors (TaskErrorLookup's cases).
+        NoConnection = SecretaryOffline,
+        NoPermission = NoPermissionsToCreate,
     }
 }

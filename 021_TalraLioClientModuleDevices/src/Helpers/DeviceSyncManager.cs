@@ -5,35 +5,23 @@ namespace TalraLio.Client.Module.Devices.Helpers
     using System.Linq;
     using System.Reflection;
     using TalraLio.Client.API;
-    using TalraLio.Client.API.Common.Infrastructure.Exceptions;
-    using TalraLio.Client.API.Common.Services.Interfaces.Files;
     using TalraLio.Client.API.Services.Interfaces;
     using TalraLio.Client.Audio.Helpers;
     using TalraLio.Client.Common.Infrastructure;
     using TalraLio.Client.Common.Infrastructure.Events;
     using TalraLio.Client.Common.Infrastructure.Helpers;
-    using TalraLio.Client.Common.Infrastructure.Helpers.RecordingData;
     using TalraLio.Client.Common.Infrastructure.Interaction;
-    using TalraLio.Client.Common.Infrastructure.Interaction.Args;
     using TalraLio.Client.Common.Infrastructure.Interaction.Models;
     using TalraLio.Client.Common.Infrastructure.Presentation;
-    using TalraLio.Client.Common.Infrastructure.ViewModels;
-    using TalraLio.Client.Common.UI.Recorders;
     using TalraLio.Client.Devices;
     using TalraLio.Client.Devices.Events;
     using TalraLio.Client.Infrastructure.Events;
-    using TalraLio.Client.Module.Devices.Caches;
     using TalraLio.Client.Module.Devices.Helpers.Handlers;
-    using TalraLio.Client.Module.Devices.Infrastructure;
-    using TalraLio.Client.Module.Devices.Infrastructure.States;
-    using TalraLio.Client.Module.Devices.Infrastructure.States.Contracts;
     using TalraLio.Client.Module.Devices.Model;
     using TalraLio.Common.Devices;
     using TalraLio.Devices.Configuration.Model;
     using TalraLio.Devices.Configuration.Services;
     using TalraLio.Devices.Detection;
-    using TalraLio.Devices.Detection.Contracts;
-    using TalraLio.Devices.Extensions;
     using TalraLio.NetCommon;
     using TalraLio.Services.Common;
     using Microsoft.Practices.Prism.PubSubEvents;
@@ -257,7 +245,7 @@ namespace TalraLio.Client.Module.Devices.Helpers
         {
             // Any event whose flags include FileImport disables sync; any event without it
             // re-enables sync and runs a parked import.
-            if ((args.Features & ClientFeatures.FileImport) == ClientFeatures.FileImport)
+            if ((args.Features & DisableFeatureFlags.SelmeriaExportImport) == DisableFeatureFlags.SelmeriaExportImport)
             {
                 this._deviceSyncDisabled = true;
 

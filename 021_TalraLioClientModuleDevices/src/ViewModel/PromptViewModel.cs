@@ -9,13 +9,12 @@ using TalraLio.Client.API.Common.Wrappers;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Model.Profiling;
 using TalraLio.Client.API.Services.Interfaces;
-using TalraLio.Client.Audio.Annotation;
 using TalraLio.Client.Common.Infrastructure;
 using TalraLio.Client.Common.Infrastructure.Events;
 using TalraLio.Client.Common.Infrastructure.FormFieldOptions;
 using TalraLio.Client.Common.Infrastructure.Interaction.Models;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
-using TalraLio.Client.Common.Infrastructure.Presentation;
+using IApplicationDispatcherWrapper = TalraLio.Client.Common.Infrastructure.Presentation.IApplicationDispatcherWrapper;
 using TalraLio.Client.Common.UI.DatePicker.Interfaces;
 using TalraLio.Client.Common.UI.DatePicker.Validation;
 using TalraLio.Client.Common.UI.DatePicker.Validation.ValidationRuleSets;
@@ -146,7 +145,7 @@ namespace TalraLio.Client.Module.Devices.ViewModel
                 var selectedPriority = Priorities.FirstOrDefault(x => x.Id == portableTaskViewModel.SelectedPriority);
                 // Only priorities whose escalate type is DueBy need a due date. Any other priority
                 // clears RequiredBy so no stale date is submitted.
-                if (selectedPriority != null && selectedPriority.Priority.EscalateType == (int)EscalatePromptType.DueBy)
+                if (selectedPriority != null && selectedPriority.Priority.EscalateType == (int)EscalateType.DueBy)
                 {
                     portableTaskViewModel.IsDueBy = true;
                     ShowCalendarControl(portableTaskViewModel);
@@ -441,7 +440,7 @@ namespace TalraLio.Client.Module.Devices.ViewModel
         {
             foreach (var priority in _priorities)
             {
-                if (portableTaskViewModel.SelectedPriority == priority.Priority.Id && priority.Priority.EscalateType == (int)EscalatePromptType.DueBy)
+                if (portableTaskViewModel.SelectedPriority == priority.Priority.Id && priority.Priority.EscalateType == (int)EscalateType.DueBy)
                 {
                     portableTaskViewModel.IsDueBy = true;
                     // A task whose initial priority is due-by starts with the picker's default
@@ -545,7 +544,7 @@ namespace TalraLio.Client.Module.Devices.ViewModel
                 // least one real worktype exists.
                 _worktypes.Add(emptyWorktype);
 
-                var worktypes = workData.WorkTypes.Where(w => w.Usage == WorkTypeUsage.VoiceProfiling && w.Disabled == false).OrderBy(x => x.Name).ToList();
+                var worktypes = workData.WorkTypes.Where(w => w.Usage == WorkTypeUsage.Voice && w.Disabled == false).OrderBy(x => x.Name).ToList();
 
                 _worktypes.AddRange(worktypes.Select(x => new WorkTypeViewModel(x)));
             }

@@ -59,6 +59,8 @@ namespace TalraLio.NetCommon
 		VoiceFile = Dictation,
 		// 068 healthcare: a new task made from an ambient (listening) session's result.
 		Ambient = 20,
+		// 035 pebble: the now (instant) task it creates.
+		Instant = Now,
 	}
 
 	/// <summary/>
@@ -186,6 +188,11 @@ namespace TalraLio.NetCommon
 		Full = 512,
 		Boss = 1024,
 		Profnet = 2048,
+		// 035 pebble: no type flag; the flag of users working as authors (may create tasks offline);
+		// the flag of a generic (shared) login, for which the last requested-by author may be kept.
+		None = OldADUser,
+		AuthorMode = 4096,
+		Generic = 8192,
 	}
 
 	/// <summary/>

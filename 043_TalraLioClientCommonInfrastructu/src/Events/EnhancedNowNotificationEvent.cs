@@ -5,7 +5,10 @@ namespace TalraLio.Client.Common.Infrastructure.Events
 {
     public enum EnhancedNowNotificationCode
     {
-        ClearOutbox
+        ClearOutbox,
+        // 035 pebble: the open now task got new content / new attachments.
+        News_New,
+        News_AttachmentsAdded
     }
 
     [ExcludeFromCodeCoverage] //Simple event with no logic

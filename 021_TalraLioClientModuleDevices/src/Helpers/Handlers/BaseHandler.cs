@@ -9,8 +9,6 @@ using TalraLio.Client.API.Comms.Session;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Model.Profiling;
 using TalraLio.Client.API.Services.Interfaces;
-using TalraLio.Client.Audio.Model;
-using TalraLio.Client.Audio.Services.Replay;
 using TalraLio.Client.Common.Infrastructure;
 using TalraLio.Client.Common.Infrastructure.Events;
 using TalraLio.Client.Common.Infrastructure.Extensions;
@@ -18,7 +16,6 @@ using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Interaction;
 using TalraLio.Client.Common.Infrastructure.Presentation;
 using TalraLio.Client.Common.Infrastructure.Wrappers;
-using TalraLio.Client.Common.Interfaces;
 using TalraLio.Client.Infrastructure.Dialogs;
 using TalraLio.Client.Infrastructure.Events;
 using TalraLio.Client.Module.Devices.Model;
@@ -30,6 +27,7 @@ using TalraLio.NetCommon;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
 using IErrorDispatcher = TalraLio.Client.Common.Infrastructure.Interaction.Helpers.IErrorDispatcher;
+using ITaskValidation = TalraLio.Client.Common.Infrastructure.Interaction.Helpers.ITaskValidation;
 
 // ReSharper disable VirtualMemberCallInContructor
 
@@ -382,7 +380,7 @@ namespace TalraLio.Client.Module.Devices.Helpers.Handlers
                 
                 foreach (var failedTasksError in failedTasksErrors)
                 {
-                    var messageContents = this._errorDispatcher.GetNotificationMessages(null, failedTasksError);
+                    var messageContents = this._errorDispatcher.GetNotificationMessages(null, failedTasksError, TalraLio.Client.Common.Infrastructure.Interaction.Helpers.TaskAction.Import);
 
                     if (messageContents != null && !string.IsNullOrEmpty(messageContents.Content))
                     {
@@ -543,7 +541,7 @@ namespace TalraLio.Client.Module.Devices.Helpers.Handlers
                 // The time zone offset is taken for the due date itself, so it follows daylight
                 // saving at that date rather than now.
                 apiTask.SourceTimeZone = (int)TimeZone.CurrentTimeZone.GetUtcOffset(deviceTaskRequiredBy.Value).TotalMinutes;
-                apiTask.EscalateIndicator = new EscalateIndicator { Id = 3 };
+                apiTask.EscalateIndicator = new TalraLio.Client.API.Model.EscalateIndicator { Id = 3 };
             }
         }
 

@@ -9,6 +9,7 @@ using TalraLio.Client.Infrastructure.Dialogs;
 using TalraLio.Devices.Configuration.Model;
 using Microsoft.Practices.Prism.PubSubEvents;
 using IErrorDispatcher = TalraLio.Client.Common.Infrastructure.Interaction.Helpers.IErrorDispatcher;
+using ITaskValidation = TalraLio.Client.Common.Infrastructure.Interaction.Helpers.ITaskValidation;
 
 namespace TalraLio.Client.Module.Devices.Helpers.Handlers
 {
@@ -64,9 +65,9 @@ namespace TalraLio.Client.Module.Devices.Helpers.Handlers
 
             switch (configuration.ImportType)
             {
-                case PortableDeviceImportType.Draft:
+                case PortableDeviceImportType.Drafts:
                     return new SyncToDraftHandler(deviceSync, this._session, this._dialogService, this._progressDialogService, this._eventAggregator, this._errorDispatcher, this._dispatcher, this._taskValidation, configuration, this._dateTimeWrapper);
-                case PortableDeviceImportType.DefaultWorkflow:
+                case PortableDeviceImportType.DefaultDestination:
                     return new SyncToDefaultWorkflowHandler(deviceSync, this._session, this._dialogService, this._progressDialogService, this._eventAggregator, this._errorDispatcher, this._dispatcher, this._taskValidation, configuration, this._dateTimeWrapper);
                 case PortableDeviceImportType.Prompt:
                     return new SyncWithPromptHandler(deviceSync, this._session, this._dialogService, this._progressDialogService, this._eventAggregator, this._errorDispatcher, this._dispatcher, this._taskValidation, configuration, this._dateTimeWrapper);

@@ -11,6 +11,7 @@ using TalraLio.Client.Module.Devices.Model;
 using TalraLio.Devices.Configuration.Model;
 using Microsoft.Practices.Prism.PubSubEvents;
 using IErrorDispatcher = TalraLio.Client.Common.Infrastructure.Interaction.Helpers.IErrorDispatcher;
+using ITaskValidation = TalraLio.Client.Common.Infrastructure.Interaction.Helpers.ITaskValidation;
 
 namespace TalraLio.Client.Module.Devices.Helpers.Handlers
 {

@@ -9,7 +9,6 @@ using TalraLio.Client.Module.Devices.Interfaces;
 using TalraLio.Client.Module.Devices.Model;
 using Microsoft.Practices.Prism.PubSubEvents;
 using System.Linq;
-using WUs = TalraLio.NetCommon.WUs;
 using TalraLio.Devices.Configuration.Model;
 using System;
 

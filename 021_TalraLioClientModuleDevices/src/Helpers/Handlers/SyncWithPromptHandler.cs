@@ -4,7 +4,6 @@ using TalraLio.Client.Common.Infrastructure.Interaction.Helpers;
 using TalraLio.Client.Common.Infrastructure.Presentation;
 using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Wrappers;
-using TalraLio.Client.Infrastructure.Constants;
 using TalraLio.Client.Infrastructure.Dialogs;
 using TalraLio.Client.Module.Devices.Constants;
 using TalraLio.Client.Module.Devices.Interfaces;
@@ -14,7 +13,6 @@ using Microsoft.Practices.Prism.Regions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WUs = TalraLio.NetCommon.WUs;
 using TalraLio.Devices.Configuration.Model;
 
 namespace TalraLio.Client.Module.Devices.Helpers.Handlers
@@ -97,7 +95,7 @@ namespace TalraLio.Client.Module.Devices.Helpers.Handlers
             return (_userRightService.UserHasRight(TalraLio.NetCommon.PelriRo.UserRights.SubmitOnBehalfOf) ||
                     _userRightService.UserHasRight(TalraLio.NetCommon.PelriRo.UserRights.ImportVoiceTasksOnBehalfOfAnyUser)) &&
                    _session.SessionInfo.UserInfo != null &&
-                   _session.SessionInfo.UserInfo.UserRole.HasFlag(UserRoleType.TypistGroup);
+                   _session.SessionInfo.UserInfo.UserRole.HasFlag(TalraLio.NetCommon.UserRole.Secretary);
         }
 
         /// <summary>

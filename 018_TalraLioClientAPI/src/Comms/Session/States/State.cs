@@ -43,6 +43,11 @@ namespace TalraLio.Client.API.Comms.Session.States
         ConnectionLost     = 15,
         Aborted            = RequireCredentials,
         Disconnecting      = 16,
-        ManualOffline      = Offline
+        ManualOffline      = Offline,
+        // 035 PebbleWindowViewModel: the two states it shows as online, a session that is fully up and
+        // one updating its cache from the server.
+        StatusCurrentAndCertified = Active,
+        UpdateCacheFromServer = Resynchronised,
+        RequireAuthentication = RequireCredentials
     }
 }
