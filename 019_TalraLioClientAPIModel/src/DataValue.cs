@@ -27,5 +27,13 @@ namespace TalraLio.Client.API.Model
         /// </summary>
         public bool Local { get; set; }
         public string ParentId { get; set; }
+
+        /// <summary>
+        /// Values of <see cref="IdType"/>: 0, the value every converter sets for a string Id (form choices, REST clients/matters).
+        /// </summary>
+        public static class DataValueIdType
+        {
+            public const int String = 0;
+        }
     }
 }

@@ -27,9 +27,9 @@ namespace TalraLio.Module.Tasks
         /// Throws only when the name is missing or unconvertible and no default factory was given;
         /// with a factory, its result is returned instead of throwing.
         /// </summary>
-        public static T GetValue<T>(this NameValueCollection nameValueCollection, string name, Func<T> defaultValueFn = null)
+        public static T GetValue<T>(this NameValueCollection nameValueCollection, string name, Func<T> defaultValueFactory = null)
         {
-            if (!nameValueCollection.TryGetValue(name, out var value, defaultValueFn) && defaultValueFn == null)
+            if (!nameValueCollection.TryGetValue(name, out var value, defaultValueFactory) && defaultValueFactory == null)
             {
                 throw new ArgumentException($"{name} not in collection", nameof(name));
             }
@@ -41,7 +41,7 @@ namespace TalraLio.Module.Tasks
         /// cases value is the factory result or default(T).
         /// </summary>
         public static bool TryGetValue<T>(
-            this NameValueCollection nameValueCollection, string name, out T value, Func<T> defaultValueFn = null)
+            this NameValueCollection nameValueCollection, string name, out T value, Func<T> defaultValueFactory = null)
         {
             if (nameValueCollection == null) throw new ArgumentNullException(nameof(nameValueCollection));
             // The indexer yields null for an absent key, which is what separates "missing" from
@@ -49,7 +49,7 @@ namespace TalraLio.Module.Tasks
             string text = nameValueCollection[name];
             if (text == null)
             {
-                value = defaultValueFn != null ? defaultValueFn() : default(T);
+                value = defaultValueFactory != null ? defaultValueFactory() : default(T);
                 return false;
             }
             // Any converter exception, including a type with no usable converter, falls back to
@@ -61,7 +61,7 @@ namespace TalraLio.Module.Tasks
             }
             catch
             {
-                value = defaultValueFn != null ? defaultValueFn() : default(T);
+                value = defaultValueFactory != null ? defaultValueFactory() : default(T);
                 return false;
             }
         }
@@ -71,13 +71,13 @@ namespace TalraLio.Module.Tasks
         /// element fails the whole array.
         /// </summary>
         public static bool TryGetArrayValue<T>(
-            this NameValueCollection nameValueCollection, string name, out T[] value, Func<T[]> defaultValueFn = null)
+            this NameValueCollection nameValueCollection, string name, out T[] value, Func<T[]> defaultValueFactory = null)
         {
             if (nameValueCollection == null) throw new ArgumentNullException(nameof(nameValueCollection));
             string text = nameValueCollection[name];
             if (text == null)
             {
-                value = defaultValueFn != null ? defaultValueFn() : null;
+                value = defaultValueFactory != null ? defaultValueFactory() : null;
                 return false;
             }
             try
@@ -92,7 +92,7 @@ namespace TalraLio.Module.Tasks
             }
             catch (Exception)
             {
-                value = defaultValueFn != null ? defaultValueFn() : null;
+                value = defaultValueFactory != null ? defaultValueFactory() : null;
                 return false;
             }
         }

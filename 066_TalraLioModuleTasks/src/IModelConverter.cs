@@ -1,17 +1,13 @@
 using System;
 using TalraLio.Client.Common.Infrastructure.AddIns.Attachments;
 using TalraLio.Module.Tasks.Interfaces;
-using TalraLio.Module.Tasks.Mapping;
 using TalraLio.Module.Tasks.Models;
 using ApiTaskFile = TalraLio.Client.API.Model.TaskFile;
 using ApiTask = TalraLio.Client.API.Model.Task;
 using ApiWorkflow = TalraLio.Client.API.Model.Workflow;
 using ApiFormTemplate = TalraLio.Client.API.Model.FormTemplate;
 using ApiUser = TalraLio.Client.API.Model.User;
-using Communication = TalraLio.Module.Tasks.Models.Communication;
-using ApiCommunication = TalraLio.Client.API.Model.Communication;
 using TalraLio.Client.Infrastructure;
-using TalraLio.Client.Infrastructure.Telemetry;
 
 namespace TalraLio.Module.Tasks
 {
@@ -45,5 +41,7 @@ namespace TalraLio.Module.Tasks
         ApiFormTemplate Convert(FormTemplate formTemplate);
 
         User Convert(ApiUser user);
+
+        DeadlineRuleSet Convert(TalraLio.Client.API.Model.Deadline.DeadlineRuleSet ruleSet);
     }
 }

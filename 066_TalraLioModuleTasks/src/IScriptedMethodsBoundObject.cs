@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using TalraLio.Module.Tasks.Events;
 using TalraLio.Module.Tasks.Interfaces;
-using AttachmentType = TalraLio.Module.Tasks.Models.AttachmentType;
 
 namespace TalraLio.Module.Tasks
 {

@@ -123,5 +123,13 @@ namespace TalraLio.Module.Tasks
         {
             return _typeMapper.Map<Client.API.Model.User, Models.User>(user);
         }
+
+        /// <summary>
+        /// The deadline rule set with its states and their actions, for the page's deadline field.
+        /// </summary>
+        public Models.DeadlineRuleSet Convert(Client.API.Model.Deadline.DeadlineRuleSet ruleSet)
+        {
+            return _typeMapper.Map<Client.API.Model.Deadline.DeadlineRuleSet, Models.DeadlineRuleSet>(ruleSet);
+        }
     }
 }

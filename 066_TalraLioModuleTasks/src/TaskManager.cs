@@ -3,11 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
 using TalraLio.Client.API;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.Common.Infrastructure.Events;
 using TalraLio.Client.Common.Infrastructure.Helpers;
+using TalraLio.Client.Common.Infrastructure.Interfaces;
 using TalraLio.Client.Infrastructure.Events;
 using TalraLio.Client.Infrastructure.Helpers;
 using TalraLio.Module.Tasks.Api;
@@ -36,7 +37,7 @@ namespace TalraLio.Module.Tasks
         /// be visible, so a hidden window does not block a new one.
         /// </summary>
         private ITaskWindowView _taskWindowView;
-        private API.Telemetry.Operations.PageViewOperation _pageViewOperation;
+        private Client.API.Telemetry.Operations.PageViewOperation _pageViewOperation;
 
         /// <inheritdoc />
         public TaskManager(IUnityContainer container, ISession session, IEventAggregator eventAggregator, IThreadOptionProvider threadOptionProvider,

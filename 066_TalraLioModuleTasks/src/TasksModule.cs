@@ -48,7 +48,11 @@ using TalraLio.Rest.Client.Tasks.Queries;
 using TalraLio.Shared.WebBrowserControl;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.Unity;
+using Unity; using Unity.Lifetime; using Unity.Injection;
+using TalraLio.Module.Tasks.Api;
+using DirectoryWrapper = TalraLio.Client.API.Common.Wrappers.DirectoryWrapper;
+using FileInfoWrapper = TalraLio.Client.Common.Infrastructure.Wrappers.FileInfoWrapper;
+using TasksSearchPredicateBuilder = TalraLio.Module.Tasks.Search.Rest.TasksSearchPredicateBuilder;
 
 namespace TalraLio.Module.Tasks
 {

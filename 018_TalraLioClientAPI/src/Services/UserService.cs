@@ -211,6 +211,14 @@ namespace TalraLio.Client.API.Services
         }
 
         /// <summary>
+        /// Gets users using the supplied Id collection, as <see cref="GetUsers(IEnumerable{Guid})"/> does, off the calling thread.
+        /// </summary>
+        public Task<User[]> GetUsersByIdAsync(IEnumerable<Guid> userIds)
+        {
+            return Task.Run(() => GetUsers(userIds));
+        }
+
+        /// <summary>
         /// Gets user asynchronously.
         /// </summary>
         /// <param name="userId">User id.</param>

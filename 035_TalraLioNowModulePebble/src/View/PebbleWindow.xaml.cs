@@ -12,7 +12,6 @@ using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Now.Infrastructure.Events;
 using TalraLio.Now.Infrastructure.Interfaces;
 using TalraLio.Now.Module.Pebble.Interfaces;
-using MessageBox = TalraLio.Client.Common.Presentation.MessageBox;
 
 namespace TalraLio.Now.Module.Pebble.View
 {

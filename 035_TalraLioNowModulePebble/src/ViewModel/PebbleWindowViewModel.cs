@@ -10,6 +10,7 @@ using System.Windows;
 using System.Windows.Input;
 using TalraLio.Client.API;
 using TalraLio.Client.API.Comms.Session;
+using States = TalraLio.Client.API.Comms.Session.States;
 using TalraLio.Client.API.DataProtection;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Interfaces;
@@ -332,7 +333,7 @@ namespace TalraLio.Now.Module.Pebble.ViewModel
             var service = _session.GetService<IUserService>();
             var user = await service.GetCurrentUserAsync();
             // The type is a flag set. Any overlap with AuthorMode counts as author mode.
-            return (user.Type & UserType.AuthorMode) != UserType.None;
+            return ((UserType)user.Type & UserType.AuthorMode) != UserType.None;
         }
 
         public void SaveWindowSettings()

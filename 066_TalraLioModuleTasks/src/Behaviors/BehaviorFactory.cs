@@ -1,5 +1,5 @@
 using System.Windows.Interactivity;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace TalraLio.Module.Tasks.Behaviors
 {

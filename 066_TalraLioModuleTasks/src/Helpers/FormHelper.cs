@@ -1,5 +1,5 @@
 using TalraLio.Client.API.Model;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
@@ -12,7 +12,7 @@ namespace TalraLio.Module.Tasks.Helpers
         /// Walks the fixed Profiling page, section and container; SingleOrDefault throws if any
         /// level holds a duplicate Id, and the result is null if any step is missing.
         /// </summary>
-        public static FormControl GetControlFromForm(Form form, Guid controlId)
+        public static FormControl GetControlFromForm(this Form form, Guid controlId)
         {
             return
                 form?.Pages?.SingleOrDefault(y => y.Id == Profiling.PageId)?

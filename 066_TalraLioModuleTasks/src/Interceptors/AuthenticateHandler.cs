@@ -4,8 +4,9 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Core;
 using TalraLio.NetCommon;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,7 +37,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             _userRightService = ((ServiceProvider)Session).GetService<IUserRightService>();
         }
 
-        public override HttpMethod[] Methods => new[] { HttpMethod.POST };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Post };
 
         public override string UriMatch { get; set; } = @"https?://local.talralio.com.*account/authenticate.*";
 

@@ -7,8 +7,9 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Text;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 using TalraLio.Client.API;
 using TalraLio.Client.API.Comms.Session;
@@ -40,7 +41,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             _dataValueService = ((TalraLio.Client.API.IServiceProvider)Session).GetService<IDataValueService>();
         }
 
-        public override HttpMethod[] Methods => new[] { HttpMethod.GET };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Get };
 
         public override string UriMatch { get; set; } = @"https?://local.talralio.com.*/datasources.*";
 
@@ -60,7 +61,7 @@ namespace TalraLio.Module.Tasks.Interceptors
         {
             // Checked before parsing, so a signed-out session returns not-available even when the
             // dataSourceId is missing.
-            if (Session.SessionInfo.State != States.State.LoggedIn)
+            if (Session.SessionInfo.State != Client.API.Comms.Session.States.State.LoggedIn)
             {
                 return NotAvailable();
             }

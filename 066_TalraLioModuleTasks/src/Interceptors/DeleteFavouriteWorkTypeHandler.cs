@@ -1,6 +1,7 @@
 using TalraLio.Client.API.Serialization;
 using TalraLio.Shared.WebBrowserControl;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +10,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using TalraLio.Core;
 using TalraLio.Client.API;
-using Microsoft.Practices.Unity;
+using Unity;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Rest.Client.Tasks.Queries;
 
@@ -29,14 +30,14 @@ namespace TalraLio.Module.Tasks.Interceptors
             _workTypeService = ((TalraLio.Client.API.IServiceProvider)Session).GetService<IWorkTypeService>();
         }
 
-        public override HttpMethod[] Methods => new[] { HttpMethod.DELETE };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Delete };
 
         public override string UriMatch { get; set; } = @"https?://local.talralio.com.*/favourites/worktypes.*";
 
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
             // Asks for at least three path segments, since the user ID is taken from segment 2.
-            if (webMethodMatch == HttpMethod.DELETE && Regex.IsMatch(uriToMatch.ToString(), UriMatch) && uriToMatch.Segments.Length >= 3)
+            if (webMethodMatch == HttpMethod.Delete && Regex.IsMatch(uriToMatch.ToString(), UriMatch) && uriToMatch.Segments.Length >= 3)
             {
                 return this;
             }

@@ -12,8 +12,9 @@ using TalraLio.Core;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.NetCommon;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using AttachmentAddIn = TalraLio.Module.Tasks.Models.AttachmentAddIn;
 
 namespace TalraLio.Module.Tasks.Interceptors
@@ -24,7 +25,7 @@ namespace TalraLio.Module.Tasks.Interceptors
     /// </summary>
     internal class GetAttachmentIntegrationsHandler : RequestHandlerBase
     {
-        public override HttpMethod[] Methods => new[] { HttpMethod.GET };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Get };
         public override string UriMatch { get; set; } = @"https?://local.talralio.com/integrations/attachments.*";
 
         private readonly IAttachmentAddInManager _attachmentAddInManager;
@@ -94,7 +95,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 };
                 Webview2Settings.SetCoreWebView2Headers(headers);
 
-                return WebResourceResponse.Create(System.Net.HttpStatusCode.InternalServerError, null, null);
+                return WebResourceResponse.Create(System.Net.HttpStatusCode.InternalServerError);
             }
         }
 

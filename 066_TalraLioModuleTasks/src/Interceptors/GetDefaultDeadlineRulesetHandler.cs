@@ -4,8 +4,10 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
+using Task = System.Threading.Tasks.Task;
 using System.Threading.Tasks;
 using CommonHttpMethod = TalraLio.Shared.WebBrowserControl.HttpMethod;
 
@@ -18,7 +20,7 @@ namespace TalraLio.Module.Tasks.Interceptors
     {
         private readonly IDeadlineService _deadlineService;
         private readonly IModelConverter _modelConverter;
-        public override CommonHttpMethod[] Methods => new[] { CommonHttpMethod.GET };
+        public override CommonHttpMethod[] Methods => new[] { CommonHttpMethod.Get };
         /// <summary>
         /// A regular expression. The unescaped dots match any character, and the ".*" before
         /// "deadline" allows any path prefix.

@@ -4,8 +4,9 @@ using TalraLio.Client.API;
 using TalraLio.Client.API.Serialization;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {
@@ -21,7 +22,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             public const string PageSize = "pageSize";
         }
 
-        public override HttpMethod[] Methods => new[] { HttpMethod.GET };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Get };
         public override string UriMatch { get; set; } = @"https?://local.talralio.com.*email/inboxes.*";
 
         private readonly IWorkTypeService _workTypeService;

@@ -8,8 +8,9 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.NetCommon;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {
@@ -28,11 +29,11 @@ namespace TalraLio.Module.Tasks.Interceptors
 
         private readonly IWorkTypeService _workTypeService;
 
-        public override HttpMethod[] Methods => new[] { HttpMethod.GET };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Get };
 
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
-            if (webMethodMatch == HttpMethod.GET && Regex.IsMatch(uriToMatch.ToString(), UriMatch))
+            if (webMethodMatch == HttpMethod.Get && Regex.IsMatch(uriToMatch.ToString(), UriMatch))
             {
                 // The path needs at least three segments so that the user ID can be read from the
                 // third one.

@@ -3,8 +3,9 @@ using TalraLio.Client.API;
 using TalraLio.Client.API.Serialization;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {
@@ -13,7 +14,7 @@ namespace TalraLio.Module.Tasks.Interceptors
     /// </summary>
     internal class GetFeaturesConfigurationHandler : RequestHandlerBase
     {
-        public override HttpMethod[] Methods => new[] { HttpMethod.GET };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Get };
         public override string UriMatch { get; set; } = @"https?://local.talralio.com/featuresConfig.*";
         private readonly ISystemSettingsService _systemSettingsService;
 

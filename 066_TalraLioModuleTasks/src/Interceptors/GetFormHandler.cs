@@ -7,8 +7,9 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Core;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {
@@ -17,11 +18,11 @@ namespace TalraLio.Module.Tasks.Interceptors
     /// </summary>
     internal class GetFormHandler : RequestHandlerBase
     {
-        public override HttpMethod[] Methods => new[] { HttpMethod.GET };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Get };
 
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
-            if (webMethodMatch == HttpMethod.GET && Regex.IsMatch(uriToMatch.ToString(), UriMatch))
+            if (webMethodMatch == HttpMethod.Get && Regex.IsMatch(uriToMatch.ToString(), UriMatch))
             {
                 // Exactly three segments are required, so deeper paths under /forms are left to
                 // other handlers.
@@ -83,7 +84,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 };
                 Webview2Settings.SetCoreWebView2Headers(headers);
 
-                return WebResourceResponse.Create(System.Net.HttpStatusCode.InternalServerError, null, null);
+                return WebResourceResponse.Create(System.Net.HttpStatusCode.InternalServerError);
             }
         }
     }

@@ -7,8 +7,9 @@ using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Serialization;
 using TalraLio.Core;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using TalraLio.Module.Tasks.Models;
 
 namespace TalraLio.Module.Tasks.Interceptors
@@ -18,11 +19,11 @@ namespace TalraLio.Module.Tasks.Interceptors
     /// </summary>
     internal class GetFormTemplateHandler : RequestHandlerBase
     {
-        public override HttpMethod[] Methods => new[] { HttpMethod.GET };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Get };
 
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
-            if (webMethodMatch == HttpMethod.GET && Regex.IsMatch(uriToMatch.ToString(), UriMatch))
+            if (webMethodMatch == HttpMethod.Get && Regex.IsMatch(uriToMatch.ToString(), UriMatch))
             {
                 // Exactly three segments must be present so the third one can be read as the
                 // template ID.

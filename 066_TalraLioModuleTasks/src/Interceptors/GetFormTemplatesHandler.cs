@@ -9,8 +9,9 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Module.Tasks.Search;
 using TalraLio.Rest.Client.Tasks.Queries;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using Client_API_Mapping = TalraLio.Client.API.Services.Interfaces;
 using TextSearchModels = TalraLio.Module.Tasks.Models;
 
@@ -23,11 +24,11 @@ namespace TalraLio.Module.Tasks.Interceptors
 			_formTemplateDataService;
 		private readonly IMapper _typeMapper;
 
-		public override HttpMethod[] Methods => new[]{HttpMethod.GET};
+		public override HttpMethod[] Methods => new[]{HttpMethod.Get};
 
 		public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
 		{
-			if (webMethodMatch != HttpMethod.GET)
+			if (webMethodMatch != HttpMethod.Get)
 				return null;
 
 			if (!Regex.IsMatch(uriToMatch.ToString(), UriMatch))

@@ -4,8 +4,9 @@ using TalraLio.Client.API;
 using TalraLio.Client.API.Serialization;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using Response = TalraLio.Module.Tasks.Models;
 
 namespace TalraLio.Module.Tasks.Interceptors
@@ -16,7 +17,7 @@ namespace TalraLio.Module.Tasks.Interceptors
 
 		public override HttpMethod[] Methods => new[]
 		{
-			HttpMethod.GET
+			HttpMethod.Get
 		};
 
 		public override string UriMatch { get; set; } =

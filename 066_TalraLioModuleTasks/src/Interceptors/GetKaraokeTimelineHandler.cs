@@ -6,8 +6,9 @@ using TalraLio.Client.API;
 using TalraLio.Client.API.Serialization;
 using TalraLio.Module.Tasks.Converters;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using Providers = TalraLio.Module.Tasks.Providers;
 
 namespace TalraLio.Module.Tasks.Interceptors
@@ -17,11 +18,11 @@ namespace TalraLio.Module.Tasks.Interceptors
 		private readonly Providers.ITranscriptionProvider _transcriptionProvider;
 		private readonly IIdxFileConverter _idxFileConverter;
 
-		public override HttpMethod[] Methods => new[]{HttpMethod.GET};
+		public override HttpMethod[] Methods => new[]{HttpMethod.Get};
 
 		public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
 		{
-			if (webMethodMatch != HttpMethod.GET)
+			if (webMethodMatch != HttpMethod.Get)
 				return null;
 
 			if (!Regex.IsMatch(uriToMatch.ToString(), UriMatch))

@@ -5,8 +5,9 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Module.Tasks.Providers;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {
@@ -15,7 +16,7 @@ namespace TalraLio.Module.Tasks.Interceptors
 		private readonly IMostRecentlyUsedProvider _mostRecentlyUsedProvider;
 		private readonly IModelConverter _modelConverter;
 
-		public override HttpMethod[] Methods => new[] { HttpMethod.GET };
+		public override HttpMethod[] Methods => new[] { HttpMethod.Get };
 
 		public override string UriMatch { get; set; } =
 			@"https?://local.talralio.com/mru/tasks.*";

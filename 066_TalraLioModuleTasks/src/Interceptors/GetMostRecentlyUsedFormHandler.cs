@@ -7,8 +7,10 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Module.Tasks.Providers;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {
@@ -16,11 +18,11 @@ namespace TalraLio.Module.Tasks.Interceptors
 	{
 		private readonly IMostRecentlyUsedProvider _mostRecentlyUsedProvider;
 
-		public override HttpMethod[] Methods => new[] { HttpMethod.GET };
+		public override HttpMethod[] Methods => new[] { HttpMethod.Get };
 
 		public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
 		{
-			if (webMethodMatch != HttpMethod.GET)
+			if (webMethodMatch != HttpMethod.Get)
 				return null;
 
 			if (!Regex.IsMatch(uriToMatch.ToString(), UriMatch))

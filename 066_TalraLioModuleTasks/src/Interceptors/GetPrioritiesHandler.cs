@@ -9,15 +9,16 @@ using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Core;
 using TalraLio.Rest.Client.Tasks.Queries;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {
 	internal class GetPrioritiesHandler : RequestHandlerBase
 	{
 		private readonly IPriorityService _priorityService;
-		public override HttpMethod[] Methods => new[] { HttpMethod.GET };
+		public override HttpMethod[] Methods => new[] { HttpMethod.Get };
 
 		public GetPrioritiesHandler(IUnityContainer container)
 			: base(container.Resolve<ISession>(), container.Resolve<IJsonSerializer>())
@@ -54,7 +55,7 @@ namespace TalraLio.Module.Tasks.Interceptors
 					{ "X-Application-Error-Code", ((int)e.ErrorCode).ToString() }
 				};
 				Webview2Settings.SetCoreWebView2Headers(headers);
-				return WebResourceResponse.Create(HttpStatusCode.InternalServerError, null);
+				return WebResourceResponse.Create(HttpStatusCode.InternalServerError);
 			}
 		}
 

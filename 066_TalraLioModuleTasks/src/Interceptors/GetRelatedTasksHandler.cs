@@ -9,14 +9,13 @@ using TalraLio.Client.API.Comms.Session.States;
 using TalraLio.Client.API.Serialization;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.Common.Configuration;
-using TalraLio.Client.Common.Infrastructure.Interfaces.Browser;
 using TalraLio.Services.Common.Model.Search;
 using TalraLio.Services.Common.Model.Search.Configuration;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using AutoMapper;
-using TalraLio.Client.API.Models;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {
@@ -38,11 +37,11 @@ namespace TalraLio.Module.Tasks.Interceptors
             _taskService = Session.GetService<ITaskService>();
         }
 
-        public override HttpMethod[] Methods => new[] { HttpMethod.GET };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Get };
 
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
-            if (webMethodMatch == HttpMethod.GET && Regex.IsMatch(uriToMatch.ToString(), UriMatch) &&
+            if (webMethodMatch == HttpMethod.Get && Regex.IsMatch(uriToMatch.ToString(), UriMatch) &&
                 uriToMatch.Segments.Length >= 3)
                 return this;
 

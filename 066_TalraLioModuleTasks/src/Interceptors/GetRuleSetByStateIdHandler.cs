@@ -4,8 +4,10 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
+using Task = System.Threading.Tasks.Task;
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -22,7 +24,7 @@ namespace TalraLio.Module.Tasks.Interceptors
     {
         private readonly IDeadlineService _deadlineService;
         private readonly IModelConverter _modelConverter;
-        public override CommonHttpMethod[] Methods => new[] { CommonHttpMethod.GET };
+        public override CommonHttpMethod[] Methods => new[] { CommonHttpMethod.Get };
         public override string UriMatch { get; set; } = @"https?://local.talralio.com.*deadline/ruleSetByStateId.*";
 
         /// <summary>

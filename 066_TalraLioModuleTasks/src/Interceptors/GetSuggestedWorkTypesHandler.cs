@@ -7,11 +7,11 @@ using System.Threading.Tasks;
 using TalraLio.Client.API;
 using TalraLio.Client.API.Serialization;
 using TalraLio.Client.API.Services.Interfaces;
-using TalraLio.Client.Common.Infrastructure.Models.Work;
 using TalraLio.Core;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace TalraLio.Module.Tasks.Interceptors 
 {
@@ -39,7 +39,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             public const string UserId = "userId";
         }
 
-        public override HttpMethod[] Methods => new[] { HttpMethod.GET };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Get };
 
         /// <summary>
         /// Claims only GET requests whose URL matches UriMatch and has at least three path
@@ -47,7 +47,7 @@ namespace TalraLio.Module.Tasks.Interceptors
         /// </summary>
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
-            if (webMethodMatch == HttpMethod.GET && Regex.IsMatch(uriToMatch.ToString(), UriMatch) &&
+            if (webMethodMatch == HttpMethod.Get && Regex.IsMatch(uriToMatch.ToString(), UriMatch) &&
                 uriToMatch.Segments.Length >= 3)
                 return this;
 

@@ -21,11 +21,14 @@ using TalraLio.Rest.Client.Tasks.Models.Task.Enums;
 using TalraLio.Rest.Client.Tasks.Models.Task.Responses;
 using TalraLio.Rest.Client.Tasks.Queries;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using Task = System.Threading.Tasks.Task;
 using Status = TalraLio.Client.API.Model.Status;
+using Workflow = TalraLio.Client.API.Model.Workflow;
 using User = TalraLio.Module.Tasks.Models.User;
+using TaskState = TalraLio.Rest.Client.Tasks.Models.Task.Enums.TaskState;
 using TalraLio.NetCommon;
 using TalraLio.Core;
 using TalraLio.Client.API.Telemetry;
@@ -75,7 +78,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 int? recordCount = null;
                 // Select is deferred, so Map runs only when CreateOkStream enumerates the result,
                 // and any exception from Map is raised there.
-                var tasks = _taskServiceWrapper.GetTasks(parameters, ref recordCount, GetLocale(request).LCID).Select(Map);
+                var tasks = _taskServiceWrapper.GetTasks(parameters, out recordCount, GetLocale(request).LCID).Select(Map);
                 if (recordCount.HasValue)
                 {
                     // The page script can read a custom response header only when it is listed in

@@ -11,8 +11,9 @@ using TalraLio.Module.Tasks.Interfaces;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Module.Tasks.Providers;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {

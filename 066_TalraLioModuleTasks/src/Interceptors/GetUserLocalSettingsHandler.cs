@@ -7,8 +7,9 @@ using TalraLio.Client.API.Configuration;
 using TalraLio.Client.API.Serialization;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using TalraLio.Client.API.Telemetry;
 
 namespace TalraLio.Module.Tasks.Interceptors

@@ -6,8 +6,9 @@ using TalraLio.Core;
 using TalraLio.NetCommon;
 using TalraLio.Rest.Client.Org.Queries;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -140,7 +141,7 @@ namespace TalraLio.Module.Tasks.Interceptors
 
                 Webview2Settings.SetCoreWebView2Headers(headers);
 
-                return WebResourceResponse.Create(HttpStatusCode.InternalServerError, null, null);
+                return WebResourceResponse.Create(HttpStatusCode.InternalServerError);
             }
         }
 

@@ -5,8 +5,9 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Core;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -125,7 +126,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 };
                 Webview2Settings.SetCoreWebView2Headers(headers);
 
-                return WebResourceResponse.Create(HttpStatusCode.InternalServerError, null, null);
+                return WebResourceResponse.Create(HttpStatusCode.InternalServerError);
             }
         }
     }

@@ -7,8 +7,9 @@ using TalraLio.Core;
 using TalraLio.NetCommon;
 using TalraLio.Rest.Client.Tasks.Queries;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -109,7 +110,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 };
                 Webview2Settings.SetCoreWebView2Headers(headers);
 
-                return WebResourceResponse.Create(HttpStatusCode.InternalServerError, null, null);
+                return WebResourceResponse.Create(HttpStatusCode.InternalServerError);
             }
         }
 

@@ -2,8 +2,9 @@ using TalraLio.Client.API;
 using TalraLio.Client.API.Serialization;
 using TalraLio.Module.Tasks.Helpers;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -41,6 +42,8 @@ namespace TalraLio.Module.Tasks.Interceptors
         /// as well as requests for DevExpress icons.
         /// </summary>
         public override string UriMatch { get; set; } = @"((https?://local.talralio.com/(Now|assets|api).*$)|(https?://local.talralio.com.*dxicons.*))";
+
+        public override HttpMethod[] Methods => new[] { HttpMethod.Get };
 
         public LocalResourceHandler(IUnityContainer container)
             : base(container.Resolve<ISession>(), container.Resolve<IJsonSerializer>())

@@ -6,9 +6,10 @@ using TalraLio.Module.Tasks.Models;
 using TalraLio.Module.Tasks.Writers;
 using TalraLio.Shared.WebBrowserControl;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using System;
+using Task = System.Threading.Tasks.Task;
 using System.Linq;
 using System.Threading.Tasks;
 

@@ -12,10 +12,10 @@ using TalraLio.Module.Tasks.Models;
 using TalraLio.NetCommon;
 using TalraLio.Shared.WebBrowserControl;
 using Newtonsoft.Json;
-using Microsoft.Practices.Unity;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
+using Unity;
 using Microsoft.Practices.Prism.PubSubEvents;
 using TalraLio.Module.Tasks.Helpers;
-using TalraLio.Module.Tasks.Services;
 using System.Collections.Generic;
 
 namespace TalraLio.Module.Tasks.Interceptors
@@ -26,7 +26,7 @@ namespace TalraLio.Module.Tasks.Interceptors
     /// </summary>
     internal class PostDocumentGenerateHandler : RequestHandlerBase
     {
-        public override HttpMethod[] Methods => new[] { HttpMethod.POST };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Post };
         public override string UriMatch { get; set; } = @"https?://local.talralio.com/document.*generate.*";
 
         private readonly IDocumentGenerator _documentGenerator;
@@ -46,7 +46,7 @@ namespace TalraLio.Module.Tasks.Interceptors
 
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
-            if (webMethodMatch == HttpMethod.POST && Regex.IsMatch(uriToMatch.ToString(), UriMatch))
+            if (webMethodMatch == HttpMethod.Post && Regex.IsMatch(uriToMatch.ToString(), UriMatch))
             {
                 return this;
             }
@@ -94,7 +94,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 };
                 Webview2Settings.SetCoreWebView2Headers(headers);
 
-                return WebResourceResponse.Create(System.Net.HttpStatusCode.InternalServerError, null, null);
+                return WebResourceResponse.Create(System.Net.HttpStatusCode.InternalServerError);
             }
         }
 
@@ -118,7 +118,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 attachmentResult = await attachmentHelper.ValidateAndCopyStreams(
                     new[] { attachment },
                     docInfo.Task.Attachments?.Length ?? 0,
-                    progress: progress);
+                    copyProgress: progress);
             }
 
             // Convert is only called after the using block, once the memory stream has already

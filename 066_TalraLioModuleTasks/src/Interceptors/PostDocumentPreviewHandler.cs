@@ -8,8 +8,9 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Module.Tasks.Helpers.DocumentGenerator;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {
@@ -19,7 +20,7 @@ namespace TalraLio.Module.Tasks.Interceptors
     /// </summary>
     internal class PostDocumentPreviewHandler : RequestHandlerBase
     {
-        public override HttpMethod[] Methods => new[] { HttpMethod.POST };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Post };
         public override string UriMatch { get; set; } = @"https?://local.talralio.com/document.*preview.*";
 
         private readonly IDocumentGenerator _documentGenerator;
@@ -37,7 +38,7 @@ namespace TalraLio.Module.Tasks.Interceptors
         {
             // Only POST requests whose full URI matches the pattern are claimed; any other request
             // falls through to the other handlers.
-            if (webMethodMatch == HttpMethod.POST && Regex.IsMatch(uriToMatch.ToString(), UriMatch))
+            if (webMethodMatch == HttpMethod.Post && Regex.IsMatch(uriToMatch.ToString(), UriMatch))
             {
                 return this;
             }
@@ -73,8 +74,8 @@ namespace TalraLio.Module.Tasks.Interceptors
                 };
 
                 return WebResourceResponse.Create(
-                    statusCode: System.Net.HttpStatusCode.OK,
-                    stream: new MemoryStream(doc),
+                    code: System.Net.HttpStatusCode.OK,
+                    content: new MemoryStream(doc),
                     headers: headers
                 );
             }
@@ -87,7 +88,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 };
                 Webview2Settings.SetCoreWebView2Headers(headers);
 
-                return WebResourceResponse.Create(System.Net.HttpStatusCode.InternalServerError, null, null);
+                return WebResourceResponse.Create(System.Net.HttpStatusCode.InternalServerError);
             }
         }
 

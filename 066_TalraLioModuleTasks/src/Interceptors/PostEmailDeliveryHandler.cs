@@ -5,9 +5,10 @@ using TalraLio.Module.Tasks.Helpers;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Shared.WebBrowserControl;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using System;
+using Task = System.Threading.Tasks.Task;
 using System.Threading.Tasks;
 
 namespace TalraLio.Module.Tasks.Interceptors

@@ -4,7 +4,7 @@ using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Core;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

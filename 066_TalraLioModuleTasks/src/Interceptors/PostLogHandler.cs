@@ -2,9 +2,10 @@ using TalraLio.Client.API;
 using TalraLio.Client.API.Serialization;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using System;
+using Task = System.Threading.Tasks.Task;
 using System.Threading.Tasks;
 
 namespace TalraLio.Module.Tasks.Interceptors

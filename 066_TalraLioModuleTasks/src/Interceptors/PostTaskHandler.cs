@@ -13,7 +13,7 @@ using TalraLio.Client.Forms.DataProviders.Interfaces;
 using TalraLio.Module.Tasks.Interfaces;
 using TalraLio.Shared.WebBrowserControl;
 using DevExpress.Xpf.Core.Native;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using HttpMethod = TalraLio.Shared.WebBrowserControl.HttpMethod;
 
@@ -43,11 +43,11 @@ namespace TalraLio.Module.Tasks.Interceptors
 
         private readonly IPendingTranscriptionHandler _pendingTranscriptionHandler;
 
-        public override HttpMethod[] Methods => new[] { HttpMethod.POST };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Post };
 
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
-            if (webMethodMatch == HttpMethod.POST && Regex.IsMatch(uriToMatch.ToString(), UriMatch) && uriToMatch.Segments.Length < 3)
+            if (webMethodMatch == HttpMethod.Post && Regex.IsMatch(uriToMatch.ToString(), UriMatch) && uriToMatch.Segments.Length < 3)
             {
                 return this;
             }

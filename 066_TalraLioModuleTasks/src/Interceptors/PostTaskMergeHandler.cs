@@ -10,7 +10,7 @@ using TalraLio.Client.Common.Infrastructure.Events;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Shared.WebBrowserControl;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using HttpMethod = TalraLio.Shared.WebBrowserControl.HttpMethod;
 using AutoMapper;
@@ -34,11 +34,11 @@ namespace TalraLio.Module.Tasks.Interceptors
         private readonly IMapper _typeMapper;
         private readonly IEventAggregator _eventAggregator;
 
-        public override HttpMethod[] Methods => new[] {HttpMethod.POST};
+        public override HttpMethod[] Methods => new[] {HttpMethod.Post};
 
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
-            if (webMethodMatch == HttpMethod.POST && Regex.IsMatch(uriToMatch.ToString(), UriMatch) && uriToMatch.Segments.Length >= 3)
+            if (webMethodMatch == HttpMethod.Post && Regex.IsMatch(uriToMatch.ToString(), UriMatch) && uriToMatch.Segments.Length >= 3)
             {
                 return this;
             }
@@ -47,7 +47,7 @@ namespace TalraLio.Module.Tasks.Interceptors
 
         public override string UriMatch { get; set; } = @"https?://local.talralio.com/task.*merge.*";
 
-        public PostTaskMergeHandler(IUnityContainer container) :base(container.Resolve<ISession>(), container.Resolve<IJsonSerializer>())
+        public PostTaskMergeHandler(IUnityContainer container) :base(container.Resolve<ISession>(), container.Resolve<Client.API.Serialization.IJsonSerializer>())
         {
             _eventAggregator = container.Resolve<IEventAggregator>() ?? throw new NullReferenceException("_eventAggregator");
             _taskService = Session.GetService<ITaskService>();

@@ -8,7 +8,7 @@ using TalraLio.Client.API;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using HttpMethod = TalraLio.Shared.WebBrowserControl.HttpMethod;
 using Task = System.Threading.Tasks.Task;
 
@@ -29,11 +29,11 @@ namespace TalraLio.Module.Tasks.Interceptors
         private readonly IModelConverter _modelConverter;
         private readonly ITaskService _taskService;
 
-        public override HttpMethod[] Methods => new[] { HttpMethod.POST };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Post };
 
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
-            if (webMethodMatch == HttpMethod.POST && Regex.IsMatch(uriToMatch.ToString(), UriMatch) && uriToMatch.Segments.Length >= 3)
+            if (webMethodMatch == HttpMethod.Post && Regex.IsMatch(uriToMatch.ToString(), UriMatch) && uriToMatch.Segments.Length >= 3)
             {
                 return this;
             }
@@ -42,7 +42,7 @@ namespace TalraLio.Module.Tasks.Interceptors
 
         public override string UriMatch { get; set; } = @"https?://local.talralio.com/task.*resync.*";
 
-        public PostTaskResyncHandler(IUnityContainer container) :base(container.Resolve<ISession>(), container.Resolve<IJsonSerializer>())
+        public PostTaskResyncHandler(IUnityContainer container) :base(container.Resolve<ISession>(), container.Resolve<Client.API.Serialization.IJsonSerializer>())
         {
             _modelConverter = container.Resolve<IModelConverter>() ?? throw new NullReferenceException("_modelConverter");
             _taskService = Session.GetService<ITaskService>();

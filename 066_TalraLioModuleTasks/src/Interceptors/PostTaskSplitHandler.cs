@@ -16,7 +16,7 @@ using TalraLio.Module.Tasks.Models;
 using TalraLio.Shared.WebBrowserControl;
 using DevExpress.Xpf.Core.Native;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using HttpMethod = TalraLio.Shared.WebBrowserControl.HttpMethod;
 using AutoMapper;
@@ -42,11 +42,11 @@ namespace TalraLio.Module.Tasks.Interceptors
         private readonly ITaskService _taskService;
         private readonly IMapper _typeMapper;
 
-        public override HttpMethod[] Methods => new[] { HttpMethod.POST };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Post };
 
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
-            if (webMethodMatch == HttpMethod.POST && Regex.IsMatch(uriToMatch.ToString(), UriMatch) && uriToMatch.Segments.Length >= 3)
+            if (webMethodMatch == HttpMethod.Post && Regex.IsMatch(uriToMatch.ToString(), UriMatch) && uriToMatch.Segments.Length >= 3)
             {
                 return this;
             }
@@ -151,7 +151,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             if (sessionId == null)
             {
                 //DICT-7629 In case of any wrong configuration - just notify the user that splitting is not enabled and dont proceed
-                return WebResourceResponse.Create(statusCode: HttpStatusCode.InternalServerError, body: "Task split feature is turned off.");
+                return WebResourceResponse.Create(code: HttpStatusCode.InternalServerError, content: "Task split feature is turned off.");
             }
 
             // TelemetryTaskSplitEvent is raised only after a split that produced a session id. A

@@ -9,8 +9,9 @@ using TalraLio.Client.Common.Infrastructure.Events;
 using TalraLio.Module.Tasks.Models.Telemetry;
 using TalraLio.Shared.WebBrowserControl;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {

@@ -3,8 +3,9 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Core;
 using TalraLio.Module.Tasks.Interfaces;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,7 +35,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             _pendingTranscriptionHandler = container.Resolve<IPendingTranscriptionHandler>() ?? throw new NullReferenceException($"{nameof(_pendingTranscriptionHandler)}");
         }
 
-        public override HttpMethod[] Methods => new[] { HttpMethod.POST };
+        public override HttpMethod[] Methods => new[] { HttpMethod.Post };
 
         /// <summary>
         /// Dots are not escaped and the pattern is not anchored, so any URL containing this text
@@ -48,7 +49,7 @@ namespace TalraLio.Module.Tasks.Interceptors
         /// </summary>
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
-            if (webMethodMatch == HttpMethod.POST && Regex.IsMatch(uriToMatch.ToString(), UriMatch))
+            if (webMethodMatch == HttpMethod.Post && Regex.IsMatch(uriToMatch.ToString(), UriMatch))
             {
                 return this;
             }

@@ -8,8 +8,9 @@ using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Core;
 using TalraLio.Rest.Client.Tasks.Queries;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {

@@ -10,8 +10,9 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Core;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using FormTemplate = TalraLio.Module.Tasks.Models.FormTemplate;
 
 namespace TalraLio.Module.Tasks.Interceptors

@@ -13,12 +13,12 @@ using TalraLio.Module.Tasks.Interfaces;
 using TalraLio.Module.Tasks.Providers;
 using TalraLio.Module.Tasks.Writers;
 using TalraLio.NetCommon;
-using TalraLio.NetCommon.Exceptions;
 using TalraLio.Shared.WebBrowserControl;
 using DevExpress.Xpf.Core.Native;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using Task = TalraLio.Module.Tasks.Models.Task;
 using TaskSavedEventArgs = TalraLio.Client.Infrastructure.Events.TaskSavedEventArgs;
 

@@ -1,11 +1,12 @@
 using System;
+using Task = System.Threading.Tasks.Task;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using TalraLio.Client.API;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Module.Tasks.Writers;
 using TalraLio.Shared.WebBrowserControl;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 
 namespace TalraLio.Module.Tasks.Interceptors
@@ -20,7 +21,7 @@ namespace TalraLio.Module.Tasks.Interceptors
 
         public override HttpMethod[] Methods
         {
-            get { return new[] { HttpMethod.PUT }; }
+            get { return new[] { HttpMethod.Put }; }
         }
 
         public override string UriMatch { get; set; } = @"https?://local.talralio.com.*transcription/file.*";
@@ -35,7 +36,7 @@ namespace TalraLio.Module.Tasks.Interceptors
         public override IWebViewRequestInterceptor Match(Uri uriToMatch, HttpMethod webMethodMatch)
         {
             // Needs at least three path segments because the task ID is read from the third one.
-            if (webMethodMatch == HttpMethod.PUT
+            if (webMethodMatch == HttpMethod.Put
                 && Regex.IsMatch(uriToMatch.ToString(), UriMatch)
                 && uriToMatch.Segments.Length >= 3)
             {

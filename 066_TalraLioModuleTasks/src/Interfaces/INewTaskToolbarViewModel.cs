@@ -1,4 +1,3 @@
-using TalraLio.Client.Common.Infrastructure.ViewModel.Ribbon;
 using System;
 using System.Windows.Input;
 

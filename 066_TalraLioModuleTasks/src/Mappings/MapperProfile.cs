@@ -6,8 +6,10 @@ using TalraLio.Module.Tasks.Helpers;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Module.Tasks.Properties;
 using TalraLio.NetCommon;
-using TalraLio.NetCommon.PelriRo;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.PelriRo;
+using static TalraLio.NetCommon.Forms;
+using Profiling = TalraLio.NetCommon.Forms.Profiling;
+using TaskState = TalraLio.NetCommon.TaskState;
 using TalraLio.Services.Common.Model;
 using System;
 using System.Collections.Generic;
@@ -376,6 +378,8 @@ namespace TalraLio.Module.Tasks.Mappings
 				.ForMember(
 					d => d.ContactInfo,
 					o => o.MapFrom(s => s.ContactInfo));
+
+			CreateMap<Client.API.Model.Deadline.DeadlineRuleSet, Models.DeadlineRuleSet>();
 
 			CreateMap<Client.API.Model.Deadline.DeadlineState, Models.DeadlineState>()
 				.ForMember(

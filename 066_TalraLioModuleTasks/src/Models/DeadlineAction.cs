@@ -1,6 +1,6 @@
 namespace TalraLio.Module.Tasks.Models
 {
-    using Client.API.Model;
+    using Deadline = Client.API.Model.Deadline;
 
     /// <summary>
     /// A deadline transition from InitialStateId to TargetStateId, with the reasons that can be

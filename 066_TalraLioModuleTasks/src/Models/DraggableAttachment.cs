@@ -62,7 +62,7 @@ namespace TalraLio.Module.Tasks.Models
                 {
                     // The download runs on the thread pool and blocks on Result, so the caller
                     // waits. A failed download surfaces as AggregateException.
-                    var downloadAttachmentTask = Task.Run(() => this._fileManager.DownloadFileAsync(this.Id, this.FileVersion, this._progressReport, false));
+                    var downloadAttachmentTask = System.Threading.Tasks.Task.Run(() => this._fileManager.DownloadFileAsync(this.Id, this.FileVersion, this._progressReport, false));
                     file = downloadAttachmentTask.Result;
                     // Other listeners are told the new local path so that they do not download it
                     // again.

@@ -4,6 +4,7 @@ namespace TalraLio.Module.Tasks.Models
     using Client.API.Model;
     using Core;
     using Services.Common.Model;
+    using TaskInfo = Services.Common.Model.TaskInfo;
 
     /// <summary>
     /// The data sent to split a dictation into several tasks. Overlap is optional.

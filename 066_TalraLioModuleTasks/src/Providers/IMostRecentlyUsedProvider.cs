@@ -1,5 +1,6 @@
 using TalraLio.Client.API.Model;
 using TalraLio.Module.Tasks.Models;
+using User = TalraLio.Client.API.Model.User;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

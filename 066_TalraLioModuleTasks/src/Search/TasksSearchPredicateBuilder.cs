@@ -15,7 +15,7 @@ namespace TalraLio.Module.Tasks.Search
         /// Passes 1 and a maximum page size of 30 to the base builder, so a single page can never
         /// hold more than 30 tasks.
         /// </summary>
-        public TasksSearchPredicateBuilder() : base(1, maximumPageSize: 30)
+        public TasksSearchPredicateBuilder() : base(1, defaultPageSize: 30)
         {
         }
 

@@ -1,5 +1,7 @@
 using TalraLio.Client.API.Model;
 using TalraLio.Client.Common.Infrastructure.Helpers;
+using TalraLio.Client.Common.Infrastructure.ViewModel.Audio;
+using TalraLio.Module.Tasks.Interfaces;
 using TalraLio.Module.Tasks.Models;
 using TalraLio.Module.Tasks.RecorderMethodBound;
 using TalraLio.NetCommon;

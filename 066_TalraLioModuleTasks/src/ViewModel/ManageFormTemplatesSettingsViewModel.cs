@@ -28,6 +28,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Module.Tasks.ViewModel
 {
@@ -388,12 +389,12 @@ namespace TalraLio.Module.Tasks.ViewModel
 		/// UserRole is a flag set, so this is true whenever the Author bit is present, even
 		/// alongside other roles.
 		/// </summary>
-		private bool UserIsAuthor => (_session.SessionInfo.UserInfo.UserRole & UserRoles.Author) != 0;
+		private bool UserIsAuthor => (_session.SessionInfo.UserInfo.UserRole & UserRole.Author) != 0;
 
 		private void RightsServiceOnRightsModified(object sender)
 		{
 			// Save is active only while the user holds the EnableFormTemplate right.
-			SaveCommand.IsActive = _rightsService.UserHasRight(PelriRo.UserRights.EnableFormTemplate);
+			((DelegateCommand<SaveSettingsEventArgs>)SaveCommand).IsActive = _rightsService.UserHasRight(PelriRo.UserRights.EnableFormTemplate);
 			// Authors only ever see their own templates, so losing the on-behalf rights needs no
 			// warning for them.
 			if (!UserIsAuthor)

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
-namespace TalraLio.Module.Tasks.ViewModel
+namespace TalraLio.Module.Tasks
 {
     /// <summary>
     /// Base for arguments raised when page scripts call into the host.

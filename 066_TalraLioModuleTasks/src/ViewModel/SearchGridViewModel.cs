@@ -140,7 +140,7 @@ namespace TalraLio.Module.Tasks.ViewModel
                 {
                     Id = openTaskRequestedEventArgs.TaskId,
                     Status = new Model.Status {Id = openTaskRequestedEventArgs.Status},
-                    TaskType = TaskType.Normal
+                    TaskType = (int)TaskType.Normal
                 };
             }
             else

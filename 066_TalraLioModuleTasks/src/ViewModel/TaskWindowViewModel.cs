@@ -37,6 +37,7 @@ using TalraLio.Module.Tasks.Models;
 using TalraLio.Module.Tasks.RecorderMethodBound;
 using TalraLio.NetCommon;
 using API = TalraLio.Client.API;
+using Task = System.Threading.Tasks.Task;
 
 namespace TalraLio.Module.Tasks.ViewModel
 {

@@ -1,4 +1,3 @@
-using TalraLio.Client.API.Model;
 using TalraLio.Module.Tasks.Models;
 
 namespace TalraLio.Module.Tasks.Writers

@@ -2,7 +2,7 @@ using TalraLio.Client.API;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Wrappers;
-using TalraLio.NetCommon.Forms;
+using static TalraLio.NetCommon.Forms;
 using TalraLio.Module.Tasks.Helpers;
 using System;
 using System.Collections.Generic;

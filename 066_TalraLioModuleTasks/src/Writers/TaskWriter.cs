@@ -8,6 +8,7 @@ using TalraLio.Client.API.Services.Interfaces;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
+using Task = TalraLio.Client.API.Model.Task;
 
 namespace TalraLio.Module.Tasks.Writers
 {
@@ -126,8 +127,8 @@ namespace TalraLio.Module.Tasks.Writers
         /// </summary>
         private void SetTranscriptionFileToUpdateIfExists(Task task)
         {
-            if (task.TaskType != Task.Type.Voice
-                      && task.TaskType != Task.Type.Textless)
+            if (task.TaskType != NetCommon.PelriRo.TaskType.Voice
+                      && task.TaskType != NetCommon.PelriRo.TaskType.Action)
             {
                 return;
             }
@@ -135,7 +136,7 @@ namespace TalraLio.Module.Tasks.Writers
             var transcriptionFile = _transcriptionProvider.GetTranscriptionFile(task);
             if (transcriptionFile?.FilePath != null)
             {
-                transcriptionFile.Action = TaskFile.FileAttachmentAction.Modified;
+                transcriptionFile.Action = NetCommon.PelriRo.TaskFileAction.Update;
             }
         }
     }

@@ -42,6 +42,10 @@ namespace TalraLio.Client.API.Services.Interfaces
         System.Threading.Tasks.Task UpdateRelationshipsAsync(User user, IEnumerable<Guid> initialRelatedUserIds);
         User[] GetUsers(IEnumerable<Guid> userIds);
         /// <summary>
+        /// The users with the given ids, fetched off the calling thread (see GetUsers(IEnumerable&lt;Guid&gt;)).
+        /// </summary>
+        Task<User[]> GetUsersByIdAsync(IEnumerable<Guid> userIds);
+        /// <summary>
         /// totalCount holds the total number of matches for the search.
         /// </summary>
         User[] GetUsers(UserSearchCondition userSearchCondition, UserSearchType userSearchType, out int totalCount);

@@ -147,7 +147,7 @@ namespace TalraLio.Now.Module.Pebble.ViewModel.Settings
 
             // Bit test: allowed only when every Generic flag is set in the user type, whatever
             // other flags are present.
-            IsPersistAuthorAllowed = (user.Type & UserType.Generic) == UserType.Generic;
+            IsPersistAuthorAllowed = ((UserType)user.Type & UserType.Generic) == UserType.Generic;
             // For other users the retained-author flag is not read, so it keeps its previous
             // value.
             if (IsPersistAuthorAllowed)

@@ -46,7 +46,7 @@ namespace TalraLio.Module.Tasks.Search.Rest
 		/// Paging starts at offset 1 with 30 results per page unless the request says otherwise.
 		/// </summary>
 		public TasksSearchPredicateBuilder()
-			: base(offset: 1, defaultPageSize: 30)
+			: base(firstPage: 1, defaultPageSize: 30)
 		{
 		}
 

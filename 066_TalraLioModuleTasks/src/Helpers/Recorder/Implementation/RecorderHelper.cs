@@ -113,11 +113,11 @@ namespace TalraLio.Module.Tasks.Helpers.Recorder.Implementation
             // any state that is not listed here.
             _recordingStateMap = new Dictionary<State, Action>
             {
-                {State.Play, OnRecordingPlaying},
-                {State.Stop, OnRecordingStopped},
-                {State.FastForward, OnRecordingFastForwarding},
-                {State.Rewind, OnRecordingRewinding},
-                {State.Record, OnRecordingRecording}
+                {Client.Infrastructure.States.State.Play, OnRecordingPlaying},
+                {Client.Infrastructure.States.State.Stop, OnRecordingStopped},
+                {Client.Infrastructure.States.State.FastForward, OnRecordingFastForwarding},
+                {Client.Infrastructure.States.State.Rewind, OnRecordingRewinding},
+                {Client.Infrastructure.States.State.Record, OnRecordingRecording}
             };
         }
 
@@ -128,7 +128,7 @@ namespace TalraLio.Module.Tasks.Helpers.Recorder.Implementation
         /// </summary>
         public async Task Load(Guid taskId, bool isNewDraft, bool isReadonly)
         {
-            if (State != RecorderState.None && State != RecorderState.Disposed)
+            if (State != RecorderState.Created && State != RecorderState.Disposed)
             {
                 throw new InvalidOperationException("Can't initialize recorder.");
             }

@@ -1,0 +1,72 @@
+using System.IO;
+using System.Net;
+using Moq;
+using TalraLio.Client.API;
+using TalraLio.Client.API.Serialization;
+using TalraLio.Client.API.Services.Interfaces;
+using TalraLio.Module.Tasks.Interceptors;
+using TalraLio.Module.Tasks.Writers;
+using TalraLio.Shared.WebBrowserControl;
+using Unity;
+using Xunit;
+
+namespace TalraLio.Tasks.Tests
+{
+    // Job 4 (the task window): the page's "local settings" PATCH goes through the interceptor,
+    // which the module wires from its Unity container, to the user settings service.
+    public class TaskWindowInterceptorTests
+    {
+        private const string LocalSettingsUrl = "http://local.talralio.com/api/account/local-settings";
+
+        private static (PatchUserLocalSettingsHandler handler, Mock<IUserSettingsService> settings) CreateHandler()
+        {
+            var settings = new Mock<IUserSettingsService>();
+            var session = new Mock<ISession>();
+            session.Setup(s => s.GetService<IUserSettingsService>()).Returns(settings.Object);
+
+            var container = new UnityContainer();
+            container.RegisterInstance(session.Object);
+            container.RegisterType<IJsonSerializer, JsonSerializer>();
+            container.RegisterType<IUserSettingsWriter, UserSettingsWriter>();
+            return (new PatchUserLocalSettingsHandler(container), settings);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task Patch_of_local_settings_writes_each_value_and_answers_no_content()
+        {
+            var (handler, settings) = CreateHandler();
+            var body = "[{\"Operation\":\"Replace\",\"KeyName\":\"KaraokeAudioHighlight\",\"Value\":true}," +
+                       "{\"Operation\":\"Add\",\"KeyName\":\"ProofingMode\",\"Value\":\"full\"}]";
+
+            var response = await handler.Handle(new TestRequest(HttpMethod.Patch, LocalSettingsUrl, body), null);
+
+            Assert.Equal(HttpStatusCode.NoContent, response.Code);
+            settings.Verify(s => s.SetLocalSetting("KaraokeAudioHighlight", true), Times.Once);
+            settings.Verify(s => s.SetLocalSetting("ProofingMode", "full"), Times.Once);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task One_unsupported_operation_rejects_the_whole_batch()
+        {
+            var (handler, settings) = CreateHandler();
+            var body = "[{\"Operation\":\"Replace\",\"KeyName\":\"KaraokeAudioHighlight\",\"Value\":true}," +
+                       "{\"Operation\":3,\"KeyName\":\"ProofingMode\"}]";
+
+            var response = await handler.Handle(new TestRequest(HttpMethod.Patch, LocalSettingsUrl, body), null);
+
+            Assert.Equal(HttpStatusCode.BadRequest, response.Code);
+            Assert.Contains("not supported", new StreamReader(response.Content).ReadToEnd());
+            settings.Verify(s => s.SetLocalSetting(It.IsAny<string>(), It.IsAny<bool>()), Times.Never);
+        }
+
+        [Fact]
+        public void Interceptor_matches_its_url_only_for_its_method()
+        {
+            var (handler, _) = CreateHandler();
+
+            Assert.Same(handler, handler.Match(new System.Uri(LocalSettingsUrl), HttpMethod.Patch));
+            Assert.Null(handler.Match(new System.Uri(LocalSettingsUrl), HttpMethod.Get));
+            Assert.Null(handler.Match(new System.Uri("http://local.talralio.com/api/tasks"), HttpMethod.Patch));
+        }
+    }
+}
