@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace TalraLio.Client.Shell.Initialisation
 {
@@ -78,7 +79,7 @@ namespace TalraLio.Client.Shell.Initialisation
 			// With PerResolveLifetimeManager, one ShellViewModel is shared within a single resolve
 			// graph, and a new one is made for each separate resolve.
 			unityContainer.RegisterType(typeof(ShellViewModel), new PerResolveLifetimeManager());
-			unityContainer.RegisterType<IApplicationWrapper, ClientApplicationWrapper>(new ContainerControlledLifetimeManager());
+			unityContainer.RegisterType<IApplicationWrapper, Client.Common.Infrastructure.ApplicationWrapper>(new ContainerControlledLifetimeManager());
 
 			// Any constructor asking for a TaskScheduler receives TaskScheduler.Default, the
 			// thread pool scheduler, not the UI scheduler.
@@ -127,7 +128,7 @@ namespace TalraLio.Client.Shell.Initialisation
 			// Unity.
 			unityContainer.RegisterInstance(_apiContainer.Resolve<Core.Credentials.ICredentialsProvider>());
 			unityContainer.RegisterType<IInteractionRequestService, InteractionRequestService>(new ContainerControlledLifetimeManager());
-			unityContainer.RegisterType<TalraLio.Client.Shell.ViewModel.IApplication, ApplicationWrapper>(new ContainerControlledLifetimeManager());
+			unityContainer.RegisterType<TalraLio.Client.Shell.ViewModel.IApplication, ViewModel.ApplicationWrapper>(new ContainerControlledLifetimeManager());
 			unityContainer.RegisterType<IRecorderRegionManager, RecorderRegionManager>(new ContainerControlledLifetimeManager());
 			unityContainer.RegisterInstance<IServiceFactory<ISystemConfigurationService>>(_apiContainer.Resolve<IServiceFactory<ISystemConfigurationService>>(), new ContainerControlledLifetimeManager());
 			unityContainer.RegisterInstance<ISettingsProvider>(_apiContainer.Resolve<ISettingsProvider>(), new ContainerControlledLifetimeManager());

@@ -194,7 +194,7 @@ namespace TalraLio.Client.Shell.ViewModel
 
         private void PublishRefresh()
         {
-            _eventAggregator.GetEvent<RefreshEvent>().Publish(new RefreshEventArgs());
+            _eventAggregator.GetEvent<RefreshEvent>().Publish(new Client.Infrastructure.Events.RefreshEventArgs());
         }
 
         public bool NavbarVisible
