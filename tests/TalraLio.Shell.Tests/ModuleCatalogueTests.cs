@@ -29,7 +29,7 @@ namespace TalraLio.Shell.Tests
 
         /// <summary>
         /// Every Prism module class in the TalraLio assemblies the program ships (its output folder, here the test's) is
-        /// in the catalogue (or waits there for the modules it depends on): a module project referenced but not listed in ShellModules fails here.
+        /// in the catalogue: a module project referenced but not listed in ShellModules fails here.
         /// </summary>
         [Fact]
         public void Catalogue_holds_every_module_the_program_ships()
@@ -42,7 +42,7 @@ namespace TalraLio.Shell.Tests
                 .ToList();
 
             Assert.NotEmpty(shipped);
-            Assert.Empty(shipped.Except(ShellModules.ModuleTypes.Concat(ShellModules.AwaitingDependencies)).Select(t => t.FullName));
+            Assert.Empty(shipped.Except(ShellModules.ModuleTypes).Select(t => t.FullName));
         }
 
         /// <summary>WPF-based types (view models on WPF types) do not load under Mono; a module class is not one of them.</summary>

@@ -14,6 +14,7 @@ namespace TalraLio.Client.Common.Infrastructure.Events
         SelmeriaExportImport = 4,
         Task = 8,
         Recorder = 16,
-        All = OpenButton | ExportButton | SelmeriaExportImport | Task | Recorder
+        All = OpenButton | ExportButton | SelmeriaExportImport | Task | Recorder,
+        Settings = 32
     }
 }

@@ -3,10 +3,11 @@ using TalraLio.Client.Module.Settings.ViewModel;
 using DevExpress.Xpf.Core;
 using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Configuration;
 using System.Windows;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
+using TalraLio.Client.Common.Infrastructure.Helpers;
 using System.Windows.Controls;
 
 namespace TalraLio.Client.Module.Settings.View

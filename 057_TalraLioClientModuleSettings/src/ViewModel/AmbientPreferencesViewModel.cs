@@ -7,7 +7,7 @@ using TalraLio.Client.Common.Infrastructure.ViewModel;
 using TalraLio.Client.Infrastructure.Events;
 using TalraLio.Client.API.Services.Interfaces;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 
 namespace TalraLio.Client.Module.Settings.ViewModel
@@ -16,7 +16,7 @@ namespace TalraLio.Client.Module.Settings.ViewModel
     /// Preference page for the default-to-ambient choice, with visibility that follows the user's
     /// ambient rights.
     /// </summary>
-    internal class AmbientPreferencesViewModel : SettingsViewModelBase, IAmbientPreferencesViewModel
+    internal class AmbientPreferencesViewModel : TalraLio.Client.Common.Infrastructure.ViewModel.SettingsViewModelBase, IAmbientPreferencesViewModel
     {
         private readonly IUserSettingsService _userSettingsService;
         private readonly IAmbientEligibilityHelper _ambientEligibilityHelper;

@@ -43,7 +43,7 @@ namespace TalraLio.Client.Module.Settings.ViewModel
         {
             // Each event replaces the previous state, so an event without the Settings flag
             // enables settings again.
-            _settingsDisabled = (args.Features & DisabledFeatures.Settings) == DisabledFeatures.Settings;
+            _settingsDisabled = (args.Features & DisableFeatureFlags.Settings) == DisableFeatureFlags.Settings;
             ((DelegateCommand)OpenSettingsCommand).RaiseCanExecuteChanged();
         }
     }

@@ -21,21 +21,14 @@ namespace TalraLio.Client.Shell.Bootstrapping
             typeof(TalraLio.Client.Module.Attachments.AttachmentsModule),            // 006
             typeof(TalraLio.Client.Module.Login.LoginModule),                        // 010: after LifecycleModule
             typeof(TalraLio.Client.Module.Devices.DevicesModule),                    // 021
-        };
-
-        /// <summary>
-        /// Modules the program already ships (their project is referenced for other types) that cannot be catalogued
-        /// until the modules they depend on are in: each moves to <see cref="ModuleTypes"/> when its dependencies do.
-        /// </summary>
-        public static IReadOnlyList<Type> AwaitingDependencies { get; } = new[]
-        {
-            typeof(TalraLio.Client.Module.Services.ServicesModule),                  // 001: needs RecorderModule (017)
-            typeof(TalraLio.Client.Module.Recorder.RecorderModule),                  // 017: needs TasksModule (066), DevicesModule (021)
-            typeof(TalraLio.Client.Module.TaskList.TaskListModule),                  // 041: needs RecorderModule, TasksModule
-            typeof(TalraLio.Client.Module.SystemTray.SystemTrayModule),              // 013: needs RecorderModule
-            typeof(TalraLio.Module.Tasks.TasksModule),                               // 066: needs SettingsModule (057)
-            typeof(TalraLio.Client.Module.Healthcare.HealthcareModule),              // 068: needs TasksModule
-            typeof(TalraLio.Now.Module.Pebble.PebbleModule),                         // 035: needs TasksModule, SettingsModule
+            typeof(TalraLio.Client.Module.Settings.SettingsModule),                  // 057
+            typeof(TalraLio.Module.Tasks.TasksModule),                               // 066: after Login, Settings, Attachments
+            typeof(TalraLio.Client.Module.Recorder.RecorderModule),                  // 017: after Tasks, Devices
+            typeof(TalraLio.Client.Module.TaskList.TaskListModule),                  // 041: after Recorder, Tasks
+            typeof(TalraLio.Client.Module.SystemTray.SystemTrayModule),              // 013: after Recorder
+            typeof(TalraLio.Client.Module.Services.ServicesModule),                  // 001: after Recorder
+            typeof(TalraLio.Client.Module.Healthcare.HealthcareModule),              // 068: after Tasks
+            typeof(TalraLio.Now.Module.Pebble.PebbleModule),                         // 035: after Tasks, Settings
         };
 
         /// <summary>Adds every module of <see cref="ModuleTypes"/> to the catalogue.</summary>
