@@ -1,4 +1,5 @@
 using System;
+using TalraLio.Audio.Tests;
 using System.IO;
 using System.Linq;
 using Microsoft.Practices.Prism.PubSubEvents;
