@@ -202,7 +202,7 @@ public static class OrgApi
         });
 
         // The service registry: a client's manifest is compatible when every service it demands is offered, with the
-        // specification it names, at a compatible version.
+        // specification it names, at a compatible version. The client reads 304 as compatible and 400 as refused.
         api.MapPost("/v1/services/{name}/compatibility", async (HttpRequest request, string name) =>
         {
             if (await Http.Body(request) is not JsonObject manifest) return Http.Problem(400, "A service manifest is required.");
@@ -220,9 +220,9 @@ public static class OrgApi
                     var specs = (Json.Prop(service, "Specifications") as JsonArray)?.Select(s => s?.ToString()).ToList();
                     if (spec != null && specs != null && !specs.Contains(spec, StringComparer.OrdinalIgnoreCase)) problems.Add($"{ownerName}: {spec} not offered");
                 }
-                if (problems.Count > 0) return Http.Problem(409, $"{name} is not compatible: " + string.Join("; ", problems));
+                if (problems.Count > 0) return Http.Problem(400, $"{name} is not compatible: " + string.Join("; ", problems));
                 store.Collection("registeredClients")[name] = manifest;
-                return Results.Ok();
+                return Results.StatusCode(304);
             }
         });
 

@@ -82,10 +82,15 @@ public sealed class SyncHub : Hub
             {
                 foreach (var p in _store.SeedList("priorities").OfType<JsonObject>())
                 {
+                    // The name (under the priority's id) and the description travel as texts of the client's locale.
+                    var id = Json.GuidOf(Json.Prop(p, "Id")) ?? Guid.Empty;
+                    var description = new LanguagesTextResponse { Guid = Json.NameGuid(Json.Str(p, "Description")), Locale = locale, Text = Json.Str(p, "Description") };
+                    data.LanguagesText.Add(new LanguagesTextResponse { Guid = id, Locale = locale, Text = Json.Str(p, "Name") });
+                    data.LanguagesText.Add(description);
                     data.Priorities.Add(new PriorityResponse
                     {
-                        Id = Json.GuidOf(Json.Prop(p, "Id")) ?? Guid.Empty,
-                        DescriptionId = Json.NameGuid(Json.Str(p, "Description")),
+                        Id = id,
+                        DescriptionId = description.Guid,
                         SortOrder = (int)(Json.Prop(p, "Order")?.GetValue<int>() ?? 0),
                         IsDefault = Json.Prop(p, "IsDefault")?.GetValue<bool>() ?? false,
                         EscalateType = 0,

@@ -36,6 +36,8 @@ namespace TalraLio.Login.Tests
     /// </summary>
     public sealed class LoginFixture : IDisposable
     {
+        private readonly string _cache = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "TalraLio.Login.Tests", Guid.NewGuid().ToString("N"));
+
         public LoginFixture()
         {
             Server = new ServerProcess();
@@ -43,12 +45,19 @@ namespace TalraLio.Login.Tests
 
             ConfigEditor = new ConfigEditor(typeof(LoginFixture).Assembly.Location + ".config");
             ConfigEditor.SetAppSetting("ApiGatewayBaseAddress", Server.BaseAddress.AbsoluteUri.TrimEnd('/'));
+            // The session's local cache: a folder of this run, not the user's.
+            ConfigEditor.SetAppSetting("CacheLocation", _cache);
 
             var container = UnityConfiguration.Container;
             container.RegisterInstance<IConfigEditor>(ConfigEditor);
             container.RegisterInstance<TalraLio.Services.Factory.Interfaces.IServiceResolver>(new NoWcf());
             container.RegisterInstance<TalraLio.Client.API.Services.Providers.IHubServiceProvider>(new NoWcf());
             container.RegisterInstance<TalraLio.Client.API.Tokens.ISecurityTokenProviderFactory>(new OpenIdOnly(container));
+            var bearer = new PlainXmlJwt(container);
+            container.RegisterInstance<TalraLio.Services.Common.ISecurityTokenConverter>(bearer);
+            container.RegisterInstance<TalraLio.Client.API.Services.Helpers.IServiceRegistryManifestGenerator>(new RestManifest(Application));
+            container.RegisterInstance<TalraLio.Rest.Client.Common.IAccessTokenProvider>(bearer);
+            container.RegisterInstance<TalraLio.Client.API.Comms.IAccessTokenProvider>(bearer);
 
             Session = new SessionProvider().CreateSession(Application);
             SettingsProvider = container.Resolve<TalraLio.Services.Factory.Interfaces.ISettingsProvider>();
@@ -64,7 +73,12 @@ namespace TalraLio.Login.Tests
 
         public TalraLio.Services.Factory.Interfaces.ISettingsProvider SettingsProvider { get; }
 
-        public void Dispose() => Server.Dispose();
+        public void Dispose()
+        {
+            Server.Dispose();
+            System.Data.SQLite.SQLiteConnection.ClearAllPools();
+            try { System.IO.Directory.Delete(_cache, true); } catch (System.IO.IOException) { }
+        }
 
         /// <summary>The API's token provider factory without its WS-Trust half: token credentials get the API's OpenID token provider.</summary>
         private sealed class OpenIdOnly : TalraLio.Client.API.Tokens.ISecurityTokenProviderFactory
@@ -76,6 +90,57 @@ namespace TalraLio.Login.Tests
                     ? new TalraLio.Client.API.Tokens.OpenIdSecurityTokenProvider(credentialsProvider, _container.Resolve<TalraLio.Services.Common.ISecurityTokenConverter>(),
                         _container.Resolve<TalraLio.Client.API.Logging.ILogger>(), _container.Resolve<TalraLio.Client.API.Common.Wrappers.IDateTimeWrapper>())
                     : throw new NotSupportedException("No WS-Trust under Mono.");
+        }
+
+        /// <summary>
+        /// The SAML round trip of the API's bearer token, which Mono cannot make (its System.IdentityModel has no Saml2
+        /// types): SecurityTokenConverter wraps the access token as a "jwt" attribute of a SAML assertion and
+        /// AccessTokenProvider takes it out of the session's security token with GetEmbeddedJwt. Here the same
+        /// attribute, in plain XML.
+        /// </summary>
+        private sealed class PlainXmlJwt : TalraLio.Services.Common.ISecurityTokenConverter, TalraLio.Client.API.Comms.IAccessTokenProvider
+        {
+            private readonly IUnityContainer _container;
+            public PlainXmlJwt(IUnityContainer container) { _container = container; }
+
+            public System.IdentityModel.Tokens.SecurityToken Convert(string accessToken, DateTime expiryDate) =>
+                Convert(new[] { new System.Security.Claims.Claim("jwt", accessToken) }, expiryDate);
+
+            public System.IdentityModel.Tokens.SecurityToken Convert(IEnumerable<System.Security.Claims.Claim> claims, DateTime expiryDate)
+            {
+                var assertion = new System.Xml.Linq.XElement("Assertion", new System.Xml.Linq.XElement("AttributeStatement",
+                    claims.Select(c => new System.Xml.Linq.XElement("Attribute", new System.Xml.Linq.XAttribute("Name", c.Type), new System.Xml.Linq.XElement("AttributeValue", c.Value)))));
+                var xml = new System.Xml.XmlDocument();
+                xml.LoadXml(assertion.ToString());
+                return new System.IdentityModel.Tokens.GenericXmlSecurityToken(xml.DocumentElement, null, DateTime.UtcNow, expiryDate, null, null, null);
+            }
+
+            private string Token() =>
+                (_container.Resolve<TalraLio.Services.Factory.Interfaces.ISecurityTokenProvider>().GetSecurityToken() as System.IdentityModel.Tokens.GenericXmlSecurityToken)
+                ?.TokenXml.SelectSingleNode("//Attribute[@Name='jwt']/AttributeValue")?.InnerText;
+
+            public Task<string> GetAsync(System.Threading.CancellationToken cancellationToken = default) => Task.FromResult(Token());
+            public System.IdentityModel.Tokens.Jwt.JwtSecurityToken GetJwtToken() => new System.IdentityModel.Tokens.Jwt.JwtSecurityTokenHandler().ReadJwtToken(Token());
+        }
+
+        /// <summary>
+        /// The API's manifest without its WCF demands: those are found by loading every type of the API assembly,
+        /// which Mono cannot do (no WS-Trust). The REST demands and the demanded versions are the generator's own.
+        /// </summary>
+        private sealed class RestManifest : TalraLio.Client.API.Services.Helpers.IServiceRegistryManifestGenerator
+        {
+            private readonly IClientApplication _application;
+            public RestManifest(IClientApplication application) { _application = application; }
+
+            public TalraLio.Rest.Client.ServiceRegistry.Models.Service GenerateServiceRegistryManifest()
+            {
+                var generator = new TalraLio.Client.API.Services.Helpers.ServiceRegistryManifestGenerator(_application, new TalraLio.Client.API.Serialization.JsonSerializer());
+                const System.Reflection.BindingFlags own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var versions = generator.GetType().GetMethod("GetRequiredServiceVersions", own).Invoke(generator, null);
+                var demands = new List<TalraLio.Rest.Client.ServiceRegistry.Models.Capability>();
+                generator.GetType().GetMethod("AddRestSpecifications", own).Invoke(generator, new[] { demands, versions });
+                return new TalraLio.Rest.Client.ServiceRegistry.Models.Service { Name = _application.Name, Version = _application.Version, Demands = demands };
+            }
         }
 
         private sealed class NoWcf : TalraLio.Services.Factory.Interfaces.IServiceResolver, TalraLio.Client.API.Services.Providers.IHubServiceProvider
@@ -172,6 +237,22 @@ namespace TalraLio.Login.Tests
                 var me = await client.GetAsync(new Uri(_f.Server.BaseAddress, "/connect/userinfo"));
                 Assert.Equal(HttpStatusCode.OK, me.StatusCode);
             }
+        }
+
+        [Fact]
+        public async Task Job2_session_logs_on_over_the_hub_with_the_login_credentials_and_syncs()
+        {
+            var (_, result) = await SignedIn();
+            var states = new List<TalraLio.Client.API.Comms.Session.States.State>();
+            _f.Session.StateChanged += s => { lock (states) states.Add(s); };
+
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, _f.Session.Logon(result.Credentials, 2057));
+
+            Assert.Equal(Guid.Parse("0b7e5a52-33f4-4d8e-9a0c-6c1f2d3e4a01"), _f.Session.UserId);
+            Assert.Contains(TalraLio.Client.API.Comms.Session.States.State.Active, states);
+            // The resync's message is in the local cache: the server's priorities, read back through the session.
+            var urgent = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IPriorityService>().GetById(Guid.Parse("7c2b0f30-0000-4000-8000-000000000002"));
+            Assert.Equal("Urgent", urgent?.Description);
         }
 
         [Fact]

@@ -327,8 +327,8 @@ namespace TalraLio.Server.Tests
                 },
             };
 
-            using (var ok = await registry.VerifyCompatibility("hub", Manifest("1.0.0"))) Assert.True(ok.IsSuccessStatusCode, ok.Error?.Message);
-            using (var refused = await registry.VerifyCompatibility("hub", Manifest("2.0.0"))) Assert.Equal(HttpStatusCode.Conflict, refused.StatusCode);
+            using (var ok = await registry.VerifyCompatibility("hub", Manifest("1.0.0"))) Assert.Equal(HttpStatusCode.NotModified, ok.StatusCode);
+            using (var refused = await registry.VerifyCompatibility("hub", Manifest("2.0.0"))) Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
         }
 
         private static async Task<byte[]> Bytes(IApiResponse<Stream> response)
