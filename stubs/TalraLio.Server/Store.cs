@@ -43,6 +43,8 @@ public sealed class Store
     public readonly Dictionary<Guid, JsonObject> Links = new();
     public readonly Dictionary<string, JsonObject> Collections = new(StringComparer.OrdinalIgnoreCase);
     public readonly Dictionary<string, DateTimeOffset> Sessions = new();
+    /// <summary>Per hub session, its user and the id of its next pushed message (each session's messages count from 0).</summary>
+    public readonly Dictionary<string, (Guid User, ulong NextId)> Pushes = new();
     private long _timestamp;
     private int _refId;
 
@@ -230,7 +232,8 @@ public static class Json
     {
         var segments = Segments(path);
         var last = segments[^1];
-        var parent = Parent(doc, segments, add);
+        // The task's nested objects (Transcription, Workflow...) always exist on the server: a missing one is made.
+        var parent = Parent(doc, segments, true);
         if (parent is JsonObject o)
         {
             Set(o, last, value);

@@ -45,6 +45,7 @@ public sealed class SyncHub : Hub
         lock (_store.Gate)
         {
             _store.Sessions.Remove(Context.ConnectionId);
+            _store.Pushes.Remove(Context.ConnectionId);
         }
         return base.OnDisconnectedAsync(exception);
     }
@@ -54,6 +55,7 @@ public sealed class SyncHub : Hub
         lock (_store.Gate)
         {
             _store.Sessions[Context.ConnectionId] = DateTimeOffset.UtcNow.Add(SessionLifetime);
+            _store.Pushes[Context.ConnectionId] = (Guid.TryParse(Context.User?.FindFirst("sub")?.Value, out var user) ? user : Guid.Empty, 0);
         }
         return new SessionResponse { ConnectionId = Context.ConnectionId };
     }
@@ -80,6 +82,18 @@ public sealed class SyncHub : Hub
             }
             if (full || lastFullRefresh == null)
             {
+                foreach (var f in _store.SeedList("folders").OfType<JsonObject>())
+                {
+                    data.Folders.Add(new FolderResponse
+                    {
+                        Guid = Json.GuidOf(Json.Prop(f, "Id")) ?? Guid.Empty,
+                        Parent = Json.GuidOf(Json.Prop(f, "Parent")) ?? Guid.Empty,
+                        Name = Json.Str(f, "Name"),
+                        Type = (int)(Json.Prop(f, "Type")?.GetValue<int>() ?? 0),
+                        Visible = true,
+                        FolderOrder = (int)(Json.Prop(f, "Order")?.GetValue<int>() ?? 0),
+                    });
+                }
                 foreach (var p in _store.SeedList("priorities").OfType<JsonObject>())
                 {
                     // The name (under the priority's id) and the description travel as texts of the client's locale.
@@ -143,7 +157,7 @@ public sealed class SyncHub : Hub
             CustomAttributes = attributes,
             Author = Json.IdOf(t, "Author") ?? Guid.Empty,
             AuthorName = Json.Str(author, "Name"),
-            StateGuid = Json.NameGuid(Json.Str(t, "State")),
+            StateGuid = StateId(Json.Str(t, "State"), locked, Json.IdOf(Json.Prop(t, "Workflow") as JsonObject, "CurrentStep")),
             WorkflowGuid = Json.IdOf(t, "Workflow"),
             WorkflowStepGuid = Json.IdOf(Json.Prop(t, "Workflow") as JsonObject, "CurrentStep"),
             PriorityGuid = Json.IdOf(t, "Priority") ?? Guid.Empty,
@@ -169,22 +183,44 @@ public sealed class SyncHub : Hub
     /// <summary>The names of the REST API's TaskType (054), in order: their positions are the sync contract's ints.</summary>
     private enum RestTaskType { Basic, Listening, GeneralTask, FormTask }
 
-    /// <summary>Pushes changed tasks to every open session.</summary>
+    /// <summary>
+    /// The client's id of a REST task state (its dictation states, as its REST task mapper reads them); a task on a
+    /// workflow step is in that step.
+    /// </summary>
+    private static Guid StateId(string state, bool locked, Guid? step) => state switch
+    {
+        "Draft" => new("2a64c393-fdbb-4f69-aea0-22d28970ae52"),
+        "Held" => locked ? new("1a9e7c6a-1b90-446c-9259-6bd6d7c08925") : new("d2de4f09-128c-4317-a2fb-0b19fdad8da3"),
+        "Complete" => new("ac3d306b-4b28-4e14-8a8c-4113d94adcd5"),
+        "AwaitingSplit" => new("9f5de407-24a2-418a-b24f-eacfd4dcf137"),
+        "Split" => new("6bcf01b7-aeff-469c-b4d1-677b01767486"),
+        "FailedSplit" => new("f074adaf-a660-4de2-ad1e-e3f714639a57"),
+        "Merged" => new("74c01143-ee13-4bc4-8916-3aca2ba4240a"),
+        "Archived" => new("94b11655-1230-49c9-97b2-79c0307d3b6d"),
+        "Deleted" => new("8f2db7ec-6b9b-4d54-86bc-23140ae55808"),
+        _ => step ?? Json.NameGuid(state),
+    };
+
+    /// <summary>Pushes changed tasks to every open session, numbered in the order of that session's messages.</summary>
     public static Task Push(IHubContext<SyncHub> hub, Store store, params TaskEntry[] entries)
     {
-        SyncMessage message;
+        var sends = new List<Task>();
         lock (store.Gate)
         {
-            if (store.Sessions.Count == 0) return Task.CompletedTask;
             var data = new SyncData();
             foreach (var e in entries) data.Tasks.Add(ToSync(e));
-            message = new SyncMessage
+            foreach (var (connection, push) in store.Pushes.ToList())
             {
-                Id = (ulong)entries.Max(e => e.Timestamp),
-                Header = new SyncHeader { MaxTimestamp = store.CurrentTimestamp, SyncTime = DateTimeOffset.UtcNow },
-                Data = data,
-            };
+                store.Pushes[connection] = (push.User, push.NextId + 1);
+                var message = new SyncMessage
+                {
+                    Id = push.NextId,
+                    Header = new SyncHeader { UserGuid = push.User, MaxTimestamp = store.CurrentTimestamp, SyncTime = DateTimeOffset.UtcNow },
+                    Data = data,
+                };
+                sends.Add(hub.Clients.Client(connection).SendAsync("OnMessage", message));
+            }
         }
-        return hub.Clients.All.SendAsync("OnMessage", message);
+        return Task.WhenAll(sends);
     }
 }

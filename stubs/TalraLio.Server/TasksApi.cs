@@ -107,13 +107,17 @@ public static class TasksApi
                 Json.Set(task, "Id", id.ToString());
                 Json.Set(task, "RefId", store.NextRefId().ToString());
                 if (Json.Prop(task, "State") == null) Json.Set(task, "State", "Draft");
-                if (Json.Prop(task, "Type") == null) Json.Set(task, "Type", "Basic");
+                // What is created as a general or a form task is a basic task (tasks are Basic or Listening).
+                if (Json.Str(task, "Type") is null or "GeneralTask" or "FormTask") Json.Set(task, "Type", "Basic");
                 if (Json.Prop(task, "Created") == null) Json.Set(task, "Created", DateTimeOffset.UtcNow.ToString("o"));
                 Json.Set(task, "CreatedBy", caller.DeepClone());
                 if (Json.Prop(task, "Author") == null) Json.Set(task, "Author", caller.DeepClone());
                 Json.Set(task, "CompanyId", Json.Str(store.Seed, "CompanyId"));
                 Name(store, task, "Author", "users", "DisplayName");
                 Name(store, task, "SubmittedBy", "users", "DisplayName");
+                // A task created without a priority gets the default one.
+                if (Json.Prop(task, "Priority") == null && store.SeedList("priorities").OfType<JsonObject>().FirstOrDefault(p => Json.Prop(p, "IsDefault")?.GetValue<bool>() == true) is { } normal)
+                    Json.Set(task, "Priority", new JsonObject { ["Id"] = Json.Str(normal, "Id") });
                 Name(store, task, "Priority", "priorities");
                 Name(store, task, "WorkType", "worktypes");
                 if (Json.Prop(task, "Workflow") is JsonObject wf && Seeded(store, "workflows", Json.IdOf(wf, "Id")) is { } workflow)

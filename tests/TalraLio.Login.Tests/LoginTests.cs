@@ -71,6 +71,10 @@ namespace TalraLio.Login.Tests
 
         public ISession Session { get; }
 
+        public Task<(TalraLio.Core.Authentication.AuthenticationResult Result, ITokenCredentials Credentials)> LoggedOn { get; set; }
+
+        public List<TalraLio.Client.API.Comms.Session.States.State> SessionStates { get; } = new List<TalraLio.Client.API.Comms.Session.States.State>();
+
         public TalraLio.Services.Factory.Interfaces.ISettingsProvider SettingsProvider { get; }
 
         public void Dispose()
@@ -239,20 +243,55 @@ namespace TalraLio.Login.Tests
             }
         }
 
+        /// <summary>The fixture's session, logged on once with the login's token credentials; the states it went through.</summary>
+        private Task<(TalraLio.Core.Authentication.AuthenticationResult Result, ITokenCredentials Credentials)> LoggedOn() => _f.LoggedOn ??= LogOn();
+
+        private async Task<(TalraLio.Core.Authentication.AuthenticationResult, ITokenCredentials)> LogOn()
+        {
+            var (_, result) = await SignedIn();
+            _f.Session.StateChanged += s => { lock (_f.SessionStates) _f.SessionStates.Add(s); };
+            return (_f.Session.Logon(result.Credentials, 2057), result.Credentials);
+        }
+
         [Fact]
         public async Task Job2_session_logs_on_over_the_hub_with_the_login_credentials_and_syncs()
         {
-            var (_, result) = await SignedIn();
-            var states = new List<TalraLio.Client.API.Comms.Session.States.State>();
-            _f.Session.StateChanged += s => { lock (states) states.Add(s); };
-
-            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, _f.Session.Logon(result.Credentials, 2057));
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
 
             Assert.Equal(Guid.Parse("0b7e5a52-33f4-4d8e-9a0c-6c1f2d3e4a01"), _f.Session.UserId);
-            Assert.Contains(TalraLio.Client.API.Comms.Session.States.State.Active, states);
+            Assert.Contains(TalraLio.Client.API.Comms.Session.States.State.Active, _f.SessionStates);
             // The resync's message is in the local cache: the server's priorities, read back through the session.
             var urgent = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IPriorityService>().GetById(Guid.Parse("7c2b0f30-0000-4000-8000-000000000002"));
             Assert.Equal("Urgent", urgent?.Description);
+        }
+
+        [Fact]
+        public async Task A_task_created_and_committed_through_the_session_is_stored_on_the_server()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+
+            var created = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Letter to Dr Khan" });
+            var cached = tasks.GetById(created.Id);
+            Assert.Equal("Letter to Dr Khan", cached?.Title);
+            Assert.Equal("Normal", cached.Priority?.Description);
+
+            // An edit is kept in the cache, then the replication sends it.
+            cached.Title = "Letter to Dr Khan, typed";
+            tasks.Update(cached);
+            tasks.Commit(cached);
+            using (var client = new HttpClient())
+            {
+                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
+                string stored = null;
+                for (var i = 0; i < 100 && !(stored?.Contains("typed") ?? false); i++)
+                {
+                    if (stored != null) await Task.Delay(100);
+                    stored = await client.GetStringAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + created.Id));
+                }
+                Assert.Contains("\"Title\":\"Letter to Dr Khan, typed\"", stored);
+            }
         }
 
         [Fact]

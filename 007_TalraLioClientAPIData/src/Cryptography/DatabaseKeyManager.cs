@@ -12,6 +12,8 @@ namespace TalraLio.Client.API.Data.Cryptography
     internal class DatabaseKeyManager : IDatabaseKeyManager
     {
         private const string KeyFileName = "ClientCache.key";
+        // The first connections of a new cache ask at once (the session and the replication): one key is made.
+        private static readonly object Gate = new object();
         private readonly IUserCachePathManager _userCachePathManager;
 
         public DatabaseKeyManager(IUserCachePathManager userCachePathManager)
@@ -21,24 +23,27 @@ namespace TalraLio.Client.API.Data.Cryptography
 
         public string GetKey(bool replaceIfExists)
         {
-            var folder = _userCachePathManager.GetRootCacheFolder();
-            Directory.CreateDirectory(folder);
-            var keyFile = Path.Combine(folder, KeyFileName);
-
-            if (!replaceIfExists && File.Exists(keyFile))
+            lock (Gate)
             {
-                var stored = ProtectedData.Unprotect(File.ReadAllBytes(keyFile), null, DataProtectionScope.CurrentUser);
-                return Convert.ToBase64String(stored);
-            }
+                var folder = _userCachePathManager.GetRootCacheFolder();
+                Directory.CreateDirectory(folder);
+                var keyFile = Path.Combine(folder, KeyFileName);
 
-            var key = new byte[32];
-            using (var random = RandomNumberGenerator.Create())
-            {
-                random.GetBytes(key);
-            }
+                if (!replaceIfExists && File.Exists(keyFile))
+                {
+                    var stored = ProtectedData.Unprotect(File.ReadAllBytes(keyFile), null, DataProtectionScope.CurrentUser);
+                    return Convert.ToBase64String(stored);
+                }
 
-            File.WriteAllBytes(keyFile, ProtectedData.Protect(key, null, DataProtectionScope.CurrentUser));
-            return Convert.ToBase64String(key);
+                var key = new byte[32];
+                using (var random = RandomNumberGenerator.Create())
+                {
+                    random.GetBytes(key);
+                }
+
+                File.WriteAllBytes(keyFile, ProtectedData.Protect(key, null, DataProtectionScope.CurrentUser));
+                return Convert.ToBase64String(key);
+            }
         }
     }
 }

@@ -65,6 +65,8 @@ namespace TalraLio.Client.API.Configuration
             container.RegisterFactory<TalraLio.Client.API.Services.Interfaces.IUserSettingsService>(
                 c => c.Resolve<TalraLio.Client.API.Services.Interfaces.IClientServiceFactory>()
                       .CreateService<TalraLio.Client.API.Services.Interfaces.IUserSettingsService>(c.Resolve<ISession>().SessionInfo));
+            // The signed-in session's info (SessionInfo has no constructor the container can fill: the session makes it).
+            container.RegisterFactory<TalraLio.Client.API.Comms.Session.ISessionInfo>(c => c.Resolve<ISession>().SessionInfo);
 
             try
             {
@@ -77,6 +79,8 @@ namespace TalraLio.Client.API.Configuration
             }
 
             // Interfaces with more than one implementation: the one the API runs with.
+            // The cache's root folder (the dictation and user settings helpers derive from it); the file processors read it.
+            container.RegisterType<TalraLio.Client.API.Common.Utility.IPathHelper, TalraLio.Client.API.Common.Utility.FilePathHelper>(new ContainerControlledLifetimeManager());
             container.RegisterType<SessionCredentialsProvider>(new ContainerControlledLifetimeManager());
             container.RegisterType<TalraLio.Core.Credentials.ICredentialsProvider, SessionCredentialsProvider>();
             container.RegisterType<IClientCredentialsProvider, SessionCredentialsProvider>();

@@ -38,8 +38,8 @@ namespace TalraLio.Client.API.Replication.JobHandling
             Retry = false;
 
             TaskModel task = ReadTask(job.Id);
-            // Nothing left to send: the task was removed or already committed.
-            if (task == null || !task.DoCommit)
+            // Nothing left to send: the task was removed (what is already sent has no sync action).
+            if (task == null)
             {
                 job.Status = JobStatus.Committed;
                 return;
