@@ -14,7 +14,7 @@ public static class FilesApi
         owner == null ? new JsonArray() : new JsonArray(owner.DeepClone());
 
     /// <summary>Stores a version of a file (new file when it has no versions yet) and answers as FileUploadResponse.</summary>
-    private static JsonObject AddVersion(Store store, HttpContext context, Guid id, JsonObject metadata, string name, byte[] content)
+    internal static JsonObject AddVersion(Store store, HttpContext context, Guid id, JsonObject metadata, string name, byte[] content)
     {
         if (!store.Files.TryGetValue(id, out var versions)) store.Files[id] = versions = new List<FileVersion>();
         var previous = versions.LastOrDefault()?.Metadata;

@@ -167,7 +167,7 @@ public sealed class SyncHub : Hub
             RequiredBy = DateTimeOffset.TryParse(Json.Str(t, "RequiredBy"), out var requiredBy) ? requiredBy.UtcDateTime : null,
             CompanyGuid = Json.GuidOf(Json.Prop(t, "CompanyId")) ?? Guid.Empty,
             Confidential = Json.Prop(t, "Confidential")?.GetValue<bool>() ?? false,
-            TaskType = Enum.TryParse<RestTaskType>(Json.Str(t, "Type"), true, out var type) ? (int)type : 0,
+            TaskType = TaskTypeId(Json.Str(t, "Type")),
             CreatedBy = Json.IdOf(t, "CreatedBy") ?? Guid.Empty,
             HasComments = (Json.Prop(t, "Comments") as JsonArray)?.Count ?? 0,
             SubmittedBy = Json.IdOf(t, "SubmittedBy"),
@@ -180,8 +180,8 @@ public sealed class SyncHub : Hub
         };
     }
 
-    /// <summary>The names of the REST API's TaskType (054), in order: their positions are the sync contract's ints.</summary>
-    private enum RestTaskType { Basic, Listening, GeneralTask, FormTask }
+    /// <summary>The client's task type (NetCommon TaskType) of a REST task type: a basic task is a voice (dictation) task.</summary>
+    private static int TaskTypeId(string type) => type switch { "Listening" => 5, "FormTask" => 7, _ => 1 };
 
     /// <summary>
     /// The client's id of a REST task state (its dictation states, as its REST task mapper reads them); a task on a

@@ -137,6 +137,13 @@ public static class TasksApi
                     if (Json.Prop(comment, "Created") == null) comment["Created"] = DateTimeOffset.UtcNow.ToString("o");
                     if (Json.Prop(comment, "CreatedBy") == null) comment["CreatedBy"] = caller.DeepClone();
                 }
+                // A basic task's voice file is made with it (version 1, no audio yet): the client uploads the
+                // recording as its next version.
+                if (Json.Str(task, "Type") == "Basic" && Json.Prop(task, "VoiceFile") == null)
+                {
+                    var voice = FilesApi.AddVersion(store, context, Guid.NewGuid(), new JsonObject { ["Owner"] = new JsonObject { ["Id"] = id.ToString() }, ["Tag"] = "VoiceFile" }, "voice", Array.Empty<byte>());
+                    Json.Set(task, "VoiceFile", new JsonObject { ["Id"] = Json.Str(voice, "Id"), ["Version"] = 1, ["Owner"] = new JsonObject { ["Id"] = id.ToString() }, ["CreatedAt"] = Json.Str(voice, "Created") });
+                }
                 ArrayOf(task, "DataFields"); ArrayOf(task, "Files"); ArrayOf(task, "Links"); ArrayOf(task, "ExternalReferences"); ArrayOf(task, "LinkedTasks");
                 entry = new TaskEntry { Task = task };
                 Changed(store, entry);

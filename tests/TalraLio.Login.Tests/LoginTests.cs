@@ -295,6 +295,39 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
+        public async Task A_dictation_made_in_the_cache_is_sent_with_its_recording()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+
+            // As the recorder does: a new dictation in the cache, its recording in the file the cache names, then sent.
+            var dictation = tasks.Create(TalraLio.NetCommon.TaskType.Dictation);
+            var recording = System.Text.Encoding.ASCII.GetBytes("RIFF recorded words");
+            System.IO.File.WriteAllBytes(dictation.Files.Single().FilePath, recording);
+            dictation.Title = "Dictated letter";
+            dictation.Status = new TalraLio.Client.API.Model.Status { Id = TalraLio.NetCommon.PelriRo.DictationState.Send };
+            tasks.Update(dictation);
+            tasks.Commit(dictation);
+
+            using (var client = new HttpClient())
+            {
+                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
+                Newtonsoft.Json.Linq.JObject stored = null;
+                for (var i = 0; i < 100 && (int?)stored?["VoiceFile"]?["Version"] != 2; i++)
+                {
+                    if (i > 0) await Task.Delay(100);
+                    var response = await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + dictation.Id));
+                    stored = response.IsSuccessStatusCode ? Newtonsoft.Json.Linq.JObject.Parse(await response.Content.ReadAsStringAsync()) : null;
+                }
+                Assert.Equal("Dictated letter", (string)stored?["Title"]);
+                Assert.Equal(2, (int?)stored["VoiceFile"]?["Version"]);
+                var audio = await client.GetByteArrayAsync(new Uri(_f.Server.BaseAddress, $"/files/v1/files/{stored["VoiceFile"]["Id"]}/versions/2/content"));
+                Assert.Equal(recording, audio);
+            }
+        }
+
+        [Fact]
         public async Task Refresh_replaces_the_tokens_and_keeps_the_refresh_token_encrypted()
         {
             var (login, result) = await SignedIn();

@@ -15,6 +15,8 @@ namespace TalraLio.Client.API.Configuration
         {
             Container = new UnityContainer();
             RegisterTypes(Container);
+            // The API's own model maps (site data, email inboxes, reports...), made before any worker maps.
+            DataMapperManager.Initialise();
         }
     }
 }

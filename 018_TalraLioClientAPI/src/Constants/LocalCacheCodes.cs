@@ -52,14 +52,16 @@ namespace TalraLio.Client.API
     }
 
     /// <summary>
-    /// TaskFile.Action: what the next upload does with the file. Upload (new content) and Update
-    /// (changed content) are sent, Delete deletes it on the server, Remove takes it out of the cache
-    /// once the task is committed.
+    /// TaskFile.Action: what the next upload does with the file. Upload and Update (changed content)
+    /// are sent as a new version of the file's server file (FileAction.Update: the recorder's modified
+    /// voice file, the voice file the server made for a new task), Delete deletes it on the server,
+    /// Remove takes it out of the cache once the task is committed.
     /// </summary>
     public static class TaskFileAction
     {
         public const int None = 0;
-        public const int Upload = 1;
+        public const int Add = 1;
+        public const int Upload = 2;
         public const int Update = 2;
         public const int Delete = 3;
         public const int Remove = 4;
@@ -68,7 +70,7 @@ namespace TalraLio.Client.API
     public static class FileSyncAction
     {
         public const int NoAction = TaskFileAction.None;
-        public const int Add = TaskFileAction.Upload;
+        public const int Add = TaskFileAction.Add;
         public const int Update = TaskFileAction.Update;
         public const int Remove = TaskFileAction.Remove;
     }
@@ -76,7 +78,7 @@ namespace TalraLio.Client.API
     public static class ProcessingFileAction
     {
         public const int None = TaskFileAction.None;
-        public const int Create = TaskFileAction.Upload;
+        public const int Create = TaskFileAction.Add;
         public const int Update = TaskFileAction.Update;
         public const int Delete = TaskFileAction.Delete;
     }

@@ -22,9 +22,11 @@ namespace TalraLio.NetCommon
 
 		// Task types the client names (018 task service and REST task mapping): the REST task
 		// service's four types, and the client's names for voice, quick-pick and transcription tasks.
-		Basic = 4,
+		// A voice task is what the REST service creates as a general task and gives back as a basic one
+		// (the REST upload of a recorded dictation, and the cache's voice checks of tasks read back).
+		Basic = Dictation,
 		Listening = 5,
-		GeneralTask = 6,
+		GeneralTask = Dictation,
 		FormTask = 7,
 		Standard = Dictation,
 		Quickpick = 8,

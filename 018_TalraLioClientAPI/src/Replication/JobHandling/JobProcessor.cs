@@ -80,7 +80,7 @@ namespace TalraLio.Client.API.Replication.JobHandling
                 if (task != null)
                 {
                     // Read while the unit of work is open: the upload reads them afterwards.
-                    task.Files?.ToList();
+                    task.Files?.Select(f => f.AuxFileData).ToList();
                     task.Comments?.ToList();
                     task.PerformanceData?.ToList();
                     task.CustomAttributes?.ToList();

@@ -73,6 +73,36 @@ namespace TalraLio.Client.API.Mapper
             CreateMap<ServicesModel.FormTemplate, Model.FormTemplate>()
                 .ForMember(d => d.FormTemplateAttributes, o => o.MapFrom(s => s.FormTemplateAttributes.ToDictionary(attribute => attribute.Name, attribute => attribute.Value)))
                 .ReverseMap();
+
+            // A copy of a cache row: the before and after snapshots of an update (its collections are new lists
+            // of the same items).
+            CreateMap<DataModel.Task, DataModel.Task>(MemberList.None);
+
+            // Work types of the REST API: the default workflow and priority are the work type's routing, the
+            // default effort is in minutes (as the cache keeps it).
+            CreateMap<TalraLio.Rest.Client.Tasks.Models.WorkType.WorkType, Model.Profiling.WorkType>(MemberList.None)
+                .ForMember(d => d.IWR, o => o.MapFrom(s => new Model.Profiling.IntelligentWorkRouting
+                {
+                    DefaultPriorityId = s.Priority != null ? s.Priority.Id : Guid.Empty,
+                    DefaultPriorityName = s.Priority != null ? s.Priority.Name : null,
+                    DefaultWorkflowId = s.Workflow != null ? s.Workflow.Id : Guid.Empty,
+                    DefaultWorkflowName = s.Workflow != null ? s.Workflow.Name : null
+                }))
+                .ForMember(d => d.DefaultEffort, o => o.MapFrom(s => TimeSpan.FromMinutes(s.DefaultEffort ?? 0)));
+            CreateMap<TalraLio.Rest.Client.Tasks.Models.Config.EmailInboxMapping, Model.EmailInboxMapping>();
+
+            // A cached user and the API's user: the same person under other names for its ids.
+            CreateMap<DataModel.User, Model.User>(MemberList.None)
+                .ForMember(d => d.UserGuid, o => o.MapFrom(s => s.Id))
+                .ForMember(d => d.DepartmentId, o => o.MapFrom(s => s.DepartmentGuid))
+                .ReverseMap();
+
+            CreateMap<ServicesModel.Office, DataModel.Office>(MemberList.None);
+            CreateMap<DataModel.Office, Model.Office>();
+
+            CreateMap<HealthcareTaskActionedBy, LastActionedByAddRequest>();
+            CreateMap<HealthcareTaskActionedBy, LastActionedByDeleteRequest>();
+            CreateMap<HealthcareTaskActionedBy, LastActionedBySplitRequest>();
         }
     }
 }
