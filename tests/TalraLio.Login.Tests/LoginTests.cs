@@ -328,6 +328,26 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
+        public async Task The_local_folders_list_the_session_users_tasks_by_their_state()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var folders = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IFolderService>().GetAll();
+            Guid Local(string name) => folders.Single(f => f.Name == name).Id;
+
+            // The folders are the server's, under Local; a task is listed in the one of its state.
+            var dictation = tasks.Create(TalraLio.NetCommon.TaskType.Dictation);
+            Assert.Contains(dictation.Id, tasks.GetTasksInFolder(Local("Drafts")).Select(t => t.Id));
+            Assert.DoesNotContain(dictation.Id, tasks.GetTasksInFolder(Local("Outbox")).Select(t => t.Id));
+
+            dictation.Status = new TalraLio.Client.API.Model.Status { Id = TalraLio.NetCommon.PelriRo.DictationState.Send };
+            tasks.Update(dictation);
+            Assert.Contains(dictation.Id, tasks.GetTasksInFolder(Local("Outbox")).Select(t => t.Id));
+            Assert.DoesNotContain(dictation.Id, tasks.GetTasksInFolder(Local("Drafts")).Select(t => t.Id));
+            Assert.DoesNotContain(dictation.Id, tasks.GetTasksInFolder(Local("Work in progress")).Select(t => t.Id));
+        }
+
+        [Fact]
         public async Task Refresh_replaces_the_tokens_and_keeps_the_refresh_token_encrypted()
         {
             var (login, result) = await SignedIn();

@@ -70,6 +70,11 @@ namespace TalraLio.Client.API.Data.Initialisation
             files.Add(new File { Id = PelriRo.DictationState.Complete, FilePath = "Icons\\Completed-16x16.png" });
             files.Add(new File { Id = PelriRo.DictationState.AwaitingSplit, FilePath = "Icons\\AwaitingSplit-16x16.png" });
             files.Add(new File { Id = PelriRo.DictationState.FailedSplit, FilePath = "Icons\\FailedSplit-16x16.png" });
+            // A task's state icon is a required reference (folder lists join on it): the author's draft and
+            // sent dictations need theirs too.
+            files.Add(new File { Id = PelriRo.DictationState.Draft, FilePath = "Icons\\Draft-16x16.png" });
+            files.Add(new File { Id = PelriRo.DictationState.Send, FilePath = "Icons\\Send-16x16.png" });
+            files.Add(new File { Id = PelriRo.DictationState.Sent, FilePath = "Icons\\Sent-16x16.png" });
             files.Add(new File { Id = PelriRo.Icons.EscalateImminent, FilePath = "Icons\\Imminent-16x16.png" });
             files.Add(new File { Id = PelriRo.Icons.EscalateOccurred, FilePath = "Icons\\Overdue-16x16.png" });
             files.Add(new File { Id = PelriRo.Icons.SRSpeechRecognition, FilePath = "Icons\\SRIcon-16x16.png" });
