@@ -348,6 +348,22 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
+        public async Task The_session_reads_users_work_types_and_priorities_from_the_server()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var query = new TalraLio.Rest.Client.Tasks.Queries.FilteredQueryParameters { Limit = 50 };
+
+            var me = await _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IUserService>().GetUserByIdAsync(_f.Session.UserId);
+            Assert.Equal("Alex Author", me.DisplayName);
+            // A work type's default workflow is its routing; its default effort is in minutes.
+            var letter = (await _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IWorkTypeService>().GetWorkTypesAsync(query)).Items.Single(w => w.Name == "Letter");
+            Assert.Equal("Typing", letter.IWR.DefaultWorkflowName);
+            // A priority's colour is a Windows RGB value: red in the low byte.
+            var urgent = (await _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IPriorityService>().GetPriorities(query)).Items.Single(p => p.DisplayName == "Urgent");
+            Assert.Equal(200, urgent.Colour);
+        }
+
+        [Fact]
         public async Task Refresh_replaces_the_tokens_and_keeps_the_refresh_token_encrypted()
         {
             var (login, result) = await SignedIn();

@@ -91,6 +91,9 @@ namespace TalraLio.Client.API.Mapper
                 .ForMember(d => d.DefaultEffort, o => o.MapFrom(s => TimeSpan.FromMinutes(s.DefaultEffort ?? 0)));
             CreateMap<TalraLio.Rest.Client.Tasks.Models.Config.EmailInboxMapping, Model.EmailInboxMapping>();
 
+            // A user's contact details as the org API gives them (the user maps above carry them).
+            CreateMap<ContactInfoResponse, Model.ContactInfo>().ReverseMap();
+
             // A cached user and the API's user: the same person under other names for its ids.
             CreateMap<DataModel.User, Model.User>(MemberList.None)
                 .ForMember(d => d.UserGuid, o => o.MapFrom(s => s.Id))
