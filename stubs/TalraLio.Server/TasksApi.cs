@@ -57,7 +57,7 @@ public static class TasksApi
         return body ? Http.Json(entry.Task.DeepClone(), status) : Results.StatusCode(status);
     }
 
-    /// <summary>Moves a task along its workflow by one of its current step's options.</summary>
+    /// <summary>Moves a task along its workflow by one of its current step's options; on a step it is held there.</summary>
     private static string Transition(Store store, JsonObject task, Guid optionId)
     {
         var workflowRef = Json.Prop(task, "Workflow") as JsonObject;
@@ -87,7 +87,7 @@ public static class TasksApi
                 index = Math.Min(steps.Count - 1, index + 1);
                 break;
         }
-        Json.Set(task, "State", "Active");
+        Json.Set(task, "State", "Held");
         Json.Set(workflowRef, "CurrentStep", new JsonObject { ["Id"] = Json.Str(steps[index], "Id"), ["Name"] = Json.Str(steps[index], "Name") });
         return null;
     }
@@ -204,6 +204,11 @@ public static class TasksApi
                 }
                 Json.Set(updated, "Id", id.ToString());
                 if (workflowStepOptionId is { } option && Transition(store, updated, option) is { } error) return Http.Problem(409, error);
+                // Active (sent on) and OnSpecificStep are what a client asks for: the task is then held on its step.
+                if (Json.Str(updated, "State") is "Active" or "OnSpecificStep") Json.Set(updated, "State", "Held");
+                // The voice file and attachments a client sends belong to the task.
+                foreach (var file in ArrayOf(updated, "Files").OfType<JsonObject>().Append(Json.Prop(updated, "VoiceFile") as JsonObject).OfType<JsonObject>())
+                    if (Json.Prop(file, "Owner") == null) Json.Set(file, "Owner", new JsonObject { ["Id"] = id.ToString() });
                 entry.Task = updated;
                 Changed(store, entry);
             }

@@ -295,7 +295,7 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
-        public async Task A_dictation_made_in_the_cache_is_sent_with_its_recording()
+        public async Task A_dictation_made_in_the_cache_is_sent_with_its_recording_and_plays_back()
         {
             var (result, credentials) = await LoggedOn();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
@@ -324,6 +324,14 @@ namespace TalraLio.Login.Tests
                 Assert.Equal(2, (int?)stored["VoiceFile"]?["Version"]);
                 var audio = await client.GetByteArrayAsync(new Uri(_f.Server.BaseAddress, $"/files/v1/files/{stored["VoiceFile"]["Id"]}/versions/2/content"));
                 Assert.Equal(recording, audio);
+
+                // Opened again (as for playback), the task's voice file is the server's, and its recording downloads.
+                var voice = tasks.Retrieve(dictation.Id).Files.Single(f => f.Type == (int)TalraLio.Services.Common.Model.FileType.Audio);
+                Assert.Equal(2, voice.Version);
+                var site = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ISecurityService>().GetSiteData();
+                var downloaded = await _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IFileService>()
+                    .DownloadFileAsync(voice.Id, voice.Version, site, new Progress<int>(), System.Threading.CancellationToken.None);
+                Assert.Equal(recording, System.IO.File.ReadAllBytes(downloaded));
             }
         }
 

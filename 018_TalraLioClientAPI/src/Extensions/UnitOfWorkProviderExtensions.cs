@@ -44,10 +44,14 @@ namespace TalraLio.Client.API
 
     internal static class UnitOfWorkProviderCommitExtensions
     {
-        /// <summary>A unit that commits is writable whatever readOnly says (it saves).</summary>
+        /// <summary>
+        /// A unit that commits is writable whatever readOnly says (it saves). Read and commit together is how
+        /// the task worker changes stored tasks (it edits the rows it reads, and its repository merges
+        /// updates): those units detect changes, which gives them the task repository.
+        /// </summary>
         public static IUnitOfWork GetUnitOfWork(this IUnitOfWorkProvider provider, bool readOnly = false, bool commit = false)
         {
-            return provider.GetUnitOfWork(commit || !readOnly, false);
+            return provider.GetUnitOfWork(commit || !readOnly, readOnly && commit);
         }
     }
 }
