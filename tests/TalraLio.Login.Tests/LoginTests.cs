@@ -342,6 +342,8 @@ namespace TalraLio.Login.Tests
             var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
             var folders = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IFolderService>().GetAll();
             Guid Local(string name) => folders.Single(f => f.Name == name).Id;
+            // A folder's counts add up its tasks' lengths: none at all is nothing, not a failure.
+            Assert.Equal(0, _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IFolderService>().GetFolderCounts(Local("Completed")).Pending.Duration);
 
             // The folders are the server's, under Local; a task is listed in the one of its state.
             var dictation = tasks.Create(TalraLio.NetCommon.TaskType.Dictation);

@@ -140,15 +140,15 @@ namespace TalraLio.Client.API.Services.Workers
                     // Round at the nearest 10 seconds (to avoid unnecessary SignalR updates)
                     counts.Pending.Count = queryablePendingTasks.Count();
                     // Same ten-second floor as in GetMainCount, e.g. a pending total of 59 reports
-                    // 50 and 60 reports 60. The cast to long happens before the division, so the
-                    // division is integral.
-                    counts.Pending.Duration = ((long) queryablePendingTasks.Sum(x => x.Length) / 10) * 10;
+                    // 50 and 60 reports 60. The sum is a long (0 for no tasks), so the division is
+                    // integral.
+                    counts.Pending.Duration = ((queryablePendingTasks.Sum(x => (long?)x.Length) ?? 0) / 10) * 10;
                     counts.InProgress.Count = queryableInProgressTasks.Count();
-                    counts.InProgress.Duration = ((long) queryableInProgressTasks.Sum(x => x.Length) / 10) * 10; ;
+                    counts.InProgress.Duration = ((queryableInProgressTasks.Sum(x => (long?)x.Length) ?? 0) / 10) * 10; ;
                     counts.Imminent.Count = queryableImminentTasks.Count();
-                    counts.Imminent.Duration = ((long) queryableImminentTasks.Sum(x => x.Length) / 10) * 10;
+                    counts.Imminent.Duration = ((queryableImminentTasks.Sum(x => (long?)x.Length) ?? 0) / 10) * 10;
                     counts.Overdue.Count = queryableOverdueTasks.Count();
-                    counts.Overdue.Duration = ((long) queryableOverdueTasks.Sum(x => x.Length) / 10) * 10;
+                    counts.Overdue.Duration = ((queryableOverdueTasks.Sum(x => (long?)x.Length) ?? 0) / 10) * 10;
 
                     // Main folders and folders outside the local folder report their pending
                     // figures as the headline count. Only non-main folders directly under the
