@@ -374,6 +374,27 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
+        public async Task A_task_sent_for_typing_then_opened_and_completed_ends_in_the_completed_folder()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var typing = Guid.Parse("8d3c1e40-0000-4000-8000-000000000001");
+            var task = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Through the workflow", WorkflowId = typing });
+
+            // The Dictate step's "Send for typing", then the typist opens (locks) it on the Type step and completes it.
+            tasks.SelectOption(task.Id, typing, Guid.Parse("8d3c1e40-0000-4000-8000-0000000000a1"), Guid.Parse("8d3c1e40-0000-4000-8000-0000000000b1"), task.ETag);
+            var opened = tasks.Open(task.Id);
+            Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.InProgress, opened.Status.Id);
+            Assert.Equal(Guid.Parse("8d3c1e40-0000-4000-8000-0000000000a2"), opened.WorkflowStep);
+            tasks.SelectOption(task.Id, typing, opened.WorkflowStep, Guid.Parse("8d3c1e40-0000-4000-8000-0000000000b3"), opened.ETag);
+
+            var completed = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IFolderService>().GetAll().Single(f => f.Name == "Completed").Id;
+            for (var i = 0; i < 100 && !tasks.GetTasksInFolder(completed).Any(t => t.Id == task.Id); i++) await Task.Delay(100);
+            Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Complete, tasks.GetById(task.Id).Status.Id);
+            Assert.Contains(task.Id, tasks.GetTasksInFolder(completed).Select(t => t.Id));
+        }
+
+        [Fact]
         public async Task Refresh_replaces_the_tokens_and_keeps_the_refresh_token_encrypted()
         {
             var (login, result) = await SignedIn();
