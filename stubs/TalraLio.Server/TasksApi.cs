@@ -204,8 +204,10 @@ public static class TasksApi
                 }
                 Json.Set(updated, "Id", id.ToString());
                 if (workflowStepOptionId is { } option && Transition(store, updated, option) is { } error) return Http.Problem(409, error);
-                // Active (sent on) and OnSpecificStep are what a client asks for: the task is then held on its step.
+                // Active (sent on), OnSpecificStep and Closed are what a client asks for: the task is then held on
+                // its step, or deleted.
                 if (Json.Str(updated, "State") is "Active" or "OnSpecificStep") Json.Set(updated, "State", "Held");
+                if (Json.Str(updated, "State") == "Closed") Json.Set(updated, "State", "Deleted");
                 // The voice file and attachments a client sends belong to the task.
                 foreach (var file in ArrayOf(updated, "Files").OfType<JsonObject>().Append(Json.Prop(updated, "VoiceFile") as JsonObject).OfType<JsonObject>())
                     if (Json.Prop(file, "Owner") == null) Json.Set(file, "Owner", new JsonObject { ["Id"] = id.ToString() });
@@ -386,7 +388,7 @@ public static class TasksApi
                         files.Add(f.DeepClone());
                     }
                     Json.Set(target.Task, "Merged", true);
-                    Json.Set(target.Task, "State", "Closed");
+                    Json.Set(target.Task, "State", "Merged");
                     Changed(store, target);
                     changed.Add(target);
                 }

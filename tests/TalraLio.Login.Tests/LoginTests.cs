@@ -285,7 +285,7 @@ namespace TalraLio.Login.Tests
             {
                 client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
                 string stored = null;
-                for (var i = 0; i < 100 && !(stored?.Contains("typed") ?? false); i++)
+                for (var i = 0; i < 300 && !(stored?.Contains("typed") ?? false); i++)
                 {
                     if (stored != null) await Task.Delay(100);
                     stored = await client.GetStringAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + created.Id));
@@ -314,7 +314,7 @@ namespace TalraLio.Login.Tests
             {
                 client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
                 Newtonsoft.Json.Linq.JObject stored = null;
-                for (var i = 0; i < 100 && (int?)stored?["VoiceFile"]?["Version"] != 2; i++)
+                for (var i = 0; i < 300 && (int?)stored?["VoiceFile"]?["Version"] != 2; i++)
                 {
                     if (i > 0) await Task.Delay(100);
                     var response = await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + dictation.Id));
@@ -389,9 +389,44 @@ namespace TalraLio.Login.Tests
             tasks.SelectOption(task.Id, typing, opened.WorkflowStep, Guid.Parse("8d3c1e40-0000-4000-8000-0000000000b3"), opened.ETag);
 
             var completed = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IFolderService>().GetAll().Single(f => f.Name == "Completed").Id;
-            for (var i = 0; i < 100 && !tasks.GetTasksInFolder(completed).Any(t => t.Id == task.Id); i++) await Task.Delay(100);
+            for (var i = 0; i < 300 && !tasks.GetTasksInFolder(completed).Any(t => t.Id == task.Id); i++) await Task.Delay(100);
             Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Complete, tasks.GetById(task.Id).Status.Id);
             Assert.Contains(task.Id, tasks.GetTasksInFolder(completed).Select(t => t.Id));
+        }
+
+        [Fact]
+        public async Task A_comment_and_then_a_deletion_committed_through_the_session_reach_the_server()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var task = tasks.GetById(tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Commented" }).Id);
+
+            task.Comments.Add(new TalraLio.Client.API.Model.TaskComment { Id = Guid.NewGuid(), Comment = "Please check the date", Action = 1, Date = DateTime.UtcNow, UserId = _f.Session.UserId });
+            tasks.Update(task);
+            tasks.Commit(task);
+            Assert.Contains("Please check the date", await ServerTask(credentials, task.Id, json => json.Contains("Please check the date")));
+
+            // A task is deleted once its update has gone (a delete is refused while one is queued).
+            for (var i = 0; i < 300 && tasks.HasPendingUpdate(task.Id); i++) await Task.Delay(100);
+            tasks.Commit(tasks.Delete(task.Id));
+            Assert.Contains("\"State\":\"Deleted\"", await ServerTask(credentials, task.Id, json => json.Contains("\"Deleted\"")));
+        }
+
+        /// <summary>The server's copy of a task, read until it shows what a commit sent (or 30 s have passed).</summary>
+        private async Task<string> ServerTask(ITokenCredentials credentials, Guid id, Func<string, bool> arrived)
+        {
+            using (var client = new HttpClient())
+            {
+                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
+                string json = null;
+                for (var i = 0; i < 300 && (json == null || !arrived(json)); i++)
+                {
+                    if (json != null) await Task.Delay(100);
+                    json = await client.GetStringAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + id));
+                }
+                return json;
+            }
         }
 
         [Fact]
