@@ -413,6 +413,23 @@ namespace TalraLio.Login.Tests
             Assert.Contains("\"State\":\"Deleted\"", await ServerTask(credentials, task.Id, json => json.Contains("\"Deleted\"")));
         }
 
+        [Fact]
+        public async Task A_task_sent_for_typing_and_recalled_is_a_draft_again()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var typing = Guid.Parse("8d3c1e40-0000-4000-8000-000000000001");
+            var task = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Recalled", WorkflowId = typing });
+            tasks.SelectOption(task.Id, typing, task.WorkflowStep, Guid.Parse("8d3c1e40-0000-4000-8000-0000000000b1"), task.ETag);
+            Assert.Contains("\"State\":\"Held\"", await ServerTask(credentials, task.Id, json => json.Contains("\"Held\"")));
+
+            tasks.Recall(tasks.Retrieve(task.Id));
+
+            Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Draft, tasks.GetById(task.Id).Status.Id);
+            Assert.Contains("\"State\":\"Draft\"", await ServerTask(credentials, task.Id, json => json.Contains("\"Draft\"")));
+        }
+
         /// <summary>The server's copy of a task, read until it shows what a commit sent (or 30 s have passed).</summary>
         private async Task<string> ServerTask(ITokenCredentials credentials, Guid id, Func<string, bool> arrived)
         {
