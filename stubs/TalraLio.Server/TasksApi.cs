@@ -204,12 +204,10 @@ public static class TasksApi
                 }
                 Json.Set(updated, "Id", id.ToString());
                 if (workflowStepOptionId is { } option && Transition(store, updated, option) is { } error) return Http.Problem(409, error);
-                // Active (sent on), OnSpecificStep, Closed and TO_VOICE are what a client asks for: the task is then
-                // held on its step, deleted, or a draft again.
-                if (Json.Str(updated, "State") is "Active" or "OnSpecificStep") Json.Set(updated, "State", "Held");
-                if (Json.Str(updated, "State") == "Closed") Json.Set(updated, "State", "Deleted");
-                // A recalled task (TO_VOICE) goes back to its author as a draft.
-                if (Json.Str(updated, "State") == "TO_VOICE") Json.Set(updated, "State", "Draft");
+                // Active (sent on), OnSpecificStep, Closed and TO_VOICE (recalled) are what a client asks for: the task
+                // is then held on its step, deleted, or its author's draft again.
+                var becomes = Json.Str(updated, "State") switch { "Active" or "OnSpecificStep" => "Held", "Closed" => "Deleted", "TO_VOICE" => "Draft", _ => null };
+                if (becomes != null) Json.Set(updated, "State", becomes);
                 // The voice file and attachments a client sends belong to the task.
                 foreach (var file in ArrayOf(updated, "Files").OfType<JsonObject>().Append(Json.Prop(updated, "VoiceFile") as JsonObject).OfType<JsonObject>())
                     if (Json.Prop(file, "Owner") == null) Json.Set(file, "Owner", new JsonObject { ["Id"] = id.ToString() });
