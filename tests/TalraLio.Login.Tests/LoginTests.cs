@@ -281,17 +281,7 @@ namespace TalraLio.Login.Tests
             cached.Title = "Letter to Dr Khan, typed";
             tasks.Update(cached);
             tasks.Commit(cached);
-            using (var client = new HttpClient())
-            {
-                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
-                string stored = null;
-                for (var i = 0; i < 300 && !(stored?.Contains("typed") ?? false); i++)
-                {
-                    if (stored != null) await Task.Delay(100);
-                    stored = await client.GetStringAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + created.Id));
-                }
-                Assert.Contains("\"Title\":\"Letter to Dr Khan, typed\"", stored);
-            }
+            Assert.Contains("\"Title\":\"Letter to Dr Khan, typed\"", await ServerTask(credentials, created.Id, json => json.Contains("typed")));
         }
 
         [Fact]
@@ -310,29 +300,24 @@ namespace TalraLio.Login.Tests
             tasks.Update(dictation);
             tasks.Commit(dictation);
 
+            var stored = Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, dictation.Id,
+                json => (int?)Newtonsoft.Json.Linq.JObject.Parse(json)["VoiceFile"]?["Version"] == 2));
+            Assert.Equal("Dictated letter", (string)stored["Title"]);
+            Assert.Equal(2, (int?)stored["VoiceFile"]?["Version"]);
             using (var client = new HttpClient())
             {
                 client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
-                Newtonsoft.Json.Linq.JObject stored = null;
-                for (var i = 0; i < 300 && (int?)stored?["VoiceFile"]?["Version"] != 2; i++)
-                {
-                    if (i > 0) await Task.Delay(100);
-                    var response = await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + dictation.Id));
-                    stored = response.IsSuccessStatusCode ? Newtonsoft.Json.Linq.JObject.Parse(await response.Content.ReadAsStringAsync()) : null;
-                }
-                Assert.Equal("Dictated letter", (string)stored?["Title"]);
-                Assert.Equal(2, (int?)stored["VoiceFile"]?["Version"]);
                 var audio = await client.GetByteArrayAsync(new Uri(_f.Server.BaseAddress, $"/files/v1/files/{stored["VoiceFile"]["Id"]}/versions/2/content"));
                 Assert.Equal(recording, audio);
-
-                // Opened again (as for playback), the task's voice file is the server's, and its recording downloads.
-                var voice = tasks.Retrieve(dictation.Id).Files.Single(f => f.Type == (int)TalraLio.Services.Common.Model.FileType.Audio);
-                Assert.Equal(2, voice.Version);
-                var site = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ISecurityService>().GetSiteData();
-                var downloaded = await _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IFileService>()
-                    .DownloadFileAsync(voice.Id, voice.Version, site, new Progress<int>(), System.Threading.CancellationToken.None);
-                Assert.Equal(recording, System.IO.File.ReadAllBytes(downloaded));
             }
+
+            // Opened again (as for playback), the task's voice file is the server's, and its recording downloads.
+            var voice = tasks.Retrieve(dictation.Id).Files.Single(f => f.Type == (int)TalraLio.Services.Common.Model.FileType.Audio);
+            Assert.Equal(2, voice.Version);
+            var site = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ISecurityService>().GetSiteData();
+            var downloaded = await _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IFileService>()
+                .DownloadFileAsync(voice.Id, voice.Version, site, new Progress<int>(), System.Threading.CancellationToken.None);
+            Assert.Equal(recording, System.IO.File.ReadAllBytes(downloaded));
         }
 
         [Fact]
@@ -407,8 +392,15 @@ namespace TalraLio.Login.Tests
             tasks.Commit(task);
             Assert.Contains("Please check the date", await ServerTask(credentials, task.Id, json => json.Contains("Please check the date")));
 
-            // A task is deleted once its update has gone (a delete is refused while one is queued).
+            // A task is deleted once its update has gone (a delete is refused while one is queued) and the server's
+            // push of that update is in the cache (applied after the deletion, it would put the task back as it was).
             for (var i = 0; i < 300 && tasks.HasPendingUpdate(task.Id); i++) await Task.Delay(100);
+            using (var client = new HttpClient())
+            {
+                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
+                using (var response = await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + task.Id)))
+                    for (var i = 0; i < 300 && tasks.GetById(task.Id).ETag != response.Headers.ETag?.Tag; i++) await Task.Delay(100);
+            }
             tasks.Commit(tasks.Delete(task.Id));
             Assert.Contains("\"State\":\"Deleted\"", await ServerTask(credentials, task.Id, json => json.Contains("\"Deleted\"")));
         }
@@ -426,11 +418,13 @@ namespace TalraLio.Login.Tests
 
             tasks.Recall(tasks.Retrieve(task.Id));
 
+            // The cache takes the recall at once; a push of the earlier send may still come in before the recall's own.
+            for (var i = 0; i < 300 && tasks.GetById(task.Id).Status.Id != TalraLio.NetCommon.PelriRo.DictationState.Draft; i++) await Task.Delay(100);
             Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Draft, tasks.GetById(task.Id).Status.Id);
             Assert.Contains("\"State\":\"Draft\"", await ServerTask(credentials, task.Id, json => json.Contains("\"Draft\"")));
         }
 
-        /// <summary>The server's copy of a task, read until it shows what a commit sent (or 30 s have passed).</summary>
+        /// <summary>The server's copy of a task, read until it shows what a commit sent (or 30 s have passed; null while it is not there).</summary>
         private async Task<string> ServerTask(ITokenCredentials credentials, Guid id, Func<string, bool> arrived)
         {
             using (var client = new HttpClient())
@@ -439,8 +433,10 @@ namespace TalraLio.Login.Tests
                 string json = null;
                 for (var i = 0; i < 300 && (json == null || !arrived(json)); i++)
                 {
-                    if (json != null) await Task.Delay(100);
-                    json = await client.GetStringAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + id));
+                    if (i > 0) await Task.Delay(100);
+                    // A task a commit creates is not on the server until its upload has run.
+                    var response = await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + id));
+                    json = response.IsSuccessStatusCode ? await response.Content.ReadAsStringAsync() : null;
                 }
                 return json;
             }
