@@ -1,0 +1,95 @@
+// Stand-in for Prism 5's InteractionRequestTrigger and PopupWindowAction (Microsoft.Practices.Prism.Interactivity):
+// written from the XAML that hosts TalraLio's interaction requests. The trigger runs its actions when the bound
+// request is raised; the action shows the request's notification in a window and runs its callback when it closes.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interactivity;
+using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
+
+namespace Microsoft.Practices.Prism.Interactivity.InteractionRequest
+{
+    /// <summary>Runs its actions with the request's <see cref="InteractionRequestedEventArgs"/> when SourceObject raises.</summary>
+    public class InteractionRequestTrigger : TriggerBase<DependencyObject>
+    {
+        public static readonly DependencyProperty SourceObjectProperty =
+            DependencyProperty.Register("SourceObject", typeof(object), typeof(InteractionRequestTrigger),
+                new PropertyMetadata(null, (d, e) => ((InteractionRequestTrigger)d).OnSourceChanged(e.OldValue as IInteractionRequest, e.NewValue as IInteractionRequest)));
+
+        public object SourceObject
+        {
+            get => GetValue(SourceObjectProperty);
+            set => SetValue(SourceObjectProperty, value);
+        }
+
+        private void OnSourceChanged(IInteractionRequest oldRequest, IInteractionRequest newRequest)
+        {
+            if (oldRequest != null) oldRequest.Raised -= OnRaised;
+            if (newRequest != null) newRequest.Raised += OnRaised;
+        }
+
+        private void OnRaised(object sender, InteractionRequestedEventArgs e) => InvokeActions(e);
+    }
+}
+
+namespace Microsoft.Practices.Prism.Interactivity
+{
+    /// <summary>Shows the raised notification in a window, with WindowContent (or the notification's content) inside.</summary>
+    public class PopupWindowAction : TriggerAction<FrameworkElement>
+    {
+        public static readonly DependencyProperty WindowContentProperty =
+            DependencyProperty.Register("WindowContent", typeof(FrameworkElement), typeof(PopupWindowAction), null);
+        public static readonly DependencyProperty IsModalProperty =
+            DependencyProperty.Register("IsModal", typeof(bool), typeof(PopupWindowAction), null);
+        public static readonly DependencyProperty CenterOverAssociatedObjectProperty =
+            DependencyProperty.Register("CenterOverAssociatedObject", typeof(bool), typeof(PopupWindowAction), null);
+
+        public FrameworkElement WindowContent
+        {
+            get => (FrameworkElement)GetValue(WindowContentProperty);
+            set => SetValue(WindowContentProperty, value);
+        }
+
+        public bool IsModal
+        {
+            get => (bool)GetValue(IsModalProperty);
+            set => SetValue(IsModalProperty, value);
+        }
+
+        public bool CenterOverAssociatedObject
+        {
+            get => (bool)GetValue(CenterOverAssociatedObjectProperty);
+            set => SetValue(CenterOverAssociatedObjectProperty, value);
+        }
+
+        protected override void Invoke(object parameter)
+        {
+            if (!(parameter is InteractionRequestedEventArgs args)) return;
+            var notification = args.Context;
+            var content = WindowContent;
+            var window = new Window
+            {
+                Title = notification?.Title ?? string.Empty,
+                Content = content ?? new ContentControl { Content = notification?.Content, Margin = new Thickness(8) },
+                SizeToContent = SizeToContent.WidthAndHeight,
+                DataContext = notification,
+                Owner = Window.GetWindow(AssociatedObject),
+                WindowStartupLocation = CenterOverAssociatedObject ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen
+            };
+            if (window.Owner == null) window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            foreach (var aware in new[] { content as IInteractionRequestAware, content?.DataContext as IInteractionRequestAware })
+            {
+                if (aware == null) continue;
+                aware.Notification = notification;
+                aware.FinishInteraction = window.Close;
+            }
+            window.Closed += (s, e) =>
+            {
+                window.Content = null;
+                args.Callback?.Invoke();
+            };
+            if (IsModal) window.ShowDialog();
+            else window.Show();
+        }
+    }
+}
