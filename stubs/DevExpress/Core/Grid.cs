@@ -234,6 +234,8 @@ namespace DevExpress.Xpf.Grid
     public abstract class DataControlBase : Control
     {
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(object), typeof(DataControlBase), new PropertyMetadata(null));
+        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(object), typeof(DataControlBase),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
         public static readonly DependencyProperty ViewProperty = DependencyProperty.Register("View", typeof(DataViewBase), typeof(DataControlBase),
             new PropertyMetadata(null, (d, e) => { if (e.NewValue is DataViewBase v) v.DataControl = (DataControlBase)d; }));
 
@@ -242,6 +244,7 @@ namespace DevExpress.Xpf.Grid
         protected DataControlBase() { Loaded += OnLoaded; }
 
         public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
+        public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
         public DataViewBase View { get => (DataViewBase)GetValue(ViewProperty); set => SetValue(ViewProperty, value); }
 
         protected virtual void OnLoaded(object sender, RoutedEventArgs e) { }
@@ -396,6 +399,12 @@ namespace DevExpress.Xpf.Grid
 
     public class TreeListView : DataViewBase
     {
+        public static readonly DependencyProperty KeyFieldNameProperty = DependencyProperty.Register("KeyFieldName", typeof(string), typeof(TreeListView), new PropertyMetadata(null));
+        public static readonly DependencyProperty ParentFieldNameProperty = DependencyProperty.Register("ParentFieldName", typeof(string), typeof(TreeListView), new PropertyMetadata(null));
+
+        public string KeyFieldName { get => (string)GetValue(KeyFieldNameProperty); set => SetValue(KeyFieldNameProperty, value); }
+        public string ParentFieldName { get => (string)GetValue(ParentFieldNameProperty); set => SetValue(ParentFieldNameProperty, value); }
+
         public event TreeListNodeAllowEventHandler NodeExpanding;
         public event TreeListNodeEventHandler NodeExpanded;
         public event TreeListNodeFilterEventHandler CustomNodeFilter;
@@ -432,6 +441,7 @@ namespace DevExpress.Xpf.Grid
             var tree = new FrameworkElementFactory(typeof(TreeView));
             tree.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ItemsSource)) { RelativeSource = RelativeSource.TemplatedParent });
             Template = new ControlTemplate(typeof(TreeListControl)) { VisualTree = tree };
+            AddHandler(TreeView.SelectedItemChangedEvent, new RoutedPropertyChangedEventHandler<object>((s, e) => SelectedItem = e.NewValue));
         }
 
         public TreeListColumnCollection Columns { get; } = new TreeListColumnCollection();

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
 using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
+using Microsoft.Practices.Prism.Regions;
 
 namespace Microsoft.Practices.Prism.Interactivity.InteractionRequest
 {
@@ -67,6 +68,7 @@ namespace Microsoft.Practices.Prism.Interactivity
             if (!(parameter is InteractionRequestedEventArgs args)) return;
             var notification = args.Context;
             var content = WindowContent;
+            if (content is Window) { ShowWindow((Window)Activator.CreateInstance(content.GetType()), notification, args.Callback); return; }
             var window = new Window
             {
                 Title = notification?.Title ?? string.Empty,
@@ -77,6 +79,7 @@ namespace Microsoft.Practices.Prism.Interactivity
                 WindowStartupLocation = CenterOverAssociatedObject ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen
             };
             if (window.Owner == null) window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            RegionManager.SetRegionManager(window, RegionManager.GetRegionManager(AssociatedObject));
             foreach (var aware in new[] { content as IInteractionRequestAware, content?.DataContext as IInteractionRequestAware })
             {
                 if (aware == null) continue;
@@ -88,6 +91,16 @@ namespace Microsoft.Practices.Prism.Interactivity
                 window.Content = null;
                 args.Callback?.Invoke();
             };
+            if (IsModal) window.ShowDialog();
+            else window.Show();
+        }
+
+        /// <summary>A window given as WindowContent (the 043 interaction windows) is shown itself, a new one each time.</summary>
+        private void ShowWindow(Window window, INotification notification, Action callback)
+        {
+            window.DataContext = notification;
+            window.Owner = Window.GetWindow(AssociatedObject);
+            window.Closed += (s, e) => callback?.Invoke();
             if (IsModal) window.ShowDialog();
             else window.Show();
         }
