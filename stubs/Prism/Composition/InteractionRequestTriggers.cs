@@ -1,6 +1,7 @@
 // Stand-in for Prism 5's InteractionRequestTrigger and PopupWindowAction (Microsoft.Practices.Prism.Interactivity):
 // written from the XAML that hosts TalraLio's interaction requests. The trigger runs its actions when the bound
-// request is raised; the action shows the request's notification in a window and runs its callback when it closes.
+// request is raised; the action shows the request's notification in a window (a Window given as content is shown itself,
+// a new one each time; the popup takes the region manager of the element it is attached to) and runs its callback when it closes.
 using System;
 using System.Windows;
 using System.Windows.Controls;
