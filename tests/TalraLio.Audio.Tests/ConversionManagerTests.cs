@@ -88,6 +88,22 @@ namespace TalraLio.Audio.Tests
         }
 
         [Fact]
+        public void PlainAiffConvertsToSelmeriaWithTheSameSamples()
+        {
+            var samples = TestAudio.Samples(1600);
+            var aiff = Path.Combine(_dir, "memo.aiff");
+            File.WriteAllBytes(aiff, TestAudio.Aiff(samples, 16000));
+
+            var result = CreateManager().ConvertFileToSelmeria(aiff, null, Security);
+
+            Assert.Equal(ConversionResult.Success, result.Result);
+            var extracted = Path.Combine(_dir, "memo-out.wav");
+            CreateManager().ExtractWavFromSelmeriaFile(result.OutputFilePath, extracted, Security);
+            var pcm = File.ReadAllBytes(extracted).Skip(46).ToArray();
+            Assert.Equal(samples, Enumerable.Range(0, samples.Length).Select(i => BitConverter.ToInt16(pcm, i * 2)).ToArray());
+        }
+
+        [Fact]
         public void UnknownFileTypeIsNotSupported()
         {
             var path = Path.Combine(_dir, "notes.txt");

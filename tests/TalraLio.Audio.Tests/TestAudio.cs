@@ -44,20 +44,25 @@ namespace TalraLio.Audio.Tests
         }
 
         /// <summary>A 16-bit mono AIFC file ("NONE": big-endian signed samples).</summary>
-        public static byte[] Aifc(short[] samples, int sampleRate)
+        public static byte[] Aifc(short[] samples, int sampleRate) => Form(samples, sampleRate, true);
+
+        /// <summary>A 16-bit mono plain AIFF file (big-endian signed samples).</summary>
+        public static byte[] Aiff(short[] samples, int sampleRate) => Form(samples, sampleRate, false);
+
+        private static byte[] Form(short[] samples, int sampleRate, bool aifc)
         {
             using (var ms = new MemoryStream())
             {
                 void Tag(string t) => ms.Write(Encoding.ASCII.GetBytes(t), 0, 4);
                 void BE(uint v, int bytes) { for (int i = bytes - 1; i >= 0; i--) ms.WriteByte((byte)(v >> (8 * i))); }
 
-                Tag("FORM"); BE(0, 4); Tag("AIFC");
-                Tag("FVER"); BE(4, 4); BE(2726318400, 4);
-                // COMM: channels, frames, bits, 80-bit rate, compression id, pascal name "" + pad
-                Tag("COMM"); BE(2 + 4 + 2 + 10 + 4 + 2, 4);
+                Tag("FORM"); BE(0, 4); Tag(aifc ? "AIFC" : "AIFF");
+                if (aifc) { Tag("FVER"); BE(4, 4); BE(2726318400, 4); }
+                // COMM: channels, frames, bits, 80-bit rate, (AIFC) compression id, pascal name "" + pad
+                Tag("COMM"); BE(aifc ? 2 + 4 + 2 + 10 + 4 + 2u : 2 + 4 + 2 + 10u, 4);
                 BE(1, 2); BE((uint)samples.Length, 4); BE(16, 2);
                 ms.Write(Extended(sampleRate), 0, 10);
-                Tag("NONE"); ms.WriteByte(0); ms.WriteByte(0);
+                if (aifc) { Tag("NONE"); ms.WriteByte(0); ms.WriteByte(0); }
                 Tag("SSND"); BE((uint)(8 + samples.Length * 2), 4); BE(0, 4); BE(0, 4);
                 foreach (var s in samples) BE((ushort)s, 2);
                 var bytes = ms.ToArray();

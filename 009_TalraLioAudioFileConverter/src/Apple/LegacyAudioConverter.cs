@@ -1,11 +1,12 @@
 using System.IO;
+using NAudio.Wave;
 using TalraLio.Audio.Conversion.Common;
 
 namespace TalraLio.Audio.FileConverter.Apple
 {
     /// <summary>
     /// Converts an AIFF/AIFC/CAF file to the WAV file beside it (same name, .wav). Files the
-    /// Apple converter cannot read are refused.
+    /// Apple converter cannot read are read by NAudio's AIFF reader; what neither reads is refused.
     /// </summary>
     internal class LegacyAudioConverter : IAudioConverter
     {
@@ -23,11 +24,22 @@ namespace TalraLio.Audio.FileConverter.Apple
 
         public string ConvertFile(string inputFile, string password)
         {
+            string outputFile = Path.ChangeExtension(inputFile, ".wav");
             if (!_appleConverter.CanConvertFile(inputFile))
             {
-                throw new AudioConversionException("No audio converter could be found for the source file: '" + inputFile + "'");
+                try
+                {
+                    using (var reader = new AiffFileReader(inputFile))
+                    {
+                        new NAudio.WaveFileWriterFactory().Create(outputFile).Write(reader);
+                    }
+                }
+                catch (System.FormatException)
+                {
+                    throw new AudioConversionException("No audio converter could be found for the source file: '" + inputFile + "'");
+                }
+                return outputFile;
             }
-            string outputFile = Path.ChangeExtension(inputFile, ".wav");
             if (!_appleConverter.ConvertFile(inputFile, outputFile))
             {
                 throw new AudioConversionException("The source file could not be converted: '" + inputFile + "'");
