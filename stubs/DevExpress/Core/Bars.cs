@@ -17,6 +17,9 @@ namespace DevExpress.Xpf.Bars
     {
         public static readonly DependencyProperty CommandProperty = DependencyProperty.Register("Command", typeof(System.Windows.Input.ICommand), typeof(BarItem), new PropertyMetadata(null));
         public System.Windows.Input.ICommand Command { get => (System.Windows.Input.ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
+
+        public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.Register("CommandParameter", typeof(object), typeof(BarItem), new PropertyMetadata(null));
+        public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
     }
 
     public class BarButtonItem : BarItem
@@ -26,6 +29,7 @@ namespace DevExpress.Xpf.Bars
             var button = new FrameworkElementFactory(typeof(Button));
             button.SetValue(ContentControl.ContentProperty, new TemplateBindingExtension(ContentProperty));
             button.SetValue(ButtonBase.CommandProperty, new TemplateBindingExtension(CommandProperty));
+            button.SetValue(ButtonBase.CommandParameterProperty, new TemplateBindingExtension(CommandParameterProperty));
             Template = new ControlTemplate(typeof(BarButtonItem)) { VisualTree = button };
         }
     }
@@ -39,24 +43,41 @@ namespace DevExpress.Xpf.Bars
         {
             var toggle = new FrameworkElementFactory(typeof(ToggleButton));
             toggle.SetValue(ContentControl.ContentProperty, new TemplateBindingExtension(ContentProperty));
-            toggle.SetBinding(ToggleButton.IsCheckedProperty, new System.Windows.Data.Binding(nameof(IsChecked)) { RelativeSource = System.Windows.Data.RelativeSource.TemplatedParent, Mode = System.Windows.Data.BindingMode.TwoWay });
+            // A click sets IsChecked as a current value (before the command runs), so a binding on IsChecked stays in place.
+            toggle.SetBinding(ToggleButton.IsCheckedProperty, new System.Windows.Data.Binding(nameof(IsChecked)) { RelativeSource = System.Windows.Data.RelativeSource.TemplatedParent, Mode = System.Windows.Data.BindingMode.OneWay });
+            toggle.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler((s, e) => SetCurrentValue(IsCheckedProperty, ((ToggleButton)s).IsChecked)));
+            toggle.SetValue(ButtonBase.CommandProperty, new TemplateBindingExtension(CommandProperty));
+            toggle.SetValue(ButtonBase.CommandParameterProperty, new TemplateBindingExtension(CommandParameterProperty));
             Template = new ControlTemplate(typeof(BarCheckItem)) { VisualTree = toggle };
         }
 
         public bool? IsChecked { get => (bool?)GetValue(IsCheckedProperty); set => SetValue(IsCheckedProperty, value); }
     }
 
+    /// <summary>Its Content is the caption; below it, its Items, or the ItemLinksSource shown through ItemTemplate.</summary>
     [ContentProperty(nameof(Items))]
     public class BarSubItem : BarItem
     {
+        public static readonly DependencyProperty ItemLinksSourceProperty = DependencyProperty.Register("ItemLinksSource", typeof(System.Collections.IEnumerable), typeof(BarSubItem), new PropertyMetadata(null));
+        public static readonly DependencyProperty ItemTemplateProperty = DependencyProperty.Register("ItemTemplate", typeof(DataTemplate), typeof(BarSubItem), new PropertyMetadata(null));
+
         public BarSubItem()
         {
             Items = new ObservableCollection<BarItem>();
-            var menu = new ItemsControl { ItemsSource = Items };
-            Content = menu;
+            var panel = new FrameworkElementFactory(typeof(StackPanel));
+            var caption = new FrameworkElementFactory(typeof(ContentPresenter));
+            caption.SetValue(ContentPresenter.ContentProperty, new TemplateBindingExtension(ContentProperty));
+            var menu = new FrameworkElementFactory(typeof(ItemsControl));
+            menu.SetBinding(ItemsControl.ItemsSourceProperty, new System.Windows.Data.Binding(nameof(ItemLinksSource)) { RelativeSource = System.Windows.Data.RelativeSource.TemplatedParent, TargetNullValue = Items });
+            menu.SetValue(ItemsControl.ItemTemplateProperty, new TemplateBindingExtension(ItemTemplateProperty));
+            panel.AppendChild(caption);
+            panel.AppendChild(menu);
+            Template = new ControlTemplate(typeof(BarSubItem)) { VisualTree = panel };
         }
 
         public ObservableCollection<BarItem> Items { get; }
+        public System.Collections.IEnumerable ItemLinksSource { get => (System.Collections.IEnumerable)GetValue(ItemLinksSourceProperty); set => SetValue(ItemLinksSourceProperty, value); }
+        public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
     }
 
     public class BarStaticItem : BarItem
