@@ -59,6 +59,11 @@ namespace TalraLio.Client.Module.Recorder
             _regionManager.RegisterViewWithRegion(RecorderRegionNames.RecorderShellRegion,
                 typeof(RecorderView));
 
+            // The recorder view's top bar, and the task view's title and transport controls.
+            _regionManager.RegisterViewWithRegion(RecorderRegionNames.TopBarRegion, typeof(RecorderTopBarView));
+            _regionManager.RegisterViewWithRegion(RecorderRegionNames.TitleRegion, typeof(TaskTitleView));
+            _regionManager.RegisterViewWithRegion(RecorderRegionNames.ControllerRegion, typeof(AudioControlsStandardView));
+
             // One task view serves both the Default and Dictation contexts.
             recorderRegionManager.RegisterViewWithRegion(RecorderRegionNames.ContentRegion,
                 typeof(RecorderTaskView), RecorderContext.Default, RecorderContext.Dictation);
