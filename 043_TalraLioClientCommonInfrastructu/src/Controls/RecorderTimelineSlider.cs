@@ -33,8 +33,9 @@ namespace TalraLio.Client.Common.Infrastructure.Controls
         {
             base.OnApplyTemplate();
             _tipBorder = Template.FindName("PART_TipElement", this) as FrameworkElement;
-            _thumb = Template.FindName("PART_Thumb", this) as Thumb;
             _track = Template.FindName("PART_Track", this) as Track;
+            // A template without its own PART_Thumb (such as the plain Slider's) has the thumb in the track.
+            _thumb = Template.FindName("PART_Thumb", this) as Thumb ?? _track?.Thumb;
         }
 
         /// <summary>
