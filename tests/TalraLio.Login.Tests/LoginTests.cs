@@ -424,6 +424,29 @@ namespace TalraLio.Login.Tests
             Assert.Contains("\"State\":\"Draft\"", await ServerTask(credentials, task.Id, json => json.Contains("\"Draft\"")));
         }
 
+        [Fact]
+        public async Task Two_tasks_are_created_through_the_session_while_the_folder_service_has_a_subscriber()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var folders = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IFolderService>();
+            // As the task list's folders do after login: the folder service then works out the folders of each task added.
+            TalraLio.Client.API.Services.Interfaces.TasksAddedToFoldersHandler listener = (s, folderTasks, updateId) => { };
+            folders.TasksAddedToFolders += listener;
+            try
+            {
+                // Each create saves while the server's push of the one before may be handed to the folder service.
+                var first = await Task.Run(() => tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "First" })).TimeoutAfter(TimeSpan.FromSeconds(30));
+                var second = await Task.Run(() => tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Second" })).TimeoutAfter(TimeSpan.FromSeconds(30));
+                Assert.Equal("Second", tasks.GetById(second.Id)?.Title);
+                Assert.Equal("First", tasks.GetById(first.Id)?.Title);
+            }
+            finally
+            {
+                folders.TasksAddedToFolders -= listener;
+            }
+        }
+
         /// <summary>The server's copy of a task, read until it shows what a commit sent (or 30 s have passed; null while it is not there).</summary>
         private async Task<string> ServerTask(ITokenCredentials credentials, Guid id, Func<string, bool> arrived)
         {

@@ -916,9 +916,14 @@ namespace TalraLio.Client.API.Services.Workers
             }
         }
 
+        /// <summary>
+        /// Reads only, so it takes no write lock: the folder service calls it while a model event
+        /// set is being dispatched, and a writer that holds the lock may be waiting to dispatch
+        /// that same set.
+        /// </summary>
         public override void SatisfyReferences(ICollection<Data.Model.Task> dataModels)
         {
-            using (var uow = GetUnitOfWork())
+            using (var uow = GetUnitOfWork(false))
             {
                 dataModels.SatisfyReferences(uow);
             }
