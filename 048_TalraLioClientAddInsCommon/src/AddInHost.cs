@@ -67,6 +67,12 @@ public abstract class AddInHost<TIHostView, TIAddIn> : IAddinHost<TIAddIn>
 
         // AddInsPath is relative to the executable's folder, not to the current working directory.
         var path = Path.Combine(_applicationInfo.ExecutableDirectory, AddInsPath);
+        // The store's cache files under the pipeline root are what FindAddIns reads; they are
+        // built here, as no installer builds them.
+        foreach (var warning in _addInStore.Rebuild(path))
+        {
+            _logger.Warn($"Client AddIn store: {warning}");
+        }
         var addInTokens = _addInStore.FindAddIns(typeof(TIHostView), path);
 
         var addInViews = LoadAddIns(exceptions, addInTokens);
