@@ -9,7 +9,7 @@ namespace TalraLio.Module.Tasks.Api
 {
     internal sealed class UrlProvider : IUrlProvider
     {
-        private const string HostOrigin = "http://local.taskclient.example/";
+        private const string HostOrigin = "http://local.talralio.com/";
         private const string TaskPath = "Now/";
         private readonly string _culture;
 
