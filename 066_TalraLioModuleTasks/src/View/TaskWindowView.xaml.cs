@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using TalraLio.Client.API.Model;
+using TalraLio.Client.API.Serialization;
 using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.ViewModel.Audio;
 using TalraLio.Client.Infrastructure.States;
@@ -18,19 +19,82 @@ namespace TalraLio.Module.Tasks.View
     /// The task window (ITaskWindowView): TaskManager resolves one per opened task; TasksModule
     /// injects TaskWindowViewModel as its DataContext. It loads the task into the view model,
     /// hands dropped items and a pending transcription to the pending handlers, and receives the
-    /// view model's notifications.
+    /// view model's notifications. The page in its browser calls the window through two host
+    /// objects, scriptedMethodBound and recorderMethodBound, and hears back through publicFunctions.
     /// </summary>
     internal partial class TaskWindowView : ITaskWindowView, ITaskWindowViewModelNotifications
     {
         private readonly IPendingAttachmentHandler _pendingAttachmentHandler;
         private readonly IPendingTranscriptionHandler _pendingTranscriptionHandler;
+        private readonly IJsonSerializer _jsonSerializer;
+        private readonly ScriptedMessageHandler _scriptedMessageHandler;
+        private readonly RecorderMessageHandler _recorderMessageHandler;
 
-        public TaskWindowView(IPendingAttachmentHandler pendingAttachmentHandler, IPendingTranscriptionHandler pendingTranscriptionHandler)
+        public TaskWindowView(IPendingAttachmentHandler pendingAttachmentHandler, IPendingTranscriptionHandler pendingTranscriptionHandler, IJsonSerializer jsonSerializer)
         {
             _pendingAttachmentHandler = pendingAttachmentHandler;
             _pendingTranscriptionHandler = pendingTranscriptionHandler;
+            _jsonSerializer = jsonSerializer;
             InitializeComponent();
             Closed += (sender, args) => (DataContext as IDisposable)?.Dispose();
+
+            // The page's attachment calls go to the view model; its results reach the page as JSON.
+            _scriptedMessageHandler = new ScriptedMessageHandler();
+            _scriptedMessageHandler.GetFileAttachmentsRequestedFunc += async e =>
+                _jsonSerializer.Serialize(await ViewModel.GetFileAttachments(Guid.Parse(e.TaskId), Guid.Parse(e.AddInId), e.CurrentFileCount));
+            _scriptedMessageHandler.GetLinkAttachmentsRequestedFunc += async e =>
+                _jsonSerializer.Serialize(await ViewModel.GetLinkAttachments(Guid.Parse(e.TaskId), Guid.Parse(e.AddInId), e.CurrentFileCount));
+            _scriptedMessageHandler.OpenAttachmentRequested += e =>
+            {
+                var attachment = _jsonSerializer.Deserialize<OpenAttachmentRequest>(e.AttachmentData);
+                return attachment.IsLink ? ViewModel.OpenLink(attachment) : ViewModel.OpenFile(attachment);
+            };
+            _scriptedMessageHandler.DeleteAttachmentRequested += e =>
+            {
+                ViewModel.DeleteFile(_jsonSerializer.Deserialize<Models.Attachment>(e.AttachmentData));
+                return System.Threading.Tasks.Task.CompletedTask;
+            };
+            _scriptedMessageHandler.SaveAttachmentsRequestedFunc += async e =>
+                _jsonSerializer.Serialize(await ViewModel.SaveFiles(_jsonSerializer.Deserialize<Models.Attachment[]>(e.AttachmentData)));
+
+            // The page's recorder reports that it has loaded (the view model then loads its
+            // recorder helper), and plays, records and stops through the view model.
+            _recorderMessageHandler = new RecorderMessageHandler();
+            _recorderMessageHandler.RecorderLoadCompleteRequested += e =>
+            {
+                RecorderLoadComplete?.Invoke(this, e);
+                return System.Threading.Tasks.Task.CompletedTask;
+            };
+            _recorderMessageHandler.PlayRequested += e => ViewModel.Play(e);
+            _recorderMessageHandler.RecordRequested += e => ViewModel.Record(e);
+            _recorderMessageHandler.StopRequested += e => ViewModel.Stop(e);
+
+            // Added before the browser starts, so the page's script finds them under these names.
+            Webview2Browser.AddHostObjectToScript("scriptedMethodBound", _scriptedMessageHandler);
+            Webview2Browser.AddHostObjectToScript("recorderMethodBound", _recorderMessageHandler);
+
+            // Scripts the view model injects run in the page.
+            DataContextChanged += (sender, args) =>
+            {
+                if (args.NewValue is ITaskWindowViewModel viewModel)
+                {
+                    viewModel.JSInjected += (o, script) => ExecuteScript(script);
+                }
+            };
+        }
+
+        /// <summary>
+        /// Calls a function of the page's publicFunctions with the parameter as JSON, as the
+        /// healthcare window does.
+        /// </summary>
+        private void ExecuteJSMethod(string methodName, object parameter)
+        {
+            ExecuteScript($"publicFunctions.{methodName}({(parameter == null ? string.Empty : _jsonSerializer.Serialize(parameter))});");
+        }
+
+        private async void ExecuteScript(string script)
+        {
+            await Webview2Browser.ExecuteJavascriptAsync(script);
         }
 
         private ITaskWindowViewModel ViewModel => DataContext as ITaskWindowViewModel;
@@ -92,14 +156,17 @@ namespace TalraLio.Module.Tasks.View
 
         public void OnRecorderStateChanged(StateChangedEventArgs stateChangedEventArgs)
         {
+            ExecuteJSMethod("onRecorderStateChanged", stateChangedEventArgs);
         }
 
         public void OnRecorderPositionChanged(int position)
         {
+            ExecuteJSMethod("onRecorderPositionChanged", position);
         }
 
         public void OnRecorderAudioLevelMeterChanged(double volume)
         {
+            ExecuteJSMethod("onRecorderAudioLevelMeterChanged", volume);
         }
 
         public void OnDownloadProgress(int progress)
@@ -108,6 +175,7 @@ namespace TalraLio.Module.Tasks.View
 
         public void OnRecorderTimelineChanged(AudioTimelineModel timeline)
         {
+            ExecuteJSMethod("onRecorderTimelineChanged", timeline);
         }
 
         /// <summary>
@@ -124,6 +192,7 @@ namespace TalraLio.Module.Tasks.View
 
         public void OnRecorderRecordModeChanged(RecordMode recordMode)
         {
+            ExecuteJSMethod("onRecorderRecordModeChanged", recordMode);
         }
 
         public void OnNewAttachmentsOnLockedTask(IList<Task> tasks)
