@@ -8,6 +8,7 @@ using TalraLio.Client.Audio.Settings;
 using TalraLio.Client.Audio.Wrappers;
 using TalraLio.Client.Common.Infrastructure;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
+using TalraLio.Client.Common.Infrastructure.Unity;
 using TalraLio.Client.Infrastructure;
 using TalraLio.Client.Infrastructure.Helpers;
 using TalraLio.Client.Infrastructure.Interfaces;
@@ -129,6 +130,11 @@ namespace TalraLio.Client.Module.Recorder
                 .RegisterType<IRecorderPreferencesViewModel, RecorderPreferencesViewModel>(new TransientLifetimeManager())
                 .RegisterType<IRecorderSettingsNavigationViewModel, RecorderSettingsNavigationViewModel>(new TransientLifetimeManager())
                 .RegisterType<IRecorderSettingsAudioControlViewModel, RecorderSettingsAudioControlViewModel>(new TransientLifetimeManager());
+
+            // The settings pages that the module puts in the settings regions get their view models.
+            _container
+                .RegisterView<object, RecorderPreferencesView, IRecorderPreferencesViewModel>(new TransientLifetimeManager(), _injectionMemberFactory)
+                .RegisterView<object, RecorderSettingsNavigationView, IRecorderSettingsNavigationViewModel>(new TransientLifetimeManager(), _injectionMemberFactory);
 
             // Navigation resolves the object registered under the view's name (the full type name, or
             // the name the recorder context manager navigates to).
