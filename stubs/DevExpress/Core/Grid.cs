@@ -40,6 +40,7 @@ namespace DevExpress.Xpf.Grid
         public BindingBase Binding { get; set; }
         public BaseEditSettings EditSettings { get => (BaseEditSettings)GetValue(EditSettingsProperty); set => SetValue(EditSettingsProperty, value); }
         public DataTemplateSelector CellTemplateSelector { get; set; }
+        public DataTemplate CellTemplate { get; set; }
 
         /// <summary>The path the column reads from each row: its binding's path, else its field name.</summary>
         internal string Path => (Binding as Binding)?.Path?.Path ?? FieldName;
@@ -316,7 +317,25 @@ namespace DevExpress.Xpf.Grid
         {
             _grid.Columns.Clear();
             foreach (var c in Columns)
-                _grid.Columns.Add(new DataGridTextColumn { Header = c.Header ?? c.FieldName, Binding = c.Binding ?? (c.FieldName == null ? null : new Binding(c.FieldName)) });
+                _grid.Columns.Add(c.CellTemplate != null ? new CellTemplateColumn(this, c) { Header = c.Header ?? c.FieldName }
+                    : (DataGridColumn)new DataGridTextColumn { Header = c.Header ?? c.FieldName, Binding = c.Binding ?? (c.FieldName == null ? null : new Binding(c.FieldName)) });
+        }
+
+        /// <summary>A column shown through its CellTemplate; the template's DataContext is the cell's data (RowData.Row is the row).</summary>
+        private sealed class CellTemplateColumn : DataGridColumn
+        {
+            private readonly GridControl _owner;
+            private readonly ColumnBase _column;
+
+            public CellTemplateColumn(GridControl owner, ColumnBase column) { _owner = owner; _column = column; }
+
+            protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem) => new ContentPresenter
+            {
+                Content = new EditGridCellData(new RowData(dataItem, _owner.GetRowHandleByListIndex(dataItem)), _column),
+                ContentTemplate = _column.CellTemplate
+            };
+
+            protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem) => GenerateElement(cell, dataItem);
         }
 
         public int[] GetSelectedRowHandles() => _grid.SelectedItems.Cast<object>().Select(GetRowHandleByListIndex).Where(h => h >= 0).ToArray();
