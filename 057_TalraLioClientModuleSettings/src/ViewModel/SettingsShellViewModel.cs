@@ -26,7 +26,7 @@ namespace TalraLio.Client.Module.Settings.ViewModel
     /// Hosts the settings window. It sends global Save to every page, shows the restart notice,
     /// confirms before discarding changes, and publishes the opened, updated and closed events.
     /// </summary>
-    public class SettingsShellViewModel : BindableBase, ISettingsShellViewModel
+    public class SettingsShellViewModel : BindableBase, ISettingsShellViewModel, ICloseable, IInteractionRequestAware
     {
         private ICommand _loadedCommand;
         private ICommand _unloadedCommand;
