@@ -10,7 +10,11 @@ using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Interaction;
 using TalraLio.Client.Common.Infrastructure.Interaction.Helpers;
 using TalraLio.Client.Common.Infrastructure.Interaction.Models;
+using TalraLio.Client.Common.Infrastructure.Factories;
+using TalraLio.Client.Common.Infrastructure.Unity;
 using TalraLio.Core;
+using Unity;
+using Unity.Lifetime;
 using Xunit;
 using Workflow = TalraLio.Client.API.Model.Workflow;
 using WorkflowStep = TalraLio.Client.API.Model.WorkflowStep;
@@ -191,6 +195,30 @@ namespace TalraLio.UI.Tests
             }
 
             public string Filter(ICollection<string> extensions) => BuildFilterString(extensions);
+        }
+    }
+
+    public class ViewRegistrationTests
+    {
+        /// <summary>Regions resolve a view by its own type: RegisterView gives it the view model there too.</summary>
+        [Fact]
+        public void Registered_view_resolved_by_its_own_type_gets_its_view_model()
+        {
+            var container = new UnityContainer();
+            container.RegisterType<ViewModel>(new ContainerControlledLifetimeManager());
+            container.RegisterView<object, View, ViewModel>(new TransientLifetimeManager(), new InjectionMemberFactory());
+
+            Assert.IsType<ViewModel>(container.Resolve<View>().DataContext);
+            Assert.IsType<ViewModel>(((View)container.Resolve<object>()).DataContext);
+        }
+
+        private sealed class ViewModel
+        {
+        }
+
+        private sealed class View
+        {
+            public object DataContext { get; set; }
         }
     }
 }

@@ -5,8 +5,10 @@ using TalraLio.Client.Common.Infrastructure;
 using TalraLio.Client.Common.Infrastructure.Events;
 using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
+using TalraLio.Client.Common.Module.Lifecycle;
 using TalraLio.Client.Common.Module.Lifecycle.Application;
 using TalraLio.Client.Common.Module.Lifecycle.Preloading;
+using Unity;
 using Xunit;
 
 namespace TalraLio.UIInfrastructure.Tests
@@ -34,6 +36,25 @@ namespace TalraLio.UIInfrastructure.Tests
             Assert.Equal(new[] { true, false }, await running);
             Assert.Contains("CancelPreloading", first.Calls);
             Assert.Contains("CancelPreloading", second.Calls);
+        }
+
+        [Fact]
+        public void LifecycleModule_StartsEveryRegisteredPreloader()
+        {
+            var container = new UnityContainer();
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            container.RegisterInstance(new Fake().As<IShell>());
+            container.RegisterInstance(new Fake().As<IApplicationWrapper>());
+            container.RegisterInstance(new Fake().On("get_UserInterface", _ => ThreadOption.PublisherThread).As<IThreadOptionProvider>());
+            var first = new Fake().On("StartPreloading", _ => Task.FromResult(true));
+            var second = new Fake().On("StartPreloading", _ => Task.FromResult(true));
+            container.RegisterInstance("First", first.As<IPreloader>());
+            container.RegisterInstance("Second", second.As<IPreloader>());
+
+            new LifecycleModule(container, new Fake().As<IConnectionMonitor>()).Initialize();
+
+            Assert.Contains("StartPreloading", first.Calls);
+            Assert.Contains("StartPreloading", second.Calls);
         }
 
         [Fact]

@@ -71,7 +71,10 @@ namespace TalraLio.Client.Common.Infrastructure.Unity
         public static IUnityContainer RegisterView<TInterface, TView, TViewModel>(this IUnityContainer unityContainer, LifetimeManager lifetimeManager, IInjectionMemberFactory injectionMemberFactory) where TView : class, TInterface
         {
             var injectionMember = injectionMemberFactory.CreateForDataContext(typeof(TViewModel));
-            return unityContainer.RegisterType<TInterface, TView>((ITypeLifetimeManager)lifetimeManager, injectionMember);
+            // The concrete view holds the lifetime and the injection (regions resolve it by its own
+            // type); the interface maps to it.
+            unityContainer.RegisterType<TView>((ITypeLifetimeManager)lifetimeManager, injectionMember);
+            return unityContainer.RegisterType<TInterface, TView>();
         }
 
         public static IUnityContainer RegisterView<TInterface, TView, TViewModel>(this IUnityContainer unityContainer, LifetimeManager lifetimeManager) where TView : class, TInterface
@@ -80,7 +83,8 @@ namespace TalraLio.Client.Common.Infrastructure.Unity
             // container. The view model's own registration decides whether views share an
             // instance.
             InjectionProperty injectionMember = new InjectionProperty("DataContext", new ResolvedParameter(typeof(TViewModel)));
-            return unityContainer.RegisterType<TInterface, TView>((ITypeLifetimeManager)lifetimeManager, injectionMember);
+            unityContainer.RegisterType<TView>((ITypeLifetimeManager)lifetimeManager, injectionMember);
+            return unityContainer.RegisterType<TInterface, TView>();
         }
 
         public static IUnityContainer RegisterView<TInterface, TView, TViewModel>(this IUnityContainer unityContainer, IInjectionMemberFactory injectionMemberFactory) where TView : class, TInterface

@@ -45,9 +45,10 @@ namespace TalraLio.Client.Common.Module.Lifecycle
             _container.RegisterTypeIfMissing(typeof(IApplicationWrapper), typeof(ApplicationWrapper), false);
             _container.RegisterTypeIfMissing(typeof(IThreadOptionProvider), typeof(ThreadOptionProvider), false);
             _container.RegisterTypeIfMissing(typeof(IBackgroundLoader), typeof(BackgroundLoader), false);
-            // Maps the list to an array type so Unity injects every registered IPreloader; with
+            // Maps the list to a List built from the enumerable, so Unity injects every registered
+            // IPreloader (Unity 5 would build a mapped array through its int constructor); with
             // none registered the list is empty.
-            _container.RegisterTypeIfMissing(typeof(IList<IPreloader>), typeof(IPreloader[]), false);
+            _container.RegisterTypeIfMissing(typeof(IList<IPreloader>), typeof(List<IPreloader>), false);
             _container.RegisterTypeIfMissing(typeof(IConfigEditor), typeof(ConfigEditor), true);
 
             // Registered as singletons so the instances resolved below, which hold the event
