@@ -134,6 +134,9 @@ namespace TalraLio.Client.Module.Devices
             // A second registry accessor under a different namespace from the one registered
             // earlier; both interfaces are needed.
             _container.RegisterType<TalraLio.Common.Devices.Accessors.IRegistryAccessor, TalraLio.Common.Devices.Accessors.RegistryAccessor>(new TransientLifetimeManager());
+            _container.RegisterType<TalraLio.Common.Devices.Accessors.IDirectoryWrapper, TalraLio.Common.Devices.Accessors.DirectoryWrapper>(new TransientLifetimeManager());
+            _container.RegisterType<TalraLio.Common.Devices.Configuration.IConfigurationXmlProcessor, TalraLio.Common.Devices.Configuration.ConfigurationXmlProcessor>(new TransientLifetimeManager());
+            _container.RegisterType<TalraLio.Devices.Configuration.Factories.IConfigurationHelperFactory, TalraLio.Devices.Configuration.Factories.ConfigurationHelperFactory>(new TransientLifetimeManager());
             _container.RegisterType<IUserSearchFactory, UserSearchFactory>(new ContainerControlledLifetimeManager());
 
             _container.RegisterType<IPromptViewModel, PromptViewModel>(new TransientLifetimeManager());

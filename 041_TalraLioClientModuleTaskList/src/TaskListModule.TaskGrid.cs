@@ -38,9 +38,10 @@ namespace TalraLio.Client.Module.TaskList
             // The voice split helper is the recorder's too; it is only added here when no module registered it.
             _container.RegisterTypeIfMissing<ISplitVoiceTaskHelper, SplitVoiceTaskHelper>(true);
 
-            // The split now and cancel split helpers are the task verification factory's (one of each per factory).
+            // The split now, cancel split and preview helpers are the task verification factory's (one of each per factory).
             _container.RegisterType<ISplitNowTaskHelper>(new InjectionFactory(c => c.Resolve<ITaskVerificationFactory>().VerificationHelper<ISplitNowTaskHelper>()))
-                .RegisterType<ICancelSplitTaskHelper>(new InjectionFactory(c => c.Resolve<ITaskVerificationFactory>().VerificationHelper<ICancelSplitTaskHelper>()));
+                .RegisterType<ICancelSplitTaskHelper>(new InjectionFactory(c => c.Resolve<ITaskVerificationFactory>().VerificationHelper<ICancelSplitTaskHelper>()))
+                .RegisterType<ITaskPreviewHelper>(new InjectionFactory(c => c.Resolve<ITaskVerificationFactory>().VerificationHelper<ITaskPreviewHelper>()));
 
             _container.RegisterDeferred<ITaskGridViewModel>(new TransientLifetimeManager());
             _container.RegisterDeferred<ISplitTaskCommandDelegates>(new TransientLifetimeManager());

@@ -67,6 +67,7 @@ namespace TalraLio.Client.Shell.Initialisation
 			unityContainer.RegisterType<IProcessPrioritySetter, ProcessPrioritySetter>(new TransientLifetimeManager());
 			unityContainer.RegisterType<IPriorityViewModelRepository, PriorityViewModelRepository>(new TransientLifetimeManager());
 			unityContainer.RegisterType<IInjectionMemberFactory, InjectionMemberFactory>(new TransientLifetimeManager());
+			unityContainer.RegisterType<Talralio.Client.Common.Infrastructure.Interfaces.IFileExtensionHelper, FileExtensionHelper>(new TransientLifetimeManager());
 			unityContainer.RegisterType<IThreadOptionProvider, ThreadOptionProvider>(new TransientLifetimeManager());
 			unityContainer.RegisterType<Client.Common.Infrastructure.Interfaces.ILoggingStopwatch,
 				Client.Common.Infrastructure.Helpers.LoggingStopwatch>(new TransientLifetimeManager());
@@ -127,6 +128,8 @@ namespace TalraLio.Client.Shell.Initialisation
 			// Uses the default lifetime of RegisterInstance, which is container-controlled in
 			// Unity.
 			unityContainer.RegisterInstance(_apiContainer.Resolve<Core.Credentials.ICredentialsProvider>());
+			unityContainer.RegisterInstance(_apiContainer.Resolve<TalraLio.Client.API.Comms.IClientCredentialsProvider>());
+			unityContainer.RegisterInstance(_apiContainer.Resolve<ISecurityTokenManager>());
 			unityContainer.RegisterType<IInteractionRequestService, InteractionRequestService>(new ContainerControlledLifetimeManager());
 			unityContainer.RegisterType<TalraLio.Client.Shell.ViewModel.IApplication, ViewModel.ApplicationWrapper>(new ContainerControlledLifetimeManager());
 			unityContainer.RegisterType<IRecorderRegionManager, RecorderRegionManager>(new ContainerControlledLifetimeManager());
