@@ -111,6 +111,7 @@ namespace System.Windows.Interactivity
         protected new T AssociatedObject => (T)AssociatedDependencyObject;
     }
 
+    [System.Windows.Markup.ContentProperty("Actions")]
     public abstract class TriggerBase : AttachedObjectBase
     {
         private static readonly DependencyPropertyKey ActionsPropertyKey = DependencyProperty.RegisterReadOnly(

@@ -67,15 +67,18 @@ namespace Microsoft.Practices.Prism.Interactivity
             if (!(parameter is InteractionRequestedEventArgs args)) return;
             var notification = args.Context;
             var content = WindowContent;
-            var window = new Window
+            // A window cannot sit inside another: a Window given as content (TalraLio's interaction views
+            // are windows) is shown itself, a new one of its type for each request.
+            var window = content is Window ? (Window)Activator.CreateInstance(content.GetType()) : new Window
             {
-                Title = notification?.Title ?? string.Empty,
                 Content = content ?? new ContentControl { Content = notification?.Content, Margin = new Thickness(8) },
-                SizeToContent = SizeToContent.WidthAndHeight,
-                DataContext = notification,
-                Owner = Window.GetWindow(AssociatedObject),
-                WindowStartupLocation = CenterOverAssociatedObject ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen
+                SizeToContent = SizeToContent.WidthAndHeight
             };
+            if (content is Window) content = window;
+            window.Title = notification?.Title ?? string.Empty;
+            window.DataContext = notification;
+            window.Owner = Window.GetWindow(AssociatedObject);
+            window.WindowStartupLocation = CenterOverAssociatedObject ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen;
             if (window.Owner == null) window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             foreach (var aware in new[] { content as IInteractionRequestAware, content?.DataContext as IInteractionRequestAware })
             {
@@ -85,7 +88,7 @@ namespace Microsoft.Practices.Prism.Interactivity
             }
             window.Closed += (s, e) =>
             {
-                window.Content = null;
+                if (content != window) window.Content = null;
                 args.Callback?.Invoke();
             };
             if (IsModal) window.ShowDialog();
