@@ -18,6 +18,14 @@ namespace TalraLio.Client.API.Comms.Session.States
             _context.LogonOffline();
         }
 
+        /// <summary>
+        /// A logon after a failed one connects as from Inactive; a failure comes back to the caller.
+        /// </summary>
+        public override void Logon()
+        {
+            ConnectOrGoOffline();
+        }
+
         public override void Reconnect()
         {
             try
