@@ -140,13 +140,16 @@ namespace TalraLio.Client.Module.Recorder
                 .RegisterView<object, RecorderSettingsNavigationView, IRecorderSettingsNavigationViewModel>(new TransientLifetimeManager(), _injectionMemberFactory);
 
             // Navigation resolves the object registered under the view's name (the full type name, or
-            // the name the recorder context manager navigates to).
+            // the name the recorder context manager navigates to); the dialog service navigates its
+            // window to the audio preferences and import user search views the same way.
             _container
                 .RegisterType<object, RecorderSettingsAudioControlView>(typeof(RecorderSettingsAudioControlView).FullName)
                 .RegisterType<object, RecorderTaskView>(typeof(RecorderTaskView).FullName)
                 .RegisterType<object, MiniPlayerTaskSummaryView>(typeof(MiniPlayerTaskSummaryView).FullName)
                 .RegisterType<object, SplitView>(typeof(SplitView).FullName)
-                .RegisterType<object, SplitView>(SplitViewNames.SplitView);
+                .RegisterType<object, SplitView>(SplitViewNames.SplitView)
+                .RegisterType<object, AudioPreferencesView>(typeof(AudioPreferencesView).FullName)
+                .RegisterType<object, ImportUserSearchView>(typeof(ImportUserSearchView).FullName);
         }
     }
 }
