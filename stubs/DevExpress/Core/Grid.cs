@@ -5,12 +5,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Markup;
+using System.Windows.Threading;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors.Settings;
 
@@ -284,6 +286,8 @@ namespace DevExpress.Xpf.Grid
     {
         public static readonly RoutedEvent AsyncOperationCompletedEvent = EventManager.RegisterRoutedEvent("AsyncOperationCompleted", RoutingStrategy.Direct, typeof(RoutedEventHandler), typeof(GridControl));
         public static readonly RoutedEvent SelectionChangedEvent = EventManager.RegisterRoutedEvent("SelectionChanged", RoutingStrategy.Direct, typeof(GridSelectionChangedEventHandler), typeof(GridControl));
+        public static readonly DependencyProperty ColumnsSourceProperty = DependencyProperty.Register("ColumnsSource", typeof(IEnumerable), typeof(GridControl),
+            new PropertyMetadata(null, (d, e) => ((GridControl)d).OnColumnsSourceChanged((IEnumerable)e.OldValue, (IEnumerable)e.NewValue)));
 
         private readonly DataGrid _grid = new DataGrid { AutoGenerateColumns = false, IsReadOnly = false, SelectionMode = DataGridSelectionMode.Extended };
 
@@ -306,6 +310,11 @@ namespace DevExpress.Xpf.Grid
         public GridColumnCollection Columns { get; } = new GridColumnCollection();
         public GridDataController DataController { get; }
 
+        /// <summary>Items that each become a column through ColumnGeneratorTemplate.</summary>
+        public IEnumerable ColumnsSource { get => (IEnumerable)GetValue(ColumnsSourceProperty); set => SetValue(ColumnsSourceProperty, value); }
+        /// <summary>A template whose root is a GridColumn; the column gets its item of ColumnsSource as DataContext.</summary>
+        public DataTemplate ColumnGeneratorTemplate { get; set; }
+
         public event RoutedEventHandler AsyncOperationCompleted { add => AddHandler(AsyncOperationCompletedEvent, value); remove => RemoveHandler(AsyncOperationCompletedEvent, value); }
         public event GridSelectionChangedEventHandler SelectionChanged { add => AddHandler(SelectionChangedEvent, value); remove => RemoveHandler(SelectionChangedEvent, value); }
         public event RowAllowEventHandler GroupRowExpanding;
@@ -320,8 +329,37 @@ namespace DevExpress.Xpf.Grid
         {
             _grid.Columns.Clear();
             foreach (var c in Columns)
-                _grid.Columns.Add(c.CellTemplate != null ? new CellTemplateColumn(this, c) { Header = c.Header ?? c.FieldName }
-                    : (DataGridColumn)new DataGridTextColumn { Header = c.Header ?? c.FieldName, Binding = c.Binding ?? (c.FieldName == null ? null : new Binding(c.FieldName)) });
+            {
+                var column = c.CellTemplate != null ? new CellTemplateColumn(this, c) { Header = c.Header ?? c.FieldName }
+                    : (DataGridColumn)new DataGridTextColumn { Header = c.Header ?? c.FieldName, Binding = c.Binding ?? (c.FieldName == null ? null : new Binding(c.FieldName)) };
+                column.Visibility = c.Visible ? Visibility.Visible : Visibility.Collapsed;
+                if (c.Width > 0) column.Width = c.Width;
+                _grid.Columns.Add(column);
+            }
+        }
+
+        private void OnColumnsSourceChanged(IEnumerable oldSource, IEnumerable newSource)
+        {
+            if (oldSource is INotifyCollectionChanged o) o.CollectionChanged -= OnColumnsSourceCollectionChanged;
+            if (newSource is INotifyCollectionChanged n) n.CollectionChanged += OnColumnsSourceCollectionChanged;
+            GenerateColumns();
+        }
+
+        // The source may change on another thread: the columns are made again on the grid's.
+        private void OnColumnsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => Dispatcher.Invoke(GenerateColumns);
+
+        private void GenerateColumns()
+        {
+            Columns.Clear();
+            if (ColumnsSource == null || ColumnGeneratorTemplate == null) return;
+            foreach (var item in ColumnsSource)
+            {
+                var column = (GridColumn)ColumnGeneratorTemplate.LoadContent();
+                column.DataContext = item;
+                Columns.Add(column);
+            }
+            // The new columns' bindings take their values at DataBind priority: the grid's columns are built again after that.
+            Dispatcher.BeginInvoke(new Action(BuildColumns), DispatcherPriority.Loaded);
         }
 
         /// <summary>A column shown through its CellTemplate; the template's DataContext is the cell's data (RowData.Row is the row).</summary>
