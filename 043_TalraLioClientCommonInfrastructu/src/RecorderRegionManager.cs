@@ -55,10 +55,13 @@ namespace TalraLio.Client.Common.Infrastructure
                 return;
             }
 
-            // A context that never had views registered throws here, because the indexer finds no
-            // key.
-            var viewsToLoad = _contextRegionViews[context];
-            
+            // A context that never had views registered (nothing in the recorder registers any for
+            // Proofreading) has none to load.
+            if (!_contextRegionViews.TryGetValue(context, out var viewsToLoad))
+            {
+                return;
+            }
+
             foreach (var regionViewToLoad in viewsToLoad)
             {
                 if (!_loadedViews.ContainsKey(regionViewToLoad.RegionName))
