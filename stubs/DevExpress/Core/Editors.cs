@@ -278,6 +278,11 @@ namespace DevExpress.Xpf.Editors.Popups.Calendar
 namespace DevExpress.Xpf.Editors.Settings
 {
     /// <summary>Editor settings a grid column uses to build its cell editors.</summary>
-    public class BaseEditSettings : DependencyObject { }
+    public class BaseEditSettings : DependencyObject
+    {
+        /// <summary>The format the cells show their values in (a grid's text cells: their binding's StringFormat).</summary>
+        public string DisplayFormat { get; set; }
+    }
     public class TextEditSettings : BaseEditSettings { }
+    public class DateEditSettings : TextEditSettings { }
 }

@@ -23,7 +23,7 @@ namespace DevExpress.Xpf.Grid
     public abstract class BaseColumn : FrameworkContentElement
     {
         public static readonly DependencyProperty ActualWidthProperty = DependencyProperty.Register("ActualWidth", typeof(double), typeof(BaseColumn), new PropertyMetadata(double.NaN));
-        public static readonly DependencyProperty WidthProperty = DependencyProperty.Register("Width", typeof(double), typeof(BaseColumn), new PropertyMetadata(double.NaN, (d, e) => d.SetValue(ActualWidthProperty, e.NewValue)));
+        public static readonly DependencyProperty WidthProperty = DependencyProperty.Register("Width", typeof(double), typeof(BaseColumn), new PropertyMetadata(double.NaN, (d, e) => d.SetCurrentValue(ActualWidthProperty, e.NewValue)));
         public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register("Header", typeof(object), typeof(BaseColumn), new PropertyMetadata(null));
         public static readonly DependencyProperty VisibleProperty = DependencyProperty.Register("Visible", typeof(bool), typeof(BaseColumn), new PropertyMetadata(true));
 
@@ -31,6 +31,8 @@ namespace DevExpress.Xpf.Grid
         public double Width { get => (double)GetValue(WidthProperty); set => SetValue(WidthProperty, value); }
         public object Header { get => GetValue(HeaderProperty); set => SetValue(HeaderProperty, value); }
         public bool Visible { get => (bool)GetValue(VisibleProperty); set => SetValue(VisibleProperty, value); }
+        /// <summary>Shows the header; its DataContext is the Header.</summary>
+        public DataTemplate HeaderTemplate { get; set; }
     }
 
     public class ColumnBase : BaseColumn
@@ -314,6 +316,8 @@ namespace DevExpress.Xpf.Grid
         public IEnumerable ColumnsSource { get => (IEnumerable)GetValue(ColumnsSourceProperty); set => SetValue(ColumnsSourceProperty, value); }
         /// <summary>A template whose root is a GridColumn; the column gets its item of ColumnsSource as DataContext.</summary>
         public DataTemplate ColumnGeneratorTemplate { get; set; }
+        /// <summary>Picks each item's column template; ColumnGeneratorTemplate when it picks none.</summary>
+        public DataTemplateSelector ColumnGeneratorTemplateSelector { get; set; }
 
         public event RoutedEventHandler AsyncOperationCompleted { add => AddHandler(AsyncOperationCompletedEvent, value); remove => RemoveHandler(AsyncOperationCompletedEvent, value); }
         public event GridSelectionChangedEventHandler SelectionChanged { add => AddHandler(SelectionChangedEvent, value); remove => RemoveHandler(SelectionChangedEvent, value); }
@@ -330,10 +334,13 @@ namespace DevExpress.Xpf.Grid
             _grid.Columns.Clear();
             foreach (var c in Columns)
             {
-                var column = c.CellTemplate != null ? new CellTemplateColumn(this, c) { Header = c.Header ?? c.FieldName }
-                    : (DataGridColumn)new DataGridTextColumn { Header = c.Header ?? c.FieldName, Binding = c.Binding ?? (c.FieldName == null ? null : new Binding(c.FieldName)) };
+                var column = c.CellTemplate != null || c.CellTemplateSelector != null ? new CellTemplateColumn(this, c) { Header = c.Header ?? c.FieldName }
+                    : (DataGridColumn)new DataGridTextColumn { Header = c.Header ?? c.FieldName, Binding = c.Binding ?? (c.FieldName == null ? null : new Binding(c.FieldName) { StringFormat = c.EditSettings?.DisplayFormat }) };
+                column.HeaderTemplate = c.HeaderTemplate;
                 column.Visibility = c.Visible ? Visibility.Visible : Visibility.Collapsed;
                 if (c.Width > 0) column.Width = c.Width;
+                // The column's ActualWidth follows the shown column's, as a user resizes it.
+                BindingOperations.SetBinding(c, BaseColumn.ActualWidthProperty, new Binding(nameof(DataGridColumn.ActualWidth)) { Source = column });
                 _grid.Columns.Add(column);
             }
         }
@@ -351,10 +358,12 @@ namespace DevExpress.Xpf.Grid
         private void GenerateColumns()
         {
             Columns.Clear();
-            if (ColumnsSource == null || ColumnGeneratorTemplate == null) return;
+            if (ColumnsSource == null) return;
             foreach (var item in ColumnsSource)
             {
-                var column = (GridColumn)ColumnGeneratorTemplate.LoadContent();
+                var template = ColumnGeneratorTemplateSelector?.SelectTemplate(item, this) ?? ColumnGeneratorTemplate;
+                if (template == null) continue;
+                var column = (GridColumn)template.LoadContent();
                 column.DataContext = item;
                 Columns.Add(column);
             }
@@ -362,7 +371,8 @@ namespace DevExpress.Xpf.Grid
             Dispatcher.BeginInvoke(new Action(BuildColumns), DispatcherPriority.Loaded);
         }
 
-        /// <summary>A column shown through its CellTemplate; the template's DataContext is the cell's data (RowData.Row is the row).</summary>
+        /// <summary>A column shown through its CellTemplate, else the template its CellTemplateSelector picks for the cell, else
+        /// the cell's text; the template's DataContext is the cell's data (RowData.Row is the row, Value the column's value in it).</summary>
         private sealed class CellTemplateColumn : DataGridColumn
         {
             private readonly GridControl _owner;
@@ -370,11 +380,15 @@ namespace DevExpress.Xpf.Grid
 
             public CellTemplateColumn(GridControl owner, ColumnBase column) { _owner = owner; _column = column; }
 
-            protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem) => new ContentPresenter
+            protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
             {
-                Content = new EditGridCellData(new RowData(dataItem, _owner.GetRowHandleByListIndex(dataItem)), _column),
-                ContentTemplate = _column.CellTemplate
-            };
+                var data = new EditGridCellData(new RowData(dataItem, _owner.GetRowHandleByListIndex(dataItem)), _column);
+                var template = _column.CellTemplate ?? _column.CellTemplateSelector.SelectTemplate(data, cell);
+                if (template != null) return new ContentPresenter { Content = data, ContentTemplate = template };
+                var text = new TextBlock();
+                text.SetBinding(TextBlock.TextProperty, _column.Binding ?? new Binding(_column.FieldName));
+                return text;
+            }
 
             protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem) => GenerateElement(cell, dataItem);
         }
