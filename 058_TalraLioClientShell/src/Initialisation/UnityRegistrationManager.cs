@@ -114,6 +114,9 @@ namespace TalraLio.Client.Shell.Initialisation
 			// from a string name.
 			unityContainer.RegisterType<object, ProgressView>(typeof(ProgressView).FullName);
 			unityContainer.RegisterType<IProgressViewModel, ProgressViewModel>(new TransientLifetimeManager());
+			// The date picker's view and view model (032), which the recorder's top bar, the devices' prompt and
+			// the form fields take.
+			unityContainer.Resolve<Client.Common.UI.DatePicker.DatePicker>().Initialise();
 			// The session comes from the API container, so this resolve must succeed before any of
 			// the registrations below.
 			context.ConfigEditor = _configEditor;
