@@ -195,7 +195,8 @@ namespace TalraLio.Module.Tasks
             // ITaskWindowViewModel.
             _container.RegisterView<ITaskWindowView, TaskWindowView, TaskWindowViewModel>(new TransientLifetimeManager());
             _container.RegisterType<ITaskVerificationFactory, TaskVerificationFactory>(new TransientLifetimeManager());
-            _container.RegisterType<ITaskValidator, TaskValidator>(new TransientLifetimeManager());
+            // Named, as the helpers take the validators as an array, which Unity fills from named registrations only.
+            _container.RegisterType<ITaskValidator, TaskValidator>(nameof(TaskValidator), new TransientLifetimeManager());
             _container.RegisterType<IEmailFileHelper, EmailFileHelper>(new TransientLifetimeManager());
             _container.RegisterType<ISystemProcessHelper, SystemProcessHelper>(new TransientLifetimeManager());
             _container.RegisterType<ITranscriptionDocumentConverter, TranscriptionDocumentConverter>(new ContainerControlledLifetimeManager());
