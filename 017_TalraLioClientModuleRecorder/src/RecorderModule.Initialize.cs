@@ -95,6 +95,7 @@ namespace TalraLio.Client.Module.Recorder
                 .RegisterType<ITaskRecordingProvider, TaskRecordingProvider>(new ContainerControlledLifetimeManager())
                 .RegisterType<IDictationRecoveryHelper, DictationRecoveryHelper>(new ContainerControlledLifetimeManager())
                 .RegisterType<IWaveStreamProvider, WaveStreamProvider>(new TransientLifetimeManager())
+                .RegisterType<IWaveFormatFactory, TalraLio.Audio.Container.Selmeria.Managers.WaveFormatFactory>(new TransientLifetimeManager())
                 .RegisterType<IConversionManagerProvider, ConversionManagerProvider>(new ContainerControlledLifetimeManager())
                 .RegisterType<IAudioConversionWorker, AudioConversionWorker>(new ContainerControlledLifetimeManager())
                 .RegisterType<IAudioExporterFactory, AudioExporterFactory>(new ContainerControlledLifetimeManager())
