@@ -1,5 +1,6 @@
 using TalraLio.Client.Common.Infrastructure.Interfaces;
 using TalraLio.Client.Forms.Interfaces;
+using TalraLio.Client.Module.Devices.Events;
 using TalraLio.Client.Module.Devices.ViewModel;
 using Microsoft.Practices.Prism.Regions;
 using System;
@@ -43,6 +44,17 @@ namespace TalraLio.Client.Module.Devices.View
 
         public void OnNavigatedFrom(NavigationContext navigationContext)
         {
+        }
+
+        /// <summary>
+        /// A row's priority choice runs the view model's OpenCalendarCommand, as the grid's cell change did;
+        /// the first selection made when the row loads (nothing removed) is not a change.
+        /// </summary>
+        private void PriorityComboBoxSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var portableTask = ((FrameworkElement)sender).DataContext as IPortableTaskViewModel;
+            ((IPromptViewModel)DataContext).OpenCalendarCommand.Execute(
+                new ValueUpdatedEventArgs(nameof(IPortableTaskViewModel.SelectedPriority), portableTask, e.RemovedItems.Count > 0));
         }
 
         /// <summary>
