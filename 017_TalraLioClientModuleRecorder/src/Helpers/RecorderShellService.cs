@@ -82,6 +82,8 @@ namespace TalraLio.Client.Module.Recorder.Helpers
 
 			_shell.Show();
 			_shell.Activate();
+			// Device detection, the recorder launcher, the top bar and split panel listen for this.
+			_eventAggregator.GetEvent<RecorderOpenedEvent>().Publish(new RecorderOpenedEventArgs(true));
 			if (_userSettingsService.GetLocalSetting<bool>(UserSettingKeys.OpenRecorderOnTop))
 			{
 				// Setting Topmost on then off brings the window to the front without leaving it
