@@ -109,7 +109,9 @@ namespace Talralio.Client.Module.Healthcare.View
             // The host object must be registered before navigation so the page's scripts can find
             // it under this name as they start.
             Webview2Browser.AddHostObjectToScript("scriptedMethodBound", jsObject);
-            Webview2Browser.ChangeUrl(ViewModel.LocalizedHealthcareUiUrl);
+            // The browser is still creating its environment here: it attaches the host object and
+            // opens Source once that is done (navigating now would start WebView2 without them).
+            Webview2Browser.Source = ViewModel.LocalizedHealthcareUiUrl;
             Webview2Browser.Focus();
         }
 
