@@ -172,8 +172,9 @@ namespace TalraLio.Now.Module.Pebble.ViewModel
             }
         }
 
+        // The pebble (Initialise) and the docking module (its regions, from the current screens) answer this event.
         public ICommand MenuReturnToCentreCommand =>
-            _menuReturnToCentre ?? (_menuReturnToCentre = new DelegateCommand<ReturnToCenterEventArgs>(ResetWindowPositionToCenter));
+            _menuReturnToCentre ?? (_menuReturnToCentre = new DelegateCommand<ReturnToCenterEventArgs>(args => _eventAggregator.GetEvent<ReturnToCenterEvent>().Publish(args ?? new ReturnToCenterEventArgs())));
         public ICommand MenuLogoutCommand => _menuLogoutCommand ?? (_menuLogoutCommand = new DelegateCommand(ExecuteLogoutCommand));
         public ICommand MenuShutdownCommand => _menuShutdownCommand ?? (_menuShutdownCommand = new DelegateCommand(ExecuteShutdownCommand));
 
