@@ -58,6 +58,15 @@ namespace TalraLio.Client.Module.Devices.View
         }
 
         /// <summary>
+        /// The date picker's OK and Clear close it; CalendarClosedCommand then detaches the row it was open
+        /// for, so the next row's date does not reach it too.
+        /// </summary>
+        private void DatePickerButtonClick(object sender, RoutedEventArgs e)
+        {
+            ((IPromptViewModel)DataContext).CalendarClosedCommand.Execute(null);
+        }
+
+        /// <summary>
         /// Hooks Closed rather than Closing, so closing is never cancelled here, unlike the device
         /// selection view.
         /// </summary>
