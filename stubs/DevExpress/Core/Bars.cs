@@ -234,6 +234,8 @@ namespace DevExpress.Xpf.Ribbon
             other.RightItems.Clear();
             foreach (var i in left) LeftItems.Add(i);
             foreach (var i in right) RightItems.Add(i);
+            // As DevExpress's merged links, the items keep the DataContext of the bar they came from.
+            foreach (var i in left.Concat(right)) i.SetBinding(DataContextProperty, new System.Windows.Data.Binding(nameof(DataContext)) { Source = other });
             _merged[other] = (left, right);
         }
 
@@ -242,6 +244,7 @@ namespace DevExpress.Xpf.Ribbon
             if (!_merged.TryGetValue(other, out var moved)) return;
             foreach (var i in moved.left) { LeftItems.Remove(i); other.LeftItems.Add(i); }
             foreach (var i in moved.right) { RightItems.Remove(i); other.RightItems.Add(i); }
+            foreach (var i in moved.left.Concat(moved.right)) i.ClearValue(DataContextProperty);
             _merged.Remove(other);
         }
     }
