@@ -79,6 +79,26 @@ namespace TalraLio.Healthcare.Tests
             Assert.Equal(".bin", formatter.DetectAudioExtension(Encoding.ASCII.GetBytes("RIFF")));
         }
 
+        // Job 11: the page hears of a sent task (its save carries TaskParameters), not of saves
+        // that publish empty args (discards, splits, drafts).
+        [Fact]
+        public void TaskSaved_ReachesThePageOnlyWithTaskParameters()
+        {
+            var aggregator = new EventAggregator();
+            var viewModel = new TalraLio.Client.Module.Healthcare.ViewModel.HealthcareWindowViewModel(
+                new Mock<ISession>().Object, aggregator, new Mock<TalraLio.Client.Common.Configuration.IEnvironmentSettings>().Object,
+                new Mock<IHealthcareAmbientHandler>().Object, new Mock<IHealthcareFhirPropertiesBuilder>().Object,
+                new Mock<TalraLio.Client.Forms.DataProviders.Interfaces.IInitialFormObjectDataProvider>().Object,
+                new Mock<TalraLio.Client.API.Comms.IClientCredentialsProvider>().Object, null);
+            var sent = 0;
+            viewModel.TaskSent += (s, e) => sent++;
+
+            aggregator.GetEvent<TaskSavedEvent>().Publish(new TaskSavedEventArgs());
+            aggregator.GetEvent<TaskSavedEvent>().Publish(new TaskSavedEventArgs { TaskParameters = new TalraLio.Client.API.Model.TaskParameters() });
+
+            Assert.Equal(1, sent);
+        }
+
         [Fact]
         public void MalformedNotes_FallBackToTheRawText()
         {

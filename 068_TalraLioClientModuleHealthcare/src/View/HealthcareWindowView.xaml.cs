@@ -155,7 +155,7 @@ namespace Talralio.Client.Module.Healthcare.View
                 id = e.TaskParameters.TaskId.ToString(),
                 createOnBehalfOfName = e.TaskParameters.CreateOnBehalfOfName,
                 creatorEntityID = e.TaskParameters.CreateOnBehalfOf.ToString(),
-                appointmentId = e.TaskParameters.CustomAttributes["field_encounterid"] ?? ""
+                appointmentId = e.TaskParameters.CustomAttributes.TryGetValue("field_encounterid", out var encounterId) ? encounterId : ""
             });
 
         private async void ViewModel_JSInjected(object sender, JsInvokeEventArgs e)

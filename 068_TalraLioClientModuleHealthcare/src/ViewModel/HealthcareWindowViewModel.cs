@@ -61,7 +61,8 @@ namespace TalraLio.Client.Module.Healthcare.ViewModel
 
             _ambientHandler.SetupAmbient();
 
-            _eventAggregator.GetEvent<TaskSavedEvent>().Subscribe(args => TaskSent?.Invoke(this, args));
+            // Only a sent task's save carries TaskParameters (066 PutTaskHandler); other saves publish empty args.
+            _eventAggregator.GetEvent<TaskSavedEvent>().Subscribe(args => TaskSent?.Invoke(this, args), ThreadOption.PublisherThread, false, args => args.TaskParameters != null);
             _eventAggregator.GetEvent<HealthcareInvokeScriptEvent>().Subscribe(args => InjectScript(args.ScriptName));
             _eventAggregator.GetEvent<HealthcareAmbientSettingsEvent>().Subscribe(args => InjectScript(args.ScriptName, args.IsEnabled));
             _eventAggregator.GetEvent<HealthcareAmbientAudioDeviceChangedEvent>().Subscribe(args => InjectScript(args.ScriptName, args.SelectedAudioDeviceName));
