@@ -138,7 +138,8 @@ namespace TalraLio.Module.Tasks
                 }
             }
 
-            _eventAggregator.GetEvent<TaskOpenedEvent>().Publish(new TaskOpenedEventArgs() { TaskType = args.TaskType });
+            // Opened tells device detection (021) that a task window, the recorder, is now open.
+            _eventAggregator.GetEvent<TaskOpenedEvent>().Publish(new TaskOpenedEventArgs() { Opened = true, TaskType = args.TaskType });
         }
 
         /// <summary>
@@ -231,7 +232,7 @@ namespace TalraLio.Module.Tasks
                 string mode = task.TaskType == (int)TaskType.NowTask ? "Now" : "Voice";
                 _pageViewOperation = _telemetryHelper.TrackTaskPageViewOperation(task, "Open", mode);
 
-                _eventAggregator.GetEvent<TaskOpenedEvent>().Publish(new TaskOpenedEventArgs() { TaskType = (TaskType)args.Task.TaskType });
+                _eventAggregator.GetEvent<TaskOpenedEvent>().Publish(new TaskOpenedEventArgs() { Opened = true, TaskType = (TaskType)args.Task.TaskType });
             }
             catch (Exception ex)
             {
