@@ -114,9 +114,9 @@ namespace TalraLio.Client.Module.Login
                 _container.RegisterType<ITokenProtector, TokenProtector>(new ContainerControlledLifetimeManager());
                 _container.RegisterType<ITokenRefreshHandler, TokenRefreshHandler>(new ContainerControlledLifetimeManager());
                 _container.RegisterType<TalraLio.Client.Oidc.Serialization.IJsonSerializer, TalraLio.Client.Oidc.Serialization.JsonSerializer>(new ContainerControlledLifetimeManager());
-                // Resolved by its concrete type and registered as an instance, so every
-                // IResponseProcessor resolution returns this one object.
-                _container.RegisterInstance<IResponseProcessor>(_container.Resolve<LoginWorker>());
+                // The ILoginWorker singleton registered as an instance, so every IResponseProcessor
+                // resolution (the login interceptor) returns the worker whose LoginEvent the states hear.
+                _container.RegisterInstance<IResponseProcessor>((LoginWorker)_container.Resolve<ILoginWorker>());
                 _container.RegisterType<ISystemBrowserFactory, SystemBrowserFactory>(new ContainerControlledLifetimeManager());
                 _container.RegisterType<IEnvironmentSettings, EnvironmentSettings>(new ContainerControlledLifetimeManager());
                 // Delivered on a background thread, unlike the other login events, which run on

@@ -243,6 +243,35 @@ namespace TalraLio.Login.Tests
             }
         }
 
+        /// <summary>The embedded browser's sign-in: the page sends it to the worker's redirect, which the login window's interceptor catches and hands to the worker the login states listen to.</summary>
+        [Fact]
+        public async Task Job2_the_embedded_browsers_redirect_is_caught_by_the_login_interceptor_and_signs_in()
+        {
+            var login = MakeLogin();
+            var authority = (OidcIdentityProvider)login.Manager.Initialise();
+            authority.AllowEmbeddedBrowser = true;
+            authority.Settings = await login.Worker.GetOpenIdSettings(authority.Url);
+            login.Worker.Initialise(authority);
+            var redirect = await SignIn(await login.Worker.PrepareLoginAsync(), "author", "author-pass");
+
+            var interceptor = new LoginInterceptor(login.Worker);
+            Assert.NotNull(interceptor.Match(redirect.Headers.Location, TalraLio.Shared.WebBrowserControl.HttpMethod.Get));
+            var done = new TaskCompletionSource<LogonResult>();
+            login.Worker.LoginEvent += (s, r) => done.TrySetResult(r);
+            await interceptor.Handle(new BrowserRequest { Uri = redirect.Headers.Location }, null);
+            var result = await done.Task.TimeoutAfter(TimeSpan.FromSeconds(30));
+            Assert.False(result.IsError, result.ErrorMessage);
+            Assert.False(string.IsNullOrEmpty(result.Credentials.AccessToken));
+        }
+
+        private sealed class BrowserRequest : TalraLio.Shared.WebBrowserControl.IWebResourceRequest
+        {
+            public Uri Uri { get; set; }
+            public TalraLio.Shared.WebBrowserControl.HttpMethod Method => TalraLio.Shared.WebBrowserControl.HttpMethod.Get;
+            public string Body => null;
+            public Dictionary<string, string> Headers { get; } = new Dictionary<string, string>();
+        }
+
         /// <summary>The fixture's session, logged on once with the login's token credentials; the states it went through.</summary>
         private Task<(TalraLio.Core.Authentication.AuthenticationResult Result, ITokenCredentials Credentials)> LoggedOn() => _f.LoggedOn ??= LogOn();
 

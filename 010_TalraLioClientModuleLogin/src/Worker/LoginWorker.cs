@@ -201,8 +201,8 @@ namespace TalraLio.Client.Module.Login.Worker
             {
                 UriBuilder builder = new UriBuilder()
                 {
-                    Scheme = "bhapp",
-                    Host = "native.client.example",
+                    Scheme = Native.SchemeName,
+                    Host = Native.RedirectHostName,
                     Path = _application.Application.ToString().ToLower()
                 };
                 RedirectUri = builder.ToString();
