@@ -161,6 +161,10 @@ namespace TalraLio.Client.Module.TaskList.View
     {
       // A double click with any button but the left one blocks the next group expand or collapse.
       _allowExpand = args.ChangedButton == MouseButton.Left;
+      // A left double-click on a row opens its task (the grid's RowDoubleClick to OpenTaskCommand, as EventArgsToXpfGridRowConverter reads it).
+      var hitInfo = TableView.CalcHitInfo(args.GetPosition(TaskGrid));
+      var row = _allowExpand && hitInfo.HitTest == TableViewHitTest.Row ? TaskGrid.GetRow(hitInfo.RowHandle) : null;
+      if (row != null && _viewModel.OpenTaskCommand.CanExecute(row)) _viewModel.OpenTaskCommand.Execute(row);
     }
     private void TaskGrid_OnToggleColapse(object sender, RowAllowEventArgs e)
     {

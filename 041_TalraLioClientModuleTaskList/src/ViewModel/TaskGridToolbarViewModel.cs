@@ -78,9 +78,9 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
         private void OnTaskModified(TaskModifiedEventArgs args)
         {
             if (args == null) return;
-            // Only the cached flag changes here; no CanExecuteChanged is raised, so the unlock
-            // button may keep its old enabled state until the command system requeries on its own.
+            // Only the unlock flag changes here; the unlock button requeries it.
             _canExecuteUnlock = args.CanUnlockTask;
+            ((DelegateCommand<object>)UnlockCommand).RaiseCanExecuteChanged();
         }
         private void UserRightService_RightsModified(object sender)
         {
@@ -119,8 +119,8 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
             // stay as they were for the prior task.
             if (selectedTaskArgs != null)
             {
-                // These are plain fields behind the CanExecute delegates. Assigning them raises no
-                // notification, so enablement depends on the command system requerying.
+                // These are plain fields behind the CanExecute delegates; the commands raise
+                // CanExecuteChanged below.
                 _canExecuteUnlock = selectedTaskArgs.CanUnlockTask;
                 _canExecuteRecall = selectedTaskArgs.CanRecallTask;
                 _canExecuteDelete = selectedTaskArgs.CanDeleteTask;
@@ -130,6 +130,10 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
                 SplitToolTip = selectedTaskArgs.SplitTaskToolTip;
                 RecallToolTip = selectedTaskArgs.RecallTaskToolTip;
                 UnlockToolTip = selectedTaskArgs.UnlockTaskToolTip;
+                ((DelegateCommand<object>)UnlockCommand).RaiseCanExecuteChanged();
+                ((DelegateCommand<object>)RecallCommand).RaiseCanExecuteChanged();
+                ((DelegateCommand<object>)DeleteCommand).RaiseCanExecuteChanged();
+                ((DelegateCommand<object>)SplitCommand).RaiseCanExecuteChanged();
             }
         }
         

@@ -236,6 +236,19 @@ namespace DevExpress.Xpf.Grid
         }
     }
 
+    /// <summary>Rows that may change on another thread than the control's (between BeginDataUpdate and EndDataUpdate, or
+    /// with TreeListDataController.DisableThreadingProblemsDetection): WPF takes their changes through collection synchronization.</summary>
+    internal sealed class AnyThreadRows : IValueConverter
+    {
+        public static readonly AnyThreadRows Instance = new AnyThreadRows();
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            if (value is IEnumerable rows) BindingOperations.EnableCollectionSynchronization(rows, rows);
+            return value;
+        }
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) => value;
+    }
+
     public abstract class DataControlBase : Control
     {
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(object), typeof(DataControlBase), new PropertyMetadata(null));
@@ -297,7 +310,7 @@ namespace DevExpress.Xpf.Grid
         {
             DataController = new GridDataController(this);
             Columns.CollectionChanged += (s, e) => BuildColumns();
-            _grid.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ItemsSource)) { Source = this });
+            _grid.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ItemsSource)) { Source = this, Converter = AnyThreadRows.Instance });
             _grid.SelectionChanged += (s, e) => RaiseEvent(new GridSelectionChangedEventArgs { RoutedEvent = SelectionChangedEvent });
             _grid.CellEditEnding += (s, e) =>
             {
@@ -468,8 +481,14 @@ namespace DevExpress.Xpf.Grid
     public delegate void TreeListNodeAllowEventHandler(object sender, TreeListNodeAllowEventArgs e);
     public delegate void TreeListNodeFilterEventHandler(object sender, TreeListNodeFilterEventArgs e);
 
+    public enum TreeDerivationMode { Selfreference, ChildNodesSelector, HierarchicalDataTemplate }
+
     public class TreeListView : DataViewBase
     {
+        public TreeDerivationMode TreeDerivationMode { get; set; }
+        /// <summary>The property of each node that holds its child nodes (with TreeDerivationMode ChildNodesSelector).</summary>
+        public string ChildNodesPath { get; set; }
+
         public static readonly DependencyProperty KeyFieldNameProperty = DependencyProperty.Register("KeyFieldName", typeof(string), typeof(TreeListView), new PropertyMetadata(null));
         public static readonly DependencyProperty ParentFieldNameProperty = DependencyProperty.Register("ParentFieldName", typeof(string), typeof(TreeListView), new PropertyMetadata(null));
 
@@ -516,6 +535,17 @@ namespace DevExpress.Xpf.Grid
         }
 
         public TreeListColumnCollection Columns { get; } = new TreeListColumnCollection();
+
+        /// <summary>Each node shows its first column's field, and its children from the view's ChildNodesPath.</summary>
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (!(VisualChildrenCount > 0 && GetVisualChild(0) is TreeView tree)) return;
+            var text = new FrameworkElementFactory(typeof(TextBlock));
+            if (Columns.FirstOrDefault()?.FieldName != null) text.SetBinding(TextBlock.TextProperty, new Binding(Columns[0].FieldName));
+            var childNodesPath = (View as TreeListView)?.ChildNodesPath;
+            tree.ItemTemplate = new HierarchicalDataTemplate { VisualTree = text, ItemsSource = childNodesPath == null ? null : new Binding(childNodesPath) { Converter = AnyThreadRows.Instance } };
+        }
     }
 }
 
