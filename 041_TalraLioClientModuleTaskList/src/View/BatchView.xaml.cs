@@ -50,6 +50,16 @@ namespace TalraLio.Client.Module.TaskList.View
             }
         }
 
+        /// <summary>
+        /// The tasks chosen in the list are the view model's SelectedTasks, which submit reads.
+        /// </summary>
+        void TasksSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var selectedTasks = (DataContext as IBatchViewModel).SelectedTasks;
+            foreach (ITaskViewModel task in e.RemovedItems) selectedTasks.Remove(task);
+            foreach (ITaskViewModel task in e.AddedItems) selectedTasks.Add(task);
+        }
+
         #region IInteractionRequestAware members
 
         public Action FinishInteraction { get; set; }
