@@ -36,8 +36,8 @@ namespace TalraLio.Module.Tasks.ViewModel
         }
 
         /// <summary>
-        /// Built lazily once; it can't run while healthcare is checked. Nothing here re-raises
-        /// CanExecuteChanged when that flag changes.
+        /// Built lazily once; it can't run while healthcare is checked (a healthcare toggle
+        /// re-raises CanExecuteChanged).
         /// </summary>
         public ICommand SearchCommand => _searchCommand ?? (_searchCommand =
                                              new DelegateCommand(Search, () => !IsHealthcareChecked));
@@ -63,6 +63,7 @@ namespace TalraLio.Module.Tasks.ViewModel
         private void OnHealthcareToggled(HealthcareToggleEventArgs args)
         {
             IsHealthcareChecked = args.ToggledOn;
+            _searchCommand?.RaiseCanExecuteChanged();
             // Turning healthcare on forces search off without navigating.
             if (IsHealthcareChecked)
                 Searching = false;
