@@ -319,6 +319,8 @@ namespace DevExpress.Xpf.Grid
                     v.RaiseHiddenEditor(new EditorEventArgs(column, GetRowHandleByListIndex(e.Row.Item), (e.EditingElement as TextBox)?.Text));
             };
             _grid.ContextMenuOpening += (s, e) => (View as TableView)?.RaiseShowGridMenu(e.OriginalSource);
+            // As in DevExpress, a cell whose row property has no public setter is not edited (a two-way editor on it would throw).
+            _grid.BeginningEdit += (s, e) => e.Cancel = e.Row.Item.GetType().GetProperty(((e.Column as DataGridBoundColumn)?.Binding as Binding)?.Path?.Path ?? "")?.GetSetMethod() == null;
             AddVisualChild(_grid);
         }
 
