@@ -12,9 +12,9 @@ namespace TalraLio.Client.Common.Infrastructure.Events
         NowWindow = 0x1,
         ProfilerWindow = 0x2,        
         AllWindows = NowWindow | ProfilerWindow,
-        // The task window opened from the task list (041 re-enables Open when it closes), and the
-        // name 066's task manager gives the Now window.
-        OpenTaskWindow = 0x4,
+        // The task window under the names 041 (it re-enables Open when the window closes) and
+        // 066's task manager give it: one window, the Now window.
+        OpenTaskWindow = NowWindow,
         NowTaskWindow = NowWindow
     }
 

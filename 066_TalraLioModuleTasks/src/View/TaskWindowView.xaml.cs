@@ -56,6 +56,12 @@ namespace TalraLio.Module.Tasks.View
             };
             _scriptedMessageHandler.SaveAttachmentsRequestedFunc += async e =>
                 _jsonSerializer.Serialize(await ViewModel.SaveFiles(_jsonSerializer.Deserialize<Models.Attachment[]>(e.AttachmentData)));
+            // The page closes the window once it has saved or sent the task.
+            _scriptedMessageHandler.CloseWindowRequested += e =>
+            {
+                Dispatcher.BeginInvoke(new Action(Close));
+                return System.Threading.Tasks.Task.CompletedTask;
+            };
 
             // The page's recorder reports that it has loaded (the view model then loads its
             // recorder helper), and plays, records and stops through the view model.
@@ -68,6 +74,9 @@ namespace TalraLio.Module.Tasks.View
             _recorderMessageHandler.PlayRequested += e => ViewModel.Play(e);
             _recorderMessageHandler.RecordRequested += e => ViewModel.Record(e);
             _recorderMessageHandler.StopRequested += e => ViewModel.Stop(e);
+            // Before the page saves the task, the recording goes into the task's voice file.
+            _recorderMessageHandler.SaveRecordingRequested += e => ViewModel.SaveRecording(e);
+            _recorderMessageHandler.DiscardRecordingRequested += e => ViewModel.DiscardRecording(e);
 
             // Added before the browser starts, so the page's script finds them under these names.
             Webview2Browser.AddHostObjectToScript("scriptedMethodBound", _scriptedMessageHandler);
@@ -179,11 +188,12 @@ namespace TalraLio.Module.Tasks.View
         }
 
         /// <summary>
-        /// A sent task leaves the window.
+        /// A send from the device is the page's send: it saves the recording and the task, then
+        /// closes the window.
         /// </summary>
         public void OnSendTask()
         {
-            Dispatcher.BeginInvoke(new Action(Close));
+            ExecuteJSMethod("onSendTask", null);
         }
 
         public void OnPriorityChanged(Priority priority)
