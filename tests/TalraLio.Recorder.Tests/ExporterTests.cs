@@ -35,7 +35,7 @@ namespace TalraLio.Recorder.Tests
         /// Hands out the conversion manager as ConversionManager's own constructor joins it, except that
         /// the NAudio converter is made without starting Media Foundation (absent under Mono).
         /// </summary>
-        private class ManagerProvider : IConversionManagerProvider
+        internal class ManagerProvider : IConversionManagerProvider
         {
             public IConversionManager CreateConversionManger()
             {

@@ -110,6 +110,7 @@ namespace TalraLio.Client.Module.Recorder.Helpers
                 switch (result.Result)
                 {
                     case ConversionResult.NotConvertable:
+                    case ConversionResult.NotSupported:
                         return ErrorCode.M_UnsupportedImportFormat;
                     case ConversionResult.Success:
                         dictationLength = result.AudioLengthInTenths();
