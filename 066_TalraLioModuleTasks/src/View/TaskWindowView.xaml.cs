@@ -64,7 +64,7 @@ namespace TalraLio.Module.Tasks.View
             };
 
             // The page's recorder reports that it has loaded (the view model then loads its
-            // recorder helper), and plays, records and stops through the view model.
+            // recorder helper), and plays, records, stops, winds and imports through the view model.
             _recorderMessageHandler = new RecorderMessageHandler();
             _recorderMessageHandler.RecorderLoadCompleteRequested += e =>
             {
@@ -74,6 +74,25 @@ namespace TalraLio.Module.Tasks.View
             _recorderMessageHandler.PlayRequested += e => ViewModel.Play(e);
             _recorderMessageHandler.RecordRequested += e => ViewModel.Record(e);
             _recorderMessageHandler.StopRequested += e => ViewModel.Stop(e);
+            _recorderMessageHandler.PauseRequested += e => ViewModel.Pause(e);
+            _recorderMessageHandler.RewindRequested += e => ViewModel.Rewind(e);
+            _recorderMessageHandler.FastForwardRequested += e => ViewModel.FastForward(e);
+            _recorderMessageHandler.SetPositionRequested += e => ViewModel.SetPosition(e);
+            _recorderMessageHandler.SetRecordModeRequested += e =>
+            {
+                ViewModel.SetRecordMode(e);
+                return System.Threading.Tasks.Task.CompletedTask;
+            };
+            _recorderMessageHandler.SetPasswordProtectedRequested += e => ViewModel.SetPasswordProtected(e);
+            _recorderMessageHandler.UnlockPasswordProtectedRequested += e => ViewModel.UnlockPasswordProtected(e);
+            // An import asks for the file here and replaces the recording with it (or leaves it, when
+            // no file is chosen or the import fails); either way the request has completed.
+            _recorderMessageHandler.ImportAudioRequestedFunc += async e =>
+            {
+                var filePath = ViewModel.SelectFileToImport();
+                if (!string.IsNullOrEmpty(filePath)) await ViewModel.ImportAudio(filePath);
+                return true;
+            };
             // Before the page saves the task, the recording goes into the task's voice file.
             _recorderMessageHandler.SaveRecordingRequested += e => ViewModel.SaveRecording(e);
             _recorderMessageHandler.DiscardRecordingRequested += e => ViewModel.DiscardRecording(e);
