@@ -116,9 +116,11 @@ namespace TalraLio.Client.Module.TaskList.Helpers.Notifications
         /// priority when no choice is stored. Null when no priorities are loaded or the stored id
         /// matches none.
         /// </summary>
+        protected virtual string PrioritySettingKey => UserSettingKeys.NotificationPriority;
+
         private Priority GetMixedModePriority()
         {
-            var priorityId = UserSettingsService.GetLocalSetting<string>(UserSettingKeys.NotificationPriority);
+            var priorityId = UserSettingsService.GetLocalSetting<string>(PrioritySettingKey);
             if (Priorities != null)
             {
                 if (!string.IsNullOrEmpty(priorityId))

@@ -15,6 +15,8 @@ namespace TalraLio.Client.Module.TaskList.Helpers.Notifications
 
     }
 
+    protected override string PrioritySettingKey => UserSettingKeys.AlertPriority;
+
     public void Notify(IList<Task> tasks, Folder folder, bool firstNotification)
     {
       // Read on every call, so a preference change applies to the next notification.
