@@ -183,7 +183,7 @@ namespace System.Windows.Interactivity
         private void OnEvent(object sender, EventArgs eventArgs) => InvokeActions(eventArgs);
     }
 
-    /// <summary>Executes Command with CommandParameter (or, without one, the trigger's parameter) when it can execute.</summary>
+    /// <summary>Executes Command with CommandParameter when it can execute (the trigger's parameter is not passed on).</summary>
     public sealed class InvokeCommandAction : TriggerAction<DependencyObject>
     {
         public static readonly DependencyProperty CommandProperty =
@@ -207,7 +207,7 @@ namespace System.Windows.Interactivity
         {
             if (AssociatedObject == null) return;
             var command = Command;
-            var argument = CommandParameter ?? parameter;
+            var argument = CommandParameter;
             if (command != null && command.CanExecute(argument)) command.Execute(argument);
         }
     }

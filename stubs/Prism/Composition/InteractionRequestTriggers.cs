@@ -1,4 +1,4 @@
-// Stand-in for Prism 5's InteractionRequestTrigger and PopupWindowAction (Microsoft.Practices.Prism.Interactivity):
+// Stand-in for Prism 5's InteractionRequestTrigger, PopupWindowAction and InvokeCommandAction (Microsoft.Practices.Prism.Interactivity):
 // written from the XAML that hosts TalraLio's interaction requests. The trigger runs its actions when the bound
 // request is raised; the action shows the request's notification in a window (a Window given as content is shown itself,
 // a new one each time; the popup takes the region manager of the element it is attached to) and runs its callback when it closes.
@@ -36,6 +36,34 @@ namespace Microsoft.Practices.Prism.Interactivity.InteractionRequest
 
 namespace Microsoft.Practices.Prism.Interactivity
 {
+    /// <summary>Executes Command with CommandParameter, or without one with the trigger's parameter (an event's args).</summary>
+    public class InvokeCommandAction : TriggerAction<UIElement>
+    {
+        public static readonly DependencyProperty CommandProperty =
+            DependencyProperty.Register("Command", typeof(System.Windows.Input.ICommand), typeof(InvokeCommandAction), null);
+        public static readonly DependencyProperty CommandParameterProperty =
+            DependencyProperty.Register("CommandParameter", typeof(object), typeof(InvokeCommandAction), null);
+
+        public System.Windows.Input.ICommand Command
+        {
+            get => (System.Windows.Input.ICommand)GetValue(CommandProperty);
+            set => SetValue(CommandProperty, value);
+        }
+
+        public object CommandParameter
+        {
+            get => GetValue(CommandParameterProperty);
+            set => SetValue(CommandParameterProperty, value);
+        }
+
+        protected override void Invoke(object parameter)
+        {
+            var command = Command;
+            var argument = CommandParameter ?? parameter;
+            if (command != null && command.CanExecute(argument)) command.Execute(argument);
+        }
+    }
+
     /// <summary>Shows the raised notification in a window, with WindowContent (or the notification's content) inside.</summary>
     public class PopupWindowAction : TriggerAction<FrameworkElement>
     {
