@@ -107,7 +107,8 @@ namespace Microsoft.Practices.Prism.Interactivity
             if (content is Window) content = window;
             window.Title = notification?.Title ?? window.Title;
             window.DataContext = notification;
-            window.Owner = Window.GetWindow(AssociatedObject);
+            var owner = Window.GetWindow(AssociatedObject);
+            if (owner != null && owner.IsLoaded) window.Owner = owner; // WPF takes no owner that was never shown (the shell before login)
             window.WindowStartupLocation = CenterOverAssociatedObject ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen;
             if (window.Owner == null) window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             RegionManager.SetRegionManager(window, RegionManager.GetRegionManager(AssociatedObject));
