@@ -1,5 +1,7 @@
 using System;
 using System.Configuration;
+using System.Globalization;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using Microsoft.Practices.Prism.Modularity;
@@ -61,6 +63,13 @@ namespace TalraLio.Client.Shell.Bootstrapping
             Container.RegisterInstance(_apiContainer);
 
             new UnityRegistrationManager(_apiContainer).RegisterAll(Container, _context);
+
+            // The display language that the language page (057) saves applies from the next start; none: Windows'.
+            var culture = _context.Session.GetService<IUserService>().GetUserConfigSettings().Culture;
+            if (!string.IsNullOrEmpty(culture))
+            {
+                CultureInfo.DefaultThreadCurrentUICulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
+            }
 
             var moduleInitialisationManager = new ModuleInitialisationManager();
             Container.RegisterInstance<IModuleInitialisationManager>(moduleInitialisationManager, new ContainerControlledLifetimeManager());
