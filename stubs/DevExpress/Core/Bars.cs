@@ -20,6 +20,11 @@ namespace DevExpress.Xpf.Bars
 
         public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.Register("CommandParameter", typeof(object), typeof(BarItem), new PropertyMetadata(null));
         public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
+
+        /// <summary>Shows or hides the item (its Visibility).</summary>
+        public static readonly new DependencyProperty IsVisibleProperty = DependencyProperty.Register("IsVisible", typeof(bool), typeof(BarItem),
+            new PropertyMetadata(true, (d, e) => ((BarItem)d).Visibility = (bool)e.NewValue ? Visibility.Visible : Visibility.Collapsed));
+        public new bool IsVisible { get => (bool)GetValue(IsVisibleProperty); set => SetValue(IsVisibleProperty, value); }
     }
 
     public class BarButtonItem : BarItem

@@ -1,6 +1,9 @@
 // Stand-in for DevExpress 19.2 grid and tree list (DevExpress.Xpf.Grid, DevExpress.Xpf.Grid.TreeList,
 // DevExpress.Xpf.Grid.Native, DevExpress.Xpf.Grid.DragDrop): a plain WPF DataGrid behind GridControl, a TreeView behind
-// TreeListControl; row handles are positions in the bound list.
+// TreeListControl; row handles are positions in the bound list. A right-click on a data row raises ShowGridMenu, then
+// opens the table view's RowCellMenuCustomizations as a plain WPF ContextMenu (a MenuItem per bar item, following its
+// Content, Command, CommandParameter, IsEnabled and IsVisible); as in DevExpress, the bar items bind against a
+// GridCellMenuInfo for that row (View: the view, whose DataContext is its control's; Row.Row: the row's data).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -133,6 +136,14 @@ namespace DevExpress.Xpf.Grid
     }
     public delegate void GridMenuEventHandler(object sender, GridMenuEventArgs e);
 
+    /// <summary>The DataContext of a row menu's bar items: the view, and the row the menu is for.</summary>
+    public class GridCellMenuInfo
+    {
+        public GridCellMenuInfo(DataViewBase view, RowData row) { View = view; Row = row; }
+        public DataViewBase View { get; }
+        public RowData Row { get; }
+    }
+
     public class EditorEventArgs : RoutedEventArgs
     {
         public EditorEventArgs(GridColumn column, int rowHandle, object value) { Column = column; RowHandle = rowHandle; Value = value; }
@@ -195,9 +206,12 @@ namespace DevExpress.Xpf.Grid
 
         public void MoveFirstRow() { if (DataControl?.RowCount > 0) FocusedRowHandle = 0; }
 
-        /// <summary>The row of the element, found from its data context among the control's rows.</summary>
+        /// <summary>The row of the element: the row of the grid row holding it (a templated cell's elements have the cell's
+        /// data as DataContext), else the row its data context is among the control's rows.</summary>
         public int GetRowHandleByTreeElement(DependencyObject element)
         {
+            for (var d = element; d != null; d = d is System.Windows.Media.Visual ? System.Windows.Media.VisualTreeHelper.GetParent(d) : LogicalTreeHelper.GetParent(d))
+                if (d is DataGridRow gridRow) return DataControl?.GetRowHandleByListIndex(gridRow.Item) ?? int.MinValue;
             var row = (element as FrameworkElement)?.DataContext ?? (element as FrameworkContentElement)?.DataContext;
             return DataControl?.GetRowHandleByListIndex(row) ?? int.MinValue;
         }
@@ -217,7 +231,33 @@ namespace DevExpress.Xpf.Grid
         public GridControl Grid => DataControl as GridControl;
 
         public event GridMenuEventHandler ShowGridMenu;
-        internal void RaiseShowGridMenu(object target) => ShowGridMenu?.Invoke(this, new GridMenuEventArgs(target));
+
+        /// <summary>The bar items of a data row's menu.</summary>
+        public ObservableCollection<Bars.BarItem> RowCellMenuCustomizations { get; } = new ObservableCollection<Bars.BarItem>();
+
+        /// <summary>A right-click: ShowGridMenu, then, over a data row, the row's menu.</summary>
+        internal void ShowMenu(FrameworkElement placementTarget, ContextMenuEventArgs e)
+        {
+            ShowGridMenu?.Invoke(this, new GridMenuEventArgs(e.OriginalSource));
+            var rowHandle = GetRowHandleByTreeElement(e.OriginalSource as DependencyObject);
+            if (rowHandle < 0 || RowCellMenuCustomizations.Count == 0) return;
+            var info = new GridCellMenuInfo(this, new RowData(DataControl.GetRow(rowHandle), rowHandle));
+            var menu = new ContextMenu { PlacementTarget = placementTarget };
+            foreach (var item in RowCellMenuCustomizations)
+            {
+                // The item's bindings take their values for this row.
+                item.DataContext = info;
+                var menuItem = new MenuItem();
+                menuItem.SetBinding(HeaderedItemsControl.HeaderProperty, new Binding(nameof(item.Content)) { Source = item });
+                menuItem.SetBinding(MenuItem.CommandProperty, new Binding(nameof(item.Command)) { Source = item });
+                menuItem.SetBinding(MenuItem.CommandParameterProperty, new Binding(nameof(item.CommandParameter)) { Source = item });
+                menuItem.SetBinding(UIElement.IsEnabledProperty, new Binding(nameof(item.IsEnabled)) { Source = item });
+                menuItem.SetBinding(UIElement.VisibilityProperty, new Binding(nameof(item.Visibility)) { Source = item });
+                menu.Items.Add(menuItem);
+            }
+            menu.IsOpen = true;
+            e.Handled = true;
+        }
 
         public IList<GridCell> GetSelectedCells() =>
             Grid == null ? new List<GridCell>() : Grid.GetSelectedRowHandles().SelectMany(h => Grid.Columns.Select(c => new GridCell(h, c))).ToList();
@@ -255,7 +295,13 @@ namespace DevExpress.Xpf.Grid
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(object), typeof(DataControlBase),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
         public static readonly DependencyProperty ViewProperty = DependencyProperty.Register("View", typeof(DataViewBase), typeof(DataControlBase),
-            new PropertyMetadata(null, (d, e) => { if (e.NewValue is DataViewBase v) v.DataControl = (DataControlBase)d; }));
+            new PropertyMetadata(null, (d, e) =>
+            {
+                if (!(e.NewValue is DataViewBase v)) return;
+                v.DataControl = (DataControlBase)d;
+                // As in DevExpress, the view's DataContext is its control's.
+                v.SetBinding(FrameworkContentElement.DataContextProperty, new Binding(nameof(DataContext)) { Source = d });
+            }));
 
         private int _updates;
 
@@ -318,7 +364,7 @@ namespace DevExpress.Xpf.Grid
                 if (View is GridViewBase v && column != null)
                     v.RaiseHiddenEditor(new EditorEventArgs(column, GetRowHandleByListIndex(e.Row.Item), (e.EditingElement as TextBox)?.Text));
             };
-            _grid.ContextMenuOpening += (s, e) => (View as TableView)?.RaiseShowGridMenu(e.OriginalSource);
+            _grid.ContextMenuOpening += (s, e) => (View as TableView)?.ShowMenu(_grid, e);
             // As in DevExpress, a cell whose row property has no public setter is not edited (a two-way editor on it would throw).
             _grid.BeginningEdit += (s, e) => e.Cancel = e.Row.Item.GetType().GetProperty(((e.Column as DataGridBoundColumn)?.Binding as Binding)?.Path?.Path ?? "")?.GetSetMethod() == null;
             AddVisualChild(_grid);
