@@ -6,6 +6,7 @@ using TalraLio.Client.API.Serialization;
 using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.ViewModel.Audio;
 using TalraLio.Client.Infrastructure.States;
+using TalraLio.Module.Tasks.Behaviors;
 using TalraLio.Module.Tasks.Helpers.Recorder.EventArgs;
 using TalraLio.Module.Tasks.Interfaces;
 using TalraLio.Module.Tasks.RecorderMethodBound;
@@ -29,8 +30,10 @@ namespace TalraLio.Module.Tasks.View
         private readonly IJsonSerializer _jsonSerializer;
         private readonly ScriptedMessageHandler _scriptedMessageHandler;
         private readonly RecorderMessageHandler _recorderMessageHandler;
+        private readonly CloseOnTaskUnlockBehavior _closeOnTaskUnlockBehavior;
 
-        public TaskWindowView(IPendingAttachmentHandler pendingAttachmentHandler, IPendingTranscriptionHandler pendingTranscriptionHandler, IJsonSerializer jsonSerializer)
+        public TaskWindowView(IPendingAttachmentHandler pendingAttachmentHandler, IPendingTranscriptionHandler pendingTranscriptionHandler, IJsonSerializer jsonSerializer,
+            IBehaviorFactory behaviorFactory, IBehaviorManager behaviorManager)
         {
             _pendingAttachmentHandler = pendingAttachmentHandler;
             _pendingTranscriptionHandler = pendingTranscriptionHandler;
@@ -97,6 +100,18 @@ namespace TalraLio.Module.Tasks.View
             _recorderMessageHandler.SaveRecordingRequested += e => ViewModel.SaveRecording(e);
             _recorderMessageHandler.DiscardRecordingRequested += e => ViewModel.DiscardRecording(e);
 
+            // The window closes when its task is unlocked elsewhere, and when the page opens another task
+            // (which opens once this window has closed).
+            _closeOnTaskUnlockBehavior = behaviorFactory.Create<CloseOnTaskUnlockBehavior>();
+            var openAnotherTaskBehavior = behaviorFactory.Create<OpenAnotherTaskBehavior>();
+            openAnotherTaskBehavior.JsInteractionObject = _scriptedMessageHandler;
+            foreach (var behavior in new WindowBehaviorBase[] { _closeOnTaskUnlockBehavior, openAnotherTaskBehavior })
+            {
+                behavior.CloseRequested += (sender, args) => Dispatcher.BeginInvoke(new Action(Close));
+                behavior.ActivateRequested += (sender, args) => Dispatcher.BeginInvoke(new Action(RestoreAndActivate));
+                behaviorManager.AttachBehavior(this, behavior);
+            }
+
             // Added before the browser starts, so the page's script finds them under these names.
             Webview2Browser.AddHostObjectToScript("scriptedMethodBound", _scriptedMessageHandler);
             Webview2Browser.AddHostObjectToScript("recorderMethodBound", _recorderMessageHandler);
@@ -137,6 +152,7 @@ namespace TalraLio.Module.Tasks.View
 
         public void ShowEdit(Task task, bool splitTask = false)
         {
+            _closeOnTaskUnlockBehavior.Task = task;
             ViewModel?.LoadEdit(task, this, splitTask);
             Show();
         }
