@@ -33,18 +33,19 @@ namespace TalraLio.Interop2
         BHCOMMAND_CLOSE					= 18,
 		BHCOMMAND_JUMP_MARKBEGIN		= 19,
 		BHCOMMAND_JUMP_MARKEND			= 20,
-		// Button and command codes of the hand-held control devices (Philips SpeechMike driver).
-		btnPlayStop						= 21,
-		btnRewind						= 22,
-		btnFFwd							= 23,
+		// Button and command codes of the hand-held control devices (Philips SpeechMike driver); the
+		// ones the recorder also knows under its own names are those commands (the Olympus driver's).
+		btnPlayStop						= BHCOMMAND_PSTOGGLE,
+		btnRewind						= BHCOMMAND_REWIND,
+		btnFFwd							= BHCOMMAND_FASTFORWARD,
 		btnIndex						= 24,
 		btnInsOvr						= 25,
 		btnMove							= 26,
-		cmdRecord						= 27,
-		cmdDetailPlay					= 28,
-		cmdInsModeOn					= 29,
-		cmdInsModeOff					= 30,
-		cmdMoveTailEOL					= 31,
+		cmdRecord						= BHCOMMAND_RECORD,
+		cmdDetailPlay					= BHCOMMAND_PLAY,
+		cmdInsModeOn					= BHCOMMAND_INSERT,
+		cmdInsModeOff					= BHCOMMAND_OVERWRITE,
+		cmdMoveTailEOL					= BHCOMMAND_EOL,
 		cmdEOMPosition					= 32,
     }
 #endregion

@@ -74,6 +74,34 @@ namespace TalraLio.Devices.Tests
         }
 
         [Fact]
+        public void TheSpeakerButtonAndFastForwardSendTheCommandsTheRecorderKnows()
+        {
+            var device = SpeechMikeHardware.PlugIn(9);
+            var driver = new BHPhilipsSpeechMike3();
+            var recorder = new RecorderCommands();
+            try
+            {
+                var configuration = new CONFIGURATION_DATA { CitrixConfiguration = 2, SM_EOL = 1 };
+                driver.SetConfiguration(ref configuration);
+                driver.Connect(recorder);
+
+                SpeechMikeHardware.Press(device, spmControlDeviceEvent.spmEVENT_BUTTON_DOWN_FF_BTN);
+                SpeechMikeHardware.Press(device, spmControlDeviceEvent.spmEVENT_BUTTON_UP_SPEAKER_BTN);
+
+                // The recorder's events read BHCOMMAND_EOL as the send (RecorderSendEvent).
+                Assert.True(recorder.Received.TryTake(out var first, 5000));
+                Assert.Equal("down " + CommandType.BHCOMMAND_FASTFORWARD, first);
+                Assert.True(recorder.Received.TryTake(out var second, 5000));
+                Assert.Equal("command " + CommandType.BHCOMMAND_EOL, second);
+            }
+            finally
+            {
+                Disconnect(driver);
+                SpeechMikeHardware.Unplug(device);
+            }
+        }
+
+        [Fact]
         public void TheMenuButtonTogglesInsertModeOnTheRecorder()
         {
             var device = SpeechMikeHardware.PlugIn(8);
