@@ -91,8 +91,8 @@ namespace TalraLio.Module.Tasks
                 // notify active instance
                 NotifyActiveTask();
                 // TaskOpenedEvent is still published when the request is refused, so listeners
-                // waiting on it always receive a reply.
-                _eventAggregator.GetEvent<TaskOpenedEvent>().Publish(new TaskOpenedEventArgs() { TaskType = args.TaskType });
+                // waiting on it always receive a reply; the task window that is open stays Opened.
+                _eventAggregator.GetEvent<TaskOpenedEvent>().Publish(new TaskOpenedEventArgs() { Opened = true, TaskType = args.TaskType });
                 return;
             }
 
@@ -204,7 +204,7 @@ namespace TalraLio.Module.Tasks
             {
                 // notify active instance
                 NotifyActiveTask();
-                _eventAggregator.GetEvent<TaskOpenedEvent>().Publish(new TaskOpenedEventArgs() { TaskType = (TaskType)args.Task.TaskType });
+                _eventAggregator.GetEvent<TaskOpenedEvent>().Publish(new TaskOpenedEventArgs() { Opened = true, TaskType = (TaskType)args.Task.TaskType });
                 return;
             }
 
