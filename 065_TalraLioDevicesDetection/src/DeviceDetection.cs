@@ -5,8 +5,8 @@ using TalraLio.Devices.Detection.Interfaces;
 namespace TalraLio.Devices.Detection
 {
     /// <summary>
-    /// The detection component (ProgId TalraLio.Devices.Detection.DeviceDetection). This build has no
-    /// device enumeration layer of its own, so it reports the devices it holds: none until some are added.
+    /// Stand-in for the detection component (ProgId TalraLio.Devices.Detection.DeviceDetection), which is not in
+    /// the repository: it has no device enumeration layer, so it reports no devices and never calls back.
     /// </summary>
     [ComVisible(true)]
     [ProgId("TalraLio.Devices.Detection.DeviceDetection")]
