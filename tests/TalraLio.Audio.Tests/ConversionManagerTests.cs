@@ -104,6 +104,27 @@ namespace TalraLio.Audio.Tests
         }
 
         [Fact]
+        public void AnOddLengthDictationExtractsPaddedWithItsHeaderSizesFollowingTheFile()
+        {
+            // A WAV with one odd trailing data byte: the extract is padded to an even length.
+            var wav = TestAudio.Wav(TestAudio.Samples(100)).Concat(new byte[] { 7 }).ToArray();
+            BitConverter.GetBytes(BitConverter.ToInt32(wav, 4) + 1).CopyTo(wav, 4);
+            BitConverter.GetBytes(BitConverter.ToInt32(wav, 40) + 1).CopyTo(wav, 40);
+            var wavPath = Path.Combine(_dir, "odd.wav");
+            File.WriteAllBytes(wavPath, wav);
+            var manager = CreateManager();
+            var selmeria = manager.ConvertFileToSelmeria(wavPath, null, Security).OutputFilePath;
+
+            var extracted = Path.Combine(_dir, "odd-out.wav");
+            manager.ExtractWavFromSelmeriaFile(selmeria, extracted, Security);
+
+            var bytes = File.ReadAllBytes(extracted);
+            Assert.Equal(wav.Length + 1, bytes.Length);
+            Assert.Equal(bytes.Length - 8, BitConverter.ToInt32(bytes, 4));
+            Assert.Equal(bytes.Length - 44, BitConverter.ToInt32(bytes, 40));
+        }
+
+        [Fact]
         public void UnknownFileTypeIsNotSupported()
         {
             var path = Path.Combine(_dir, "notes.txt");

@@ -7,10 +7,10 @@ namespace TalraLio.Audio.Conversion.Common.Helpers
     public static class WaveHeaderExtensions
     {
         /// <summary>
-        /// Writes the data length into the wave header at the start of the stream: the "data"
-        /// chunk size and the RIFF size that follows from it.
+        /// Writes the length of the whole wave file (header and data, as the caller counts it) into
+        /// the wave header at the start of the stream: the "data" chunk size and the RIFF size.
         /// </summary>
-        public static void UpdateWaveHeader(this Stream stream, long dataLength)
+        public static void UpdateWaveHeader(this Stream stream, long length)
         {
             var header = new byte[12];
             stream.Seek(0, SeekOrigin.Begin);
@@ -26,9 +26,9 @@ namespace TalraLio.Audio.Conversion.Common.Helpers
                 {
                     long dataStart = stream.Position;
                     stream.Seek(dataStart - 4, SeekOrigin.Begin);
-                    stream.Write(BitConverter.GetBytes((int)dataLength), 0, 4);
+                    stream.Write(BitConverter.GetBytes((int)(length - dataStart)), 0, 4);
                     stream.Seek(4, SeekOrigin.Begin);
-                    stream.Write(BitConverter.GetBytes((int)(dataStart - 8 + dataLength)), 0, 4);
+                    stream.Write(BitConverter.GetBytes((int)(length - 8)), 0, 4);
                     stream.Seek(0, SeekOrigin.End);
                     return;
                 }
