@@ -124,6 +124,31 @@ namespace TalraLio.Audio.Tests
             Assert.Equal(bytes.Length - 44, BitConverter.ToInt32(bytes, 40));
         }
 
+        /// <summary>Keeps the format the converter asks for and passes the source through (no ACM under Mono).</summary>
+        private class TargetRecordingBuilder : IConversionBuilder
+        {
+            public static global::NAudio.Wave.WaveFormat Target;
+            private global::NAudio.Wave.WaveStream _source;
+            public IConversionBuilder FromSource(global::NAudio.Wave.WaveStream source) => new TargetRecordingBuilder { _source = source };
+            public IConversionBuilder WithConversionTo(global::NAudio.Wave.WaveFormat targetFormat) { Target = targetFormat; return this; }
+            public global::NAudio.Wave.WaveStream Create() => _source;
+        }
+
+        [Fact]
+        public void AResampledWaveAsksForTheByteRateOfItsNewSampleRate()
+        {
+            var wavPath = Path.Combine(_dir, "eight.wav");
+            File.WriteAllBytes(wavPath, TestAudio.Wav(TestAudio.Samples(800), 8000));
+            var naudio = new AudioConverter(new TargetRecordingBuilder(), new FileAccessor(), new AcmWrapper(),
+                new WaveFileWriterFactory(), new WaveStreamFactory(), new MediaFoundationEncoderWrapper());
+
+            new WavConverter(new FileUtilities(), AudioCommon.Instance, naudio, new FileAccessor(), _logger)
+                .ResampleWavFile(wavPath, Path.Combine(_dir, "sixteen.wav"), 16000);
+
+            Assert.Equal(16000, TargetRecordingBuilder.Target.SampleRate);
+            Assert.Equal(32000, TargetRecordingBuilder.Target.AverageBytesPerSecond);
+        }
+
         [Fact]
         public void UnknownFileTypeIsNotSupported()
         {

@@ -83,8 +83,8 @@ namespace TalraLio.Audio.FileConverter.Wav
 
             var wavFormat = _audioCommon.GetWavFormat<WaveFormatEx>(inputFile);
 
-            // Resampling only changes the sample rate field and keeps the rest of the PCM layout,
-            // so non-PCM input is rejected here.
+            // Resampling only changes the sample rate (and the byte rate that follows from it) and
+            // keeps the rest of the PCM layout, so non-PCM input is rejected here.
             if (!IsPCMFormat(inputFile))
             {
                 throw new AudioConversionException("The input file '" + inputFile + "' must be in PCM format");
@@ -93,6 +93,7 @@ namespace TalraLio.Audio.FileConverter.Wav
             {
                 // Convert.ToUInt32 throws on a negative rate, which the catch below rewraps.
                 wavFormat.nSamplesPerSec = Convert.ToUInt32(sampleRate);
+                wavFormat.nAvgBytesPerSec = wavFormat.nSamplesPerSec * wavFormat.nBlockAlign;
 
                 _audioConverter.Resample(inputFile, outputFile, wavFormat);
             }
