@@ -67,8 +67,8 @@ namespace TalraLio.Audio.FileConverter.NAudio
         public void ConvertToWav(string srcAudioFile, string destWavFile, WaveFormatEx targetWaveFormat)
         {
             // Loading happens outside the try here, so a missing driver throws without reaching
-            // the unload step.
-            EnsureOpusDriverLoaded(targetWaveFormat.wFormatTag);
+            // the unload step. No target format (a codec named "NO CODEC") keeps the decoded PCM.
+            EnsureOpusDriverLoaded(targetWaveFormat?.wFormatTag ?? 0);
 
             try
             {
@@ -146,6 +146,12 @@ namespace TalraLio.Audio.FileConverter.NAudio
 
         private void Convert(WaveStream srcStream, WaveFormatEx targetWaveFormat, IWaveWriter waveWriter)
         {
+            if (targetWaveFormat == null)
+            {
+                waveWriter.Write(srcStream);
+                return;
+            }
+
             // The target format is serialised and reparsed so NAudio builds its own WaveFormat,
             // including any extra bytes.
             var waveFormatBytes = targetWaveFormat.ToBytes();
