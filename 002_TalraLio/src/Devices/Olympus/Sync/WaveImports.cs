@@ -142,8 +142,8 @@ namespace TalraLio.Devices.Olympus.Sync
                     (mmioDescend(hmmio, ref mmckInfoData, ref mmckInfoRiff, MMIO_FINDCHUNK) >= 0))
                 {
                     // We can read the chunk.
-                    audioDataLength = mmckInfoRiff.ckSize;
-                    dataOffset = mmckInfoRiff.dwDataOffset;
+                    audioDataLength = mmckInfoData.ckSize;
+                    dataOffset = mmckInfoData.dwDataOffset;
                     mmioAscend(hmmio, ref mmckInfoRiff, 0);
                 }
                 else
