@@ -1,16 +1,20 @@
 using System;
+using Microsoft.Practices.Prism.PubSubEvents;
 using Moq;
 using TalraLio.Client.API;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Interfaces;
+using TalraLio.Client.Common.Infrastructure.Commands;
+using TalraLio.Client.Common.Infrastructure.Interfaces;
 using TalraLio.Client.Module.TaskList.Helpers;
 using TalraLio.Client.Module.TaskList.Helpers.Notifications;
+using TalraLio.Client.Module.TaskList.ViewModel;
 using Xunit;
 
 namespace TalraLio.TaskList.Tests
 {
     /// <summary>
-    /// Job 9: the alert priority the notification settings page saves (AlertPriority) is the one alerts split by.
+    /// Job 9: the alert priority the notification settings page saves (AlertPriority) is the one alerts split by; the page saves the priority of its Mixed choice, the one the notifiers split by.
     /// </summary>
     public class NotificationSettingsTests
     {
@@ -35,6 +39,27 @@ namespace TalraLio.TaskList.Tests
 
             dispatcher.Verify(d => d.DispatchNewTaskToastAlert(task), Times.Once);
             dispatcher.Verify(d => d.DispatchTaskDesktopAlert(It.IsAny<Task>()), Times.Never);
+        }
+
+        [Fact]
+        public void Mixed_notifications_save_the_priority_picked_on_the_page()
+        {
+            var normal = new Priority { Id = Guid.NewGuid(), Order = 1, IsDefault = true };
+            var urgent = new Priority { Id = Guid.NewGuid(), Order = 2 };
+            var settings = new Mock<IUserSettingsService>();
+            settings.Setup(s => s.GetLocalSetting<int>("NotificationType")).Returns((int)UserNotificationPreference.Mixed);
+            var priorities = new Mock<IPriorityService>();
+            priorities.Setup(p => p.GetAll()).Returns(new[] { normal, urgent });
+            var session = new Mock<ISession>();
+            session.Setup(s => s.GetService<IUserSettingsService>()).Returns(settings.Object);
+            session.Setup(s => s.GetService<IPriorityService>()).Returns(priorities.Object);
+            session.Setup(s => s.GetService<IFolderService>()).Returns(new Mock<IFolderService>().Object);
+            var page = new NotificationSettingsViewModel(session.Object, new Mock<ICurrentUserManager>().Object, new EventAggregator());
+
+            page.SelectedTaskNotificationPriority = urgent;
+            page.SaveCommand.Execute(new SaveSettingsEventArgs());
+
+            settings.Verify(s => s.SetLocalSetting("NotificationPriority", urgent.Id.ToString()), Times.Once);
         }
     }
 }

@@ -8,7 +8,6 @@ namespace TalraLio.Client.Module.TaskList.Helpers
         Mixed = 0,
         DesktopOnly = 1,
         ToastOnly = 2,
-        None = 3,
-        Specified = 4
+        None = 3
     }
 }
