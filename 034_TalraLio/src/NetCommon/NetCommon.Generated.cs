@@ -53,10 +53,10 @@ namespace TalraLio.NetCommon
 		DictationAudioTask = Dictation,
 		DictationTextTask = 17,
 		FormTemplates = 18,
-		// 041 task notifications: the icons of voice, action and stencil (form template) tasks.
+		// 041 task notifications: the icons of voice, action and stencil tasks; a stencil task is a group task (group icon and caption, the task with subtasks).
 		VoiceTask = Dictation,
 		ActionTask = Now,
-		StencilTask = 19,
+		StencilTask = Group,
 		// 001 local task service: the voice task another application on this machine asks for.
 		VoiceFile = Dictation,
 		// 068 healthcare: a new task made from an ambient (listening) session's result.
