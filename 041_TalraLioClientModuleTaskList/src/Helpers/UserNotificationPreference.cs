@@ -8,6 +8,8 @@ namespace TalraLio.Client.Module.TaskList.Helpers
         Mixed = 0,
         DesktopOnly = 1,
         ToastOnly = 2,
-        None = 3
+        None = 3,
+        // The settings page's name for Mixed: the choice whose priority splits desktop pop-ups from toasts.
+        Specified = Mixed
     }
 }

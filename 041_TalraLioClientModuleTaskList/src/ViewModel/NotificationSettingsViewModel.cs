@@ -18,7 +18,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
 {
 	/// <summary>
 	/// Settings page for task notifications and alerts. Each choice is either a preference type or,
-	/// when the type is Mixed, a priority picked from the list ordered by Order.
+	/// when the type is Specified, a priority picked from the list ordered by Order.
 	/// </summary>
 	public class NotificationSettingsViewModel : SettingsViewModelBase, INotificationSettingsViewModel
 	{
@@ -186,9 +186,9 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
 		{
 			// Notifications
 			_userSettingsService.SetLocalSetting(UserSettingKeys.NotificationType, (int)SelectedTaskNotificationSetting);
-			// A priority is written only for Mixed. For other types the last saved priority
+			// A priority is written only for Specified. For other types the last saved priority
 			// stays in storage and is ignored on load.
-			if (SelectedTaskNotificationSetting == UserNotificationPreference.Mixed && _selectedTaskNotificationPriority != null)
+			if (SelectedTaskNotificationSetting == UserNotificationPreference.Specified && _selectedTaskNotificationPriority != null)
 			{
 				_userSettingsService.SetLocalSetting(UserSettingKeys.NotificationPriority, _selectedTaskNotificationPriority.Id.ToString());
 			}
@@ -196,7 +196,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
 
 			// Alerts
 			_userSettingsService.SetLocalSetting(UserSettingKeys.AlertType, (int)SelectedAlertsSetting);
-			if (SelectedAlertsSetting == UserNotificationPreference.Mixed && _selectedAlertPriority != null)
+			if (SelectedAlertsSetting == UserNotificationPreference.Specified && _selectedAlertPriority != null)
 			{
 				_userSettingsService.SetLocalSetting(UserSettingKeys.AlertPriority, _selectedAlertPriority.Id.ToString());
 			}
@@ -212,20 +212,20 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
 		{
 			//Notifications
 			SelectedTaskNotificationSetting = (UserNotificationPreference)_userSettingsService.GetLocalSetting<int>(UserSettingKeys.NotificationType);
-			if (SelectedTaskNotificationSetting == UserNotificationPreference.Mixed)
+			if (SelectedTaskNotificationSetting == UserNotificationPreference.Specified)
 			{
 				SelectedTaskNotificationPriority = GetSavedPriority(UserSettingKeys.NotificationPriority);
 			}
 			else
 			{
 				// When no specific priority applies, the default priority is still selected so the
-				// picker shows a value when the user switches to Mixed.
+				// picker shows a value when the user switches to Specified.
 				SelectedTaskNotificationPriority = _priorities.FirstOrDefault(x => x.IsDefault);
 			}
 
 			//Alerts
 			SelectedAlertsSetting = (UserNotificationPreference)_userSettingsService.GetLocalSetting<int>(UserSettingKeys.AlertType);
-			if (SelectedAlertsSetting == UserNotificationPreference.Mixed)
+			if (SelectedAlertsSetting == UserNotificationPreference.Specified)
 			{
 				SelectedAlertPriority = GetSavedPriority(UserSettingKeys.AlertPriority);
 			}
