@@ -350,6 +350,37 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
+        public async Task An_attachment_the_task_page_adds_is_created_on_the_files_API_and_named_in_the_task()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var task = tasks.GetById(tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "With minutes" }).Id);
+
+            // As 066's task mapping saves an attachment the page added: an auxiliary file, action Add, its copy in the cache
+            // (under the cache root: on Linux a rooted path is taken as one under the root).
+            var path = "minutes-" + Guid.NewGuid().ToString("N") + ".txt";
+            var root = UnityConfiguration.Container.Resolve<TalraLio.Client.API.Common.Utility.IPathHelper>().GetRootPath();
+            System.IO.File.WriteAllText(System.IO.Path.Combine(root, path), "Minutes of the meeting");
+            task.Files.Add(new TalraLio.Client.API.Model.TaskFile
+            {
+                Id = Guid.NewGuid(), Type = 1, FilePath = path, Action = 1, OwnerId = _f.Session.UserId,
+                AuxiliaryFile = new TalraLio.Client.API.Model.AuxiliaryFile { Type = 0, Name = "minutes.txt", Description = string.Empty }
+            });
+            tasks.Update(task);
+            tasks.Commit(task);
+
+            var stored = Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, task.Id, json => json.Contains("minutes.txt")));
+            var file = stored["Files"]?.Single();
+            Assert.Equal("minutes.txt", (string)file?["Name"]);
+            using (var client = new HttpClient())
+            {
+                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
+                Assert.Equal("Minutes of the meeting", await client.GetStringAsync(new Uri(_f.Server.BaseAddress, $"/files/v1/files/{file["Id"]}/content")));
+            }
+        }
+
+        [Fact]
         public async Task The_local_folders_list_the_session_users_tasks_by_their_state()
         {
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);

@@ -123,9 +123,9 @@ namespace TalraLio.Client.API.Replication
             // Filter files that need uploading or removing.
             try
             {
-                // Only Upload and Delete are sent; files marked Remove are left for clean-up after
-                // the commit.
-                var filesToProcess = task.Files.Where(f => f.Action == TaskFileAction.Upload || f.Action == TaskFileAction.Delete);
+                // Only Add, Upload and Delete are sent (an Add is created on the files API and takes
+                // the server's id); files marked Remove are left for clean-up after the commit.
+                var filesToProcess = task.Files.Where(f => f.Action == TaskFileAction.Add || f.Action == TaskFileAction.Upload || f.Action == TaskFileAction.Delete);
 
                 if (!filesToProcess.Any())
                 {

@@ -103,7 +103,7 @@ namespace TalraLio.Client.API.Replication
             using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork())
             {
                 // Re-set all updated and read files to None, these will have been successful,
-                var files = task.Files.Where(f => f.Action == TaskFileAction.Upload || f.Action == TaskFileAction.Delete).ToList();
+                var files = task.Files.Where(f => f.Action == TaskFileAction.Add || f.Action == TaskFileAction.Upload || f.Action == TaskFileAction.Delete).ToList();
 
                 _fileProcessor.ClearFileAction(unitOfWork, files);
 
