@@ -523,6 +523,22 @@ namespace TalraLio.Login.Tests
             Assert.Null(stale.AccessToken);
         }
 
+        /// <summary>The session's token provider names the rejected refresh token as the token manager reports it.</summary>
+        [Fact]
+        public async Task The_sessions_token_provider_reports_a_rejected_refresh_token_as_expired()
+        {
+            var (login, _) = await SignedIn();
+            var factory = new CredentialsFactory(new TokenManagerFactory(new TokenRefreshHandler(login.Manager, login.Client, login.Protector)), login.Protector);
+            var credentials = new SessionCredentialsProvider();
+            credentials.SetCredentials(factory.Create("author", login.Protector.Encrypt("not-a-token-of-this-server")));
+            var provider = new TalraLio.Client.API.Tokens.OpenIdSecurityTokenProvider(credentials, null,
+                UnityConfiguration.Container.Resolve<TalraLio.Client.API.Logging.ILogger>(), UnityConfiguration.Container.Resolve<TalraLio.Client.API.Common.Wrappers.IDateTimeWrapper>());
+            provider.InvalidateToken();
+
+            var rejected = Assert.Throws<SecurityTokenException>(() => provider.GetSecurityToken());
+            Assert.Equal(ErrorCode.REFRESH_TOKEN_EXPIRED, rejected.Error);
+        }
+
         [Fact]
         public async Task Without_a_refresh_token_no_refresh_is_tried()
         {
@@ -571,6 +587,23 @@ namespace TalraLio.Login.Tests
 
             Assert.Equal(ErrorCode.FailedToLogon, context.Error);
             Assert.Null(context.LoggedOnWith);
+        }
+
+        /// <summary>A sign-in the provider answers with Unauthorized ends in the error that the login window's notification explains (Unauthorised).</summary>
+        [Fact]
+        public async Task A_sign_in_answered_unauthorized_ends_in_the_error_the_login_window_explains()
+        {
+            var login = MakeLogin();
+            var context = new Context(_f.Session, (OidcIdentityProvider)login.Manager.Initialise());
+            var browserOpened = context.Reached(StateType.Waiting);
+            var errored = context.Reached(StateType.Errored);
+
+            context.ChangeState(new ConnectingState(context, login.Worker));
+            await browserOpened.TimeoutAfter(TimeSpan.FromSeconds(30));
+            login.Worker.ProcessResponse("/?error=Unauthorized");
+            await errored.TimeoutAfter(TimeSpan.FromSeconds(30));
+
+            Assert.Equal(ErrorCode.Unauthorised, context.Error);
         }
 
         [Fact]

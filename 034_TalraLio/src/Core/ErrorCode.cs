@@ -573,7 +573,8 @@ namespace TalraLio.Core
         ProfilingApiError = 10152,
         ProfilingSourceUnavailable = 10153,
         ProfilingWorkTypeQueryFailed = 10154,
-        REFRESH_TOKEN_EXPIRED = 10155,
+        // 018 OpenIdSecurityTokenProvider: a refresh token the provider rejects, which 010's TokenManager returns as LoginCredentialExpired.
+        REFRESH_TOKEN_EXPIRED = LoginCredentialExpired,
         RecallTaskLocked = 10156,
         RecallTaskOwnership = 10157,
         SRC_USER_NOT_FOUND = 10158,
@@ -627,7 +628,8 @@ namespace TalraLio.Core
         TimeOutWaitingForCredentialsEntry = 10206,
         TooManyUsers = 10207,
         TranscriptionDownloadFailed = 10208,
-        UnAuthorized = 10209,
+        // 010 WaitingState: the provider's "Unauthorized" answer, which the login view model's notification reads as Unauthorised.
+        UnAuthorized = Unauthorised,
         UnableToWriteLocalFile = 10210,
         Unauthorised = 10211,
         UnexpectedWebException = 10212,
