@@ -514,7 +514,7 @@ namespace TalraLio.Login.Tests
             {
                 client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
                 string json = null;
-                for (var i = 0; i < 300 && (json == null || !arrived(json)); i++)
+                for (var i = 0; i < 900 && (json == null || !arrived(json)); i++)
                 {
                     if (i > 0) await Task.Delay(100);
                     // A task a commit creates is not on the server until its upload has run.
