@@ -26,14 +26,12 @@ namespace TalraLio.Client.Module.Recorder
         }
 
         /// <summary>
-        /// Brings the recorder forward when it is showing a task.
+        /// Brings the open task window (066, where CreateDictation's task opens) forward; nothing opens
+        /// the recorder shell.
         /// </summary>
         public void ShowActiveTask()
         {
-            if (_shellService.IsShellVisible())
-            {
-                _shellService.Activate();
-            }
+            _taskWindowStateService.ShowActiveTask();
         }
     }
 }

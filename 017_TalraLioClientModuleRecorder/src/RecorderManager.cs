@@ -35,6 +35,7 @@ namespace TalraLio.Client.Module.Recorder
         private readonly IRecorderContextManager _recorderContextManager;
         private PageViewOperation _pageViewOperation;
         private readonly ITaskProvider _taskProvider;
+        private readonly ITaskWindowStateService _taskWindowStateService;
 
         public RecorderManager(
             IAudioManager audioManager,
@@ -46,7 +47,8 @@ namespace TalraLio.Client.Module.Recorder
             INotifyUnlockHelper notifyUnlockHelper,
             IHubTelemetryHelper telemetryHelper, 
             IRecorderContextManager recorderContextManager,
-            ITaskProvider taskProvider)
+            ITaskProvider taskProvider,
+            ITaskWindowStateService taskWindowStateService)
         {
             _audioManager = audioManager;
             _shellService = shellService;
@@ -57,6 +59,7 @@ namespace TalraLio.Client.Module.Recorder
             _telemetryHelper = telemetryHelper;
             _recorderContextManager = recorderContextManager;
             _taskProvider = taskProvider;
+            _taskWindowStateService = taskWindowStateService;
             _pageViewOperation = null;
 
             // Both handlers run on the UI thread; the async lambda is fire-and-forget, so a
