@@ -223,6 +223,19 @@ namespace TalraLio.ClientApi.Tests
             Assert.Equal(TalraLio.Core.ErrorCode.ST_NO_USER_SESSION, error.ErrorCode);
         }
 
+        // Healthcare ambient import: the task an ambient session opens (068 publishes TaskType.Ambient, the
+        // task page creates a task of that type) is one the REST task service is asked to create.
+        [Fact]
+        public void AmbientTaskIsCreatedAsAGeneralTaskOnTheRestService()
+        {
+            var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
+            var mapper = api.Resolve<TalraLio.Client.API.Services.Wrappers.Rest.Mapping.TaskCreateRequestMapper>();
+
+            var request = mapper.Map(new TalraLio.Services.Common.Model.TaskCreationParams { TaskType = TaskType.Ambient, Title = "Ambient" });
+
+            Assert.Equal(TalraLio.Rest.Client.Tasks.Models.Task.Enums.TaskType.GeneralTask, request.Type);
+        }
+
         /// <summary>Each message of these tests is newer than every one before it.</summary>
         private static long NextTimestamp() => System.Threading.Interlocked.Increment(ref _lastTimestamp);
 

@@ -59,8 +59,9 @@ namespace TalraLio.NetCommon
 		StencilTask = Group,
 		// 001 local task service: the voice task another application on this machine asks for.
 		VoiceFile = Dictation,
-		// 068 healthcare: a new task made from an ambient (listening) session's result.
-		Ambient = 20,
+		// 068 healthcare: a new task made from an ambient (listening) session's result: a dictation, whose
+		// recorder (066 task window) takes the session's audio and whose create the REST task service takes.
+		Ambient = Dictation,
 		// 035 pebble: the now (instant) task it creates.
 		Instant = Now,
 	}
