@@ -223,6 +223,18 @@ namespace TalraLio.ClientApi.Tests
             Assert.Equal(TalraLio.Core.ErrorCode.ST_NO_USER_SESSION, error.ErrorCode);
         }
 
+        [Fact]
+        public void TheDeadlineServiceThatTheTaskPageAsksForReachesItsWorker()
+        {
+            // The task page's default deadline rule set handler takes IDeadlineService from the session's service factory.
+            var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
+            var deadlines = api.Resolve<TalraLio.Client.API.Services.Interfaces.IClientServiceFactory>()
+                .CreateService<TalraLio.Client.API.Services.Interfaces.IDeadlineService>(_container.Resolve<ISessionInfo>());
+
+            // No hub here: the worker reports the failed call as an ApiException.
+            Assert.Throws<TalraLio.Client.API.ApiException>(() => deadlines.GetDefaultRuleSet());
+        }
+
         /// <summary>Each message of these tests is newer than every one before it.</summary>
         private static long NextTimestamp() => System.Threading.Interlocked.Increment(ref _lastTimestamp);
 

@@ -245,6 +245,12 @@ namespace TalraLio.Client.API.Services
                                                                  CreateContextLogger<FormService>(sessionInfo),
                                                                  sessionInfo);
                 }
+                else if (serviceType == typeof(IDeadlineService))
+                {
+                    service = (T)(IClientService)new DeadlineService(CreateContextLogger<DeadlineService>(sessionInfo),
+                                                                     _workerFactory.CreateWorker<IDeadlineRuleSetWorker>(),
+                                                                     sessionInfo);
+                }
                 else if (serviceType == typeof(IFormTemplateDataService))
                 {
                     service = (T)(IClientService)new FormTemplateDataService(_serverConnectivityCheckerResolver(),

@@ -310,6 +310,10 @@ namespace TalraLio.Client.API.Services.Workers
                 // nothing runs between here and the final return.
                 return (T)(object)new ApiFileWorker(fileWorkerWriter, fileWorkerPathManager, _fileVersionIncrementer, _apiFileServiceFactory, _taskFactory, _logger);
             }
+            else if (type == typeof(IDeadlineRuleSetWorker))
+            {
+                result = (T)(object)new DeadlineRuleSetWorker(_unitOfWorkProvider, _hubServiceProvider, _logger, _converterProvider);
+            }
             else if (type == typeof(IFormWorker))
             {
                 result = (T)(object)new FormWorker(_formConverter, _unitOfWorkProvider, _converterProvider, _logger, _dateTimeWrapper, _jsonSerializer, _apiFormServiceFactory);
