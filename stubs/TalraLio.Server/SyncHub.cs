@@ -175,7 +175,7 @@ public sealed class SyncHub : Hub
             ClientCreationDate = DateTimeOffset.TryParse(Json.Str(t, "Created"), out var created) ? created : DateTimeOffset.MinValue,
             ClientSentDate = DateTimeOffset.TryParse(Json.Str(t, "Sent"), out var sent) ? sent : null,
             ETag = entry.ETag,
-            Open = !locked,
+            Open = locked,
             AuxFileTimestamp = entry.Timestamp,
         };
     }

@@ -371,6 +371,8 @@ namespace TalraLio.Server.Tests
                 var synced = message.Data.Tasks.OfType<SyncTask>().Single(t => t.TaskGuid == created.Id);
                 Assert.Equal("Synced letter", synced.Title);
                 Assert.Equal(Typing, synced.WorkflowGuid);
+                // Open is the client's "locked by someone" (its REST mapper reads Lock.Locked): a new task is not.
+                Assert.False(synced.Open);
 
                 // From the last timestamp on, only what changed since comes.
                 var since = (ReSyncResponse)await connection.InvokeCoreAsync("StartSync", typeof(ReSyncResponse),
