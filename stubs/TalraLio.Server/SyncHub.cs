@@ -176,8 +176,17 @@ public sealed class SyncHub : Hub
             ClientSentDate = DateTimeOffset.TryParse(Json.Str(t, "Sent"), out var sent) ? sent : null,
             ETag = entry.ETag,
             Open = locked,
-            AuxFileTimestamp = entry.Timestamp,
+            AuxFileTimestamp = AuxFileTimestamp(t),
         };
+    }
+
+    /// <summary>As the client's REST task mapper has it: the newest timestamp of the task's files, links and transcript files.</summary>
+    private static long AuxFileTimestamp(JsonObject t)
+    {
+        var transcription = Json.Prop(t, "Transcription") as JsonObject;
+        return new[] { Json.Prop(t, "Files"), Json.Prop(t, "Links") }.OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>())
+            .Append(Json.Prop(transcription, "TextFile") as JsonObject).Append(Json.Prop(transcription, "IndexFile") as JsonObject)
+            .Select(f => long.TryParse(Json.Str(f, "Timestamp"), out var stamp) ? stamp : 0).DefaultIfEmpty(0).Max();
     }
 
     /// <summary>The client's task type (NetCommon TaskType) of a REST task type: a basic task is a voice (dictation) task.</summary>
