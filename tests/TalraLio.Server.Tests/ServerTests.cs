@@ -173,6 +173,16 @@ namespace TalraLio.Server.Tests
         }
 
         [Fact]
+        public async Task A_task_another_user_has_locked_cannot_be_locked_but_can_be_unlocked()
+        {
+            var created = await CreateTask("Locked letter");
+            var typist = await Client<ITaskServiceV1>(await _server.TokenFor("typist", "typist-pass"));
+            using (var locked = await (await Client<ITaskServiceV1>()).Lock(created.Id)) Assert.True(locked.IsSuccessStatusCode);
+            using (var taken = await typist.Lock(created.Id)) Assert.Equal(HttpStatusCode.Conflict, taken.StatusCode);
+            using (var released = await typist.Unlock(created.Id)) Assert.True(released.IsSuccessStatusCode, released.Error?.Message);
+        }
+
+        [Fact]
         public async Task A_step_option_moves_the_task_to_the_next_step_of_its_workflow()
         {
             var created = await CreateTask("Memo for typing");
