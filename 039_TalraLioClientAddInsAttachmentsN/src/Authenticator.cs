@@ -56,7 +56,8 @@ namespace TalraLio.Client.AddIns.Attachments.NetDocuments
                 // There is no timeout, so this blocks until LoginResultHandler fires.
                 AuthorizationContextAutoResetEvent.WaitOne();
             }
-            var loginResult = (ExtensibilityResult)_loginResult.Result;
+            // No login ran when the context was already authenticated, so no result was reported.
+            var loginResult = _loginResult == null ? ExtensibilityResult.Success : (ExtensibilityResult)_loginResult.Result;
             if (loginResult != ExtensibilityResult.Success)
             {
                 // Cancellation is kept apart from failure so callers can treat it as the user
