@@ -69,7 +69,7 @@ public static class OrgApi
                 if (minimum == null) return Results.NotFound();
                 var v = semVer.Split('-', '+')[0];
                 return System.Version.TryParse(v, out var given) && System.Version.TryParse(minimum, out var min) && given >= min
-                    ? Results.Ok() : Results.StatusCode(409);
+                    ? Results.Ok() : Results.StatusCode(403);
             }
         });
 

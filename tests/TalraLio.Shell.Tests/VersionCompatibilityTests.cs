@@ -48,6 +48,17 @@ namespace TalraLio.Shell.Tests
             Assert.Contains("localhost", (string)notification.Content);
         }
 
+        /// <summary>The version goes into the server's path as a plain major.minor.patch the server can parse.</summary>
+        [Fact]
+        public async Task Version_is_sent_as_a_semantic_version()
+        {
+            string sent = null;
+            _environment.On("VerifyVersionCompatibilityAsync", call => { sent = (string)call.Arguments[1]; return Task.FromResult(true); });
+
+            Assert.True(await CreateChecker().CheckAsync());
+            Assert.Matches(@"^\d+\.\d+\.\d+$", sent);
+        }
+
         /// <summary>An unreachable server (ApiException) does not block the start: the check passes, nothing is shown.</summary>
         [Fact]
         public async Task Failed_check_lets_the_program_start()

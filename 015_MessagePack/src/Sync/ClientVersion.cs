@@ -25,6 +25,6 @@ namespace TalraLio.Api.Sync.Contracts.Sync
         public int Patch { get; set; }
         public string ApplicationId { get; set; }
 
-        public override string ToString() => $"{Major}.{Minor}.{Patch} ({ApplicationId})";
+        public override string ToString() => $"{Major}.{Minor}.{Patch}";
     }
 }
