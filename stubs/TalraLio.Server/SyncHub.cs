@@ -13,6 +13,8 @@ namespace TalraLio.Server;
 public sealed class SyncHub : Hub
 {
     public const string Path = "/sync/v1/hub";
+    /// <summary>The client's Local folder (PelriRo.Folders.Local): it files a task linked there under the Local folder of the task's state.</summary>
+    public static readonly Guid LocalFolder = new("f84cf6f4-4354-4d8e-adeb-7f308879908a");
     public static readonly TimeSpan SessionLifetime = TimeSpan.FromMinutes(5);
 
     private readonly Store _store;
@@ -76,10 +78,13 @@ public sealed class SyncHub : Hub
             // A client with nothing (timestamp 0) or whose locale changed gets everything again.
             var full = timestamp <= 0 || localeChanged;
             var data = new SyncData();
-            foreach (var entry in _store.Tasks.Values.Where(t => full ? !t.Deleted : t.Timestamp > timestamp).OrderBy(t => t.Timestamp))
+            var user = Guid.TryParse(Context.User?.FindFirst("sub")?.Value, out var sub) ? sub : Guid.Empty;
+            var entries = _store.Tasks.Values.Where(t => full ? !t.Deleted : t.Timestamp > timestamp).OrderBy(t => t.Timestamp).ToList();
+            foreach (var entry in entries)
             {
                 data.Tasks.Add(ToSync(entry));
             }
+            data.FolderObjects.AddRange(FolderObjects(entries, user));
             if (full || lastFullRefresh == null)
             {
                 foreach (var f in _store.SeedList("folders").OfType<JsonObject>())
@@ -110,6 +115,36 @@ public sealed class SyncHub : Hub
                         EscalateType = 0,
                     });
                 }
+                foreach (var c in _store.SeedList("columns").OfType<JsonObject>())
+                {
+                    // The column's name travels as a text of the client's locale under the column's id.
+                    var id = Json.GuidOf(Json.Prop(c, "Id")) ?? Guid.Empty;
+                    data.LanguagesText.Add(new LanguagesTextResponse { Guid = id, Locale = locale, Text = Json.Str(c, "Name") });
+                    foreach (var folderType in (Json.Prop(c, "FolderTypes") as JsonArray ?? new JsonArray()).Select(t => t.GetValue<int>()))
+                    {
+                        data.ProductColumns.Add(new ProductColumnResponse
+                        {
+                            FolderType = folderType,
+                            Guid = id,
+                            Id = Json.Str(c, "Name"),
+                            SourceId = Json.Str(c, "SourceId"),
+                            DefaultColumn = true,
+                            DefaultWidth = (int)(Json.Prop(c, "Width")?.GetValue<int>() ?? 100),
+                            ColumnType = (int)(Json.Prop(c, "ColumnType")?.GetValue<int>() ?? 1),
+                            MinWidth = 40,
+                            Visible = true,
+                            ColumnOrder = (short)(Json.Prop(c, "Order")?.GetValue<int>() ?? 0),
+                        });
+                    }
+                }
+                // The signed-in user's rights only: the client drops the rights of other users.
+                foreach (var r in _store.SeedList("userRights").OfType<JsonObject>().Where(r => Json.GuidOf(Json.Prop(r, "User")) == user))
+                {
+                    foreach (var right in (Json.Prop(r, "Rights") as JsonArray ?? new JsonArray()).Select(Json.GuidOf).OfType<Guid>())
+                    {
+                        data.UserRights.Add(new UserRightsResponse { UserId = user, RightId = right });
+                    }
+                }
             }
             return new ReSyncResponse
             {
@@ -117,7 +152,7 @@ public sealed class SyncHub : Hub
                 {
                     Header = new ReSyncHeader
                     {
-                        UserGuid = Guid.TryParse(Context.User?.FindFirst("sub")?.Value, out var user) ? user : Guid.Empty,
+                        UserGuid = user,
                         MaxTimestamp = _store.CurrentTimestamp,
                         SyncTime = DateTimeOffset.UtcNow,
                         IsFullRefresh = full,
@@ -127,6 +162,14 @@ public sealed class SyncHub : Hub
             };
         }
     }
+
+    /// <summary>
+    /// The links that put the user's own tasks (authored or created by them) in their Local folder; the client
+    /// files each under the Local folder of the task's state (Drafts, Work in progress, Outbox, Completed, Deleted).
+    /// </summary>
+    public static IEnumerable<FolderObjectResponse> FolderObjects(IEnumerable<TaskEntry> entries, Guid user) =>
+        entries.Where(e => !e.Deleted && (Json.IdOf(e.Task, "Author") == user || Json.IdOf(e.Task, "CreatedBy") == user))
+            .Select(e => new FolderObjectResponse(Json.GuidOf(Json.Prop(e.Task, "Id")) ?? Guid.Empty, LocalFolder, false));
 
     /// <summary>A stored task (REST TaskResponse JSON) as the sync contract carries it.</summary>
     public static ITaskResponse ToSync(TaskEntry entry)
@@ -216,11 +259,11 @@ public sealed class SyncHub : Hub
         var sends = new List<Task>();
         lock (store.Gate)
         {
-            var data = new SyncData();
-            foreach (var e in entries) data.Tasks.Add(ToSync(e));
+            var tasks = entries.Select(ToSync).ToList();
             foreach (var (connection, push) in store.Pushes.ToList())
             {
                 store.Pushes[connection] = (push.User, push.NextId + 1);
+                var data = new SyncData { Tasks = tasks, FolderObjects = FolderObjects(entries, push.User).ToList() };
                 var message = new SyncMessage
                 {
                     Id = push.NextId,
