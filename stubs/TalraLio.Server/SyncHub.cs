@@ -117,9 +117,12 @@ public sealed class SyncHub : Hub
                 }
                 foreach (var c in _store.SeedList("columns").OfType<JsonObject>())
                 {
-                    // The column's name travels as a text of the client's locale under the column's id.
+                    // The column's name (under the column's id) and its description (the name again) travel as texts of
+                    // the client's locale: the client reads a column with both.
                     var id = Json.GuidOf(Json.Prop(c, "Id")) ?? Guid.Empty;
+                    var description = new LanguagesTextResponse { Guid = Json.NameGuid(Json.Str(c, "Name")), Locale = locale, Text = Json.Str(c, "Name") };
                     data.LanguagesText.Add(new LanguagesTextResponse { Guid = id, Locale = locale, Text = Json.Str(c, "Name") });
+                    data.LanguagesText.Add(description);
                     foreach (var folderType in (Json.Prop(c, "FolderTypes") as JsonArray ?? new JsonArray()).Select(t => t.GetValue<int>()))
                     {
                         data.ProductColumns.Add(new ProductColumnResponse
@@ -134,6 +137,7 @@ public sealed class SyncHub : Hub
                             MinWidth = 40,
                             Visible = true,
                             ColumnOrder = (short)(Json.Prop(c, "Order")?.GetValue<int>() ?? 0),
+                            Description = description.Guid,
                         });
                     }
                 }
