@@ -419,6 +419,22 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
+        public async Task A_users_relationship_added_as_the_edit_user_window_does_is_saved_on_the_server()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var users = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IUserService>();
+            var typist = Guid.Parse("0b7e5a52-33f4-4d8e-9a0c-6c1f2d3e4a02");
+
+            // As 041's UserViewModel: the user loaded with its relationships, one added, saved against those it had.
+            var user = await users.GetUserByIdAsync(_f.Session.UserId);
+            var initial = user.Relationships.Select(r => r.UserId).ToArray();
+            user.Relationships.Add(new TalraLio.Client.API.Model.UserRelationship { UserId = typist });
+            await users.UpdateRelationshipsAsync(user, initial);
+
+            Assert.Contains(typist, (await users.GetUserByIdAsync(_f.Session.UserId)).Relationships.Select(r => r.UserId));
+        }
+
+        [Fact]
         public async Task A_task_sent_for_typing_then_opened_and_completed_ends_in_the_completed_folder()
         {
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);

@@ -36,6 +36,8 @@ namespace TalraLio.Client.API.Mapper
             CreateMap<UserResponse, Model.User>(MemberList.None)
                 .ForMember(d => d.UserEmails, o => o.MapFrom(s => s.Emails.Select(x => x.Address).ToList()))
                 .ForMember(d => d.OfficeId, o => o.MapFrom(s => s.Office != null ? s.Office.Id : (Guid?)null))
+                .ForMember(d => d.UserGuid, o => o.MapFrom(s => s.Id))
+                .ForMember(d => d.Relationships, o => o.MapFrom(s => s.UserRelationships.Select(x => new Model.UserRelationship { UserId = x.Id }).ToList()))
                 .ReverseMap();
 
             CreateMap<ServicesModel.v2.Task, Model.Task>(MemberList.None)
