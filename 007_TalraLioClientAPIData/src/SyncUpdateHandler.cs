@@ -87,6 +87,12 @@ namespace TalraLio.Client.API.Data
                 {
                     repository.Delete(item);
                 }
+                else if (item is Task && repository.GetById(item.GetKey()) != null)
+                {
+                    // A task already in the cache is updated (the task sync repository keeps its
+                    // source and ETag) and reported as updated, so its subscribers see the change.
+                    repository.Update(item);
+                }
                 else
                 {
                     repository.AddOrUpdate(item);

@@ -211,6 +211,26 @@ namespace TalraLio.ClientApi.Tests
         }
 
         [Fact]
+        public void SyncedTaskAlreadyInTheCacheIsUpdatedAndKeepsItsETag()
+        {
+            var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
+            var worker = api.Resolve<ISyncDataWorker>();
+            var user = _container.Resolve<ISessionInfo>().UserInfo;
+            var taskId = Guid.NewGuid();
+            worker.ProcessSyncMessage(TaskMessage(taskId, "First", "etag-1", user), user);
+
+            // The server's next push of the task carries no ETag: the cached task is updated and keeps its own.
+            worker.ProcessSyncMessage(TaskMessage(taskId, "Second", null, user), user);
+
+            using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(false))
+            {
+                var stored = unitOfWork.GetRepository<DataModel.Task>().GetById(taskId);
+                Assert.Equal("Second", stored.Title);
+                Assert.Equal("etag-1", stored.ETag);
+            }
+        }
+
+        [Fact]
         public void TaskIsNotCreatedWithoutASignedInUser()
         {
             var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
@@ -258,6 +278,26 @@ namespace TalraLio.ClientApi.Tests
                 Id = 1,
                 Header = new SyncHeader { UserGuid = SignedInSession.User, MaxTimestamp = timestamp, SyncTime = DateTimeOffset.UtcNow },
                 Data = new SyncData { LanguagesText = { new LanguagesTextResponse { Guid = textId, Locale = 0, Text = text } } }
+            };
+        }
+
+        private static SyncMessage TaskMessage(Guid taskId, string title, string etag, TalraLio.Client.API.Comms.Session.UserInfo user)
+        {
+            return new SyncMessage
+            {
+                Id = 1,
+                Header = new SyncHeader { UserGuid = user.UserId, MaxTimestamp = NextTimestamp(), SyncTime = DateTimeOffset.UtcNow },
+                Data = new SyncData
+                {
+                    Tasks =
+                    {
+                        new TaskResponse
+                        {
+                            TaskGuid = taskId, Title = title, ETag = etag, Author = user.UserId, CompanyGuid = user.CompanyId.Value,
+                            CustomAttributes = new Dictionary<string, string>(), ClientCreationDate = DateTimeOffset.UtcNow
+                        }
+                    }
+                }
             };
         }
 
