@@ -61,6 +61,17 @@ namespace TalraLio.Modules.Tests
         }
 
         [Fact]
+        public void A_status_bar_made_while_the_session_is_active_shows_connected()
+        {
+            var viewModel = NewViewModel();
+
+            // The session reports Active once it is up (a status bar resolved after logon is seeded with it).
+            _session.Raise(x => x.StateChanged += null, State.Active);
+
+            Assert.Equal(ConnectionDisplayStatus.Connected, viewModel.ConnectionStatus);
+        }
+
+        [Fact]
         public void An_aborted_open_id_session_asks_once_for_credentials()
         {
             _protocol.Setup(x => x.Protocol).Returns(IdentityProtocol.OpenIdConnect);

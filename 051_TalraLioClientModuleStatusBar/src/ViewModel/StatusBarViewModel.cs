@@ -120,6 +120,8 @@ public class StatusBarViewModel : BindableBase, IStatusBarViewModel
                     switch (_sessionState)
                     {
                         case State.Connected:
+                        // The session's state once it is up (its StateChanged and SessionInfo report Active).
+                        case State.Active:
                             return ConnectionDisplayStatus.Connected;
                         case State.Connecting:
                         case State.Authenticating:
