@@ -2,8 +2,15 @@ using System;
 using System.Linq;
 using Castle.DynamicProxy;
 using TalraLio.Client.API;
+using TalraLio.Client.API.Comms.Session;
+using TalraLio.Client.API.Comms.Session.States;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Interfaces;
+using TalraLio.Client.Common.Infrastructure.Helpers;
+using TalraLio.Client.Common.Infrastructure.Interaction.Helpers;
+using TalraLio.Client.Common.Infrastructure.Interfaces;
+using TalraLio.Core;
+using Microsoft.Practices.Prism.PubSubEvents;
 using TalraLio.Client.Infrastructure.Helpers;
 using TalraLio.Client.Infrastructure.Helpers.ActionHelpers;
 using TalraLio.NetCommon;
@@ -78,6 +85,19 @@ namespace TalraLio.UIInfrastructure.Tests
             Assert.True(helper.VerifyFolder(TalraLioFolderType.General));
             Assert.False(helper.VerifyFolder(TalraLioFolderType.Personal));
             Assert.False(helper.VerifyFolder(TalraLioFolderType.Archived));
+        }
+
+        [Fact]
+        public void SplitNow_MadeWhileTheSessionIsActive_CountsAsConnected()
+        {
+            // The session reports Active once it is up; the factory makes the helper after logon.
+            var info = new Fake().On("get_State", _ => State.Active).As<ISessionInfo>();
+            var session = new Fake().On("get_SessionInfo", _ => info).On("GetService", _ => null).As<ISession>();
+            var helper = new SplitNowTaskHelper(session, new Fake().As<ITaskWindowStateService>(), new Fake().As<IEventAggregator>(),
+                new Fake().As<IErrorDispatcher>(), new ITaskValidator[0], new Fake().As<IDownloadManager>());
+
+            // Connected, the split goes on to the work-type check rather than failing as offline.
+            Assert.Equal(ErrorCode.TaskNoWorkType, helper.Action(MyTask()));
         }
 
         [Fact]

@@ -82,7 +82,7 @@ namespace TalraLio.Client.Infrastructure.Helpers
 
             // With no session info yet the helper starts as online; afterwards
             // ConnectionStatusChanged keeps the flag current.
-            _currentlyOnline = session.SessionInfo == null || session.SessionInfo.State == State.Connected;
+            _currentlyOnline = session.SessionInfo == null || session.SessionInfo.State is State.Connected or State.Active;
             SubscribeToEvents(session);
         }
 

@@ -40,7 +40,7 @@ namespace TalraLio.Client.Infrastructure.Helpers.ActionHelpers
             session.ConnectionStatusChanged += Session_ConnectionStatusChanged;
             // A missing SessionInfo is treated as connected, unlike the base class, which reads
             // State directly.
-            _isConnected = _session.SessionInfo == null || _session.SessionInfo.State == State.Connected;
+            _isConnected = _session.SessionInfo == null || _session.SessionInfo.State is State.Connected or State.Active;
         }
 
         public override bool HasActionRight()
