@@ -54,7 +54,7 @@ namespace TalraLio.Client.Infrastructure.Helpers.ActionHelpers
             _taskService = session.GetService<ITaskService>();
             // Seeded from the session state at construction and then kept current by the
             // connection event, so download is skipped while offline.
-            _isConnected = session.SessionInfo.State == State.Connected;
+            _isConnected = session.SessionInfo.State == State.Active;
 
             session.ConnectionStatusChanged += Session_ConnectionStatusChanged;
 
