@@ -183,9 +183,8 @@ namespace TalraLio.Module.Tasks
                 _taskWindowView.Preview(task);
 
                 string mode = task.TaskType == (int)TaskType.NowTask ? "Now" : "Voice";
-                // Unlike create and open, this operation is not stored, so closing the window does
-                // not stop it.
-                _telemetryHelper.TrackTaskPageViewOperation(task, "Preview", mode);
+                // Stored like create and open, so closing the window stops (and reports) it.
+                _pageViewOperation = _telemetryHelper.TrackTaskPageViewOperation(task, "Preview", mode);
             }
             catch (Exception ex)
             {
