@@ -86,6 +86,16 @@ namespace TalraLio.UI.Tests
 
             Assert.Same(question, answered);
         }
+
+        [Fact]
+        public void A_refused_password_marks_the_prompt_as_failed_so_cancel_can_report_it()
+        {
+            var prompt = new PasswordInputNotification { InputValue = "wrong", ValidationCallback = p => false };
+
+            prompt.OkCommand.Execute(null);
+
+            Assert.True(prompt.ValidationError);
+        }
     }
 
     public class TaskValidationTests

@@ -137,7 +137,8 @@ namespace TalraLio.Client.Common.Infrastructure.Interaction.Models
             // sees blank or mismatched entries. It receives InputValue only.
             if (string.IsNullOrEmpty(ErrorString) && ValidationCallback != null)
             {
-                if (!ValidationCallback(InputValue))
+                ValidationError = !ValidationCallback(InputValue);
+                if (ValidationError)
                 {
                     ErrorString = Resources.PasswordError;
                 }
