@@ -30,6 +30,19 @@ namespace TalraLio.UI.Tests
         }
 
         [Fact]
+        public void Recall_while_not_connected_gets_the_offline_recall_text()
+        {
+            var sent = new SentNotifications();
+
+            new ErrorDispatcher(sent, new Session()).DispatchTaskError(null, ErrorCode.NotConnected, TaskAction.Recall);
+
+            var (kind, _, caption, content) = Assert.Single(sent.Items);
+            Assert.Equal("warning", kind);
+            Assert.Equal(Resources.TaskCannotBeRecalledOfflineCaption, caption);
+            Assert.Equal(Resources.TaskCannotBeRecalledOfflineContent, content);
+        }
+
+        [Fact]
         public void Password_protected_task_is_a_warning_and_an_unlisted_code_gives_the_action_message()
         {
             var sent = new SentNotifications();

@@ -93,6 +93,7 @@ namespace TalraLio.Client.Common.Infrastructure.Interaction.Helpers
                     notification.MessageType = MessageType.Warning;
                     break;
 
+                case ErrorCode.NotConnected:
                 case ErrorCode.ClientOffline:
                     notification = GetOfflineMessage(task, action);
                     break;
