@@ -442,8 +442,8 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
         {
             // The title is chosen based on whether the running application is Recorder.
             var title = _clientApplication.Application == TalraLioApplication.Recorder
-                ? Resources.RecorderWindowTitle
-                : Resources.TalraLioNowTitle;
+                ? Resources.TalraLioNowTitle
+                : Resources.RecorderWindowTitle;
 
             var n = new DetailedNotification
             {
