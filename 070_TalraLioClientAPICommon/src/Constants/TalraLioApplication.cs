@@ -13,7 +13,7 @@ namespace TalraLio.Client.API.Common.Constants
         SystemAdministration = 5,
         // 018 TaskWorker: the translation application keeps created tasks out of the local folder.
         Translation = 6,
-        // 043 FileValidator: notifications raised in the recorder take the recorder's title.
+        // 043 FileValidator: chooses the title of its notices by it.
         Recorder = 7,
         // 066 PostTaskHandler: tasks created from the ePad application take the ePad dictation source.
         ePad = 8,
