@@ -94,7 +94,7 @@ namespace TalraLio.Client.Module.Recorder.Helpers.Exporters
                 _audioConversionWorker.ExtractWavFromSelmeriaFile(sourcePath, exportPath, StandardWaveFormats.WAVE_FORMAT_PCM,
                     password);
             }
-            catch (SecurityException ex)
+            catch (System.Security.SecurityException ex)
             {
                 _loggerService.Error(ex);
                 _errorDispatcher.DispatchTaskError(null, ErrorCode.WAV_EXPORT_INCORRECT_PASSWORD, TaskAction.Export);
