@@ -45,87 +45,64 @@ namespace TalraLio.Devices.Tests
             }
         }
 
-        [Fact]
-        public void AButtonPressedOnTheSpeechMikeReachesTheRecorder()
+        // Plugs in a SpeechMike, connects the driver to the recorder side, presses the buttons and returns the first
+        // two commands the recorder received.
+        private static string[] Press(int deviceId, CONFIGURATION_DATA configuration, params spmControlDeviceEvent[] buttons)
         {
-            var device = SpeechMikeHardware.PlugIn(7);
+            var device = SpeechMikeHardware.PlugIn(deviceId);
             var driver = new BHPhilipsSpeechMike3();
             var recorder = new RecorderCommands();
             try
             {
-                // Terminal client: events are handed on from the driver's own thread (no window needed).
-                var configuration = new CONFIGURATION_DATA { CitrixConfiguration = 2, SM_EOL = 2 };
                 driver.SetConfiguration(ref configuration);
                 driver.Connect(recorder);
 
-                SpeechMikeHardware.Press(device, spmControlDeviceEvent.spmEVENT_BUTTON_DOWN_START_STOP_BTN);
-                SpeechMikeHardware.Press(device, spmControlDeviceEvent.spmEVENT_BUTTON_UP_START_STOP_BTN);
+                foreach (var button in buttons)
+                {
+                    SpeechMikeHardware.Press(device, button);
+                }
 
                 Assert.True(recorder.Received.TryTake(out var first, 5000));
-                Assert.Equal("down " + CommandType.btnPlayStop, first);
                 Assert.True(recorder.Received.TryTake(out var second, 5000));
-                Assert.Equal("up " + CommandType.btnPlayStop, second);
+                return new[] { first, second };
             }
             finally
             {
                 Disconnect(driver);
                 SpeechMikeHardware.Unplug(device);
             }
+        }
+
+        [Fact]
+        public void AButtonPressedOnTheSpeechMikeReachesTheRecorder()
+        {
+            // Terminal client: events are handed on from the driver's own thread (no window needed).
+            var received = Press(7, new CONFIGURATION_DATA { CitrixConfiguration = 2, SM_EOL = 2 },
+                spmControlDeviceEvent.spmEVENT_BUTTON_DOWN_START_STOP_BTN, spmControlDeviceEvent.spmEVENT_BUTTON_UP_START_STOP_BTN);
+
+            Assert.Equal("down " + CommandType.btnPlayStop, received[0]);
+            Assert.Equal("up " + CommandType.btnPlayStop, received[1]);
         }
 
         [Fact]
         public void TheSpeakerButtonAndFastForwardSendTheCommandsTheRecorderKnows()
         {
-            var device = SpeechMikeHardware.PlugIn(9);
-            var driver = new BHPhilipsSpeechMike3();
-            var recorder = new RecorderCommands();
-            try
-            {
-                var configuration = new CONFIGURATION_DATA { CitrixConfiguration = 2, SM_EOL = 1 };
-                driver.SetConfiguration(ref configuration);
-                driver.Connect(recorder);
+            var received = Press(9, new CONFIGURATION_DATA { CitrixConfiguration = 2, SM_EOL = 1 },
+                spmControlDeviceEvent.spmEVENT_BUTTON_DOWN_FF_BTN, spmControlDeviceEvent.spmEVENT_BUTTON_UP_SPEAKER_BTN);
 
-                SpeechMikeHardware.Press(device, spmControlDeviceEvent.spmEVENT_BUTTON_DOWN_FF_BTN);
-                SpeechMikeHardware.Press(device, spmControlDeviceEvent.spmEVENT_BUTTON_UP_SPEAKER_BTN);
-
-                // The recorder's events read BHCOMMAND_EOL as the send (RecorderSendEvent).
-                Assert.True(recorder.Received.TryTake(out var first, 5000));
-                Assert.Equal("down " + CommandType.BHCOMMAND_FASTFORWARD, first);
-                Assert.True(recorder.Received.TryTake(out var second, 5000));
-                Assert.Equal("command " + CommandType.BHCOMMAND_EOL, second);
-            }
-            finally
-            {
-                Disconnect(driver);
-                SpeechMikeHardware.Unplug(device);
-            }
+            // The recorder's events read BHCOMMAND_EOL as the send (RecorderSendEvent).
+            Assert.Equal("down " + CommandType.BHCOMMAND_FASTFORWARD, received[0]);
+            Assert.Equal("command " + CommandType.BHCOMMAND_EOL, received[1]);
         }
 
         [Fact]
         public void TheMenuButtonTogglesInsertModeOnTheRecorder()
         {
-            var device = SpeechMikeHardware.PlugIn(8);
-            var driver = new BHPhilipsSpeechMike3();
-            var recorder = new RecorderCommands();
-            try
-            {
-                var configuration = new CONFIGURATION_DATA { CitrixConfiguration = 2 };
-                driver.SetConfiguration(ref configuration);
-                driver.Connect(recorder);
+            var received = Press(8, new CONFIGURATION_DATA { CitrixConfiguration = 2 },
+                spmControlDeviceEvent.spmEVENT_BUTTON_UP_MENU_ALL_BTN, spmControlDeviceEvent.spmEVENT_BUTTON_UP_MENU_ALL_BTN);
 
-                SpeechMikeHardware.Press(device, spmControlDeviceEvent.spmEVENT_BUTTON_UP_MENU_ALL_BTN);
-                SpeechMikeHardware.Press(device, spmControlDeviceEvent.spmEVENT_BUTTON_UP_MENU_ALL_BTN);
-
-                Assert.True(recorder.Received.TryTake(out var first, 5000));
-                Assert.Equal("command " + CommandType.cmdInsModeOn, first);
-                Assert.True(recorder.Received.TryTake(out var second, 5000));
-                Assert.Equal("command " + CommandType.cmdInsModeOff, second);
-            }
-            finally
-            {
-                Disconnect(driver);
-                SpeechMikeHardware.Unplug(device);
-            }
+            Assert.Equal("command " + CommandType.cmdInsModeOn, received[0]);
+            Assert.Equal("command " + CommandType.cmdInsModeOff, received[1]);
         }
     }
 }
