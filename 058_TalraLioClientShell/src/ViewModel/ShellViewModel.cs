@@ -38,6 +38,7 @@ namespace TalraLio.Client.Shell.ViewModel
         private readonly IApplication _application;
 
         private InteractionRequest<INotification> _notificationRequest;
+        private InteractionRequest<INotification> _errorNotificationRequest;
         private InteractionRequest<IConfirmation> _confirmationRequest;
         private InteractionRequest<IDesktopNotification> _desktopNotificationRequest;
         private InteractionRequest<IUserInputNotification> _userInputRequest;
@@ -184,6 +185,8 @@ namespace TalraLio.Client.Shell.ViewModel
 
         public IInteractionRequest NotificationRequest => _notificationRequest ?? (_notificationRequest = new InteractionRequest<INotification>());
 
+        public IInteractionRequest ErrorNotificationRequest => _errorNotificationRequest ?? (_errorNotificationRequest = new InteractionRequest<INotification>());
+
         public IInteractionRequest ConfirmationRequest => _confirmationRequest ?? (_confirmationRequest = new InteractionRequest<IConfirmation>());
 
         public IInteractionRequest DesktopNotificationRequest => _desktopNotificationRequest ?? (_desktopNotificationRequest = new InteractionRequest<IDesktopNotification>());
@@ -313,7 +316,9 @@ namespace TalraLio.Client.Shell.ViewModel
             {
                 callback = du.Callback;
             }
-            _interactionRequestService.RaiseNotificationInteraction(NotificationRequest, notification, callback);
+            // An ErrorNotification goes to its own window, whose Retry/Discard set the Result that its callback reads.
+            var request = notification is ErrorNotification ? ErrorNotificationRequest : NotificationRequest;
+            _interactionRequestService.RaiseNotificationInteraction(request, notification, callback);
         }
 
         private void ShowConfirmation(IConfirmation confirmation)
