@@ -419,6 +419,17 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
+        public async Task The_author_pickers_search_finds_the_matching_author_and_not_the_typist()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var condition = new UserSearchCondition { SearchTerm = "alex", PageSize = 20, PageNumber = 1, ExcludeDisabledUsers = true };
+
+            var found = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IUserService>().GetAuthors(condition, null, out _);
+
+            Assert.Equal(new[] { "Alex Author" }, found.Select(u => u.DisplayName));
+        }
+
+        [Fact]
         public async Task A_users_relationship_added_as_the_edit_user_window_does_is_saved_on_the_server()
         {
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);

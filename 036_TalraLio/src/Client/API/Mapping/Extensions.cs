@@ -22,6 +22,12 @@ namespace TalraLio.Client.API.Mapping
                     return UserSearchType.Name;
                 case NetCommon.UserSearchType.FullName:
                     return UserSearchType.FullName;
+                case NetCommon.UserSearchType.Authors:
+                case NetCommon.UserSearchType.Transcriptionists:
+                case NetCommon.UserSearchType.Secretary:
+                case NetCommon.UserSearchType.All:
+                case NetCommon.UserSearchType.FormTemplate:
+                    return UserSearchType.User;
                 default:
                     throw new NotSupportedException($"User search type '{userSearchType}' is not supported.");
             }
