@@ -1,8 +1,13 @@
 // Stand-in for Devart.Data.SQLite.SQLiteConnection (Devart dotConnect for SQLite): an ADO.NET connection
 // that hands every call on to System.Data.SQLite. Devart's database encryption ("Password") has no
 // counterpart in the served SQLite build: the key is left out and the file is stored unencrypted.
-// Guids are stored as text (as the project's own migration SQL writes them).
+// Guids are stored as text (as the project's own migration SQL writes them). Devart pools connections unless
+// "Pooling=false", so a pooled in-memory database ("Data Source=:memory:") outlives the connection that closes it and
+// the next connection with the same connection string finds it: here it is a named shared-cache in-memory database,
+// kept open for the process by one connection per connection string (System.Data.SQLite's pool holds its
+// connections only weakly).
 using System;
+using System.Collections.Concurrent;
 using System.Data;
 using System.Data.Common;
 using Inner = System.Data.SQLite;
@@ -11,6 +16,7 @@ namespace Devart.Data.SQLite
 {
     public class SQLiteConnection : DbConnection, ICloneable
     {
+        private static readonly ConcurrentDictionary<string, Inner.SQLiteConnection> PooledMemoryDatabases = new ConcurrentDictionary<string, Inner.SQLiteConnection>();
         private string _connectionString = string.Empty;
 
         public SQLiteConnection()
@@ -76,7 +82,24 @@ namespace Devart.Data.SQLite
                 target.BinaryGUID = false;
             }
 
+            object dataSource, pooling;
+            if ((source.TryGetValue("Data Source", out dataSource) || source.TryGetValue("DataSource", out dataSource)) && ":memory:".Equals(dataSource) &&
+                (!source.TryGetValue("Pooling", out pooling) || Convert.ToBoolean(pooling)))
+            {
+                target.Remove("Data Source");
+                target.Remove("DataSource");
+                target.FullUri = new Inner.SQLiteConnectionStringBuilder(PooledMemoryDatabases.GetOrAdd(connectionString, OpenMemoryDatabase).ConnectionString).FullUri;
+            }
+
             return target.ConnectionString;
+        }
+
+        /// <summary>The pool's connection that keeps a pooled in-memory database for the process.</summary>
+        private static Inner.SQLiteConnection OpenMemoryDatabase(string connectionString)
+        {
+            var keeper = new Inner.SQLiteConnection("FullUri=file:memory" + Guid.NewGuid().ToString("N") + "?mode=memory&cache=shared");
+            keeper.Open();
+            return keeper;
         }
 
         public override string Database => InnerConnection.Database;

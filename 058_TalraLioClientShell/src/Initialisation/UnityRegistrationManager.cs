@@ -69,6 +69,9 @@ namespace TalraLio.Client.Shell.Initialisation
 			unityContainer.RegisterType<IInjectionMemberFactory, InjectionMemberFactory>(new TransientLifetimeManager());
 			unityContainer.RegisterType<Talralio.Client.Common.Infrastructure.Interfaces.IFileExtensionHelper, FileExtensionHelper>(new TransientLifetimeManager());
 			unityContainer.RegisterType<IThreadOptionProvider, ThreadOptionProvider>(new TransientLifetimeManager());
+			// The dispatcher wrappers (043): the status bar's view model (051) takes one as its module initialises, before the login module.
+			unityContainer.RegisterType<IDispatcherProvider, Client.Common.Infrastructure.Wrappers.DispatcherProvider>(new TransientLifetimeManager());
+			unityContainer.RegisterType<IDispatcher, Client.Common.Infrastructure.Wrappers.DispatcherWrapper>(new TransientLifetimeManager());
 			unityContainer.RegisterType<Client.Common.Infrastructure.Interfaces.ILoggingStopwatch,
 				Client.Common.Infrastructure.Helpers.LoggingStopwatch>(new TransientLifetimeManager());
 

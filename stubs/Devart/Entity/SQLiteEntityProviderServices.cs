@@ -1,7 +1,7 @@
 // Stand-in for Devart's Entity Framework 6 provider services for SQLite (Devart.Data.SQLite.Entity): query and
 // update SQL come from System.Data.SQLite.EF6's provider services, and are handed back as commands of the
 // Devart stand-in (Devart.Data.SQLite.SQLiteCommand). Database create/exists/delete act on the SQLite file named by
-// "Data Source"; creating a database (or its script) writes a CREATE TABLE for each table of the store model. The
+// "Data Source" (an in-memory database exists once it has tables); creating a database (or its script) writes a CREATE TABLE for each table of the store model. The
 // migrations SQL generator is not registered here: a migrations configuration names it (SetSqlGenerator).
 using System;
 using System.Data.Common;
@@ -53,10 +53,36 @@ namespace Devart.Data.SQLite.Entity
             return _inner.GetProviderManifest(manifestToken);
         }
 
+        /// <summary>A file exists once it has content; an in-memory database (kept by its open or pooled connection) once it has tables.</summary>
         protected override bool DbDatabaseExists(DbConnection connection, int? commandTimeout, StoreItemCollection storeItemCollection)
         {
             var file = SQLiteConnection.GetDataSourceFile(connection.ConnectionString);
-            return file == null || (File.Exists(file) && new FileInfo(file).Length > 0);
+            if (file != null)
+            {
+                return File.Exists(file) && new FileInfo(file).Length > 0;
+            }
+
+            var wasClosed = connection.State == System.Data.ConnectionState.Closed;
+            if (wasClosed)
+            {
+                connection.Open();
+            }
+
+            try
+            {
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = "SELECT count(*) FROM sqlite_master WHERE type = 'table'";
+                    return Convert.ToInt64(command.ExecuteScalar()) > 0;
+                }
+            }
+            finally
+            {
+                if (wasClosed)
+                {
+                    connection.Close();
+                }
+            }
         }
 
         /// <summary>Creates the SQLite file and the tables of the store model.</summary>
