@@ -175,6 +175,30 @@ public sealed class SyncHub : Hub
         entries.Where(e => !e.Deleted && (Json.IdOf(e.Task, "Author") == user || Json.IdOf(e.Task, "CreatedBy") == user))
             .Select(e => new FolderObjectResponse(Json.GuidOf(Json.Prop(e.Task, "Id")) ?? Guid.Empty, LocalFolder, false));
 
+    /// <summary>
+    /// The custom attribute names under which the client keeps the data fields that it writes under well-known names
+    /// (018 DataFieldMapper); any other data field is a custom attribute of its own name.
+    /// </summary>
+    private static readonly Dictionary<string, string> AttributeNames = new(StringComparer.OrdinalIgnoreCase)
+    {
+        ["Profiling.Client"] = "profiling_parentname", ["Profiling.Matter"] = "profiling_childname",
+        ["Profiling.ClientId"] = "profiling_parent_id", ["Profiling.MatterId"] = "profiling_child_id",
+        ["Profiling.WorkType"] = "profiling_documenttype", ["Profiling.Location"] = "profiling_location",
+        ["Profiling.DateTime"] = "profiling_datetime", ["Profiling.OleDatetime"] = "profiling_ole_datetime",
+        ["Profiling.WorkflowGuid"] = "profiling_workflow_guid",
+        ["Profiling.PriorityGuid"] = "profiling_priority_guid",
+        ["Profiling.AppointmentId"] = "profiling_appointmentid",
+        ["Profiling.SessionName"] = "profiling_talralio_session_name",
+        ["Profiling.SessionDate"] = "profiling_talralio_session_date",
+        ["Profiling.AppointmentTime"] = "profiling_appointment_time",
+        ["Profiling.CdsOpaId"] = "profiling_cds_opa_id", ["Profiling.Notes"] = "profiling_notes",
+        ["Profiling.StartDate"] = "profiling_startdate", ["iManage.DocumentFolder"] = "sdk_imanagedocumentfolder",
+        ["iManage.Author"] = "sdk_imanageauthor", ["iManage.AuthorFullName"] = "sdk_imanageauthorfullname",
+        ["iManage.DocumentTypeName"] = "sdk_imanagedocumenttypename",
+        ["iManage.DatabaseName"] = "sdk_imanagedatabasename", ["iManage.WorkspaceId"] = "sdk_imanageworkspaceid",
+        ["iManage.DocumentFolderId"] = "sdk_imanagedocumentfolderid"
+    };
+
     /// <summary>A stored task (REST TaskResponse JSON) as the sync contract carries it.</summary>
     public static ITaskResponse ToSync(TaskEntry entry)
     {
@@ -193,14 +217,15 @@ public sealed class SyncHub : Hub
         {
             foreach (var f in fields.OfType<JsonObject>())
             {
-                var name = Json.Str(f, "Name") ?? Json.Str(f, "Key");
-                if (name != null) attributes[name] = Json.Str(f, "Value");
+                var name = Json.Str(f, "FieldName");
+                if (name != null) attributes[AttributeNames.GetValueOrDefault(name, name)] = Json.Str(f, "FieldValue");
             }
         }
         return new SyncTask
         {
             TaskGuid = id,
             Title = Json.Str(t, "Title"),
+            ProfilingDocumentType = Json.IdOf(t, "WorkType")?.ToString(),
             CustomAttributes = attributes,
             Author = Json.IdOf(t, "Author") ?? Guid.Empty,
             AuthorName = Json.Str(author, "Name"),

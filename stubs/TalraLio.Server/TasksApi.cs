@@ -120,6 +120,10 @@ public static class TasksApi
                     Json.Set(task, "Priority", new JsonObject { ["Id"] = Json.Str(normal, "Id") });
                 Name(store, task, "Priority", "priorities");
                 Name(store, task, "WorkType", "worktypes");
+                // A task created without a workflow gets its work type's, else the seed's first one (on its initial step, below).
+                if (Json.IdOf(task, "Workflow") == null
+                    && (Json.IdOf(Seeded(store, "worktypes", Json.IdOf(task, "WorkType")), "Workflow") ?? Json.IdOf(store.SeedList("workflows").FirstOrDefault() as JsonObject, "Id")) is { } workflowId)
+                    Json.Set(task, "Workflow", new JsonObject { ["Id"] = workflowId.ToString() });
                 if (Json.Prop(task, "Workflow") is JsonObject wf && Seeded(store, "workflows", Json.IdOf(wf, "Id")) is { } workflow)
                 {
                     Json.Set(wf, "Name", Json.Str(workflow, "Name"));

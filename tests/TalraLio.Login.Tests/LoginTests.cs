@@ -349,28 +349,34 @@ namespace TalraLio.Login.Tests
             Assert.Equal(recording, System.IO.File.ReadAllBytes(downloaded));
         }
 
+        /// <summary>
+        /// As 066's task mapping saves an attachment the page added: an auxiliary file, action Add, its copy in the cache
+        /// (under the cache root: on Linux a rooted path is taken as one under the root). Gives the task, the copy's
+        /// path and the server's task once it names the file.
+        /// </summary>
+        private async Task<(Guid Task, string Path, Newtonsoft.Json.Linq.JObject Stored)> SavedAttachment(ITokenCredentials credentials, string title)
+        {
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var task = tasks.GetById(tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = title }).Id);
+            var path = System.IO.Path.Combine(UnityConfiguration.Container.Resolve<TalraLio.Client.API.Common.Utility.IPathHelper>().GetRootPath(), "minutes-" + Guid.NewGuid().ToString("N") + ".txt");
+            System.IO.File.WriteAllText(path, "Minutes of the meeting");
+            task.Files.Add(new TalraLio.Client.API.Model.TaskFile
+            {
+                Id = Guid.NewGuid(), Type = 1, FilePath = System.IO.Path.GetFileName(path), Action = 1, OwnerId = _f.Session.UserId,
+                AuxiliaryFile = new TalraLio.Client.API.Model.AuxiliaryFile { Type = 0, Name = "minutes.txt", Description = string.Empty }
+            });
+            tasks.Update(task);
+            tasks.Commit(task);
+            return (task.Id, path, Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, task.Id, json => json.Contains("minutes.txt"))));
+        }
+
         [Fact]
         public async Task An_attachment_the_task_page_adds_is_created_on_the_files_API_and_named_in_the_task()
         {
             var (result, credentials) = await LoggedOn();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
-            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
-            var task = tasks.GetById(tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "With minutes" }).Id);
 
-            // As 066's task mapping saves an attachment the page added: an auxiliary file, action Add, its copy in the cache
-            // (under the cache root: on Linux a rooted path is taken as one under the root).
-            var path = "minutes-" + Guid.NewGuid().ToString("N") + ".txt";
-            var root = UnityConfiguration.Container.Resolve<TalraLio.Client.API.Common.Utility.IPathHelper>().GetRootPath();
-            System.IO.File.WriteAllText(System.IO.Path.Combine(root, path), "Minutes of the meeting");
-            task.Files.Add(new TalraLio.Client.API.Model.TaskFile
-            {
-                Id = Guid.NewGuid(), Type = 1, FilePath = path, Action = 1, OwnerId = _f.Session.UserId,
-                AuxiliaryFile = new TalraLio.Client.API.Model.AuxiliaryFile { Type = 0, Name = "minutes.txt", Description = string.Empty }
-            });
-            tasks.Update(task);
-            tasks.Commit(task);
-
-            var stored = Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, task.Id, json => json.Contains("minutes.txt")));
+            var (_, _, stored) = await SavedAttachment(credentials, "With minutes");
             var file = stored["Files"]?.Single();
             Assert.Equal("minutes.txt", (string)file?["Name"]);
             using (var client = new HttpClient())
@@ -378,6 +384,56 @@ namespace TalraLio.Login.Tests
                 client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
                 Assert.Equal("Minutes of the meeting", await client.GetStringAsync(new Uri(_f.Server.BaseAddress, $"/files/v1/files/{file["Id"]}/content")));
             }
+        }
+
+        [Fact]
+        public async Task A_saved_attachment_the_task_page_removes_is_deleted_on_the_files_API_with_the_tasks_other_changes()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var (id, path, stored) = await SavedAttachment(credentials, "Minutes removed");
+            var fileId = (string)stored["Files"].Single()["Id"];
+            await Settled(credentials, id);
+
+            // As the page removes it: 066 DeleteFile deletes the cached copy, the task mapping marks the file Delete.
+            System.IO.File.Delete(path);
+            var task = tasks.GetById(id);
+            task.Files.Single(f => f.Id == Guid.Parse(fileId)).Action = 3;
+            task.Title = "Minutes removed, retitled";
+            tasks.Update(task);
+            tasks.Commit(task);
+
+            var updated = Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, id, json => json.Contains("retitled")));
+            Assert.Equal("Minutes removed, retitled", (string)updated["Title"]);
+            Assert.Empty(updated["Files"]);
+            using (var client = new HttpClient())
+            {
+                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
+                Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync(new Uri(_f.Server.BaseAddress, "/files/v1/files/" + fileId))).StatusCode);
+            }
+        }
+
+        [Fact]
+        public async Task A_task_saved_with_a_work_type_and_a_field_keeps_both_after_the_push()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var letter = Guid.Parse("9e4d2f50-0000-4000-8000-000000000001");
+            // As the task page creates it: with the chosen work type and no workflow, which the server takes from the work type.
+            var task = tasks.GetById(tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Profiled", WorkTypeId = letter }).Id);
+            Assert.Equal(Guid.Parse("8d3c1e40-0000-4000-8000-000000000001"), task.Workflow?.Id);
+
+            // Its profiling form's Client field saved.
+            task.CustomAttributes["profiling_parentname"] = "Acme";
+            tasks.Update(task);
+            tasks.Commit(task);
+            await Settled(credentials, task.Id);
+
+            var pushed = tasks.GetById(task.Id);
+            Assert.Equal(letter, pushed.WorkType);
+            Assert.Equal("Acme", pushed.CustomAttributes["profiling_parentname"]);
         }
 
         [Fact]
@@ -470,13 +526,7 @@ namespace TalraLio.Login.Tests
 
             // A task is deleted once its update has gone (a delete is refused while one is queued) and the server's
             // push of that update is in the cache (applied after the deletion, it would put the task back as it was).
-            for (var i = 0; i < 300 && tasks.HasPendingUpdate(task.Id); i++) await Task.Delay(100);
-            using (var client = new HttpClient())
-            {
-                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
-                using (var response = await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + task.Id)))
-                    for (var i = 0; i < 300 && tasks.GetById(task.Id).ETag != response.Headers.ETag?.Tag; i++) await Task.Delay(100);
-            }
+            await Settled(credentials, task.Id);
             tasks.Commit(tasks.Delete(task.Id));
             Assert.Contains("\"State\":\"Deleted\"", await ServerTask(credentials, task.Id, json => json.Contains("\"Deleted\"")));
         }
@@ -520,6 +570,19 @@ namespace TalraLio.Login.Tests
             finally
             {
                 folders.TasksAddedToFolders -= listener;
+            }
+        }
+
+        /// <summary>Waits until the task's update has gone and the server's push of it is in the cache (the cache has the server's ETag).</summary>
+        private async Task Settled(ITokenCredentials credentials, Guid id)
+        {
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            for (var i = 0; i < 300 && tasks.HasPendingUpdate(id); i++) await Task.Delay(100);
+            using (var client = new HttpClient())
+            {
+                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
+                using (var response = await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + id)))
+                    for (var i = 0; i < 300 && tasks.GetById(id).ETag != response.Headers.ETag?.Tag; i++) await Task.Delay(100);
             }
         }
 

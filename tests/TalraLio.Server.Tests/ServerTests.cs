@@ -392,8 +392,11 @@ namespace TalraLio.Server.Tests
                 var tasks = await Client<ITaskServiceV1>(token);
                 var patch = new JsonPatchDocument<TaskUpdateRequest>();
                 patch.Replace(t => t.Title, "Synced letter, typed");
+                // A data field as the client's update writes it: pushed under the client's attribute name.
+                patch.Add(t => t.DataFields["Profiling.Client"], new TalraLio.Rest.Client.Tasks.Models.Task.DataField { FieldName = "Profiling.Client", FieldValue = "Acme" });
                 using (await tasks.UpdateTask(created.Id, patch, null, null)) { }
                 Assert.Same(pushed.Task, await Task.WhenAny(pushed.Task, Task.Delay(TimeSpan.FromSeconds(20))));
+                Assert.Equal("Acme", pushed.Task.Result.Data.Tasks.OfType<SyncTask>().Single().CustomAttributes["profiling_parentname"]);
 
                 var sync = await Client<ISyncServiceV1>(token);
                 using (var extended = await sync.ExtendSession(session.ConnectionId)) Assert.True(extended.IsSuccessStatusCode);

@@ -310,9 +310,10 @@ namespace TalraLio.Client.API.Replication
             }
 
             // A link's FilePath is sent as the link target and not read from disk, so links are
-            // not size-checked. Neither are files that are neither audio nor auxiliary.
-            var sizeValidatedFiles = files.Where(file => file.Type == TaskFileType.Audio ||
-                (file.Type == TaskFileType.Auxiliary && file.AuxFileData.Type != AuxFileDataType.Link));
+            // not size-checked. Neither are files that are neither audio nor auxiliary, nor removed
+            // files, which are deleted on the server and not read (their local copy is gone).
+            var sizeValidatedFiles = files.Where(file => file.Action != (int)FileAction.Delete && (file.Type == TaskFileType.Audio ||
+                (file.Type == TaskFileType.Auxiliary && file.AuxFileData.Type != AuxFileDataType.Link)));
 
             ValidateFileSizes(sizeValidatedFiles);
         }

@@ -115,7 +115,11 @@ namespace TalraLio.Client.API.Replication
                             return;
                         }
 
-                        var task = taskFile.AuxFileData?.Type == AuxFileDataType.Link
+                        // A removed file or link is deleted on the files API, as FileProcessor deletes it
+                        // through the file service, not uploaded.
+                        var task = taskFile.Action == (int)FileAction.Delete
+                            ? DeleteFile(taskFile, cancellationToken)
+                            : taskFile.AuxFileData?.Type == AuxFileDataType.Link
                             ? UploadLink(taskFile, cancellationToken)
                             : UploadFile(taskFile, cancellationToken);
 
@@ -205,6 +209,20 @@ namespace TalraLio.Client.API.Replication
                 // Only a successful response reaches this line, and it is inside the using block,
                 // so Content is read before disposal.
                 OnFileUploadComplete(file, (FileAction)file.Action, response.Content.Id, file.Version);
+            }
+        }
+
+        private async Task DeleteFile(TaskFile file, CancellationToken cancellationToken)
+        {
+            var apiFileService = ApiFileServiceFactory.Create();
+            using var response = file.AuxFileData?.Type == AuxFileDataType.Link
+                ? await apiFileService.DeleteLink(file.Id, cancellationToken)
+                : await apiFileService.DeleteFile(file.Id, cancellationToken);
+
+            if (!response.IsSuccessful)
+            {
+                var apiException = response.Error as Refit.ApiException ?? throw response.Error;
+                throw apiException.ToFileException(file);
             }
         }
 
