@@ -34,13 +34,20 @@ public static class TasksApi
         return created;
     }
 
-    private static JsonObject Reference(JsonObject task)
+    /// <summary>A task reference as the list's reader (066 GetTasksHandler) takes it: a lock always, named priority (with its colour) and
+    /// workflow, the states by its names.</summary>
+    private static JsonObject Reference(Store store, JsonObject task)
     {
         var r = new JsonObject();
         foreach (var f in ReferenceFields)
         {
             if (Json.Prop(task, f) is { } v) r[f] = v.DeepClone();
         }
+        r["Lock"] ??= new JsonObject { ["Locked"] = false };
+        Name(store, r, "Priority", "priorities");
+        Name(store, r, "Workflow", "workflows");
+        if (r["Priority"] is JsonObject p) p["TextColour"] = Json.Prop(Seeded(store, "priorities", Json.IdOf(p, "Id")), "TextColour")?.DeepClone();
+        r["State"] = Json.Str(r, "State") switch { "Held" => "Active", "Complete" => "Approving", "AwaitingSplit" => "AwaitingSplitting", var s => s };
         r["HasAttachments"] = (Json.Prop(task, "Files") as JsonArray)?.Count > 0 || (Json.Prop(task, "Links") as JsonArray)?.Count > 0;
         return r;
     }
@@ -166,7 +173,7 @@ public static class TasksApi
                     .Where(t => string.IsNullOrEmpty(userId) || new[] { "Author", "SubmittedBy", "CreatedBy" }.Any(f => string.Equals(Json.IdOf(t, f)?.ToString(), userId, StringComparison.OrdinalIgnoreCase)))
                     .OrderBy(t => long.Parse(Json.Str(t, "RefId")));
                 // Filtered on the whole task, answered as task references.
-                return Http.Json(new JsonArray(Http.Page(tasks, request).OfType<JsonObject>().Select(t => (JsonNode)Reference(t)).ToArray()));
+                return Http.Json(new JsonArray(Http.Page(tasks, request).OfType<JsonObject>().Select(t => (JsonNode)Reference(store, t)).ToArray()));
             }
         });
 

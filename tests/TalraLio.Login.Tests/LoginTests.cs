@@ -562,6 +562,36 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
+        public async Task The_search_pages_task_list_lists_the_users_tasks_a_sent_one_as_pending()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var draft = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Searched draft" });
+            // A dictation sent from the cache, as the recorder sends it.
+            var sent = tasks.Create(TalraLio.NetCommon.TaskType.Dictation);
+            sent.Status = new TalraLio.Client.API.Model.Status { Id = TalraLio.NetCommon.PelriRo.DictationState.Send };
+            tasks.Update(sent);
+            tasks.Commit(sent);
+            await ServerTask(credentials, sent.Id, json => json.Contains("\"Held\""));
+
+            // The page's GET /tasks (all but deleted ones), answered by 066's handler with the task module's registrations.
+            var container = new UnityContainer();
+            container.RegisterInstance(_f.Session);
+            container.RegisterType<TalraLio.Client.API.Serialization.IJsonSerializer, TalraLio.Client.API.Serialization.JsonSerializer>();
+            container.RegisterType<TalraLio.Module.Tasks.Search.Rest.ISearchPredicateBuilder<TalraLio.Rest.Client.Tasks.Queries.FilteredTaskQueryParameters>, TalraLio.Module.Tasks.Search.Rest.TasksSearchPredicateBuilder>();
+            var response = await new TalraLio.Module.Tasks.Interceptors.GetTasksHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/tasks?state!=" + TalraLio.NetCommon.PelriRo.DictationState.Deleted) }, null);
+
+            Assert.Equal(HttpStatusCode.OK, response.Code);
+            var listed = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(response.Content).ReadToEnd());
+            Newtonsoft.Json.Linq.JToken Listed(Guid id) => listed.Single(t => (Guid)t["id"] == id);
+            Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Draft, (Guid)Listed(draft.Id)["status"]["id"]);
+            Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Pending, (Guid)Listed(sent.Id)["status"]["id"]);
+            Assert.Equal("Normal", (string)Listed(sent.Id)["priority"]["displayName"]);
+        }
+
+        [Fact]
         public async Task Two_tasks_are_created_through_the_session_while_the_folder_service_has_a_subscriber()
         {
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
