@@ -87,11 +87,17 @@ namespace TalraLio.Client.API.Data
                 {
                     repository.Delete(item);
                 }
-                else if (item is Task && repository.GetById(item.GetKey()) != null)
+                else if (item is Task task && repository.GetById(item.GetKey()) is Task cached)
                 {
                     // A task already in the cache is updated (the task sync repository keeps its
                     // source and ETag) and reported as updated, so its subscribers see the change.
-                    repository.Update(item);
+                    // A local change waiting for upload (a sync action) is kept from a push of the
+                    // copy it was made from (the same ETag): its upload sends it, and the push of
+                    // the server's new copy (a new ETag) follows.
+                    if (cached.SyncAction == (int)SyncAction.None || string.IsNullOrEmpty(task.ETag) || task.ETag != cached.ETag)
+                    {
+                        repository.Update(item);
+                    }
                 }
                 else
                 {

@@ -231,6 +231,31 @@ namespace TalraLio.ClientApi.Tests
         }
 
         [Fact]
+        public void PushOfTheCopyALocalEditWasMadeFromDoesNotDropTheEditWaitingForUpload()
+        {
+            var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
+            var worker = api.Resolve<ISyncDataWorker>();
+            var taskWorker = api.Resolve<IWorkerFactory>().CreateWorker<ITaskWorker>();
+            taskWorker.SessionInfo = _container.Resolve<ISessionInfo>();
+            var user = taskWorker.SessionInfo.UserInfo;
+            var taskId = Guid.NewGuid();
+            worker.ProcessSyncMessage(TaskMessage(taskId, "Letter", "etag-1", user), user);
+
+            // Edited locally; the server's push of the task as it was comes in before the edit's upload runs.
+            var task = taskWorker.RetrieveById(taskId);
+            task.Title = "Letter, typed";
+            taskWorker.Update(task);
+            worker.ProcessSyncMessage(TaskMessage(taskId, "Letter", "etag-1", user), user);
+
+            using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(false))
+            {
+                var stored = unitOfWork.GetRepository<DataModel.Task>().GetById(taskId);
+                Assert.Equal("Letter, typed", stored.Title);
+                Assert.Equal((int)DataModel.SyncAction.Update, stored.SyncAction);
+            }
+        }
+
+        [Fact]
         public void TaskIsNotCreatedWithoutASignedInUser()
         {
             var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
