@@ -6,3 +6,4 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("TalraLio.Client.Shell")]
 [assembly: InternalsVisibleTo("TalraLio.Module.Tasks")]
 [assembly: InternalsVisibleTo("TalraLio.Common.Tests")]
+[assembly: InternalsVisibleTo("TalraLio.ClientApi.Tests")]

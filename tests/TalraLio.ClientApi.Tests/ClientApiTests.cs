@@ -256,6 +256,27 @@ namespace TalraLio.ClientApi.Tests
         }
 
         [Fact]
+        public void SyncUpdatesNotificationsDoNotSendATaskAnotherUnitOfWorkHasNotSaved()
+        {
+            // Each transactional update's dispatcher, as the API's container makes it (this fixture silences IEventDispatcher).
+            var heard = new List<Guid>();
+            var notifications = _container.Resolve<TalraLio.Client.API.Common.Events.INotificationService>();
+            using (notifications.Subscribe<ModelsAddedEvent<DataModel.Task>, ModelsAddedEventArgs<DataModel.Task>>(e => heard.AddRange(e.ModelsAdded.Select(t => t.Id)), e => true))
+            {
+                var creating = new EFTransactionalUpdate(_container.Resolve<EventDispatcher>());
+                var sync = new TransactionalUpdate(_container.Resolve<EventDispatcher>());
+                var task = new DataModel.Task { Id = Guid.NewGuid() };
+                creating.ModelAdded(task);
+
+                // The notification queue sends a saved sync update while a task is being created (queued, not saved).
+                sync.Commit();
+                Assert.Empty(heard);
+                creating.Commit();
+                Assert.Equal(new[] { task.Id }, heard);
+            }
+        }
+
+        [Fact]
         public void TaskIsNotCreatedWithoutASignedInUser()
         {
             var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));

@@ -45,6 +45,11 @@ namespace TalraLio.Client.API.Configuration
             container.RegisterFactory<IConfigEditor>(c => new ConfigEditor(), new ContainerControlledLifetimeManager());
             container.RegisterInstance(TaskScheduler.Default);
             container.RegisterInstance(System.Threading.Tasks.Task.Factory);
+            // Each transactional update of the cache gets a fresh event dispatcher with its own event sets (its own
+            // update id), as TransactionalUpdateFactory asks: a shared one let the notification queue's thread send
+            // a change that another unit of work had queued but not yet saved (e.g. a task being created).
+            container.RegisterType<Data.Events.EventDispatcher>(new TransientLifetimeManager());
+            container.RegisterType<Data.Events.ModelEventSetProvider>(new TransientLifetimeManager());
 
             // The REST clients: one factory per API contract, the settings (base address, timeout,
             // REST or WCF task service) and the bearer token of the session.

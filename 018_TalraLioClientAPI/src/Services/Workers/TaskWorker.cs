@@ -918,8 +918,7 @@ namespace TalraLio.Client.API.Services.Workers
 
         /// <summary>
         /// Reads only, so it takes no write lock: the folder service calls it while a model event
-        /// set is being dispatched, and a writer that holds the lock may be waiting to dispatch
-        /// that same set.
+        /// set is being dispatched, also on the notification queue's thread.
         /// </summary>
         public override void SatisfyReferences(ICollection<Data.Model.Task> dataModels)
         {
