@@ -235,9 +235,8 @@ namespace TalraLio.Login.Tests
             Assert.Equal("0b7e5a52-33f4-4d8e-9a0c-6c1f2d3e4a01", result.Credentials.User.FindFirst("sub").Value);
             Assert.False(string.IsNullOrEmpty(result.Credentials.AccessToken));
             // The server's token API takes the access token the login gave.
-            using (var client = new HttpClient())
+            using (var client = Authorised(result.Credentials.AccessToken))
             {
-                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", result.Credentials.AccessToken);
                 var me = await client.GetAsync(new Uri(_f.Server.BaseAddress, "/connect/userinfo"));
                 Assert.Equal(HttpStatusCode.OK, me.StatusCode);
             }
@@ -333,9 +332,8 @@ namespace TalraLio.Login.Tests
                 json => (int?)Newtonsoft.Json.Linq.JObject.Parse(json)["VoiceFile"]?["Version"] == 2));
             Assert.Equal("Dictated letter", (string)stored["Title"]);
             Assert.Equal(2, (int?)stored["VoiceFile"]?["Version"]);
-            using (var client = new HttpClient())
+            using (var client = Authorised(credentials.AccessToken))
             {
-                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
                 var audio = await client.GetByteArrayAsync(new Uri(_f.Server.BaseAddress, $"/files/v1/files/{stored["VoiceFile"]["Id"]}/versions/2/content"));
                 Assert.Equal(recording, audio);
             }
@@ -379,9 +377,8 @@ namespace TalraLio.Login.Tests
             var (_, _, stored) = await SavedAttachment(credentials, "With minutes");
             var file = stored["Files"]?.Single();
             Assert.Equal("minutes.txt", (string)file?["Name"]);
-            using (var client = new HttpClient())
+            using (var client = Authorised(credentials.AccessToken))
             {
-                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
                 Assert.Equal("Minutes of the meeting", await client.GetStringAsync(new Uri(_f.Server.BaseAddress, $"/files/v1/files/{file["Id"]}/content")));
             }
         }
@@ -407,9 +404,8 @@ namespace TalraLio.Login.Tests
             var updated = Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, id, json => json.Contains("retitled")));
             Assert.Equal("Minutes removed, retitled", (string)updated["Title"]);
             Assert.Empty(updated["Files"]);
-            using (var client = new HttpClient())
+            using (var client = Authorised(credentials.AccessToken))
             {
-                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
                 Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync(new Uri(_f.Server.BaseAddress, "/files/v1/files/" + fileId))).StatusCode);
             }
         }
@@ -614,14 +610,21 @@ namespace TalraLio.Login.Tests
             }
         }
 
+        /// <summary>A client that calls the server stand-in with the signed-in user's bearer token.</summary>
+        private static HttpClient Authorised(string accessToken)
+        {
+            var client = new HttpClient();
+            client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", accessToken);
+            return client;
+        }
+
         /// <summary>Waits until the task's update has gone and the server's push of it is in the cache (the cache has the server's ETag).</summary>
         private async Task Settled(ITokenCredentials credentials, Guid id)
         {
             var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
             for (var i = 0; i < 300 && tasks.HasPendingUpdate(id); i++) await Task.Delay(100);
-            using (var client = new HttpClient())
+            using (var client = Authorised(credentials.AccessToken))
             {
-                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
                 using (var response = await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + id)))
                     for (var i = 0; i < 300 && tasks.GetById(id).ETag != response.Headers.ETag?.Tag; i++) await Task.Delay(100);
             }
@@ -630,9 +633,8 @@ namespace TalraLio.Login.Tests
         /// <summary>The server's copy of a task, read until it shows what a commit sent (or 30 s have passed; null while it is not there).</summary>
         private async Task<string> ServerTask(ITokenCredentials credentials, Guid id, Func<string, bool> arrived)
         {
-            using (var client = new HttpClient())
+            using (var client = Authorised(credentials.AccessToken))
             {
-                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", credentials.AccessToken);
                 string json = null;
                 for (var i = 0; i < 900 && (json == null || !arrived(json)); i++)
                 {

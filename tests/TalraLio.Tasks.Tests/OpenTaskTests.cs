@@ -30,24 +30,37 @@ namespace TalraLio.Tasks.Tests
                 WorkflowStep = Guid.NewGuid(),
                 Files = new List<TaskFile> { new TaskFile { AuxiliaryFile = new AuxiliaryFile { Type = 2 } } }
             };
+            var session = ActiveSession(task);
+            var downloads = Downloads();
+
+            var helper = new OpenHelper(session, new EventAggregator(), new Mock<IErrorDispatcher>().Object,
+                new ITaskValidator[0], downloads.Object, new Mock<ITaskWindowStateService>().Object);
+
+            Assert.Null(helper.Action(task));
+            downloads.Verify(d => d.DownloadFiles(It.Is<IList<TaskFile>>(f => f.Count == 1)), Times.Once);
+        }
+
+        /// <summary>A session that is up: it reports Active once it is (an open helper is made after logon), and its task service opens the task.</summary>
+        internal static ISession ActiveSession(Task task)
+        {
             var taskService = new Mock<ITaskService>();
+            taskService.Setup(s => s.GetById(task.Id)).Returns(task);
             taskService.Setup(s => s.Open(task.Id)).Returns(task);
             var sessionInfo = new Mock<ISessionInfo>();
-            // The session reports Active once it is up (the helper is made after logon).
             sessionInfo.Setup(i => i.State).Returns(State.Active);
             var session = new Mock<ISession>();
             session.Setup(s => s.SessionInfo).Returns(sessionInfo.Object);
             session.Setup(s => s.GetService<ITaskService>()).Returns(taskService.Object);
             session.Setup(s => s.GetService<ILoggerService>()).Returns(new Mock<ILoggerService>().Object);
             session.Setup(s => s.GetService<IUserRightService>()).Returns(new Mock<IUserRightService>().Object);
+            return session.Object;
+        }
+
+        internal static Mock<IDownloadManager> Downloads()
+        {
             var downloads = new Mock<IDownloadManager>();
             downloads.Setup(d => d.DownloadFiles(It.IsAny<IList<TaskFile>>())).Returns(System.Threading.Tasks.Task.CompletedTask);
-
-            var helper = new OpenHelper(session.Object, new EventAggregator(), new Mock<IErrorDispatcher>().Object,
-                new ITaskValidator[0], downloads.Object, new Mock<ITaskWindowStateService>().Object);
-
-            Assert.Null(helper.Action(task));
-            downloads.Verify(d => d.DownloadFiles(It.Is<IList<TaskFile>>(f => f.Count == 1)), Times.Once);
+            return downloads;
         }
     }
 }

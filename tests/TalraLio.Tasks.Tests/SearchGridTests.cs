@@ -1,11 +1,7 @@
 using System;
-using System.Collections.Generic;
 using Moq;
 using TalraLio.Client.API;
-using TalraLio.Client.API.Comms.Session;
-using TalraLio.Client.API.Comms.Session.States;
 using TalraLio.Client.API.Model;
-using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.Common.Configuration;
 using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Interaction;
@@ -34,25 +30,14 @@ namespace TalraLio.Tasks.Tests
                 Workflow = new Workflow { Id = Guid.NewGuid() },
                 WorkflowStep = Guid.NewGuid()
             };
-            var taskService = new Mock<ITaskService>();
-            taskService.Setup(s => s.GetById(task.Id)).Returns(task);
-            taskService.Setup(s => s.Open(task.Id)).Returns(task);
-            var sessionInfo = new Mock<ISessionInfo>();
-            sessionInfo.Setup(i => i.State).Returns(State.Active);
-            var session = new Mock<ISession>();
-            session.Setup(s => s.SessionInfo).Returns(sessionInfo.Object);
-            session.Setup(s => s.GetService<ITaskService>()).Returns(taskService.Object);
-            session.Setup(s => s.GetService<ILoggerService>()).Returns(new Mock<ILoggerService>().Object);
-            session.Setup(s => s.GetService<IUserRightService>()).Returns(new Mock<IUserRightService>().Object);
-            var downloads = new Mock<IDownloadManager>();
-            downloads.Setup(d => d.DownloadFiles(It.IsAny<IList<TaskFile>>())).Returns(System.Threading.Tasks.Task.CompletedTask);
+            var session = OpenTaskTests.ActiveSession(task);
             var events = new EventAggregator();
             var opened = new System.Threading.Tasks.TaskCompletionSource<OpenTaskEventArgs>();
             events.GetEvent<OpenTaskEvent>().Subscribe(e => opened.TrySetResult(e), true);
             var errors = new Mock<IErrorDispatcher>().Object;
             var viewModel = new SearchGridViewModel(
-                new TaskVerificationFactory(session.Object, events, errors, new ITaskValidator[0], downloads.Object, new Mock<ITaskWindowStateService>().Object),
-                new Mock<INotificationDispatcher>().Object, new Mock<IUrlProvider>().Object, session.Object, errors,
+                new TaskVerificationFactory(session, events, errors, new ITaskValidator[0], OpenTaskTests.Downloads().Object, new Mock<ITaskWindowStateService>().Object),
+                new Mock<INotificationDispatcher>().Object, new Mock<IUrlProvider>().Object, session, errors,
                 System.Threading.Tasks.TaskScheduler.Default, new Mock<IEnvironmentSettings>().Object);
             var handler = new ScriptedMessageHandler();
             handler.OpenTaskRequested += e =>
