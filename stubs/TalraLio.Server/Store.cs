@@ -188,7 +188,7 @@ public static class Json
         {
             if (a[k] is JsonObject o)
             {
-                foreach (var keyName in new[] { "Id", "Name", "Key" })
+                foreach (var keyName in new[] { "Id", "Name", "Key", "FieldName" })
                 {
                     if (string.Equals(Str(o, keyName), segment, StringComparison.OrdinalIgnoreCase)) return k;
                 }

@@ -221,6 +221,8 @@ public sealed class SyncHub : Hub
                 if (name != null) attributes[AttributeNames.GetValueOrDefault(name, name)] = Json.Str(f, "FieldValue");
             }
         }
+        // The form instance is a custom attribute of the client's, as its REST read (018 TaskResponseMapper) adds it.
+        if (Json.IdOf(t, "FormInstance") is { } form) attributes["BHFormInstanceId"] = form.ToString();
         return new SyncTask
         {
             TaskGuid = id,

@@ -99,6 +99,18 @@ public static class TasksApi
         return null;
     }
 
+    /// <summary>Puts a task on the initial step of its workflow, named.</summary>
+    private static void OnInitialStep(Store store, JsonObject task)
+    {
+        if (Json.Prop(task, "Workflow") is JsonObject wf && Seeded(store, "workflows", Json.IdOf(wf, "Id")) is { } workflow)
+        {
+            Json.Set(wf, "Name", Json.Str(workflow, "Name"));
+            var first = (Json.Prop(workflow, "Steps") as JsonArray)?.OfType<JsonObject>()
+                .FirstOrDefault(s => Json.Prop(s, "IsInitialStep")?.GetValue<bool>() == true);
+            if (first != null) Json.Set(wf, "CurrentStep", new JsonObject { ["Id"] = Json.Str(first, "Id"), ["Name"] = Json.Str(first, "Name") });
+        }
+    }
+
     public static void Map(RouteGroupBuilder api, Store store)
     {
         api.MapPost("/tasks/v1/tasks", async (HttpContext context, IHubContext<SyncHub> hub) =>
@@ -131,13 +143,7 @@ public static class TasksApi
                 if (Json.IdOf(task, "Workflow") == null
                     && (Json.IdOf(Seeded(store, "worktypes", Json.IdOf(task, "WorkType")), "Workflow") ?? Json.IdOf(store.SeedList("workflows").FirstOrDefault() as JsonObject, "Id")) is { } workflowId)
                     Json.Set(task, "Workflow", new JsonObject { ["Id"] = workflowId.ToString() });
-                if (Json.Prop(task, "Workflow") is JsonObject wf && Seeded(store, "workflows", Json.IdOf(wf, "Id")) is { } workflow)
-                {
-                    Json.Set(wf, "Name", Json.Str(workflow, "Name"));
-                    var first = (Json.Prop(workflow, "Steps") as JsonArray)?.OfType<JsonObject>()
-                        .FirstOrDefault(s => Json.Prop(s, "IsInitialStep")?.GetValue<bool>() == true);
-                    if (first != null) Json.Set(wf, "CurrentStep", new JsonObject { ["Id"] = Json.Str(first, "Id"), ["Name"] = Json.Str(first, "Name") });
-                }
+                OnInitialStep(store, task);
                 if (Json.Prop(task, "Lock") is JsonObject lk && Json.Prop(lk, "Locked")?.GetValue<bool>() == true)
                     Json.Set(lk, "LockedBy", caller.DeepClone());
                 else
@@ -214,6 +220,13 @@ public static class TasksApi
                     return Http.Problem(400, ex.Message);
                 }
                 Json.Set(updated, "Id", id.ToString());
+                // A client names the task's workflow by its Id alone: the same workflow keeps its step, another starts on its initial step.
+                var before = Json.Prop(entry.Task, "Workflow") as JsonObject;
+                if (Json.Prop(updated, "Workflow") is JsonObject named && Json.Prop(named, "CurrentStep") == null)
+                {
+                    if (before != null && Json.IdOf(named, "Id") == Json.IdOf(before, "Id")) Json.Set(updated, "Workflow", before.DeepClone());
+                    else OnInitialStep(store, updated);
+                }
                 if (workflowStepOptionId is { } option && Transition(store, updated, option) is { } error) return Http.Problem(409, error);
                 // Active (sent on), OnSpecificStep, Closed and TO_VOICE (recalled) are what a client asks for: the task
                 // is then held on its step, deleted, or its author's draft again.

@@ -558,6 +558,41 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
+        public async Task A_sent_task_saved_again_keeps_its_workflow_step_and_opens()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var typing = Guid.Parse("8d3c1e40-0000-4000-8000-000000000001");
+            var task = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Sent then saved", WorkflowId = typing });
+            tasks.SelectOption(task.Id, typing, task.WorkflowStep, Guid.Parse("8d3c1e40-0000-4000-8000-0000000000b1"), task.ETag);
+            await ServerTask(credentials, task.Id, json => json.Contains("\"Held\""));
+            await Settled(credentials, task.Id);
+
+            // Saved again (each save names the task's workflow by its Id alone).
+            var sent = tasks.GetById(task.Id);
+            sent.Title = "Sent then saved, retitled";
+            tasks.Update(sent);
+            tasks.Commit(sent);
+            await ServerTask(credentials, task.Id, json => json.Contains("retitled"));
+            await Settled(credentials, task.Id);
+
+            // Opened as the task list's open button opens it (029 OpenHelper, with 066's validator).
+            var opened = new List<TalraLio.Client.Infrastructure.Events.OpenTaskEventArgs>();
+            var events = new EventAggregator();
+            events.GetEvent<TalraLio.Client.Infrastructure.Events.OpenTaskEvent>().Subscribe(opened.Add);
+            var downloads = new Moq.Mock<TalraLio.Client.Common.Infrastructure.Helpers.IDownloadManager>();
+            downloads.Setup(d => d.DownloadFiles(Moq.It.IsAny<IList<TalraLio.Client.API.Model.TaskFile>>())).Returns(Task.CompletedTask);
+            var helper = new TalraLio.Client.Infrastructure.Helpers.ActionHelpers.OpenHelper(_f.Session, events,
+                new Moq.Mock<TalraLio.Client.Common.Infrastructure.Interaction.Helpers.IErrorDispatcher>().Object,
+                new TalraLio.Client.Infrastructure.Helpers.ITaskValidator[] { new TalraLio.Client.Infrastructure.Helpers.TaskValidator(_f.Session) },
+                downloads.Object, new Moq.Mock<TalraLio.Client.Common.Infrastructure.Interfaces.ITaskWindowStateService>().Object);
+
+            Assert.Null(helper.Action(tasks.GetById(task.Id)));
+            Assert.Equal(Guid.Parse("8d3c1e40-0000-4000-8000-0000000000a2"), opened.Single().Task.WorkflowStep);
+        }
+
+        [Fact]
         public async Task The_search_pages_task_list_lists_the_users_tasks_a_sent_one_as_pending()
         {
             var (result, credentials) = await LoggedOn();
