@@ -171,8 +171,8 @@ namespace TalraLio.Module.Tasks.ViewModel
 			SetUser();
 			ConfigureGlobalCommands();
 
-			// Taken once at construction. Later changes come through ConnectionStatusChanged.
-			_isDisconnected = session.SessionInfo.State != Client.API.Comms.Session.States.State.Connected;
+			// Taken once at construction (the session reports Active once it is up). Later changes come through ConnectionStatusChanged.
+			_isDisconnected = session.SessionInfo.State != Client.API.Comms.Session.States.State.Active;
 			session.ConnectionStatusChanged += Session_ConnectionStatusChanged;
 			_loggerService = session.GetService<ILoggerService>();
 
