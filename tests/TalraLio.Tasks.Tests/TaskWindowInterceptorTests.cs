@@ -60,6 +60,30 @@ namespace TalraLio.Tasks.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task The_pages_related_tasks_are_read_while_the_session_is_up()
+        {
+            var tasks = new Mock<ITaskService>();
+            int total;
+            tasks.Setup(t => t.GetTasks(It.IsAny<TalraLio.Services.Common.Model.Search.TaskSearchParams>(), out total, false)).Returns(new TalraLio.Client.API.Model.Task[0]);
+            var session = new Mock<ISession>();
+            session.Setup(s => s.SessionInfo.State).Returns(TalraLio.Client.API.Comms.Session.States.State.Active);
+            session.Setup(s => s.GetService<ITaskService>()).Returns(tasks.Object);
+            var container = new UnityContainer();
+            container.RegisterInstance(session.Object);
+            container.RegisterType<IJsonSerializer, JsonSerializer>();
+            container.RegisterInstance(new Mock<AutoMapper.IMapper>().Object);
+            var handler = new GetRelatedTasksHandler(container);
+
+            var request = new TestRequest(HttpMethod.Get, "http://local.talralio.com/tasks/" + System.Guid.NewGuid() + "/related");
+            request.Headers["X-Accept-Language"] = "en-GB";
+
+            var response = await handler.Handle(request, null);
+
+            Assert.Equal(HttpStatusCode.OK, response.Code);
+            tasks.Verify(t => t.GetTasks(It.IsAny<TalraLio.Services.Common.Model.Search.TaskSearchParams>(), out total, false), Times.Once);
+        }
+
+        [Fact]
         public void Interceptor_matches_its_url_only_for_its_method()
         {
             var (handler, _) = CreateHandler();

@@ -57,9 +57,9 @@ namespace TalraLio.Module.Tasks.Interceptors
 
             // Unlike the user ID handler, the task ID is not unescaped before parsing.
             string id = request.Uri.Segments[2].TrimEnd('/');
-            // Nothing is fetched while the session is not connected, and the page gets
+            // Nothing is fetched while the session is not connected (Active once it is up), and the page gets
             // not-available.
-            if (Session.SessionInfo.State != State.Connected)
+            if (Session.SessionInfo.State is not (State.Connected or State.Active))
             {
                 return NotAvailable();
             }

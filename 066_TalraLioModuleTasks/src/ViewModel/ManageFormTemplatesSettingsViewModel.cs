@@ -172,7 +172,7 @@ namespace TalraLio.Module.Tasks.ViewModel
 			ConfigureGlobalCommands();
 
 			// Taken once at construction (the session reports Active once it is up). Later changes come through ConnectionStatusChanged.
-			_isDisconnected = session.SessionInfo.State != Client.API.Comms.Session.States.State.Active;
+			_isDisconnected = session.SessionInfo.State is not (Client.API.Comms.Session.States.State.Connected or Client.API.Comms.Session.States.State.Active);
 			session.ConnectionStatusChanged += Session_ConnectionStatusChanged;
 			_loggerService = session.GetService<ILoggerService>();
 

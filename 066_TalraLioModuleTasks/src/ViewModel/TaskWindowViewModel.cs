@@ -445,10 +445,10 @@ namespace TalraLio.Module.Tasks.ViewModel
             catch (FaultException ex)
             {
                 LogException(ex);
-                // A service fault is reported as Offline when the session is not connected, and as
+                // A service fault is reported as Offline when the session is not connected (Active once it is up), and as
                 // a copy failure otherwise.
                 var code = AttachmentErrorCode.CopyToPathFailure;
-                if (_session.SessionInfo.State != API.Comms.Session.States.State.Connected)
+                if (_session.SessionInfo.State is not (API.Comms.Session.States.State.Connected or API.Comms.Session.States.State.Active))
                 {
                     code = AttachmentErrorCode.Offline;
                 }
