@@ -251,8 +251,14 @@ public sealed class SyncHub : Hub
             ETag = entry.ETag,
             Open = locked,
             AuxFileTimestamp = AuxFileTimestamp(t),
+            LengthLong = Tenths(Json.Prop(t, "VoiceFile") as JsonObject, "Length"),
+            PositionLong = Tenths(Json.Prop(t, "VoiceFile") as JsonObject, "Position"),
         };
     }
+
+    /// <summary>The voice file's length or position (a time span) in tenths of a second, as the client keeps them.</summary>
+    private static int Tenths(JsonObject voiceFile, string name) =>
+        TimeSpan.TryParse(Json.Str(voiceFile, name), System.Globalization.CultureInfo.InvariantCulture, out var span) ? (int)Math.Round(span.TotalMilliseconds / 100) : 0;
 
     /// <summary>As the client's REST task mapper has it: the newest timestamp of the task's files, links and transcript files.</summary>
     private static long AuxFileTimestamp(JsonObject t)

@@ -347,6 +347,29 @@ namespace TalraLio.Login.Tests
             Assert.Equal(recording, System.IO.File.ReadAllBytes(downloaded));
         }
 
+        [Fact]
+        public async Task A_dictations_length_and_position_saved_through_the_session_stay_in_the_cache_after_the_push()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+
+            // As the task page saves a recorded dictation: its length and position in tenths of a second.
+            var dictation = tasks.Create(TalraLio.NetCommon.TaskType.Dictation);
+            System.IO.File.WriteAllBytes(dictation.Files.Single().FilePath, System.Text.Encoding.ASCII.GetBytes("RIFF timed words"));
+            dictation.Title = "Timed letter";
+            dictation.Length = 25;
+            dictation.Position = 10;
+            tasks.Update(dictation);
+            tasks.Commit(dictation);
+            await ServerTask(credentials, dictation.Id, json => json.Contains("Timed letter"));
+            await Settled(credentials, dictation.Id);
+
+            var cached = tasks.GetById(dictation.Id);
+            Assert.Equal(25, cached.Length);
+            Assert.Equal(10, cached.Position);
+        }
+
         /// <summary>
         /// As 066's task mapping saves an attachment the page added: an auxiliary file, action Add, its copy in the cache
         /// (under the cache root: on Linux a rooted path is taken as one under the root). Gives the task, the copy's
