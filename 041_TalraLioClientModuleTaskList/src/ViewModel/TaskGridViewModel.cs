@@ -494,6 +494,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
             _eventAggregator.GetEvent<ShuttingDownEvent>().Subscribe(OnShuttingDown, _threadOptionProvider.Publisher);
             _eventAggregator.GetEvent<FolderSelectedEvent>().Subscribe(OnSelectedFolderChanged, _threadOptionProvider.Background);
             _eventAggregator.GetEvent<SettingsClosedEvent>().Subscribe(OnSettingsClosed, _threadOptionProvider.Background);
+            _eventAggregator.GetEvent<RefreshEvent>().Subscribe(x => ReloadCurrentFolder(null), _threadOptionProvider.Background);
             _eventAggregator.GetEvent<OpenFailedEvent>().Subscribe(x => OpenTaskEnabled = true, _threadOptionProvider.UserInterface);
             _eventAggregator.GetEvent<RecallTasksEvent>().Subscribe(OnRecall, _threadOptionProvider.Background);
             _eventAggregator.GetEvent<UnlockTasksEvent>().Subscribe(OnUnlock, _threadOptionProvider.Background);
