@@ -258,6 +258,10 @@ public sealed class SyncHub : Hub
             AuxFileTimestamp = AuxFileTimestamp(t),
             LengthLong = Tenths(Json.Prop(t, "VoiceFile") as JsonObject, "Length"),
             PositionLong = Tenths(Json.Prop(t, "VoiceFile") as JsonObject, "Position"),
+            UseForCorrections = Json.Prop(Json.Prop(t, "Transcription") as JsonObject, "UseForTraining")?.GetValue<bool>() == true,
+            EffortEstimate = TimeSpan.TryParse(Json.Str(t, "EffortEstimate"), System.Globalization.CultureInfo.InvariantCulture, out var effort) ? (int)effort.TotalMinutes : null,
+            // A task with files or links carries the attachment icon (034 WellKnownGuids.TaskAttachmentIcon).
+            AttachedDocIcon = (Json.Prop(t, "Files") as JsonArray)?.Count > 0 || (Json.Prop(t, "Links") as JsonArray)?.Count > 0 ? "b9e48073-5f74-41b0-a526-919b4c4598b7" : null,
         };
     }
 

@@ -348,7 +348,7 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
-        public async Task A_dictations_length_and_position_saved_through_the_session_stay_in_the_cache_after_the_push()
+        public async Task A_dictations_length_position_effort_and_use_for_corrections_saved_through_the_session_stay_after_the_push_and_read()
         {
             var (result, credentials) = await LoggedOn();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
@@ -360,6 +360,8 @@ namespace TalraLio.Login.Tests
             dictation.Title = "Timed letter";
             dictation.Length = 25;
             dictation.Position = 10;
+            dictation.EffortEstimate = TimeSpan.FromMinutes(30);
+            dictation.UseForCorrections = true;
             tasks.Update(dictation);
             tasks.Commit(dictation);
             await ServerTask(credentials, dictation.Id, json => json.Contains("Timed letter"));
@@ -368,6 +370,10 @@ namespace TalraLio.Login.Tests
             var cached = tasks.GetById(dictation.Id);
             Assert.Equal(25, cached.Length);
             Assert.Equal(10, cached.Position);
+            Assert.Equal(TimeSpan.FromMinutes(30), cached.EffortEstimate);
+            Assert.True(cached.UseForCorrections);
+            // The server's copy, as the open reads it.
+            Assert.True(tasks.Open(dictation.Id).UseForCorrections);
         }
 
         /// <summary>

@@ -18,6 +18,6 @@ namespace TalraLio.Rest.Client.Tasks.Models.Task
         /// <summary>
         /// Flag if the transcription can be used to help with speech recognition training.
         /// </summary>
-        public bool UserForTraining { get; set; }
+        public bool UseForTraining { get; set; }
     }
 }
