@@ -314,6 +314,12 @@ public static class TasksApi
                     if (Json.IdOf(part, "WorkflowId") is { } workflow && workflow != Guid.Empty) Json.Set(child, "Workflow", new JsonObject { ["Id"] = workflow.ToString() });
                     Name(store, child, "Priority", "priorities");
                     Name(store, child, "Workflow", "workflows");
+                    // Whether the part's workflow is the server's choice (AutoAssignedProperties.Workflow), as the part says.
+                    if (Json.Prop(Json.Prop(part, "AutoAssignedProperties") as JsonObject, "Workflow") is JsonValue auto)
+                    {
+                        if (Json.Prop(child, "AutoAssignedProperties") is not JsonObject childAuto) Json.Set(child, "AutoAssignedProperties", childAuto = new JsonObject());
+                        Json.Set(childAuto, "Workflow", auto.DeepClone());
+                    }
                     Json.Set(child, "Files", new JsonArray(files.Where(f => attachments.Contains(Json.Str(f, "Id"))).Select(f => (JsonNode)f.DeepClone()).ToArray()));
                     if (Json.Str(part, "Instruction") is { Length: > 0 } instruction)
                         Json.Set(child, "Comments", new JsonArray(new JsonObject { ["Id"] = Guid.NewGuid().ToString(), ["Text"] = instruction, ["Created"] = DateTimeOffset.UtcNow.ToString("o"), ["CreatedBy"] = Http.Caller(context) }));

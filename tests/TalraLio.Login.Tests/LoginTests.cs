@@ -568,6 +568,39 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
+        public async Task A_task_split_as_the_task_page_does_is_split_and_its_parts_keep_whose_choice_their_workflow_was()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var typing = Guid.Parse("8d3c1e40-0000-4000-8000-000000000001");
+            var task = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Two letters", WorkflowId = typing });
+            await Settled(credentials, task.Id);
+
+            // As 066 PostTaskSplitHandler: the page's parts, split against the cached task's ETag.
+            var part = new Func<string, bool, TalraLio.Services.Common.Model.TaskInfo>((title, chosen) => new TalraLio.Services.Common.Model.TaskInfo { Title = title, WorkflowId = typing, WorkflowSetByUser = chosen });
+            tasks.Split(task.Id, new TalraLio.Services.Common.Model.TaskSplitInfo
+            {
+                ClientTime = DateTimeOffset.UtcNow,
+                Performance = new TalraLio.Services.Common.Model.Performance { Started = DateTime.UtcNow.AddMinutes(-1), Ended = DateTime.UtcNow },
+                TaskInfos = new[] { part("Letter chosen", true), part("Letter routed", false) },
+            }, tasks.GetById(task.Id).ETag);
+            await Settled(credentials, task.Id);
+            Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Split, tasks.GetById(task.Id).Status.Id);
+
+            using (var client = Authorised(credentials.AccessToken))
+            {
+                var listed = Newtonsoft.Json.Linq.JArray.Parse(await client.GetStringAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks?limit=500")));
+                Guid Part(string title) => Guid.Parse((string)listed.Single(t => (string)t["Title"] == title)["Id"]);
+                foreach (var (title, chosen) in new[] { ("Letter chosen", true), ("Letter routed", false) })
+                {
+                    await Settled(credentials, Part(title));
+                    Assert.Equal(chosen, tasks.GetById(Part(title)).WorkflowSetByUser);
+                }
+            }
+        }
+
+        [Fact]
         public async Task A_task_sent_for_typing_and_recalled_is_a_draft_again()
         {
             var (result, credentials) = await LoggedOn();

@@ -64,7 +64,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
                     AudioLength = taskInfo.Length == null ? null : System.TimeSpan.FromMilliseconds((int)taskInfo.Length * 100),
                     AutoAssignedProperties = new TaskSplitAutoAssignedProperties
                     {
-                        Workflow = taskInfo.WorkflowSetByUser
+                        Workflow = !taskInfo.WorkflowSetByUser
                     }
                 });
             }
