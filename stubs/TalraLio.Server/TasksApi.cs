@@ -311,7 +311,12 @@ public static class TasksApi
                     Json.Set(child, "CreatedBy", Http.Caller(context));
                     Json.Set(child, "RequiredBy", Json.Prop(part, "RequiredBy")?.DeepClone());
                     if (Json.IdOf(part, "PriorityId") is { } priority && priority != Guid.Empty) Json.Set(child, "Priority", new JsonObject { ["Id"] = priority.ToString() });
-                    if (Json.IdOf(part, "WorkflowId") is { } workflow && workflow != Guid.Empty) Json.Set(child, "Workflow", new JsonObject { ["Id"] = workflow.ToString() });
+                    // A part given a workflow starts on its initial step, as a new task does.
+                    if (Json.IdOf(part, "WorkflowId") is { } workflow && workflow != Guid.Empty)
+                    {
+                        Json.Set(child, "Workflow", new JsonObject { ["Id"] = workflow.ToString() });
+                        OnInitialStep(store, child);
+                    }
                     Name(store, child, "Priority", "priorities");
                     Name(store, child, "Workflow", "workflows");
                     // Whether the part's workflow is the server's choice (AutoAssignedProperties.Workflow), as the part says.

@@ -596,6 +596,8 @@ namespace TalraLio.Login.Tests
                 {
                     await Settled(credentials, Part(title));
                     Assert.Equal(chosen, tasks.GetById(Part(title)).WorkflowSetByUser);
+                    // Each part is on its workflow's first step, so it opens.
+                    Assert.Equal(Guid.Parse("8d3c1e40-0000-4000-8000-0000000000a1"), tasks.GetById(Part(title)).WorkflowStep);
                 }
             }
         }
