@@ -713,6 +713,33 @@ namespace TalraLio.Login.Tests
             }
         }
 
+        [Fact]
+        public async Task The_task_lists_new_task_notifications_start_once_the_servers_push_has_come_in()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            // The task list's bundle scheduler (041), made as its module makes it: it holds the new task notifications
+            // until the recorder is initialised and a sync push has been applied to the cache, then starts its timer.
+            var timer = new BundleTimer();
+            var events = new EventAggregator();
+            var threads = Moq.Mock.Of<TalraLio.Client.Common.Infrastructure.Helpers.IThreadOptionProvider>(t => t.Background == ThreadOption.PublisherThread);
+            var scheduler = new TalraLio.Client.Module.TaskList.Helpers.Notifications.BundleScheduler(_f.Session, timer, events, threads);
+            scheduler.ScheduleAction(_ => { });
+            events.GetEvent<TalraLio.Client.Common.Infrastructure.Events.RecorderInitializedEvent>().Publish(new TalraLio.Client.Common.Infrastructure.Events.RecorderInitializedEventArgs());
+
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            await Task.Run(() => tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Notified" })).TimeoutAfter(TimeSpan.FromSeconds(30));
+
+            Assert.Equal(5000, await timer.Started.Task.TimeoutAfter(TimeSpan.FromSeconds(30)));
+        }
+
+        private sealed class BundleTimer : TalraLio.Client.Common.Infrastructure.Wrappers.IThreadTimerWrapperFactory, TalraLio.Client.Common.Infrastructure.Wrappers.IThreadTimerWrapper
+        {
+            public TaskCompletionSource<int> Started { get; } = new TaskCompletionSource<int>();
+            public TalraLio.Client.Common.Infrastructure.Wrappers.IThreadTimerWrapper Create(System.Threading.TimerCallback callback) => this;
+            public bool Change(int dueTime, int period) => dueTime == System.Threading.Timeout.Infinite || Started.TrySetResult(dueTime);
+            public void Dispose() { }
+        }
+
         /// <summary>A client that calls the server stand-in with the signed-in user's bearer token.</summary>
         private static HttpClient Authorised(string accessToken)
         {

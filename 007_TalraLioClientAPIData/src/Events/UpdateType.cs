@@ -7,6 +7,8 @@ namespace TalraLio.Client.API.Data.Events
     {
         EFTransactionalUpdate,
         TransactionalUpdate,
-        Incremental
+        // 041 BundleScheduler: a sync push applied to the cache, which commits as a TransactionalUpdate
+        // (007 SyncUnitOfWorkProvider).
+        Incremental = TransactionalUpdate
     }
 }
