@@ -348,6 +348,39 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
+        public async Task A_dictation_sent_from_the_cache_is_reported_sent_and_never_shown_as_a_draft()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var dictation = tasks.Create(TalraLio.NetCommon.TaskType.Dictation);
+            var states = new List<Guid>();
+            var sent = new TaskCompletionSource<bool>();
+            TalraLio.Client.API.Services.Interfaces.TaskUpdatedHandler updated = (s, changed, updateId) => { lock (states) states.AddRange(changed.Where(t => t.Id == dictation.Id).Select(t => t.Status.Id)); };
+            TalraLio.Client.API.Services.Interfaces.TasksSentHandler sentHandler = (s, list) => { if (list.Any(t => t.Id == dictation.Id)) sent.TrySetResult(true); };
+            tasks.TasksUpdated += updated;
+            tasks.TasksSent += sentHandler;
+            try
+            {
+                // As the recorder sends it: the upload creates the task (a draft on the server), then updates it.
+                dictation.Status = new TalraLio.Client.API.Model.Status { Id = TalraLio.NetCommon.PelriRo.DictationState.Send };
+                tasks.Update(dictation);
+                tasks.Commit(dictation);
+                await ServerTask(credentials, dictation.Id, json => json.Contains("\"Held\""));
+                await Settled(credentials, dictation.Id);
+
+                Assert.True(await Task.WhenAny(sent.Task, Task.Delay(TimeSpan.FromSeconds(10))) == sent.Task, "TasksSent was not raised");
+                Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Pending, tasks.GetById(dictation.Id).Status.Id);
+                lock (states) Assert.DoesNotContain(TalraLio.NetCommon.PelriRo.DictationState.Draft, states);
+            }
+            finally
+            {
+                tasks.TasksUpdated -= updated;
+                tasks.TasksSent -= sentHandler;
+            }
+        }
+
+        [Fact]
         public async Task A_dictations_length_position_effort_and_use_for_corrections_saved_through_the_session_stay_after_the_push_and_read()
         {
             var (result, credentials) = await LoggedOn();

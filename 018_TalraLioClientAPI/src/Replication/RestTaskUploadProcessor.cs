@@ -27,12 +27,14 @@ namespace TalraLio.Client.API.Replication
     {
         private IRestTaskServiceWrapper _restTaskService;
         readonly IRestFileProcessor _fileProcessor;
+        readonly IUnitOfWorkProvider _unitOfWorkProvider;
 
         public RestTaskUploadProcessor(IRestTaskServiceWrapper restTaskService, IUnitOfWorkProvider unitOfWorkProvider, IRestFileProcessor fileProcessor, ILogger logger, INotificationService notificationService)
             : base(unitOfWorkProvider, notificationService, fileProcessor, logger)
         {
             _restTaskService = restTaskService ?? throw new ArgumentNullException(nameof(restTaskService));
             _fileProcessor = fileProcessor;
+            _unitOfWorkProvider = unitOfWorkProvider;
         }
 
         public override void Update(Task task, Job job)
@@ -84,6 +86,13 @@ namespace TalraLio.Client.API.Replication
                     var taskCreationResult = _restTaskService.Create(taskCreationParams);
 
                     task.ETag = taskCreationResult.ETag;
+                    // The cache takes the created copy's ETag at once: the server's push of that copy (a draft
+                    // until the update below) is then the copy the local change was made from, and leaves it.
+                    using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(readOnly: true, commit: true))
+                    {
+                        unitOfWork.GetRepository<Task>().GetById(task.Id).ETag = task.ETag;
+                        unitOfWork.Save();
+                    }
                     // Requires exactly one TaskAttachment file and exactly one file in the
                     // creation result; Single throws otherwise, and the exception is converted
                     // below.
