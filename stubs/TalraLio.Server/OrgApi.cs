@@ -21,6 +21,9 @@ public static class OrgApi
         (Json.Prop(user, field) is JsonArray a ? a.Select(v => v?.ToString()) : new[] { Json.Str(user, field) })
             .Any(v => wanted.Contains(v, StringComparer.OrdinalIgnoreCase));
 
+    /// <summary>A list the client sends comma-separated (Refit's CollectionFormat.Csv: Roles, UserTypes), its bools as True/False.</summary>
+    private static IEnumerable<string> Csv(Microsoft.Extensions.Primitives.StringValues values) => values.SelectMany(v => (v ?? string.Empty).Split(','));
+
     private static IEnumerable<JsonObject> Search(IEnumerable<JsonObject> users, HttpContext context)
     {
         var q = context.Request.Query;
@@ -30,10 +33,10 @@ public static class OrgApi
         return users.Where(u =>
             Eq(u, "Id", "UserId") && Eq(u, "UserName", "UserName") && Eq(u, "DisplayName", "DisplayName")
             && (string.IsNullOrEmpty(q["EmailAddress"]) || (Json.Prop(u, "Emails") as JsonArray)?.OfType<JsonObject>().Any(e => string.Equals(Json.Str(e, "Address"), q["EmailAddress"], StringComparison.OrdinalIgnoreCase)) == true)
-            && (q["Roles"].Count == 0 || HasAny(u, "Roles", q["Roles"]!))
-            && (q["UserTypes"].Count == 0 || HasAny(u, "Type", q["UserTypes"]!))
-            && (q["IncludeArchivedUsers"] == "true" || Json.Prop(u, "Disabled")?.GetValue<bool>() != true)
-            && (q["IncludeCurrentUser"] != "false" || !string.Equals(Json.Str(u, "Id"), callerId, StringComparison.OrdinalIgnoreCase))
+            && (q["Roles"].Count == 0 || HasAny(u, "Roles", Csv(q["Roles"])))
+            && (q["UserTypes"].Count == 0 || HasAny(u, "Type", Csv(q["UserTypes"])))
+            && (string.Equals(q["IncludeArchivedUsers"], "true", StringComparison.OrdinalIgnoreCase) || Json.Prop(u, "Disabled")?.GetValue<bool>() != true)
+            && (!string.Equals(q["IncludeCurrentUser"], "false", StringComparison.OrdinalIgnoreCase) || !string.Equals(Json.Str(u, "Id"), callerId, StringComparison.OrdinalIgnoreCase))
             && (string.IsNullOrEmpty(term) || new[] { "DisplayName", "FirstName", "LastName", "UserName" }.Any(f => Json.Str(u, f)?.Contains(term, StringComparison.OrdinalIgnoreCase) == true)));
     }
 

@@ -725,6 +725,47 @@ namespace TalraLio.Login.Tests
             Assert.Equal("Alex Author", (string)page["submittedByUser"]["displayName"]);
         }
 
+        /// <summary>The task page's favourite work types (066's handlers): a voice work type it marks is listed among the user's voice favourites.</summary>
+        [Fact]
+        public async Task A_work_type_the_task_page_marks_as_a_favourite_is_listed_among_the_users_favourites()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var container = new UnityContainer();
+            container.RegisterInstance(_f.Session);
+            container.RegisterType<TalraLio.Client.API.Serialization.IJsonSerializer, TalraLio.Client.API.Serialization.JsonSerializer>();
+            var favourites = new Uri($"http://local.talralio.com/users/{_f.Session.UserId}/favourites/worktypes");
+
+            var marked = await new TalraLio.Module.Tasks.Interceptors.PutFavouriteWorkTypeHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri(favourites + "/9e4d2f50-0000-4000-8000-000000000002") }, null);
+            var listed = await new TalraLio.Module.Tasks.Interceptors.GetFavouriteWorkTypesHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri(favourites + "?usage=1&page=1&pageSize=10") }, null);
+
+            Assert.Equal(HttpStatusCode.NoContent, marked.Code);
+            var names = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(listed.Content).ReadToEnd()).Select(w => (string)w["name"]);
+            Assert.Equal(new[] { "Memo" }, names);
+        }
+
+        /// <summary>The task page's user picker (066 GetUsersHandler): a search by name finds the user.</summary>
+        [Fact]
+        public async Task The_task_pages_user_search_finds_the_user_by_name()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var container = new UnityContainer();
+            container.RegisterInstance(_f.Session);
+            container.RegisterType<TalraLio.Client.API.Serialization.IJsonSerializer, TalraLio.Client.API.Serialization.JsonSerializer>();
+            var format = new TalraLio.Client.Common.Infrastructure.Helpers.TaskPropertiesFormatHelper(_f.ConfigEditor, _f.Session);
+            TalraLio.Client.API.Mapping.TypeMapper.AddMapperProfile(new TalraLio.Module.Tasks.Mappings.MapperProfile(format));
+            container.RegisterInstance<TalraLio.Module.Tasks.IModelConverter>(new TalraLio.Module.Tasks.ModelConverter(
+                UnityConfiguration.Container.Resolve<TalraLio.Client.API.Common.Wrappers.IDateTimeWrapper>(), TalraLio.Client.API.Mapping.TypeMapper.Instance));
+
+            var found = await new TalraLio.Module.Tasks.Interceptors.GetUsersHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/users?searchTerm=terry&page=1&pageSize=10") }, null);
+
+            Assert.Equal(HttpStatusCode.OK, found.Code);
+            var names = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(found.Content).ReadToEnd()).Select(u => (string)u["displayName"]);
+            Assert.Equal(new[] { "Terry Typist" }, names);
+        }
+
         [Fact]
         public async Task Two_tasks_are_created_through_the_session_while_the_folder_service_has_a_subscriber()
         {

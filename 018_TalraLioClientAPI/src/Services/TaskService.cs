@@ -657,7 +657,7 @@ namespace TalraLio.Client.API.Services
             // Profiling right only affects standard tasks. Every other type is queried as if the
             // right were held.
             var userHasProfilingRight = type == TaskType.Standard ? UserHasProfilingRight : true;
-            var usage = type == TaskType.Quickpick ? WorkTypeUsage.Quickpick : WorkTypeUsage.Standard;
+            var usage = type == TaskType.Quickpick ? WorkTypeUsage.Quickpick : WorkTypeUsage.Voice;
             var workData = _workDataWorker.GetUserWorkData(userId, userHasProfilingRight, _sessionInfo);
             var workTypes = workData.WorkTypes
                 .Where(w => (w.Usage == usage && (w.Disabled == false || w.Id == workTypeId))).ToList();

@@ -50,7 +50,7 @@ namespace TalraLio.Client.Forms.DataProviders
         private static IEnumerable<FormFieldOption> ConvertToFieldOptions(IEnumerable<WorkType> workTypes, bool excludeVoiceUsage)
         {
             // Types whose usage is in neither list are always left out, whatever the flag.
-            var usageOptions = excludeVoiceUsage ? new[] { WorkTypeUsage.TaskWork } : new[] { WorkTypeUsage.TaskWork, WorkTypeUsage.VoiceWork };
+            var usageOptions = excludeVoiceUsage ? new[] { WorkTypeUsage.Now } : new[] { WorkTypeUsage.Now, WorkTypeUsage.Voice };
             
             return workTypes.Where(x => x.Disabled == false)
                 .Where(x => usageOptions.Contains(x.Usage))

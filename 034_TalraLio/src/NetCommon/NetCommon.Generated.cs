@@ -211,12 +211,9 @@ namespace TalraLio.NetCommon
 		/// <summary/>
 		Now = 2,
 
-		// 018 TaskService: a standard (voice) work type and one offered for quick pick.
-		Standard = Voice,
+		// 018 TaskService: a work type offered for quick pick. No other name stands for Voice or Now: the name
+		// is what the work type queries' filters send (usage eq 'Voice').
 		Quickpick = 4,
-		// 024 WorkTypeDataProvider: task (Now) and voice work types.
-		TaskWork = Now,
-		VoiceWork = Voice,
 	}
 
 	#endregion Enums
