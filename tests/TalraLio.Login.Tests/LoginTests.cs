@@ -767,6 +767,40 @@ namespace TalraLio.Login.Tests
             Assert.Equal(5000, await timer.Started.Task.TimeoutAfter(TimeSpan.FromSeconds(30)));
         }
 
+        /// <summary>
+        /// An upload the server refuses (409: a step option not of the task's step) leaves the task failed in the cache,
+        /// with its error, as the task grid's Show Error Details reads it; its Retry sends it again, its Discard (the
+        /// grid's Retrieve) takes the server's copy back.
+        /// </summary>
+        [Fact]
+        public async Task An_upload_the_server_refuses_leaves_the_task_failed_for_its_retry_or_discard()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var created = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Refused" });
+            await ServerTask(credentials, created.Id, json => json.Contains("Refused"));
+            await Settled(credentials, created.Id);
+
+            var task = tasks.GetById(created.Id);
+            var serverState = task.Status.Id;
+            task.Status = new TalraLio.Client.API.Model.Status { Id = Guid.NewGuid() };
+            tasks.Update(task);
+            tasks.Commit(task);
+            for (var i = 0; i < 300 && !tasks.GetById(created.Id).Failed; i++) await Task.Delay(100);
+            Assert.Contains("(Conflict)", tasks.GetById(created.Id).FailureMessage);
+
+            tasks.Retry(created.Id);
+            Assert.False(tasks.GetById(created.Id).Failed);
+            for (var i = 0; i < 300 && !tasks.GetById(created.Id).Failed; i++) await Task.Delay(100);
+            Assert.True(tasks.GetById(created.Id).Failed);
+
+            tasks.Retrieve(created.Id);
+            var discarded = tasks.GetById(created.Id);
+            Assert.False(discarded.Failed);
+            Assert.Equal(serverState, discarded.Status.Id);
+        }
+
         private sealed class BundleTimer : TalraLio.Client.Common.Infrastructure.Wrappers.IThreadTimerWrapperFactory, TalraLio.Client.Common.Infrastructure.Wrappers.IThreadTimerWrapper
         {
             public TaskCompletionSource<int> Started { get; } = new TaskCompletionSource<int>();

@@ -13,7 +13,8 @@ namespace TalraLio.Client.API.Replication.JobHandling
     /// Runs one replication job: reads the job's entity as it is now in the local cache and hands it
     /// to the upload processor of the task service in use (REST or WCF, as the settings say). An
     /// error the upload processor counts as passing (connection, server load) asks for a retry; any
-    /// other error is reported on the entity and the job ends.
+    /// other error is kept on the cached task (Failed, with its error code and message), reported, and
+    /// the job ends.
     /// </summary>
     internal class JobProcessor : IJobProcessor
     {
@@ -67,8 +68,28 @@ namespace TalraLio.Client.API.Replication.JobHandling
                 Retry = !uploadProcessor.IsErrorFatal(errorCode);
                 if (!Retry)
                 {
+                    MarkFailed(task.Id, errorCode, ex.Message);
                     uploadProcessor.NotifyError(task, errorCode);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The task's failed upload, kept in the cache as the task list reads it (Failed, with the error) and
+        /// as TaskService.Retry / RetryAllFailed find it.
+        /// </summary>
+        private void MarkFailed(Guid id, ErrorCode errorCode, string message)
+        {
+            using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(commit: true))
+            {
+                var repository = unitOfWork.GetRepository<TaskModel>();
+                var task = repository.GetById(id);
+                if (task == null) return;
+                task.SyncStatus = (int)TaskSyncStatus.Failed;
+                task.SyncErrorCode = (int)errorCode;
+                task.SyncErrorMessage = message;
+                repository.Update(task);
+                unitOfWork.Save();
             }
         }
 
