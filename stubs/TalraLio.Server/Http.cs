@@ -40,8 +40,10 @@ public static class Http
     }
 
     /// <summary>
-    /// Applies the OData-like query the clients send: $filter ("Name eq 'x'", "ne", "contains(Name,'x')", joined by
-    /// "and"; a/b for nested names), $orderby ("Name [asc|desc]"), $skip and $limit; X-Total-Count tells the count before paging.
+    /// Applies the OData-like query the clients send: $filter ("Name eq 'x'", "ne", "ct" (contains), "gt", "lt",
+    /// "contains(Name,'x')", joined by "and" and "or", bracketed; a/b or a.b for nested names, any item of a list),
+    /// $orderby ("Name [asc|desc], ...", "Name?" for whether it has a value), $skip and $limit; X-Total-Count tells
+    /// the count before paging.
     /// </summary>
     public static JsonArray Page(IEnumerable<JsonObject> items, HttpRequest request)
     {
@@ -50,31 +52,26 @@ public static class Http
         var filter = q["$filter"].ToString();
         if (!string.IsNullOrWhiteSpace(filter))
         {
-            foreach (var clause in Regex.Split(filter, @"\s+and\s+", RegexOptions.IgnoreCase))
-            {
-                var m = Regex.Match(clause.Trim(), @"^(?<name>[\w/]+)\s+(?<op>eq|ne)\s+'?(?<value>[^']*)'?$", RegexOptions.IgnoreCase);
-                if (m.Success)
-                {
-                    var name = m.Groups["name"].Value; var value = m.Groups["value"].Value;
-                    var eq = m.Groups["op"].Value.Equals("eq", StringComparison.OrdinalIgnoreCase);
-                    list = list.Where(o => string.Equals(Value(o, name), value, StringComparison.OrdinalIgnoreCase) == eq).ToList();
-                    continue;
-                }
-                m = Regex.Match(clause.Trim(), @"^contains\((?<name>[\w/]+)\s*,\s*'(?<value>[^']*)'\)$", RegexOptions.IgnoreCase);
-                if (m.Success)
-                {
-                    var name = m.Groups["name"].Value; var value = m.Groups["value"].Value;
-                    list = list.Where(o => Value(o, name)?.Contains(value, StringComparison.OrdinalIgnoreCase) == true).ToList();
-                }
-            }
+            var tokens = Regex.Matches(filter, @"'(?:[^']|'')*'|[(),]|[^\s(),']+").Select(m => m.Value).ToList();
+            var at = 0;
+            var test = Or(tokens, ref at);
+            list = list.Where(test).ToList();
         }
         var orderBy = q["$orderby"].ToString();
         if (!string.IsNullOrWhiteSpace(orderBy))
         {
-            var parts = orderBy.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            list = parts.Length > 1 && parts[1].Equals("desc", StringComparison.OrdinalIgnoreCase)
-                ? list.OrderByDescending(o => Value(o, parts[0]), StringComparer.OrdinalIgnoreCase).ToList()
-                : list.OrderBy(o => Value(o, parts[0]), StringComparer.OrdinalIgnoreCase).ToList();
+            IOrderedEnumerable<JsonObject> ordered = null;
+            foreach (var term in orderBy.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+            {
+                var parts = term.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                var desc = parts.Length > 1 && parts[1].Equals("desc", StringComparison.OrdinalIgnoreCase);
+                var name = parts[0].TrimEnd('?');
+                Func<JsonObject, string> key = parts[0].EndsWith('?') ? o => Value(o, name) == null ? "0" : "1" : o => Value(o, name);
+                ordered = ordered == null
+                    ? (desc ? list.OrderByDescending(key, StringComparer.OrdinalIgnoreCase) : list.OrderBy(key, StringComparer.OrdinalIgnoreCase))
+                    : (desc ? ordered.ThenByDescending(key, StringComparer.OrdinalIgnoreCase) : ordered.ThenBy(key, StringComparer.OrdinalIgnoreCase));
+            }
+            if (ordered != null) list = ordered.ToList();
         }
         // The count before paging: the clients read it from X-Total-Count.
         request.HttpContext.Response.Headers["X-Total-Count"] = list.Count.ToString();
@@ -83,14 +80,83 @@ public static class Http
         return new JsonArray(list.Skip(skip).Take(limit).Select(o => (JsonNode)o.DeepClone()).ToArray());
     }
 
-    /// <summary>The text of a (nested, "a/b") value of an object.</summary>
-    public static string Value(JsonObject o, string path)
+    // "a or b", "a and b" ("and" first), "(a)", "name op value" and "contains(name,'value')"; what cannot be read ends it.
+    private static Func<JsonObject, bool> Or(List<string> t, ref int at)
     {
-        JsonNode current = o;
-        foreach (var segment in path.Split('/'))
+        var test = And(t, ref at);
+        while (at < t.Count && t[at].Equals("or", StringComparison.OrdinalIgnoreCase))
         {
-            current = current is JsonObject co ? global::TalraLio.Server.Json.Prop(co, segment) : null;
+            at++;
+            var left = test; var right = And(t, ref at);
+            test = o => left(o) || right(o);
         }
-        return current is JsonValue v && v.TryGetValue<string>(out var s) ? s : current?.ToJsonString();
+        return test;
+    }
+
+    private static Func<JsonObject, bool> And(List<string> t, ref int at)
+    {
+        var test = Term(t, ref at);
+        while (at < t.Count && t[at].Equals("and", StringComparison.OrdinalIgnoreCase))
+        {
+            at++;
+            var left = test; var right = Term(t, ref at);
+            test = o => left(o) && right(o);
+        }
+        return test;
+    }
+
+    private static Func<JsonObject, bool> Term(List<string> t, ref int at)
+    {
+        string Next(ref int i) => i < t.Count ? t[i++] : string.Empty;
+        if (at < t.Count && t[at] == "(")
+        {
+            at++;
+            var inner = Or(t, ref at);
+            if (at < t.Count && t[at] == ")") at++;
+            return inner;
+        }
+        string name, op, value;
+        if (at + 1 < t.Count && t[at].Equals("contains", StringComparison.OrdinalIgnoreCase) && t[at + 1] == "(")
+        {
+            at += 2; name = Next(ref at); Next(ref at); value = Next(ref at); Next(ref at); op = "ct";
+        }
+        else
+        {
+            name = Next(ref at); op = Next(ref at).ToLowerInvariant(); value = Next(ref at);
+        }
+        if (value.Length > 1 && value[0] == '\'' && value[^1] == '\'') value = value[1..^1].Replace("''", "'");
+        return op switch
+        {
+            "eq" => o => Values(o, name).Any(v => Compare(v, value) == 0),
+            "ne" => o => !Values(o, name).Any(v => Compare(v, value) == 0),
+            "ct" => o => Values(o, name).Any(v => v.Contains(value, StringComparison.OrdinalIgnoreCase)),
+            "gt" => o => Values(o, name).Any(v => Compare(v, value) > 0),
+            "lt" => o => Values(o, name).Any(v => Compare(v, value) < 0),
+            _ => o => true,
+        };
+    }
+
+    // Numbers as numbers, dates (a date with no offset is UTC) as instants, the rest as text.
+    private static int Compare(string a, string b)
+    {
+        var invariant = System.Globalization.CultureInfo.InvariantCulture;
+        if (decimal.TryParse(a, System.Globalization.NumberStyles.Float, invariant, out var x) && decimal.TryParse(b, System.Globalization.NumberStyles.Float, invariant, out var y)) return x.CompareTo(y);
+        if (DateTimeOffset.TryParse(a, invariant, System.Globalization.DateTimeStyles.AssumeUniversal, out var d) && DateTimeOffset.TryParse(b, invariant, System.Globalization.DateTimeStyles.AssumeUniversal, out var e)) return d.CompareTo(e);
+        return string.Compare(a, b, StringComparison.OrdinalIgnoreCase);
+    }
+
+    /// <summary>The text of a (nested, "a/b" or "a.b") value of an object.</summary>
+    public static string Value(JsonObject o, string path) => Values(o, path).FirstOrDefault();
+
+    /// <summary>The texts of a (nested) value of an object; a list on the way gives each of its items' values.</summary>
+    private static IEnumerable<string> Values(JsonObject o, string path)
+    {
+        IEnumerable<JsonNode> current = new JsonNode[] { o };
+        foreach (var segment in path.Split('/', '.'))
+        {
+            current = current.SelectMany(n => n is JsonArray a ? (IEnumerable<JsonNode>)a : new[] { n })
+                .Select(n => n is JsonObject co ? global::TalraLio.Server.Json.Prop(co, segment) : null).Where(n => n != null).ToList();
+        }
+        return current.Select(n => n is JsonValue v && v.TryGetValue<string>(out var s) ? s : n.ToJsonString());
     }
 }

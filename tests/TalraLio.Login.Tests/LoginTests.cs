@@ -799,6 +799,23 @@ namespace TalraLio.Login.Tests
             Assert.Equal(new[] { "Terry Typist" }, names);
         }
 
+        /// <summary>The task page's work type search (066 GetWorkTypesHandler, its "name ct" filter): part of a name finds that work type alone.</summary>
+        [Fact]
+        public async Task The_task_pages_work_type_search_finds_the_work_type_by_part_of_its_name()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var container = new UnityContainer();
+            container.RegisterInstance(_f.Session);
+            container.RegisterType<TalraLio.Client.API.Serialization.IJsonSerializer, TalraLio.Client.API.Serialization.JsonSerializer>();
+
+            var found = await new TalraLio.Module.Tasks.Interceptors.GetWorkTypesHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/worktypes?searchTerm=ett&page=1&pageSize=10") }, null);
+
+            Assert.Equal(HttpStatusCode.OK, found.Code);
+            var names = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(found.Content).ReadToEnd()).Select(w => (string)w["name"]);
+            Assert.Equal(new[] { "Letter" }, names);
+        }
+
         [Fact]
         public async Task Two_tasks_are_created_through_the_session_while_the_folder_service_has_a_subscriber()
         {
