@@ -51,5 +51,18 @@ namespace TalraLio.Tasks.Tests
             Assert.True(opened.Task.Wait(TimeSpan.FromSeconds(10)));
             Assert.Equal(task.Id, opened.Task.Result.Task.Id);
         }
+
+        [Fact]
+        public void The_pages_excluded_states_are_each_left_out_of_the_task_search()
+        {
+            var query = new System.Collections.Specialized.NameValueCollection
+            {
+                ["state!"] = PelriRo.DictationState.Deleted + "," + PelriRo.DictationState.Draft
+            };
+
+            var filter = new TalraLio.Module.Tasks.Search.Rest.TasksSearchPredicateBuilder().Build(query).Filter;
+
+            Assert.Matches("^state ne '\\w+' and state ne '\\w+'$", filter);
+        }
     }
 }

@@ -80,12 +80,11 @@ namespace TalraLio.Module.Tasks.Search.Rest
 			}
 			else if (queryParameters.TryGetArrayValue(QueryParamKeys.NotState, out Guid[] notStates))
 			{
-				// Append a state filter for each of the not-state values.
+				// Append a state filter for each of the not-state values, joined by "and".
 				foreach (var notState in notStates)
 				{
 					TaskState restState = notState.MapToRest();
-					// Each not-state clause is appended with no joiner between them, so two values
-					// produce "state ne 'a'state ne 'b'".
+					if (builder.Length > 0) builder.Append(" and ");
 					builder.Append($"state ne '{Escape(((TaskState)restState).ToString().ToLower())}'");
 				}
 			}
