@@ -48,7 +48,23 @@ namespace TalraLio.Login.Tests
             // The session's local cache: a folder of this run, not the user's.
             ConfigEditor.SetAppSetting("CacheLocation", _cache);
 
-            var container = UnityConfiguration.Container;
+            Register(UnityConfiguration.Container);
+            Session = new SessionProvider().CreateSession(Application);
+            SettingsProvider = UnityConfiguration.Container.Resolve<TalraLio.Services.Factory.Interfaces.ISettingsProvider>();
+        }
+
+        /// <summary>A start of the program over this run's settings and local cache: the API's container made afresh, and its session.</summary>
+        public ISession Start()
+        {
+            var container = new UnityContainer();
+            typeof(UnityConfiguration).GetMethod("RegisterTypes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { container });
+            Register(container);
+            container.RegisterInstance(Application);
+            return container.Resolve<ISession>();
+        }
+
+        private void Register(IUnityContainer container)
+        {
             container.RegisterInstance<IConfigEditor>(ConfigEditor);
             container.RegisterInstance<TalraLio.Services.Factory.Interfaces.IServiceResolver>(new NoWcf());
             container.RegisterInstance<TalraLio.Client.API.Services.Providers.IHubServiceProvider>(new NoWcf());
@@ -58,9 +74,6 @@ namespace TalraLio.Login.Tests
             container.RegisterInstance<TalraLio.Client.API.Services.Helpers.IServiceRegistryManifestGenerator>(new RestManifest(Application));
             container.RegisterInstance<TalraLio.Rest.Client.Common.IAccessTokenProvider>(bearer);
             container.RegisterInstance<TalraLio.Client.API.Comms.IAccessTokenProvider>(bearer);
-
-            Session = new SessionProvider().CreateSession(Application);
-            SettingsProvider = container.Resolve<TalraLio.Services.Factory.Interfaces.ISettingsProvider>();
         }
 
         public ServerProcess Server { get; }
@@ -843,7 +856,7 @@ namespace TalraLio.Login.Tests
 
         /// <summary>
         /// An upload the server refuses (409: a step option not of the task's step) leaves the task failed in the cache,
-        /// with its error, as the task grid's Show Error Details reads it; its Retry sends it again, its Discard (the
+        /// with its error, as the task grid's Show Error Details reads it; its Retry (or Retry all failed) sends it again, its Discard (the
         /// grid's Retrieve) takes the server's copy back.
         /// </summary>
         [Fact]
@@ -868,11 +881,45 @@ namespace TalraLio.Login.Tests
             Assert.False(tasks.GetById(created.Id).Failed);
             for (var i = 0; i < 300 && !tasks.GetById(created.Id).Failed; i++) await Task.Delay(100);
             Assert.True(tasks.GetById(created.Id).Failed);
+            // The grid's retry of all failed tasks takes it too.
+            tasks.RetryAllFailed();
+            Assert.False(tasks.GetById(created.Id).Failed);
+            for (var i = 0; i < 300 && !tasks.GetById(created.Id).Failed; i++) await Task.Delay(100);
+            Assert.True(tasks.GetById(created.Id).Failed);
 
             tasks.Retrieve(created.Id);
             var discarded = tasks.GetById(created.Id);
             Assert.False(discarded.Failed);
             Assert.Equal(serverState, discarded.Status.Id);
+        }
+
+        /// <summary>
+        /// An edit committed while its upload cannot run (the program logged off) is sent after the next start: the
+        /// new start's replication takes up the committed tasks waiting in the local cache.
+        /// </summary>
+        [Fact]
+        public async Task A_task_committed_while_logged_off_is_sent_after_the_next_start()
+        {
+            var (_, credentials) = await LoggedOn();
+            var first = _f.Start();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, first.Logon(credentials, 2057));
+            var tasks = first.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var created = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Before the restart" });
+            await ServerTask(credentials, created.Id, json => json.Contains("Before the restart"));
+            await Settled(credentials, created.Id);
+
+            first.LogOff();
+            // The replication's worker sees the pause at the end of its current wait for a job (half a second).
+            await Task.Delay(1000);
+            var task = tasks.GetById(created.Id);
+            task.Title = "Edited before the restart";
+            tasks.Update(task);
+            tasks.Commit(task);
+
+            var second = _f.Start();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, second.Logon(credentials, 2057));
+            Assert.Contains("Edited before the restart", await ServerTask(credentials, created.Id, json => json.Contains("Edited")));
+            second.LogOff();
         }
 
         private sealed class BundleTimer : TalraLio.Client.Common.Infrastructure.Wrappers.IThreadTimerWrapperFactory, TalraLio.Client.Common.Infrastructure.Wrappers.IThreadTimerWrapper

@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using TalraLio.Client.API.Data.Entity;
 using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.API.Logging;
 
@@ -17,6 +18,7 @@ namespace TalraLio.Client.API.Replication.JobHandling
         private readonly IJobQueue _queue;
         private readonly IJobProcessorFactory _processorFactory;
         private readonly IJobProvider _jobProvider;
+        private readonly IUnitOfWorkProvider _unitOfWorkProvider;
         private readonly ILogger _logger;
         private readonly object _gate = new object();
         private readonly ManualResetEventSlim _running = new ManualResetEventSlim(false);
@@ -28,17 +30,31 @@ namespace TalraLio.Client.API.Replication.JobHandling
 
         public event OnError OnError = delegate { };
 
-        public JobManager(IJobQueue queue, IJobProcessorFactory processorFactory, IJobProvider jobProvider, ILogger logger)
+        public JobManager(IJobQueue queue, IJobProcessorFactory processorFactory, IJobProvider jobProvider, IUnitOfWorkProvider unitOfWorkProvider, ILogger logger)
         {
             _queue = queue ?? throw new ArgumentNullException(nameof(queue));
             _processorFactory = processorFactory ?? throw new ArgumentNullException(nameof(processorFactory));
             _jobProvider = jobProvider;
+            _unitOfWorkProvider = unitOfWorkProvider;
             _logger = logger;
         }
 
         public void AddJob<T>(Job<T> job) where T : class, IModel, ICommittable
         {
             if (job == null) throw new ArgumentNullException(nameof(job));
+            // The entity is marked committed in the local cache, where a later start's job retriever finds it
+            // (DoCommit, still pending) if its upload has not run by then.
+            using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(commit: true))
+            {
+                var repository = unitOfWork.GetRepository<T>();
+                var entity = repository.GetById(job.Id);
+                if (entity != null)
+                {
+                    entity.DoCommit = true;
+                    repository.Update(entity);
+                    unitOfWork.Save();
+                }
+            }
             _queue.Add(job);
         }
 

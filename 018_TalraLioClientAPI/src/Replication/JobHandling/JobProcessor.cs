@@ -86,6 +86,8 @@ namespace TalraLio.Client.API.Replication.JobHandling
                 var task = repository.GetById(id);
                 if (task == null) return;
                 task.SyncStatus = (int)TaskSyncStatus.Failed;
+                // No longer committed: it waits for the user's retry (RetryAllFailed takes the failed tasks not committed).
+                task.DoCommit = false;
                 task.SyncErrorCode = (int)errorCode;
                 task.SyncErrorMessage = message;
                 repository.Update(task);
