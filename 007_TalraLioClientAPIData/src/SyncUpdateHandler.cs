@@ -93,8 +93,10 @@ namespace TalraLio.Client.API.Data
                     // source and ETag) and reported as updated, so its subscribers see the change.
                     // A local change waiting for upload (a sync action) is kept from a push of the
                     // copy it was made from (the same ETag): its upload sends it, and the push of
-                    // the server's new copy (a new ETag) follows.
-                    if (cached.SyncAction == (int)SyncAction.None || string.IsNullOrEmpty(task.ETag) || task.ETag != cached.ETag)
+                    // the server's new copy (a new ETag) follows. A task made in the cache whose create has not
+                    // given it an ETag yet is kept from the push of its created copy in the same way.
+                    var madeFrom = task.ETag == cached.ETag || (cached.SyncAction == (int)SyncAction.Create && string.IsNullOrEmpty(cached.ETag));
+                    if (cached.SyncAction == (int)SyncAction.None || string.IsNullOrEmpty(task.ETag) || !madeFrom)
                     {
                         repository.Update(item);
                     }
