@@ -717,9 +717,7 @@ namespace TalraLio.Login.Tests
             await ServerTask(credentials, sent.Id, json => json.Contains("\"Held\""));
 
             // The page's GET /tasks (all but deleted ones), answered by 066's handler with the task module's registrations.
-            var container = new UnityContainer();
-            container.RegisterInstance(_f.Session);
-            container.RegisterType<TalraLio.Client.API.Serialization.IJsonSerializer, TalraLio.Client.API.Serialization.JsonSerializer>();
+            var container = Handlers();
             container.RegisterType<TalraLio.Module.Tasks.Search.Rest.ISearchPredicateBuilder<TalraLio.Rest.Client.Tasks.Queries.FilteredTaskQueryParameters>, TalraLio.Module.Tasks.Search.Rest.TasksSearchPredicateBuilder>();
             var response = await new TalraLio.Module.Tasks.Interceptors.GetTasksHandler(container)
                 .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/tasks?state!=" + TalraLio.NetCommon.PelriRo.DictationState.Deleted) }, null);
@@ -739,10 +737,8 @@ namespace TalraLio.Login.Tests
             var (result, credentials) = await LoggedOn();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
             // The handlers with the task module's registrations; the page's writers and pending transcription are not part of this job.
-            var container = new UnityContainer();
-            container.RegisterInstance(_f.Session);
+            var container = Handlers();
             container.RegisterInstance(_f.Application);
-            container.RegisterType<TalraLio.Client.API.Serialization.IJsonSerializer, TalraLio.Client.API.Serialization.JsonSerializer>();
             var format = new TalraLio.Client.Common.Infrastructure.Helpers.TaskPropertiesFormatHelper(_f.ConfigEditor, _f.Session);
             container.RegisterInstance<TalraLio.Client.Common.Infrastructure.Helpers.ITaskPropertiesFormatHelper>(format);
             TalraLio.Client.API.Mapping.TypeMapper.AddMapperProfile(new TalraLio.Module.Tasks.Mappings.MapperProfile(format));
@@ -776,9 +772,7 @@ namespace TalraLio.Login.Tests
         public async Task A_work_type_the_task_page_marks_as_a_favourite_is_listed_among_the_users_favourites()
         {
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
-            var container = new UnityContainer();
-            container.RegisterInstance(_f.Session);
-            container.RegisterType<TalraLio.Client.API.Serialization.IJsonSerializer, TalraLio.Client.API.Serialization.JsonSerializer>();
+            var container = Handlers();
             var favourites = new Uri($"http://local.talralio.com/users/{_f.Session.UserId}/favourites/worktypes");
 
             var marked = await new TalraLio.Module.Tasks.Interceptors.PutFavouriteWorkTypeHandler(container)
@@ -787,7 +781,7 @@ namespace TalraLio.Login.Tests
                 .Handle(new BrowserRequest { Uri = new Uri(favourites + "?usage=1&page=1&pageSize=10") }, null);
 
             Assert.Equal(HttpStatusCode.NoContent, marked.Code);
-            var names = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(listed.Content).ReadToEnd()).Select(w => (string)w["name"]);
+            var names = Listed(listed, "name");
             Assert.Equal(new[] { "Memo" }, names);
         }
 
@@ -796,9 +790,7 @@ namespace TalraLio.Login.Tests
         public async Task The_task_pages_user_search_finds_the_user_by_name()
         {
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
-            var container = new UnityContainer();
-            container.RegisterInstance(_f.Session);
-            container.RegisterType<TalraLio.Client.API.Serialization.IJsonSerializer, TalraLio.Client.API.Serialization.JsonSerializer>();
+            var container = Handlers();
             var format = new TalraLio.Client.Common.Infrastructure.Helpers.TaskPropertiesFormatHelper(_f.ConfigEditor, _f.Session);
             TalraLio.Client.API.Mapping.TypeMapper.AddMapperProfile(new TalraLio.Module.Tasks.Mappings.MapperProfile(format));
             container.RegisterInstance<TalraLio.Module.Tasks.IModelConverter>(new TalraLio.Module.Tasks.ModelConverter(
@@ -808,7 +800,7 @@ namespace TalraLio.Login.Tests
                 .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/users?searchTerm=terry&page=1&pageSize=10") }, null);
 
             Assert.Equal(HttpStatusCode.OK, found.Code);
-            var names = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(found.Content).ReadToEnd()).Select(u => (string)u["displayName"]);
+            var names = Listed(found, "displayName");
             Assert.Equal(new[] { "Terry Typist" }, names);
         }
 
@@ -817,15 +809,13 @@ namespace TalraLio.Login.Tests
         public async Task The_task_pages_work_type_search_finds_the_work_type_by_part_of_its_name()
         {
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
-            var container = new UnityContainer();
-            container.RegisterInstance(_f.Session);
-            container.RegisterType<TalraLio.Client.API.Serialization.IJsonSerializer, TalraLio.Client.API.Serialization.JsonSerializer>();
+            var container = Handlers();
 
             var found = await new TalraLio.Module.Tasks.Interceptors.GetWorkTypesHandler(container)
                 .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/worktypes?searchTerm=ett&page=1&pageSize=10") }, null);
 
             Assert.Equal(HttpStatusCode.OK, found.Code);
-            var names = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(found.Content).ReadToEnd()).Select(w => (string)w["name"]);
+            var names = Listed(found, "name");
             Assert.Equal(new[] { "Letter" }, names);
         }
 
@@ -946,6 +936,19 @@ namespace TalraLio.Login.Tests
             public bool Change(int dueTime, int period) => dueTime == System.Threading.Timeout.Infinite || Started.TrySetResult(dueTime);
             public void Dispose() { }
         }
+
+        /// <summary>A container with what 066's handlers take from the task module: the session and its JSON serializer.</summary>
+        private UnityContainer Handlers()
+        {
+            var container = new UnityContainer();
+            container.RegisterInstance(_f.Session);
+            container.RegisterType<TalraLio.Client.API.Serialization.IJsonSerializer, TalraLio.Client.API.Serialization.JsonSerializer>();
+            return container;
+        }
+
+        /// <summary>One field of each item a handler answers with.</summary>
+        private static IEnumerable<string> Listed(TalraLio.Shared.WebBrowserControl.WebResourceResponse response, string field) =>
+            Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(response.Content).ReadToEnd()).Select(x => (string)x[field]);
 
         /// <summary>A client that calls the server stand-in with the signed-in user's bearer token.</summary>
         private static HttpClient Authorised(string accessToken)
