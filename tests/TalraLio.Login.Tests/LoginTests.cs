@@ -728,6 +728,8 @@ namespace TalraLio.Login.Tests
             Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Draft, (Guid)Listed(draft.Id)["status"]["id"]);
             Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Pending, (Guid)Listed(sent.Id)["status"]["id"]);
             Assert.Equal("Normal", (string)Listed(sent.Id)["priority"]["displayName"]);
+            // Its type is the client's dictation, which the page's Preview hands back to the task window (its recorder).
+            Assert.Equal((int)TalraLio.NetCommon.TaskType.Dictation, (int)Listed(sent.Id)["taskType"]);
         }
 
         /// <summary>The task page's new task (066 PostTaskHandler: for another author, the workflow chosen by the user), opened again (GetTaskHandler) once the server's push of it is in the cache.</summary>
