@@ -52,6 +52,28 @@ public static class TasksApi
         return r;
     }
 
+    /// <summary>The author and time of a task's comments (CommentReference's CreatedBy, CreatedAt, ModifiedAt), which a client
+    /// does not send: a new comment is the caller's, now; a changed one keeps its author and creation and is modified now.</summary>
+    private static void StampComments(JsonObject task, JsonObject before, JsonNode caller)
+    {
+        var earlier = (Json.Prop(before, "Comments") as JsonArray ?? new JsonArray()).OfType<JsonObject>().Where(c => Json.Str(c, "Id") != null)
+            .ToDictionary(c => Json.Str(c, "Id"), StringComparer.OrdinalIgnoreCase);
+        var now = DateTimeOffset.UtcNow.ToString("o");
+        foreach (var comment in ArrayOf(task, "Comments").OfType<JsonObject>())
+        {
+            if (Json.Prop(comment, "Id") == null) comment["Id"] = Guid.NewGuid().ToString();
+            if (earlier.TryGetValue(Json.Str(comment, "Id"), out var was))
+            {
+                foreach (var field in new[] { "CreatedBy", "CreatedAt", "ModifiedAt" })
+                    if (Json.Prop(comment, field) == null && Json.Prop(was, field) is { } kept) Json.Set(comment, field, kept.DeepClone());
+                if (Json.Str(comment, "Message") != Json.Str(was, "Message")) Json.Set(comment, "ModifiedAt", now);
+                continue;
+            }
+            if (Json.Prop(comment, "CreatedAt") == null) Json.Set(comment, "CreatedAt", now);
+            if (Json.Prop(comment, "CreatedBy") == null) Json.Set(comment, "CreatedBy", caller.DeepClone());
+        }
+    }
+
     private static void Changed(Store store, TaskEntry entry)
     {
         entry.Timestamp = store.NextTimestamp();
@@ -148,12 +170,7 @@ public static class TasksApi
                     Json.Set(lk, "LockedBy", caller.DeepClone());
                 else
                     task.Remove(Json.Key(task, "Lock"));
-                foreach (var comment in ArrayOf(task, "Comments").OfType<JsonObject>())
-                {
-                    if (Json.Prop(comment, "Id") == null) comment["Id"] = Guid.NewGuid().ToString();
-                    if (Json.Prop(comment, "Created") == null) comment["Created"] = DateTimeOffset.UtcNow.ToString("o");
-                    if (Json.Prop(comment, "CreatedBy") == null) comment["CreatedBy"] = caller.DeepClone();
-                }
+                StampComments(task, null, caller);
                 // A basic task's voice file is made with it (version 1, no audio yet): the client uploads the
                 // recording as its next version.
                 if (Json.Str(task, "Type") == "Basic" && Json.Prop(task, "VoiceFile") == null)
@@ -220,6 +237,7 @@ public static class TasksApi
                     return Http.Problem(400, ex.Message);
                 }
                 Json.Set(updated, "Id", id.ToString());
+                StampComments(updated, entry.Task, Http.Caller(context));
                 // A client names the task's workflow by its Id alone: the same workflow keeps its step, another starts on its initial step.
                 var before = Json.Prop(entry.Task, "Workflow") as JsonObject;
                 if (Json.Prop(updated, "Workflow") is JsonObject named && Json.Prop(named, "CurrentStep") == null)
@@ -327,7 +345,7 @@ public static class TasksApi
                     }
                     Json.Set(child, "Files", new JsonArray(files.Where(f => attachments.Contains(Json.Str(f, "Id"))).Select(f => (JsonNode)f.DeepClone()).ToArray()));
                     if (Json.Str(part, "Instruction") is { Length: > 0 } instruction)
-                        Json.Set(child, "Comments", new JsonArray(new JsonObject { ["Id"] = Guid.NewGuid().ToString(), ["Text"] = instruction, ["Created"] = DateTimeOffset.UtcNow.ToString("o"), ["CreatedBy"] = Http.Caller(context) }));
+                        Json.Set(child, "Comments", new JsonArray(new JsonObject { ["Id"] = Guid.NewGuid().ToString(), ["Message"] = instruction, ["CreatedAt"] = DateTimeOffset.UtcNow.ToString("o"), ["CreatedBy"] = Http.Caller(context) }));
                     var entry = new TaskEntry { Task = child };
                     Changed(store, entry);
                     entry.Task["SplitOperationId"] = operationId.ToString();

@@ -613,6 +613,48 @@ namespace TalraLio.Login.Tests
             Assert.Contains("\"State\":\"Deleted\"", await ServerTask(credentials, task.Id, json => json.Contains("\"Deleted\"")));
         }
 
+        /// <summary>A comment the task page adds (066 PutTaskHandler) reaches the server as a text comment with its author and date, and
+        /// one the typist adds there shows on the author's next open.</summary>
+        [Fact]
+        public async Task A_comment_the_task_page_adds_reaches_the_server_as_a_text_comment_and_the_typists_reply_shows_on_the_next_open()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var container = TaskPageHandlers();
+            var id = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Remarked", WorkTypeId = Guid.Parse("9e4d2f50-0000-4000-8000-000000000001") }).Id;
+            await Settled(credentials, id);
+
+            // The page's task with a new text comment (Generic, no audio position), saved.
+            var opened = await new TalraLio.Module.Tasks.Interceptors.GetTaskHandler(container).Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/task/" + id) }, null);
+            var page = Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(opened.Content).ReadToEnd());
+            ((Newtonsoft.Json.Linq.JArray)page["comments"]).Add(Newtonsoft.Json.Linq.JObject.FromObject(new { id = Guid.NewGuid(), comment = "Check the date", action = 1, type = 1, position = -1, date = DateTime.UtcNow, userId = _f.Session.UserId }));
+            var saved = await new TalraLio.Module.Tasks.Interceptors.PutTaskHandler(container).Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/task/" + id), Body = page.ToString() }, null);
+            Assert.Equal(HttpStatusCode.NoContent, saved.Code);
+            var comment = Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, id, json => json.Contains("Check the date")))["Comments"].Single();
+            Assert.Equal("Comment", (string)comment["Type"]);
+            Assert.Equal("Alex Author", (string)comment["CreatedBy"]["Name"]);
+            Assert.NotNull(comment["CreatedAt"]);
+            await Settled(credentials, id);
+
+            // The typist's reply, through the REST API.
+            using (var client = Authorised(await _f.Server.TokenFor("typist", "typist-pass")))
+            {
+                var etag = (await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + id))).Headers.ETag;
+                var patch = new HttpRequestMessage(new HttpMethod("PATCH"), new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + id))
+                {
+                    Content = new StringContent("[{\"op\":\"add\",\"path\":\"/Comments/" + Guid.NewGuid() + "\",\"value\":{\"Type\":\"Comment\",\"Message\":\"Date checked\"}}]",
+                        System.Text.Encoding.UTF8, "application/json-patch+json")
+                };
+                patch.Headers.IfMatch.Add(etag);
+                Assert.Equal(HttpStatusCode.NoContent, (await client.SendAsync(patch)).StatusCode);
+            }
+            await ServerTask(credentials, id, json => json.Contains("Date checked"));
+            var reply = tasks.Open(id).Comments.Single(c => c.Comment == "Date checked");
+            Assert.Equal("Terry Typist", reply.UserDisplayName);
+            Assert.Equal(TalraLio.Client.API.Model.TaskCommentType.Generic, reply.Type);
+        }
+
         [Fact]
         public async Task A_task_split_as_the_task_page_does_is_split_and_its_parts_keep_whose_choice_their_workflow_was()
         {
@@ -736,18 +778,7 @@ namespace TalraLio.Login.Tests
         {
             var (result, credentials) = await LoggedOn();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
-            // The handlers with the task module's registrations; the page's writers and pending transcription are not part of this job.
-            var container = Handlers();
-            container.RegisterInstance(_f.Application);
-            var format = new TalraLio.Client.Common.Infrastructure.Helpers.TaskPropertiesFormatHelper(_f.ConfigEditor, _f.Session);
-            container.RegisterInstance<TalraLio.Client.Common.Infrastructure.Helpers.ITaskPropertiesFormatHelper>(format);
-            TalraLio.Client.API.Mapping.TypeMapper.AddMapperProfile(new TalraLio.Module.Tasks.Mappings.MapperProfile(format));
-            container.RegisterInstance<TalraLio.Module.Tasks.IModelConverter>(new TalraLio.Module.Tasks.ModelConverter(
-                UnityConfiguration.Container.Resolve<TalraLio.Client.API.Common.Wrappers.IDateTimeWrapper>(), TalraLio.Client.API.Mapping.TypeMapper.Instance));
-            container.RegisterInstance<TalraLio.Module.Tasks.Interfaces.ITaskCache>(new TalraLio.Module.Tasks.TaskCache());
-            container.RegisterInstance(new Moq.Mock<TalraLio.Module.Tasks.Writers.IMostRecentlyUsedWriter>().Object);
-            container.RegisterInstance(new Moq.Mock<TalraLio.Client.Forms.DataProviders.Interfaces.IInitialFormObjectDataProvider>().Object);
-            container.RegisterInstance(new Moq.Mock<TalraLio.Module.Tasks.Interfaces.IPendingTranscriptionHandler>().Object);
+            var container = TaskPageHandlers();
 
             var created = await new TalraLio.Module.Tasks.Interceptors.PostTaskHandler(container).Handle(new BrowserRequest
             {
@@ -943,6 +974,25 @@ namespace TalraLio.Login.Tests
             var container = new UnityContainer();
             container.RegisterInstance(_f.Session);
             container.RegisterType<TalraLio.Client.API.Serialization.IJsonSerializer, TalraLio.Client.API.Serialization.JsonSerializer>();
+            return container;
+        }
+
+        /// <summary>The task page's handlers with the task module's registrations; the page's writers and pending transcription are not part of these jobs.</summary>
+        private UnityContainer TaskPageHandlers()
+        {
+            var container = Handlers();
+            container.RegisterInstance(_f.Application);
+            var format = new TalraLio.Client.Common.Infrastructure.Helpers.TaskPropertiesFormatHelper(_f.ConfigEditor, _f.Session);
+            container.RegisterInstance<TalraLio.Client.Common.Infrastructure.Helpers.ITaskPropertiesFormatHelper>(format);
+            TalraLio.Client.API.Mapping.TypeMapper.AddMapperProfile(new TalraLio.Module.Tasks.Mappings.MapperProfile(format));
+            container.RegisterInstance<TalraLio.Module.Tasks.IModelConverter>(new TalraLio.Module.Tasks.ModelConverter(
+                UnityConfiguration.Container.Resolve<TalraLio.Client.API.Common.Wrappers.IDateTimeWrapper>(), TalraLio.Client.API.Mapping.TypeMapper.Instance));
+            container.RegisterInstance<TalraLio.Module.Tasks.Interfaces.ITaskCache>(new TalraLio.Module.Tasks.TaskCache());
+            container.RegisterInstance(new Moq.Mock<TalraLio.Module.Tasks.Writers.IMostRecentlyUsedWriter>().Object);
+            container.RegisterInstance(new Moq.Mock<TalraLio.Client.Forms.DataProviders.Interfaces.IInitialFormObjectDataProvider>().Object);
+            container.RegisterInstance(new Moq.Mock<TalraLio.Module.Tasks.Interfaces.IPendingTranscriptionHandler>().Object);
+            container.RegisterInstance(new Moq.Mock<TalraLio.Module.Tasks.Providers.ITranscriptionProvider>().Object);
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
             return container;
         }
 
