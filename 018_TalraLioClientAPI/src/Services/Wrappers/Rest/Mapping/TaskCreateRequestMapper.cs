@@ -139,8 +139,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
             {
                 Message = tc.Comment,
                 AudioPosition = MapTimeFromTenths(tc.Position),
-                // The WCF model's type is NetCommon's (Position 0, Generic 1): Generic is the REST API's Comment.
-                Type = tc.Type == null ? (TaskCommentType?)null : tc.Type == (int)global::TalraLio.NetCommon.TaskCommentType.Generic ? TaskCommentType.Comment : TaskCommentType.Position
+                Type = tc.Type == null ? (TaskCommentType?)null : (TaskCommentType)tc.Type
             }).ToList();
         }
 

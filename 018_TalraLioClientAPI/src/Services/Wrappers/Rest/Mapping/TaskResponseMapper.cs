@@ -249,7 +249,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
                         Title = comment.CreatedBy.Name,
                         ModifiedDate = comment.ModifiedAt?.UtcDateTime,
                         CopyFromId = null,
-                        Type = comment.Type == global::TalraLio.Rest.Client.Tasks.Models.Task.TaskCommentType.Position ? TaskCommentType.Position : TaskCommentType.Generic
+                        Type = (TaskCommentType?)comment.Type ?? TaskCommentType.Generic
                     };
 
                     comments.Add(taskComment);

@@ -389,8 +389,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
                 Id = comment.Id,
                 AudioPosition = MapTimeFromTenths(comment.Position),
                 Message = comment.Comment,
-                // The client's Generic (text) comment is the REST API's Comment; its Position is the REST Position.
-                Type = comment.Type == global::TalraLio.Client.API.Model.TaskCommentType.Generic ? TaskCommentType.Comment : TaskCommentType.Position
+                Type = (TaskCommentType?)comment.Type
             };
         }
 
