@@ -823,11 +823,7 @@ namespace TalraLio.Login.Tests
         public async Task The_task_pages_user_search_finds_the_user_by_name()
         {
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
-            var container = Handlers();
-            var format = new TalraLio.Client.Common.Infrastructure.Helpers.TaskPropertiesFormatHelper(_f.ConfigEditor, _f.Session);
-            TalraLio.Client.API.Mapping.TypeMapper.AddMapperProfile(new TalraLio.Module.Tasks.Mappings.MapperProfile(format));
-            container.RegisterInstance<TalraLio.Module.Tasks.IModelConverter>(new TalraLio.Module.Tasks.ModelConverter(
-                UnityConfiguration.Container.Resolve<TalraLio.Client.API.Common.Wrappers.IDateTimeWrapper>(), TalraLio.Client.API.Mapping.TypeMapper.Instance));
+            var container = TaskPageHandlers();
 
             var found = await new TalraLio.Module.Tasks.Interceptors.GetUsersHandler(container)
                 .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/users?searchTerm=terry&page=1&pageSize=10") }, null);
