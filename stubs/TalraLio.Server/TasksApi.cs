@@ -47,10 +47,14 @@ public static class TasksApi
         Name(store, r, "Priority", "priorities");
         Name(store, r, "Workflow", "workflows");
         if (r["Priority"] is JsonObject p) p["TextColour"] = Json.Prop(Seeded(store, "priorities", Json.IdOf(p, "Id")), "TextColour")?.DeepClone();
-        r["State"] = Json.Str(r, "State") switch { "Held" => "Active", "Complete" => "Approving", "AwaitingSplit" => "AwaitingSplitting", var s => s };
+        r["State"] = Listed(Json.Str(r, "State"));
         r["HasAttachments"] = (Json.Prop(task, "Files") as JsonArray)?.Count > 0 || (Json.Prop(task, "Links") as JsonArray)?.Count > 0;
         return r;
     }
+
+    /// <summary>A stored state by the name that the task list answers with (066 GetTasksHandler reads those names).</summary>
+    private static string Listed(string state) =>
+        state switch { "Held" => "Active", "Complete" => "Approving", "AwaitingSplit" => "AwaitingSplitting", var s => s };
 
     /// <summary>The author and time of a task's comments (CommentReference's CreatedBy, CreatedAt, ModifiedAt), which a client
     /// does not send: a new comment is the caller's, now; a changed one keeps its author and creation and is modified now.</summary>
@@ -194,8 +198,9 @@ public static class TasksApi
                 var userId = request.Query["userid"].ToString();
                 var tasks = store.Tasks.Values.Where(t => !t.Deleted).Select(t => t.Task)
                     .Where(t => string.IsNullOrEmpty(userId) || new[] { "Author", "SubmittedBy", "CreatedBy" }.Any(f => string.Equals(Json.IdOf(t, f)?.ToString(), userId, StringComparison.OrdinalIgnoreCase)))
-                    .OrderBy(t => long.Parse(Json.Str(t, "RefId")));
-                // Filtered on the whole task, answered as task references.
+                    .OrderBy(t => long.Parse(Json.Str(t, "RefId")))
+                    .Select(t => { var listed = (JsonObject)t.DeepClone(); Json.Set(listed, "State", Listed(Json.Str(t, "State"))); return listed; });
+                // Filtered on the whole task (its state by the list's names), answered as task references.
                 return Http.Json(new JsonArray(Http.Page(tasks, request).OfType<JsonObject>().Select(t => (JsonNode)Reference(store, t)).ToArray()));
             }
         });

@@ -745,7 +745,7 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
-        public async Task The_search_pages_task_list_lists_the_users_tasks_a_sent_one_as_pending()
+        public async Task The_search_pages_task_list_lists_the_users_tasks_a_sent_one_as_pending_and_a_search_by_state_finds_it()
         {
             var (result, credentials) = await LoggedOn();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
@@ -772,6 +772,27 @@ namespace TalraLio.Login.Tests
             Assert.Equal("Normal", (string)Listed(sent.Id)["priority"]["displayName"]);
             // Its type is the client's dictation, which the page's Preview hands back to the task window (its recorder).
             Assert.Equal((int)TalraLio.NetCommon.TaskType.Dictation, (int)Listed(sent.Id)["taskType"]);
+
+            // A search for pending tasks ("state eq 'active'") finds the sent one and leaves out the draft.
+            var pending = await new TalraLio.Module.Tasks.Interceptors.GetTasksHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/tasks?state=" + TalraLio.NetCommon.PelriRo.DictationState.Pending) }, null);
+            var ids = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(pending.Content).ReadToEnd()).Select(t => (Guid)t["id"]).ToList();
+            Assert.Contains(sent.Id, ids);
+            Assert.DoesNotContain(draft.Id, ids);
+        }
+
+        /// <summary>The task page's profiling fields (066 GetProfilingSettingsHandler) are named by the Hub profiling columns' texts of the sync.</summary>
+        [Fact]
+        public async Task The_task_pages_profiling_fields_are_named_by_the_synced_profiling_columns()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+
+            var settings = await new TalraLio.Module.Tasks.Interceptors.GetProfilingSettingsHandler(Handlers())
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/assets/plugins/bhappl/profiling/settings") }, null);
+
+            var page = Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(settings.Content).ReadToEnd());
+            Assert.Equal("Client", (string)page["client"]["displayName"]);
+            Assert.Equal("Matter", (string)page["matter"]["displayName"]);
         }
 
         /// <summary>The task page's new task (066 PostTaskHandler: for another author, the workflow chosen by the user), opened again (GetTaskHandler) once the server's push of it is in the cache.</summary>
