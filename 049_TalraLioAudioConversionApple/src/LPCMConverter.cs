@@ -62,7 +62,7 @@ namespace TalraLio.Audio.Conversion.Apple
 		{
 			return new string[]
 					{
-						"swot",
+						"sowt",
 						"twos",
 						"in24",
 						"in32",

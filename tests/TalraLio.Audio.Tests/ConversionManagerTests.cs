@@ -70,12 +70,15 @@ namespace TalraLio.Audio.Tests
             Assert.Throws<SecurityException>(() => manager.ExtractWavFromSelmeriaFile(result.OutputFilePath, extracted, Security, "wrong"));
         }
 
-        [Fact]
-        public void AifcConvertsToSelmeria()
+        /// <summary>Big-endian ("NONE") and little-endian ("sowt") AIFC, as Apple devices write them.</summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AifcConvertsToSelmeria(bool littleEndian)
         {
             var samples = TestAudio.Samples(1600);
             var aifc = Path.Combine(_dir, "memo.aifc");
-            File.WriteAllBytes(aifc, TestAudio.Aifc(samples, 16000));
+            File.WriteAllBytes(aifc, TestAudio.Aifc(samples, 16000, littleEndian));
 
             var result = CreateManager().ConvertFileToSelmeria(aifc, null, Security);
 

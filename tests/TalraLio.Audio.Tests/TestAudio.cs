@@ -43,13 +43,13 @@ namespace TalraLio.Audio.Tests
             }
         }
 
-        /// <summary>A 16-bit mono AIFC file ("NONE": big-endian signed samples).</summary>
-        public static byte[] Aifc(short[] samples, int sampleRate) => Form(samples, sampleRate, true);
+        /// <summary>A 16-bit mono AIFC file ("NONE": big-endian signed samples; "sowt": little-endian).</summary>
+        public static byte[] Aifc(short[] samples, int sampleRate, bool littleEndian = false) => Form(samples, sampleRate, true, littleEndian);
 
         /// <summary>A 16-bit mono plain AIFF file (big-endian signed samples).</summary>
         public static byte[] Aiff(short[] samples, int sampleRate) => Form(samples, sampleRate, false);
 
-        private static byte[] Form(short[] samples, int sampleRate, bool aifc)
+        private static byte[] Form(short[] samples, int sampleRate, bool aifc, bool littleEndian = false)
         {
             using (var ms = new MemoryStream())
             {
@@ -62,9 +62,9 @@ namespace TalraLio.Audio.Tests
                 Tag("COMM"); BE(aifc ? 2 + 4 + 2 + 10 + 4 + 2u : 2 + 4 + 2 + 10u, 4);
                 BE(1, 2); BE((uint)samples.Length, 4); BE(16, 2);
                 ms.Write(Extended(sampleRate), 0, 10);
-                if (aifc) { Tag("NONE"); ms.WriteByte(0); ms.WriteByte(0); }
+                if (aifc) { Tag(littleEndian ? "sowt" : "NONE"); ms.WriteByte(0); ms.WriteByte(0); }
                 Tag("SSND"); BE((uint)(8 + samples.Length * 2), 4); BE(0, 4); BE(0, 4);
-                foreach (var s in samples) BE((ushort)s, 2);
+                foreach (var s in samples) BE(littleEndian ? (ushort)((ushort)s >> 8 | (ushort)s << 8) : (ushort)s, 2);
                 var bytes = ms.ToArray();
                 uint formSize = (uint)(bytes.Length - 8);
                 bytes[4] = (byte)(formSize >> 24); bytes[5] = (byte)(formSize >> 16); bytes[6] = (byte)(formSize >> 8); bytes[7] = (byte)formSize;

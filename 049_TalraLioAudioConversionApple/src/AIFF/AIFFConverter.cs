@@ -141,9 +141,9 @@ namespace TalraLio.Audio.Conversion.Apple.AIFF
 			PCMFormattingFlags pcmFormattingFlags = 0;
 			switch (formatID.ToString())
 			{
-			// Only the swot ID is little-endian. The ones that fall through to default are
+			// Only the sowt ID is little-endian. The ones that fall through to default are
 			// big-endian signed integers.
-			case "swot":
+			case "sowt":
 				// little endian
 				pcmFormattingFlags = PCMFormattingFlags.kCAFLinearPCMFormatFlagIsLittleEndian;
 				break;
