@@ -869,6 +869,49 @@ namespace TalraLio.Login.Tests
             Assert.Equal(new[] { "Letter" }, names);
         }
 
+        /// <summary>The task page's transcription (066 GetTranscriptionHandler): the transcript the typist put on the task is served to the page as HTML once the task is opened.</summary>
+        [Fact]
+        public async Task The_typists_transcript_is_served_to_the_task_page()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var id = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Transcribed" }).Id;
+            await Settled(credentials, id);
+
+            // The typist's transcript: a file on the files API, the task's transcription text file.
+            using (var client = Authorised(await _f.Server.TokenFor("typist", "typist-pass")))
+            {
+                var upload = new MultipartFormDataContent
+                {
+                    { new StringContent("{\"Owner\":{\"Id\":\"" + id + "\"}}"), "metadata" },
+                    { new ByteArrayContent(System.Text.Encoding.ASCII.GetBytes("{\\rtf1\\ansi Dear Dr Khan, thank you.\\par}")), "content", "transcript.rtf" }
+                };
+                var file = Newtonsoft.Json.Linq.JObject.Parse(await (await client.PostAsync(new Uri(_f.Server.BaseAddress, "/files/v1/files/content"), upload)).Content.ReadAsStringAsync());
+                var etag = (await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + id))).Headers.ETag;
+                var patch = new HttpRequestMessage(new HttpMethod("PATCH"), new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + id))
+                {
+                    Content = new StringContent("[{\"op\":\"add\",\"path\":\"/Transcription\",\"value\":{\"TextFile\":{\"Id\":\"" + file["Id"] + "\",\"Name\":\"transcript.rtf\",\"Version\":1," +
+                        "\"Owner\":{\"Id\":\"" + id + "\"},\"CreatedAt\":\"" + file["Created"] + "\"}}}]", System.Text.Encoding.UTF8, "application/json-patch+json")
+                };
+                patch.Headers.IfMatch.Add(etag);
+                Assert.Equal(HttpStatusCode.NoContent, (await client.SendAsync(patch)).StatusCode);
+            }
+            await Settled(credentials, id);
+            tasks.Open(id);
+
+            var container = TaskPageHandlers();
+            container.RegisterType<TalraLio.Client.API.Common.Wrappers.IFileAccessor, TalraLio.Client.API.Common.Wrappers.FileAccessor>();
+            container.RegisterType<TalraLio.Client.Common.Infrastructure.Helpers.IDownloadManager, TalraLio.Client.Common.Infrastructure.Helpers.DownloadManager>();
+            container.RegisterType<TalraLio.Module.Tasks.Providers.ITaskProvider, TalraLio.Module.Tasks.Providers.TaskProvider>();
+            container.RegisterType<TalraLio.Module.Tasks.Providers.ITranscriptionProvider, TalraLio.Module.Tasks.Providers.TranscriptionProvider>();
+            container.RegisterType<TalraLio.Module.Tasks.Converters.ITranscriptionDocumentConverter, TalraLio.Module.Tasks.Converters.TranscriptionDocumentConverter>();
+            var served = await new TalraLio.Module.Tasks.Interceptors.GetTranscriptionHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri($"http://local.talralio.com/tasks/{id}/transcription/file") }, null);
+
+            Assert.Contains("Dear Dr Khan, thank you.", new System.IO.StreamReader(served.Content).ReadToEnd());
+        }
+
         [Fact]
         public async Task Two_tasks_are_created_through_the_session_while_the_folder_service_has_a_subscriber()
         {

@@ -93,9 +93,9 @@ namespace TalraLio.Core
 		DatHealthPatientIdentifierRetained = 11,
 		DatHealthPatientIdentifierDeleted = 12,
 
-		// 066 transcription provider: an unfinished transcription and the karaoke audio timing file.
-		IncompleteTranscription = 13,
-		KaraokeAudioFileInfo = 14
+		// 066 transcription provider: the task's transcription and its karaoke audio timing (index) file.
+		IncompleteTranscription = Transcription,
+		KaraokeAudioFileInfo = TranscriptionIdx
 	}
 
 	// AuxiliaryFile.AuxSubType (a byte; 0 when the server sends no sub type): 066 stores a
