@@ -422,16 +422,17 @@ public static class TasksApi
             return Results.StatusCode(201);
         });
 
-        // Merge: the attachments named are taken from the target tasks into this one; the targets are closed as merged.
+        // Merge: the attachments named of this task go to the target tasks; this task is closed as merged (066 PostTaskMergeHandler,
+        // whose task the task list then drops).
         api.MapPost("/tasks/v1/tasks/{id:guid}/merge", async (HttpContext context, Guid id, IHubContext<SyncHub> hub) =>
         {
             if (await Http.Body(context.Request) is not JsonObject body) return Http.Problem(400, "A merge request is required.");
             var changed = new List<TaskEntry>();
-            TaskEntry into;
+            TaskEntry merged;
             lock (store.Gate)
             {
-                if (!store.Tasks.TryGetValue(id, out into) || into.Deleted) return Http.NotFound("The task");
-                if (!Http.MatchesETag(context.Request, into.ETag)) return Http.Problem(412, "The task has changed since it was read.");
+                if (!store.Tasks.TryGetValue(id, out merged) || merged.Deleted) return Http.NotFound("The task");
+                if (!Http.MatchesETag(context.Request, merged.ETag)) return Http.Problem(412, "The task has changed since it was read.");
                 var attachmentIds = (Json.Prop(body, "AttachmentIds") as JsonArray ?? new JsonArray()).Select(a => a?.ToString()).ToHashSet(StringComparer.OrdinalIgnoreCase);
                 var targets = new List<TaskEntry>();
                 foreach (var t in (Json.Prop(body, "TargetTaskIds") as JsonArray ?? new JsonArray()).Select(Json.GuidOf))
@@ -439,23 +440,24 @@ public static class TasksApi
                     if (t == null || t == id || !store.Tasks.TryGetValue(t.Value, out var target) || target.Deleted) return Http.NotFound($"The task {t}");
                     targets.Add(target);
                 }
-                var files = ArrayOf(into.Task, "Files");
+                var attachments = ArrayOf(merged.Task, "Files").OfType<JsonObject>().Where(f => attachmentIds.Contains(Json.Str(f, "Id"))).ToList();
                 foreach (var target in targets)
                 {
-                    foreach (var f in ArrayOf(target.Task, "Files").OfType<JsonObject>().Where(f => attachmentIds.Contains(Json.Str(f, "Id"))).ToList())
+                    var files = ArrayOf(target.Task, "Files");
+                    foreach (var f in attachments)
                     {
                         files.Add(f.DeepClone());
                     }
-                    Json.Set(target.Task, "Merged", true);
-                    Json.Set(target.Task, "State", "Merged");
                     Changed(store, target);
                     changed.Add(target);
                 }
-                Changed(store, into);
-                changed.Add(into);
+                Json.Set(merged.Task, "Merged", true);
+                Json.Set(merged.Task, "State", "Merged");
+                Changed(store, merged);
+                changed.Add(merged);
             }
             await SyncHub.Push(hub, store, changed.ToArray());
-            return WithETag(context, into);
+            return WithETag(context, merged);
         });
 
         // Forms, work types, workflows, priorities, clients/matters and config: the seed's reference data.

@@ -869,6 +869,30 @@ namespace TalraLio.Login.Tests
             Assert.Equal(new[] { "Letter" }, names);
         }
 
+        /// <summary>The task page's merge (066 PostTaskMergeHandler): the merged task's attachment goes to the task it is merged into, and the merged task is closed as merged.</summary>
+        [Fact]
+        public async Task A_task_the_task_page_merges_into_another_gives_it_its_attachment_and_is_closed_as_merged()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var (reply, _, stored) = await SavedAttachment(credentials, "Reply with minutes");
+            var fileId = (string)stored["Files"].Single()["Id"];
+            await Settled(credentials, reply);
+            var original = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Original" });
+            await Settled(credentials, original.Id);
+
+            var merged = await new TalraLio.Module.Tasks.Interceptors.PostTaskMergeHandler(TaskPageHandlers()).Handle(new BrowserRequest
+            {
+                Uri = new Uri($"http://local.talralio.com/tasks/{reply}/merge"),
+                Body = "{\"attachmentIds\":[\"" + fileId + "\"],\"targetTasks\":[{\"taskId\":\"" + original.Id + "\",\"taskStateId\":\"" + original.Status.Id + "\"}]}"
+            }, null);
+
+            Assert.Equal(HttpStatusCode.NoContent, merged.Code);
+            Assert.Contains(fileId, await ServerTask(credentials, original.Id, json => true));
+            Assert.Contains("\"State\":\"Merged\"", await ServerTask(credentials, reply, json => true));
+        }
+
         /// <summary>The task page's transcription (066 GetTranscriptionHandler): the transcript the typist put on the task is served to the page as HTML once the task is opened.</summary>
         [Fact]
         public async Task The_typists_transcript_is_served_to_the_task_page()
@@ -1055,6 +1079,7 @@ namespace TalraLio.Login.Tests
             container.RegisterInstance(new Moq.Mock<TalraLio.Module.Tasks.Interfaces.IPendingTranscriptionHandler>().Object);
             container.RegisterInstance(new Moq.Mock<TalraLio.Module.Tasks.Providers.ITranscriptionProvider>().Object);
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            container.RegisterInstance<AutoMapper.IMapper>(TalraLio.Client.API.Mapping.TypeMapper.Instance);
             return container;
         }
 
