@@ -471,11 +471,20 @@ public static class TasksApi
             }
         });
 
+        // The client filters form templates by formId, authorId and workTypeId (066 FormTemplateSearchPredicateBuilder): the ids of
+        // a template's Form, Author and WorkType.
+        JsonObject Filterable(JsonObject template)
+        {
+            var t = (JsonObject)template.DeepClone();
+            foreach (var name in new[] { "Form", "Author", "WorkType" }) t[name + "Id"] = Json.IdOf(template, name)?.ToString();
+            return t;
+        }
+
         api.MapGet("/tasks/v1/form-templates", (HttpRequest request) =>
         {
             lock (store.Gate)
             {
-                return Http.Json(Http.Page(store.Collection("formTemplates").Select(p => (JsonObject)p.Value), request));
+                return Http.Json(Http.Page(store.Collection("formTemplates").Select(p => Filterable((JsonObject)p.Value)), request));
             }
         });
         api.MapGet("/tasks/v1/form-templates/{id:guid}", (HttpContext context, Guid id) =>
@@ -495,6 +504,8 @@ public static class TasksApi
                 var id = Guid.NewGuid();
                 Json.Set(body, "Id", id.ToString());
                 Json.Set(body, "ETag", TaskEntry.NewETag());
+                // Whose template it is (FormTemplate.CreatedBy, which the client reads with it).
+                Json.Set(body, "CreatedBy", Http.Caller(context));
                 store.Collection("formTemplates")[id.ToString()] = body;
                 context.Response.Headers.ETag = Json.Str(body, "ETag");
                 return Http.Json(body.DeepClone(), 201);
@@ -510,6 +521,7 @@ public static class TasksApi
                 if (!Http.MatchesETag(context.Request, Json.Str(current, "ETag"))) return Http.Problem(412, "The form template has changed since it was read.");
                 Json.Set(body, "Id", id.ToString());
                 Json.Set(body, "ETag", TaskEntry.NewETag());
+                Json.Set(body, "CreatedBy", Json.Prop(current, "CreatedBy")?.DeepClone());
                 templates[id.ToString()] = body;
                 context.Response.Headers.ETag = Json.Str(body, "ETag");
                 return Http.Json(body.DeepClone());

@@ -869,6 +869,30 @@ namespace TalraLio.Login.Tests
             Assert.Equal(new[] { "Letter" }, names);
         }
 
+        /// <summary>The task page's form templates (066's handlers): one it saves for the profiling form is listed for that form and its author, and opens with its values.</summary>
+        [Fact]
+        public async Task A_form_template_the_task_page_saves_is_listed_for_its_form_and_opens()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var container = TaskPageHandlers();
+            container.RegisterType<TalraLio.Module.Tasks.Search.IFormTemplateSearchPredicateBuilder<TalraLio.Rest.Client.Tasks.Queries.FilteredQueryParameters>, TalraLio.Module.Tasks.Search.FormTemplateSearchPredicateBuilder>();
+            const string form = "bf9328eb-6ffd-43e5-8ee6-f1eada982a79";
+
+            var saved = await new TalraLio.Module.Tasks.Interceptors.PostFormTemplateHandler(container).Handle(new BrowserRequest
+            {
+                Uri = new Uri("http://local.talralio.com/formtemplates"),
+                Body = "{\"name\":\"Acme letters\",\"formId\":\"" + form + "\",\"authorId\":\"" + _f.Session.UserId + "\",\"attributes\":{\"profiling_parentname\":\"Acme\"}}"
+            }, null);
+            var id = (string)Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(saved.Content).ReadToEnd())["id"];
+            var listed = await new TalraLio.Module.Tasks.Interceptors.GetFormTemplatesHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri($"http://local.talralio.com/formtemplates?formid={form}&authorId={_f.Session.UserId}") }, null);
+            var opened = await new TalraLio.Module.Tasks.Interceptors.GetFormTemplateHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/formtemplates/" + id) }, null);
+
+            Assert.Contains("Acme letters", Listed(listed, "name"));
+            Assert.Equal("Acme", (string)Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(opened.Content).ReadToEnd())["attributes"]["profiling_parentname"]);
+        }
+
         /// <summary>The task page's merge (066 PostTaskMergeHandler): the merged task's attachment goes to the task it is merged into, and the merged task is closed as merged.</summary>
         [Fact]
         public async Task A_task_the_task_page_merges_into_another_gives_it_its_attachment_and_is_closed_as_merged()
