@@ -86,7 +86,8 @@ public sealed class Tokens
     {
         var now = DateTimeOffset.UtcNow;
         var roles = new JsonArray();
-        if (Json.Prop(user, "Roles") is JsonArray r) foreach (var role in r) roles.Add(role?.ToString());
+        foreach (var list in new[] { "Roles", "IdentityRoles" })
+            if (Json.Prop(user, list) is JsonArray r) foreach (var role in r) roles.Add(role?.ToString());
         var payload = new JsonObject
         {
             ["iss"] = issuer,

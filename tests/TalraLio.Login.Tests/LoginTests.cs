@@ -869,6 +869,19 @@ namespace TalraLio.Login.Tests
             Assert.Equal(new[] { "Letter" }, names);
         }
 
+        /// <summary>The task page's sign-in (066 AuthenticateHandler) gives the signed-in user's role, which the session reads from the token's role claims.</summary>
+        [Fact]
+        public async Task The_task_pages_sign_in_gives_the_author_the_author_role()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+
+            var signedIn = await new TalraLio.Module.Tasks.Interceptors.AuthenticateHandler(Handlers())
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/account/authenticate") }, null);
+
+            var user = Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(signedIn.Content).ReadToEnd());
+            Assert.Equal((int)TalraLio.NetCommon.UserRole.Author, (int)user["role"]);
+        }
+
         /// <summary>The task page's form templates (066's handlers): one it saves for the profiling form is listed for that form and its author, and opens with its values.</summary>
         [Fact]
         public async Task A_form_template_the_task_page_saves_is_listed_for_its_form_and_opens()
