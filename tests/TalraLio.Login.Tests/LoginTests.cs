@@ -869,6 +869,110 @@ namespace TalraLio.Login.Tests
             Assert.Equal(new[] { "Letter" }, names);
         }
 
+        /// <summary>The task page's sign-in (066 AuthenticateHandler) gives the signed-in user's role, which the session reads from the token's role claims.</summary>
+        [Fact]
+        public async Task The_task_pages_sign_in_gives_the_author_the_author_role()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+
+            var signedIn = await new TalraLio.Module.Tasks.Interceptors.AuthenticateHandler(Handlers())
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/account/authenticate") }, null);
+
+            var user = Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(signedIn.Content).ReadToEnd());
+            Assert.Equal((int)TalraLio.NetCommon.UserRole.Author, (int)user["role"]);
+        }
+
+        /// <summary>The task page's form templates (066's handlers): one it saves for the profiling form is listed for that form and its author, and opens with its values.</summary>
+        [Fact]
+        public async Task A_form_template_the_task_page_saves_is_listed_for_its_form_and_opens()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var container = TaskPageHandlers();
+            container.RegisterType<TalraLio.Module.Tasks.Search.IFormTemplateSearchPredicateBuilder<TalraLio.Rest.Client.Tasks.Queries.FilteredQueryParameters>, TalraLio.Module.Tasks.Search.FormTemplateSearchPredicateBuilder>();
+            const string form = "bf9328eb-6ffd-43e5-8ee6-f1eada982a79";
+
+            var saved = await new TalraLio.Module.Tasks.Interceptors.PostFormTemplateHandler(container).Handle(new BrowserRequest
+            {
+                Uri = new Uri("http://local.talralio.com/formtemplates"),
+                Body = "{\"name\":\"Acme letters\",\"formId\":\"" + form + "\",\"authorId\":\"" + _f.Session.UserId + "\",\"attributes\":{\"profiling_parentname\":\"Acme\"}}"
+            }, null);
+            var id = (string)Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(saved.Content).ReadToEnd())["id"];
+            var listed = await new TalraLio.Module.Tasks.Interceptors.GetFormTemplatesHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri($"http://local.talralio.com/formtemplates?formid={form}&authorId={_f.Session.UserId}") }, null);
+            var opened = await new TalraLio.Module.Tasks.Interceptors.GetFormTemplateHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/formtemplates/" + id) }, null);
+
+            Assert.Contains("Acme letters", Listed(listed, "name"));
+            Assert.Equal("Acme", (string)Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(opened.Content).ReadToEnd())["attributes"]["profiling_parentname"]);
+        }
+
+        /// <summary>The task page's merge (066 PostTaskMergeHandler): the merged task's attachment goes to the task it is merged into, and the merged task is closed as merged.</summary>
+        [Fact]
+        public async Task A_task_the_task_page_merges_into_another_gives_it_its_attachment_and_is_closed_as_merged()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var (reply, _, stored) = await SavedAttachment(credentials, "Reply with minutes");
+            var fileId = (string)stored["Files"].Single()["Id"];
+            await Settled(credentials, reply);
+            var original = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Original" });
+            await Settled(credentials, original.Id);
+
+            var merged = await new TalraLio.Module.Tasks.Interceptors.PostTaskMergeHandler(TaskPageHandlers()).Handle(new BrowserRequest
+            {
+                Uri = new Uri($"http://local.talralio.com/tasks/{reply}/merge"),
+                Body = "{\"attachmentIds\":[\"" + fileId + "\"],\"targetTasks\":[{\"taskId\":\"" + original.Id + "\",\"taskStateId\":\"" + original.Status.Id + "\"}]}"
+            }, null);
+
+            Assert.Equal(HttpStatusCode.NoContent, merged.Code);
+            Assert.Contains(fileId, await ServerTask(credentials, original.Id, json => true));
+            Assert.Contains("\"State\":\"Merged\"", await ServerTask(credentials, reply, json => true));
+        }
+
+        /// <summary>The task page's transcription (066 GetTranscriptionHandler): the transcript the typist put on the task is served to the page as HTML once the task is opened.</summary>
+        [Fact]
+        public async Task The_typists_transcript_is_served_to_the_task_page()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var id = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Transcribed" }).Id;
+            await Settled(credentials, id);
+
+            // The typist's transcript: a file on the files API, the task's transcription text file.
+            using (var client = Authorised(await _f.Server.TokenFor("typist", "typist-pass")))
+            {
+                var upload = new MultipartFormDataContent
+                {
+                    { new StringContent("{\"Owner\":{\"Id\":\"" + id + "\"}}"), "metadata" },
+                    { new ByteArrayContent(System.Text.Encoding.ASCII.GetBytes("{\\rtf1\\ansi Dear Dr Khan, thank you.\\par}")), "content", "transcript.rtf" }
+                };
+                var file = Newtonsoft.Json.Linq.JObject.Parse(await (await client.PostAsync(new Uri(_f.Server.BaseAddress, "/files/v1/files/content"), upload)).Content.ReadAsStringAsync());
+                var etag = (await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + id))).Headers.ETag;
+                var patch = new HttpRequestMessage(new HttpMethod("PATCH"), new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + id))
+                {
+                    Content = new StringContent("[{\"op\":\"add\",\"path\":\"/Transcription\",\"value\":{\"TextFile\":{\"Id\":\"" + file["Id"] + "\",\"Name\":\"transcript.rtf\",\"Version\":1," +
+                        "\"Owner\":{\"Id\":\"" + id + "\"},\"CreatedAt\":\"" + file["Created"] + "\"}}}]", System.Text.Encoding.UTF8, "application/json-patch+json")
+                };
+                patch.Headers.IfMatch.Add(etag);
+                Assert.Equal(HttpStatusCode.NoContent, (await client.SendAsync(patch)).StatusCode);
+            }
+            await Settled(credentials, id);
+            tasks.Open(id);
+
+            var container = TaskPageHandlers();
+            container.RegisterType<TalraLio.Client.API.Common.Wrappers.IFileAccessor, TalraLio.Client.API.Common.Wrappers.FileAccessor>();
+            container.RegisterType<TalraLio.Client.Common.Infrastructure.Helpers.IDownloadManager, TalraLio.Client.Common.Infrastructure.Helpers.DownloadManager>();
+            container.RegisterType<TalraLio.Module.Tasks.Providers.ITaskProvider, TalraLio.Module.Tasks.Providers.TaskProvider>();
+            container.RegisterType<TalraLio.Module.Tasks.Providers.ITranscriptionProvider, TalraLio.Module.Tasks.Providers.TranscriptionProvider>();
+            container.RegisterType<TalraLio.Module.Tasks.Converters.ITranscriptionDocumentConverter, TalraLio.Module.Tasks.Converters.TranscriptionDocumentConverter>();
+            var served = await new TalraLio.Module.Tasks.Interceptors.GetTranscriptionHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri($"http://local.talralio.com/tasks/{id}/transcription/file") }, null);
+
+            Assert.Contains("Dear Dr Khan, thank you.", new System.IO.StreamReader(served.Content).ReadToEnd());
+        }
+
         [Fact]
         public async Task Two_tasks_are_created_through_the_session_while_the_folder_service_has_a_subscriber()
         {
@@ -1012,6 +1116,7 @@ namespace TalraLio.Login.Tests
             container.RegisterInstance(new Moq.Mock<TalraLio.Module.Tasks.Interfaces.IPendingTranscriptionHandler>().Object);
             container.RegisterInstance(new Moq.Mock<TalraLio.Module.Tasks.Providers.ITranscriptionProvider>().Object);
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            container.RegisterInstance<AutoMapper.IMapper>(TalraLio.Client.API.Mapping.TypeMapper.Instance);
             return container;
         }
 
