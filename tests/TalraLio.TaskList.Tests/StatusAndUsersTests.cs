@@ -36,6 +36,20 @@ namespace TalraLio.TaskList.Tests
         }
 
         [Fact]
+        public void A_task_in_progress_held_by_a_service_user_shows_as_system_processing_while_the_session_is_active()
+        {
+            // The session reports Active once it is up; the service users are read from the users service then.
+            var serviceUser = Guid.NewGuid();
+            var session = new Mock<ISession> { DefaultValue = DefaultValue.Mock };
+            session.Setup(s => s.SessionInfo.State).Returns(TalraLio.Client.API.Comms.Session.States.State.Active);
+            session.Setup(s => s.GetService<TalraLio.Client.API.Services.Interfaces.IUserService>().GetUsersAsync(It.IsAny<TalraLio.Rest.Client.Org.Queries.PagedUserQueryParameter>()))
+                .ReturnsAsync(new QueryResult<User>(new[] { new User { UserGuid = serviceUser } }, 1));
+            var task = new Task { Status = new Status { Id = PelriRo.DictationState.InProgress, DisplayName = "In progress" }, LockedBy = serviceUser };
+
+            Assert.Equal(StatusViewModel.SystemProcessing, new StatusViewModelFactory(session.Object).Create(task).Id);
+        }
+
+        [Fact]
         public void A_pending_task_shows_its_speech_recognition_status_and_a_task_without_status_none()
         {
             var task = new Task

@@ -28,7 +28,9 @@ namespace TalraLio.Client.Module.TaskList.Helpers
             _logger = session.GetService<ILoggerService>();
         }
 
+        // The session reports Active once it is up (not only Connected).
         private bool IsSessionConnected => _session.SessionInfo.State == API.Comms.Session.States.State.Connected ||
+                                           _session.SessionInfo.State == API.Comms.Session.States.State.Active ||
                                            _session.SessionInfo.State == API.Comms.Session.States.State.PartialConnection;
 
         /// <summary>
