@@ -68,9 +68,12 @@ namespace DevExpress.Xpf.Docking
             {
                 if (e.OldItems != null) foreach (BaseLayoutItem item in e.OldItems) if (item.Parent == this) item.Parent = null;
                 if (e.NewItems != null) foreach (BaseLayoutItem item in e.NewItems) item.Parent = this;
+                // The host's own items (not its ItemsSource): each item is in the logical tree under its group, as
+                // DevExpress keeps it, so a region in a panel is created (and its views made) before the window is shown.
+                _host.Items.Clear();
+                foreach (var item in Items) _host.Items.Add(item);
                 LayoutChanged?.Invoke(this, EventArgs.Empty);
             };
-            _host.ItemsSource = Items;
             UpdatePanel();
             Content = _host;
         }
