@@ -361,7 +361,7 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
-        public async Task A_dictation_sent_from_the_cache_is_reported_sent_and_never_shown_as_a_draft()
+        public async Task A_dictation_sent_from_the_cache_is_reported_sent_not_failed_and_never_shown_as_a_draft()
         {
             var (result, credentials) = await LoggedOn();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
@@ -379,12 +379,16 @@ namespace TalraLio.Login.Tests
                 dictation.Status = new TalraLio.Client.API.Model.Status { Id = TalraLio.NetCommon.PelriRo.DictationState.Send };
                 tasks.Update(dictation);
                 tasks.Commit(dictation);
-                await ServerTask(credentials, dictation.Id, json => json.Contains("\"Held\""));
+                var stored = Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, dictation.Id, json => json.Contains("\"Held\"")));
                 await Settled(credentials, dictation.Id);
 
                 Assert.True(await Task.WhenAny(sent.Task, Task.Delay(TimeSpan.FromSeconds(10))) == sent.Task, "TasksSent was not raised");
-                Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Pending, tasks.GetById(dictation.Id).Status.Id);
+                var cached = tasks.GetById(dictation.Id);
+                Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Pending, cached.Status.Id);
                 lock (states) Assert.DoesNotContain(TalraLio.NetCommon.PelriRo.DictationState.Draft, states);
+                // Not failed: the upload's clean-up finds the voice file, which the cache keeps under the server's id.
+                Assert.False(cached.Failed, cached.FailureMessage);
+                Assert.Equal((Guid)stored["VoiceFile"]["Id"], cached.Files.Single().Id);
             }
             finally
             {

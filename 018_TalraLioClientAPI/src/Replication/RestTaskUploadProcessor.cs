@@ -86,19 +86,26 @@ namespace TalraLio.Client.API.Replication
                     var taskCreationResult = _restTaskService.Create(taskCreationParams);
 
                     task.ETag = taskCreationResult.ETag;
-                    // The cache takes the created copy's ETag at once: the server's push of that copy (a draft
-                    // until the update below) is then the copy the local change was made from, and leaves it.
-                    using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(readOnly: true, commit: true))
-                    {
-                        unitOfWork.GetRepository<Task>().GetById(task.Id).ETag = task.ETag;
-                        unitOfWork.Save();
-                    }
                     // Requires exactly one TaskAttachment file and exactly one file in the
                     // creation result; Single throws otherwise, and the exception is converted
                     // below.
-                    task.Files.Single(f => f.Type == TaskFileType.TaskAttachment).Action = TaskFileAction.Upload;
-                    task.Files.Single(f => f.Type == TaskFileType.TaskAttachment).Version = 2;
-                    task.Files.Single(f => f.Type == TaskFileType.TaskAttachment).Id = taskCreationResult.Files.Single().Id;
+                    var voiceFile = task.Files.Single(f => f.Type == TaskFileType.TaskAttachment);
+                    // The cache takes the created copy's ETag at once: the server's push of that copy (a draft
+                    // until the update below) is then the copy the local change was made from, and leaves it.
+                    // Its voice file is kept under the server's id, as an added file is (RestFileProcessor):
+                    // the clean-up after the commit updates it by that id.
+                    using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(readOnly: true, commit: true))
+                    {
+                        unitOfWork.GetRepository<Task>().GetById(task.Id).ETag = task.ETag;
+                        var files = unitOfWork.GetRepository<TalraLio.Client.API.Data.Model.TaskFile>();
+                        files.Delete(voiceFile);
+                        voiceFile.Action = TaskFileAction.Upload;
+                        voiceFile.Version = 2;
+                        voiceFile.Id = taskCreationResult.Files.Single().Id;
+                        voiceFile.Task = null;
+                        files.Add(voiceFile);
+                        unitOfWork.Save();
+                    }
 
                     // Files for a new task are processed only after creation, because the
                     // attachment id comes from the creation result.
