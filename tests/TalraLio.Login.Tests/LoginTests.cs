@@ -956,7 +956,7 @@ namespace TalraLio.Login.Tests
 
         /// <summary>
         /// An edit committed while its upload cannot run (the program logged off) is sent after the next start: the
-        /// new start's replication takes up the committed tasks waiting in the local cache.
+        /// new start's replication takes up the committed tasks waiting in the local cache. So is a deletion.
         /// </summary>
         [Fact]
         public async Task A_task_committed_while_logged_off_is_sent_after_the_next_start()
@@ -966,8 +966,9 @@ namespace TalraLio.Login.Tests
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, first.Logon(credentials, 2057));
             var tasks = first.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
             var created = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Before the restart" });
-            await ServerTask(credentials, created.Id, json => json.Contains("Before the restart"));
+            var deleted = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Deleted before the restart" });
             await Settled(credentials, created.Id);
+            await Settled(credentials, deleted.Id);
 
             first.LogOff();
             // The replication's worker sees the pause at the end of its current wait for a job (half a second).
@@ -976,10 +977,12 @@ namespace TalraLio.Login.Tests
             task.Title = "Edited before the restart";
             tasks.Update(task);
             tasks.Commit(task);
+            tasks.Commit(tasks.Delete(deleted.Id));
 
             var second = _f.Start();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, second.Logon(credentials, 2057));
             Assert.Contains("Edited before the restart", await ServerTask(credentials, created.Id, json => json.Contains("Edited")));
+            Assert.Contains("\"State\":\"Deleted\"", await ServerTask(credentials, deleted.Id, json => json.Contains("\"Deleted\"")));
             second.LogOff();
         }
 

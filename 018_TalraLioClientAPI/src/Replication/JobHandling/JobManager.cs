@@ -42,8 +42,8 @@ namespace TalraLio.Client.API.Replication.JobHandling
         public void AddJob<T>(Job<T> job) where T : class, IModel, ICommittable
         {
             if (job == null) throw new ArgumentNullException(nameof(job));
-            // The entity is marked committed in the local cache, where a later start's job retriever finds it
-            // (DoCommit, still pending) if its upload has not run by then.
+            // The entity is marked committed and pending in the local cache (a deletion is not pending before), where
+            // a later start's job retriever finds it (DoCommit, SyncStatus pending) if its upload has not run by then.
             using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(commit: true))
             {
                 var repository = unitOfWork.GetRepository<T>();
@@ -51,6 +51,7 @@ namespace TalraLio.Client.API.Replication.JobHandling
                 if (entity != null)
                 {
                     entity.DoCommit = true;
+                    entity.SyncStatus = TaskSyncState.InProgress;
                     repository.Update(entity);
                     unitOfWork.Save();
                 }
