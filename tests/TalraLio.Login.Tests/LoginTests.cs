@@ -361,7 +361,7 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
-        public async Task A_dictation_sent_from_the_cache_is_reported_sent_and_never_shown_as_a_draft()
+        public async Task A_dictation_sent_from_the_cache_is_reported_sent_not_failed_and_never_shown_as_a_draft()
         {
             var (result, credentials) = await LoggedOn();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
@@ -379,12 +379,16 @@ namespace TalraLio.Login.Tests
                 dictation.Status = new TalraLio.Client.API.Model.Status { Id = TalraLio.NetCommon.PelriRo.DictationState.Send };
                 tasks.Update(dictation);
                 tasks.Commit(dictation);
-                await ServerTask(credentials, dictation.Id, json => json.Contains("\"Held\""));
+                var stored = Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, dictation.Id, json => json.Contains("\"Held\"")));
                 await Settled(credentials, dictation.Id);
 
                 Assert.True(await Task.WhenAny(sent.Task, Task.Delay(TimeSpan.FromSeconds(10))) == sent.Task, "TasksSent was not raised");
-                Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Pending, tasks.GetById(dictation.Id).Status.Id);
+                var cached = tasks.GetById(dictation.Id);
+                Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Pending, cached.Status.Id);
                 lock (states) Assert.DoesNotContain(TalraLio.NetCommon.PelriRo.DictationState.Draft, states);
+                // Not failed: the upload's clean-up finds the voice file, which the cache keeps under the server's id.
+                Assert.False(cached.Failed, cached.FailureMessage);
+                Assert.Equal((Guid)stored["VoiceFile"]["Id"], cached.Files.Single().Id);
             }
             finally
             {
@@ -1056,7 +1060,7 @@ namespace TalraLio.Login.Tests
 
         /// <summary>
         /// An edit committed while its upload cannot run (the program logged off) is sent after the next start: the
-        /// new start's replication takes up the committed tasks waiting in the local cache.
+        /// new start's replication takes up the committed tasks waiting in the local cache. So is a deletion.
         /// </summary>
         [Fact]
         public async Task A_task_committed_while_logged_off_is_sent_after_the_next_start()
@@ -1066,8 +1070,9 @@ namespace TalraLio.Login.Tests
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, first.Logon(credentials, 2057));
             var tasks = first.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
             var created = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Before the restart" });
-            await ServerTask(credentials, created.Id, json => json.Contains("Before the restart"));
+            var deleted = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Deleted before the restart" });
             await Settled(credentials, created.Id);
+            await Settled(credentials, deleted.Id);
 
             first.LogOff();
             // The replication's worker sees the pause at the end of its current wait for a job (half a second).
@@ -1076,10 +1081,12 @@ namespace TalraLio.Login.Tests
             task.Title = "Edited before the restart";
             tasks.Update(task);
             tasks.Commit(task);
+            tasks.Commit(tasks.Delete(deleted.Id));
 
             var second = _f.Start();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, second.Logon(credentials, 2057));
             Assert.Contains("Edited before the restart", await ServerTask(credentials, created.Id, json => json.Contains("Edited")));
+            Assert.Contains("\"State\":\"Deleted\"", await ServerTask(credentials, deleted.Id, json => json.Contains("\"Deleted\"")));
             second.LogOff();
         }
 
