@@ -869,6 +869,20 @@ namespace TalraLio.Login.Tests
             Assert.Equal(new[] { "Letter" }, names);
         }
 
+        /// <summary>The task page's work type (066 GetWorkTypeHandler) names its form and the form's current instance, which a new task of it is created with.</summary>
+        [Fact]
+        public async Task The_task_pages_work_type_names_its_forms_current_instance()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+
+            var read = await new TalraLio.Module.Tasks.Interceptors.GetWorkTypeHandler(Handlers())
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/worktypes/9e4d2f50-0000-4000-8000-000000000001") }, null);
+
+            var workType = Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(read.Content).ReadToEnd());
+            Assert.Equal(TalraLio.NetCommon.Forms.Profiling.Id, (Guid)workType["formId"]);
+            Assert.Equal(TalraLio.NetCommon.Forms.Profiling.InstanceId, (Guid?)workType["currentFormInstanceId"]);
+        }
+
         [Fact]
         public async Task Two_tasks_are_created_through_the_session_while_the_folder_service_has_a_subscriber()
         {

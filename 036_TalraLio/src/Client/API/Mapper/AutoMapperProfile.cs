@@ -81,8 +81,9 @@ namespace TalraLio.Client.API.Mapper
             CreateMap<DataModel.Task, DataModel.Task>(MemberList.None);
 
             // Work types of the REST API: the default workflow and priority are the work type's routing, the
-            // default effort is in minutes (as the cache keeps it).
+            // default effort is in minutes (as the cache keeps it), the current form instance is its form's.
             CreateMap<TalraLio.Rest.Client.Tasks.Models.WorkType.WorkType, Model.Profiling.WorkType>(MemberList.None)
+                .ForMember(d => d.CurrentFormInstanceId, o => o.MapFrom(s => s.Form != null ? s.Form.InstanceId : (Guid?)null))
                 .ForMember(d => d.IWR, o => o.MapFrom(s => new Model.Profiling.IntelligentWorkRouting
                 {
                     DefaultPriorityId = s.Priority != null ? s.Priority.Id : Guid.Empty,
