@@ -136,6 +136,10 @@ public static class Http
         };
     }
 
+    private static JsonNode ReferenceId(JsonObject o, string name) =>
+        name.Length > 2 && name.EndsWith("Id", StringComparison.OrdinalIgnoreCase) && global::TalraLio.Server.Json.Prop(o, name[..^2]) is JsonObject reference
+            ? global::TalraLio.Server.Json.Prop(reference, "Id") : null;
+
     // Numbers as numbers, dates (a date with no offset is UTC) as instants, the rest as text.
     private static int Compare(string a, string b)
     {
@@ -148,14 +152,15 @@ public static class Http
     /// <summary>The text of a (nested, "a/b" or "a.b") value of an object.</summary>
     public static string Value(JsonObject o, string path) => Values(o, path).FirstOrDefault();
 
-    /// <summary>The texts of a (nested) value of an object; a list on the way gives each of its items' values.</summary>
+    /// <summary>The texts of a (nested) value of an object; a list on the way gives each of its items' values. A name "xId" that
+    /// the object does not hold is the Id of its reference "x" (the form template search's formId, authorId, workTypeId).</summary>
     private static IEnumerable<string> Values(JsonObject o, string path)
     {
         IEnumerable<JsonNode> current = new JsonNode[] { o };
         foreach (var segment in path.Split('/', '.'))
         {
             current = current.SelectMany(n => n is JsonArray a ? (IEnumerable<JsonNode>)a : new[] { n })
-                .Select(n => n is JsonObject co ? global::TalraLio.Server.Json.Prop(co, segment) : null).Where(n => n != null).ToList();
+                .Select(n => n is JsonObject co ? global::TalraLio.Server.Json.Prop(co, segment) ?? ReferenceId(co, segment) : null).Where(n => n != null).ToList();
         }
         return current.Select(n => n is JsonValue v && v.TryGetValue<string>(out var s) ? s : n.ToJsonString());
     }

@@ -492,6 +492,7 @@ public static class TasksApi
             {
                 var id = Guid.NewGuid();
                 Json.Set(body, "Id", id.ToString());
+                Json.Set(body, "CreatedBy", Http.Caller(context));
                 Json.Set(body, "ETag", TaskEntry.NewETag());
                 store.Collection("formTemplates")[id.ToString()] = body;
                 context.Response.Headers.ETag = Json.Str(body, "ETag");
@@ -507,6 +508,7 @@ public static class TasksApi
                 if (templates[id.ToString()] is not JsonObject current) return Http.NotFound("The form template");
                 if (!Http.MatchesETag(context.Request, Json.Str(current, "ETag"))) return Http.Problem(412, "The form template has changed since it was read.");
                 Json.Set(body, "Id", id.ToString());
+                Json.Set(body, "CreatedBy", Json.Prop(current, "CreatedBy")?.DeepClone());
                 Json.Set(body, "ETag", TaskEntry.NewETag());
                 templates[id.ToString()] = body;
                 context.Response.Headers.ETag = Json.Str(body, "ETag");

@@ -993,6 +993,59 @@ namespace TalraLio.Login.Tests
             second.LogOff();
         }
 
+        /// <summary>A form template the task page saves (066 PostFormTemplateHandler) is found for its form, author and work type
+        /// (GetFormTemplatesHandler) and read back with its values (GetFormTemplateHandler).</summary>
+        [Fact]
+        public async Task A_form_template_the_task_page_saves_is_found_for_its_form_author_and_work_type_and_read_back()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var container = TaskPageHandlers();
+            container.RegisterType<TalraLio.Module.Tasks.Search.IFormTemplateSearchPredicateBuilder<TalraLio.Rest.Client.Tasks.Queries.FilteredQueryParameters>, TalraLio.Module.Tasks.Search.FormTemplateSearchPredicateBuilder>();
+            container.RegisterInstance<AutoMapper.IMapper>(TalraLio.Client.API.Mapping.TypeMapper.Instance);
+            var (form, memo, author) = (TalraLio.NetCommon.Forms.Profiling.Id, Guid.Parse("9e4d2f50-0000-4000-8000-000000000002"), _f.Session.UserId);
+
+            var saved = await new TalraLio.Module.Tasks.Interceptors.PostFormTemplateHandler(container).Handle(new BrowserRequest
+            {
+                Uri = new Uri("http://local.talralio.com/formtemplates"),
+                Body = Newtonsoft.Json.JsonConvert.SerializeObject(new { name = "Acme memos", formId = form, formInstanceId = TalraLio.NetCommon.Forms.Profiling.InstanceId, authorId = author, workTypeId = memo,
+                    attributes = new Dictionary<string, string> { ["profiling_parentname"] = "Acme" } })
+            }, null);
+            var id = (Guid)Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(saved.Content).ReadToEnd())["id"];
+
+            var found = await new TalraLio.Module.Tasks.Interceptors.GetFormTemplatesHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri($"http://local.talralio.com/formtemplates?formid={form}&authorId={author}&workTypeId={memo}") }, null);
+            Assert.Equal(new[] { "Acme memos" }, Listed(found, "name"));
+            var read = await new TalraLio.Module.Tasks.Interceptors.GetFormTemplateHandler(container).Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/formtemplates/" + id) }, null);
+            Assert.Equal(HttpStatusCode.OK, read.Code);
+            Assert.Equal("Acme", (string)Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(read.Content).ReadToEnd())["attributes"]["profiling_parentname"]);
+        }
+
+        /// <summary>The form templates settings page (066 ManageFormTemplatesSettingsViewModel, through 024 FormTemplateController) lists the
+        /// author's templates of a work type's form and its Save deletes the marked one.</summary>
+        [Fact]
+        public async Task The_form_templates_settings_page_lists_the_authors_template_and_deletes_it()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var (form, letter, author) = (TalraLio.NetCommon.Forms.Profiling.Id, Guid.Parse("9e4d2f50-0000-4000-8000-000000000001"), _f.Session.UserId);
+            string id;
+            using (var client = Authorised(credentials.AccessToken))
+            {
+                var created = await client.PostAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/form-templates"), new StringContent(
+                    $"{{\"Name\":\"Acme letters\",\"Form\":{{\"Id\":\"{form}\"}},\"Author\":{{\"Id\":\"{author}\"}},\"WorkType\":{{\"Id\":\"{letter}\"}},\"FieldValues\":[]}}", System.Text.Encoding.UTF8, "application/json"));
+                id = (string)Newtonsoft.Json.Linq.JObject.Parse(await created.Content.ReadAsStringAsync())["Id"];
+            }
+
+            var settings = new TalraLio.Client.Forms.FormTemplateController(_f.Session);
+            var listed = await settings.GetFormTemplateInfo(new TalraLio.Module.Tasks.Search.FormTemplateSearchPredicateBuilder().Build(author, letter, form), author, letter, form);
+            Assert.Equal(new[] { Guid.Parse(id) }, listed.Select(t => t.Id));
+            await settings.DeleteFormTemplates(new[] { Guid.Parse(id) });
+            using (var client = Authorised(credentials.AccessToken))
+            {
+                Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/form-templates/" + id))).StatusCode);
+            }
+        }
+
         private sealed class BundleTimer : TalraLio.Client.Common.Infrastructure.Wrappers.IThreadTimerWrapperFactory, TalraLio.Client.Common.Infrastructure.Wrappers.IThreadTimerWrapper
         {
             public TaskCompletionSource<int> Started { get; } = new TaskCompletionSource<int>();

@@ -213,9 +213,20 @@ namespace TalraLio.Client.API.Services.Workers
 
         public async Task DeleteFormTemplates(IEnumerable<Guid> formTemplateIds)
         {
-            // Each template is deleted on the server before its local copy is removed. All local
-            // removals are saved once at the end. If a server delete fails partway through, local
-            // removals for the ids that already succeeded are never saved.
+            // Every template is deleted on the server before the local copies are removed, all in one
+            // save at the end: if a server delete fails partway through, no local copy is removed. The
+            // server calls are awaited before the (writable) unit of work is taken, whose lock belongs
+            // to the thread that takes it.
+            foreach (Guid formTemplateId in formTemplateIds)
+            {
+                using var response = await _formTemplateServiceLoader.Value.DeleteFormTemplate(formTemplateId);
+                if (!response.IsSuccessStatusCode)
+                {
+                    _logger.Error(response.Error, "Failed to delete form template {FormTemplateId}", formTemplateId);
+                    throw response.Error.ToApiException(Resources.FormTemplateDataService_UnableToDeleteFormTemplate, _logger);
+                }
+            }
+
             using (var uow = UowProvider.GetUnitOfWork())
             {
                 var formTemplateRepository = uow.GetRepository<Data.Model.FormTemplate>();
@@ -223,13 +234,6 @@ namespace TalraLio.Client.API.Services.Workers
 
                 foreach (Guid formTemplateId in formTemplateIds)
                 {
-                    using var response = await _formTemplateServiceLoader.Value.DeleteFormTemplate(formTemplateId);
-                    if (!response.IsSuccessStatusCode)
-                    {
-                        _logger.Error(response.Error, "Failed to delete form template {FormTemplateId}", formTemplateId);
-                        throw response.Error.ToApiException(Resources.FormTemplateDataService_UnableToDeleteFormTemplate, _logger);
-                    }
-
                     // A template that was never cached gives null here, and
                     // DeleteLocalFormTemplate ignores null.
                     Data.Model.FormTemplate formTemplate = formTemplateRepository.GetAll().FirstOrDefault(x => x.Id == formTemplateId);
