@@ -360,6 +360,25 @@ namespace TalraLio.Login.Tests
             Assert.Equal(recording, System.IO.File.ReadAllBytes(downloaded));
         }
 
+        /// <summary>A dictation made in the cache with its work type's form instance (as 021's device import makes one) is created on the
+        /// server with that form instance, which is no data field of it.</summary>
+        [Fact]
+        public async Task A_dictation_made_in_the_cache_with_a_form_instance_is_created_with_it_and_not_as_a_data_field()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var dictation = tasks.Create(TalraLio.NetCommon.TaskType.Dictation);
+            dictation.CustomAttributes.Add("BHFormInstanceId", TalraLio.NetCommon.Forms.Profiling.InstanceId.ToString());
+            dictation.CustomAttributes["profiling_parentname"] = "Initech";
+            tasks.Update(dictation);
+            tasks.Commit(dictation);
+
+            var stored = Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, dictation.Id, json => json.Contains("Initech")));
+            Assert.Equal(TalraLio.NetCommon.Forms.Profiling.InstanceId, (Guid)stored["FormInstance"]["Id"]);
+            Assert.Equal(new[] { "Profiling.Client" }, stored["DataFields"].Select(f => (string)f["FieldName"]));
+        }
+
         [Fact]
         public async Task A_dictation_sent_from_the_cache_is_reported_sent_and_never_shown_as_a_draft()
         {

@@ -157,7 +157,8 @@ namespace TalraLio.Client.API.Replication
 
         private IEnumerable<CustomAttribute> MapCustomAttributes(ICollection<TaskCustomAttribute> customAttributes)
         {
-            return customAttributes.Select(x => new CustomAttribute
+            // The form instance goes as the task's FormInstance (MapFormInstance), not as a "field_" data field.
+            return customAttributes.Where(x => x.Name != "BHFormInstanceId").Select(x => new CustomAttribute
                                                 {
                                                     AttributeName = (x.Name.StartsWith("profiling_") || x.Name.StartsWith("field_")) ? x.Name : "field_" + x.Name, 
                                                     AttributeValue = x.Value
