@@ -360,6 +360,25 @@ namespace TalraLio.Login.Tests
             Assert.Equal(recording, System.IO.File.ReadAllBytes(downloaded));
         }
 
+        /// <summary>A dictation made in the cache with its work type's form instance (as 021's device import makes one) is created on the
+        /// server with that form instance, which is no data field of it.</summary>
+        [Fact]
+        public async Task A_dictation_made_in_the_cache_with_a_form_instance_is_created_with_it_and_not_as_a_data_field()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var dictation = tasks.Create(TalraLio.NetCommon.TaskType.Dictation);
+            dictation.CustomAttributes.Add("BHFormInstanceId", TalraLio.NetCommon.Forms.Profiling.InstanceId.ToString());
+            dictation.CustomAttributes["profiling_parentname"] = "Initech";
+            tasks.Update(dictation);
+            tasks.Commit(dictation);
+
+            var stored = Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, dictation.Id, json => json.Contains("Initech")));
+            Assert.Equal(TalraLio.NetCommon.Forms.Profiling.InstanceId, (Guid)stored["FormInstance"]["Id"]);
+            Assert.Equal(new[] { "Profiling.Client" }, stored["DataFields"].Select(f => (string)f["FieldName"]));
+        }
+
         [Fact]
         public async Task A_dictation_sent_from_the_cache_is_reported_sent_not_failed_and_never_shown_as_a_draft()
         {
@@ -886,30 +905,6 @@ namespace TalraLio.Login.Tests
             Assert.Equal((int)TalraLio.NetCommon.UserRole.Author, (int)user["role"]);
         }
 
-        /// <summary>The task page's form templates (066's handlers): one it saves for the profiling form is listed for that form and its author, and opens with its values.</summary>
-        [Fact]
-        public async Task A_form_template_the_task_page_saves_is_listed_for_its_form_and_opens()
-        {
-            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
-            var container = TaskPageHandlers();
-            container.RegisterType<TalraLio.Module.Tasks.Search.IFormTemplateSearchPredicateBuilder<TalraLio.Rest.Client.Tasks.Queries.FilteredQueryParameters>, TalraLio.Module.Tasks.Search.FormTemplateSearchPredicateBuilder>();
-            const string form = "bf9328eb-6ffd-43e5-8ee6-f1eada982a79";
-
-            var saved = await new TalraLio.Module.Tasks.Interceptors.PostFormTemplateHandler(container).Handle(new BrowserRequest
-            {
-                Uri = new Uri("http://local.talralio.com/formtemplates"),
-                Body = "{\"name\":\"Acme letters\",\"formId\":\"" + form + "\",\"authorId\":\"" + _f.Session.UserId + "\",\"attributes\":{\"profiling_parentname\":\"Acme\"}}"
-            }, null);
-            var id = (string)Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(saved.Content).ReadToEnd())["id"];
-            var listed = await new TalraLio.Module.Tasks.Interceptors.GetFormTemplatesHandler(container)
-                .Handle(new BrowserRequest { Uri = new Uri($"http://local.talralio.com/formtemplates?formid={form}&authorId={_f.Session.UserId}") }, null);
-            var opened = await new TalraLio.Module.Tasks.Interceptors.GetFormTemplateHandler(container)
-                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/formtemplates/" + id) }, null);
-
-            Assert.Contains("Acme letters", Listed(listed, "name"));
-            Assert.Equal("Acme", (string)Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(opened.Content).ReadToEnd())["attributes"]["profiling_parentname"]);
-        }
-
         /// <summary>The task page's merge (066 PostTaskMergeHandler): the merged task's attachment goes to the task it is merged into, and the merged task is closed as merged.</summary>
         [Fact]
         public async Task A_task_the_task_page_merges_into_another_gives_it_its_attachment_and_is_closed_as_merged()
@@ -975,6 +970,20 @@ namespace TalraLio.Login.Tests
                 .Handle(new BrowserRequest { Uri = new Uri($"http://local.talralio.com/tasks/{id}/transcription/file") }, null);
 
             Assert.Contains("Dear Dr Khan, thank you.", new System.IO.StreamReader(served.Content).ReadToEnd());
+        }
+
+        /// <summary>The task page's work type (066 GetWorkTypeHandler) names its form and the form's current instance, which a new task of it is created with.</summary>
+        [Fact]
+        public async Task The_task_pages_work_type_names_its_forms_current_instance()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+
+            var read = await new TalraLio.Module.Tasks.Interceptors.GetWorkTypeHandler(Handlers())
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/worktypes/9e4d2f50-0000-4000-8000-000000000001") }, null);
+
+            var workType = Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(read.Content).ReadToEnd());
+            Assert.Equal(TalraLio.NetCommon.Forms.Profiling.Id, (Guid)workType["formId"]);
+            Assert.Equal(TalraLio.NetCommon.Forms.Profiling.InstanceId, (Guid?)workType["currentFormInstanceId"]);
         }
 
         [Fact]
@@ -1088,6 +1097,58 @@ namespace TalraLio.Login.Tests
             Assert.Contains("Edited before the restart", await ServerTask(credentials, created.Id, json => json.Contains("Edited")));
             Assert.Contains("\"State\":\"Deleted\"", await ServerTask(credentials, deleted.Id, json => json.Contains("\"Deleted\"")));
             second.LogOff();
+        }
+
+        /// <summary>A form template the task page saves (066 PostFormTemplateHandler) is found for its form, author and work type
+        /// (GetFormTemplatesHandler) and read back with its values (GetFormTemplateHandler).</summary>
+        [Fact]
+        public async Task A_form_template_the_task_page_saves_is_found_for_its_form_author_and_work_type_and_read_back()
+        {
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
+            var container = TaskPageHandlers();
+            container.RegisterType<TalraLio.Module.Tasks.Search.IFormTemplateSearchPredicateBuilder<TalraLio.Rest.Client.Tasks.Queries.FilteredQueryParameters>, TalraLio.Module.Tasks.Search.FormTemplateSearchPredicateBuilder>();
+            var (form, memo, author) = (TalraLio.NetCommon.Forms.Profiling.Id, Guid.Parse("9e4d2f50-0000-4000-8000-000000000002"), _f.Session.UserId);
+
+            var saved = await new TalraLio.Module.Tasks.Interceptors.PostFormTemplateHandler(container).Handle(new BrowserRequest
+            {
+                Uri = new Uri("http://local.talralio.com/formtemplates"),
+                Body = Newtonsoft.Json.JsonConvert.SerializeObject(new { name = "Acme memos", formId = form, formInstanceId = TalraLio.NetCommon.Forms.Profiling.InstanceId, authorId = author, workTypeId = memo,
+                    attributes = new Dictionary<string, string> { ["profiling_parentname"] = "Acme" } })
+            }, null);
+            var id = (Guid)Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(saved.Content).ReadToEnd())["id"];
+
+            var found = await new TalraLio.Module.Tasks.Interceptors.GetFormTemplatesHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri($"http://local.talralio.com/formtemplates?formid={form}&authorId={author}&workTypeId={memo}") }, null);
+            Assert.Equal(new[] { "Acme memos" }, Listed(found, "name"));
+            var read = await new TalraLio.Module.Tasks.Interceptors.GetFormTemplateHandler(container).Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/formtemplates/" + id) }, null);
+            Assert.Equal(HttpStatusCode.OK, read.Code);
+            Assert.Equal("Acme", (string)Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(read.Content).ReadToEnd())["attributes"]["profiling_parentname"]);
+        }
+
+        /// <summary>The form templates settings page (066 ManageFormTemplatesSettingsViewModel, through 024 FormTemplateController) lists the
+        /// author's templates of a work type's form and its Save deletes the marked one.</summary>
+        [Fact]
+        public async Task The_form_templates_settings_page_lists_the_authors_template_and_deletes_it()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var (form, letter, author) = (TalraLio.NetCommon.Forms.Profiling.Id, Guid.Parse("9e4d2f50-0000-4000-8000-000000000001"), _f.Session.UserId);
+            string id;
+            using (var client = Authorised(credentials.AccessToken))
+            {
+                var created = await client.PostAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/form-templates"), new StringContent(
+                    $"{{\"Name\":\"Acme letters\",\"Form\":{{\"Id\":\"{form}\"}},\"Author\":{{\"Id\":\"{author}\"}},\"WorkType\":{{\"Id\":\"{letter}\"}},\"FieldValues\":[]}}", System.Text.Encoding.UTF8, "application/json"));
+                id = (string)Newtonsoft.Json.Linq.JObject.Parse(await created.Content.ReadAsStringAsync())["Id"];
+            }
+
+            var settings = new TalraLio.Client.Forms.FormTemplateController(_f.Session);
+            var listed = await settings.GetFormTemplateInfo(new TalraLio.Module.Tasks.Search.FormTemplateSearchPredicateBuilder().Build(author, letter, form), author, letter, form);
+            Assert.Equal(new[] { Guid.Parse(id) }, listed.Select(t => t.Id));
+            await settings.DeleteFormTemplates(new[] { Guid.Parse(id) });
+            using (var client = Authorised(credentials.AccessToken))
+            {
+                Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/form-templates/" + id))).StatusCode);
+            }
         }
 
         private sealed class BundleTimer : TalraLio.Client.Common.Infrastructure.Wrappers.IThreadTimerWrapperFactory, TalraLio.Client.Common.Infrastructure.Wrappers.IThreadTimerWrapper
