@@ -115,6 +115,20 @@ namespace TalraLio.Devices.Tests
         }
 
         [Fact]
+        public void TheSyncDriverStillHasItsDeviceManagerAfterTheControlDriverDisconnects()
+        {
+            var driver = new DVRSyncDriver();
+            driver.Initialise(Path.GetTempPath(), new SyncHost(), new DEVICESYNC_CONFIG());
+            driver.OpenRemoteDevice();
+            // A dictation's control driver in the same program comes and goes; the manager they share is left running.
+            var control = new DVRControlDriver();
+            control.Connect(null);
+            control.Disconnect();
+
+            Assert.Null(Record.Exception(() => driver.CloseRemoteDevice()));
+        }
+
+        [Fact]
         public void AHighPriorityDictationIsReportedWithPriorityEight()
         {
             var normal = PlaceWaveFile("DS0002.WAV", 8000, 800);

@@ -3,7 +3,8 @@ using TalraLio.Interop2;
 namespace TalraLio.Devices.Olympus.Control
 {
 	// Connecting the worker to the recorder: listen to the device manager, take a device of this type that
-	// is already connected and listen to its buttons; disconnecting undoes it.
+	// is already connected and listen to its buttons; disconnecting undoes it (Disconnect is in ControlWorker.cs:
+	// the device manager's Terminate knows the control worker by that file name).
 	internal partial class ControlWorker
 	{
 		public void Connect(IBHCommand pICommand)
@@ -19,19 +20,6 @@ namespace TalraLio.Devices.Olympus.Control
 					SetupDevice();
 				}
 			}
-		}
-
-		public void Disconnect()
-		{
-			_deviceManagerWrapper.OnDeviceNotify -= DeviceManager_OnDeviceNotify;
-
-			if (_device != null)
-			{
-				DisconnectDevice();
-			}
-
-			_deviceManagerWrapper.Terminate();
-			_bhCommand = null;
 		}
 
 		private void SetupDevice()

@@ -51,6 +51,19 @@ namespace TalraLio.Devices.Olympus.Control
 			this._eolThreshold = eolThreshold;
 		}
 	
+		public void Disconnect()
+		{
+			_deviceManagerWrapper.OnDeviceNotify -= DeviceManager_OnDeviceNotify;
+
+			if (_device != null)
+			{
+				DisconnectDevice();
+			}
+
+			_deviceManagerWrapper.Terminate();
+			_bhCommand = null;
+		}
+
 		/// <summary>
 		/// Insert LED follows _insertMode and the record LED goes off.
 		/// </summary>
