@@ -137,13 +137,14 @@ namespace TalraLio.Client.Module.Devices
             _eventAggregator.GetEvent<RecorderOpenedEvent>().Subscribe(OnRecorderOpened, _threadOptionProvider.Background);
             _eventAggregator.GetEvent<RecorderClosedEvent>().Subscribe(OnRecorderClosed, _threadOptionProvider.Background);
             _eventAggregator.GetEvent<DeviceDetectedEvent>().Subscribe(OnDevicesDetected, _threadOptionProvider.Publisher);
-            // Only RecorderUnavailable and ControlDeviceUnavailable show the dialog. The
-            // subscription keeps a strong reference to this handler.
+            // Only the errors the recorder publishes (a missing recording or playback device the
+            // user has confirmed) show the dialog. The subscription keeps a strong reference to
+            // this handler.
             _eventAggregator.GetEvent<AudioErrorEvent>().Subscribe(
                 OnAudioError,
                 _threadOptionProvider.UserInterface,
                 true,
-                x => x == AudioError.RecorderUnavailable || x == AudioError.ControlDeviceUnavailable);
+                x => x == AudioError.NoRecordingDevice || x == AudioError.NoPlaybackDevice);
 
             _eventAggregator.GetEvent<DeviceRemovedEvent>().Subscribe(OnDeviceRemoved, _threadOptionProvider.Publisher);
             // Only record tasks count as an open recorder. Closing any task clears the flag.

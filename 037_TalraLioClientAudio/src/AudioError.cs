@@ -17,11 +17,9 @@ namespace TalraLio.Client.Audio
         DeviceManagerNotInitialised,
         NoDeviceDetected,
         PlaybackDeviceRemoved,
-        // Names the recorder module (017) and the devices module (021) read.
+        // Names the recorder module (017) reads.
         AudioError = General,
         AudioChannelTerminalServer = AudioChannelRequiresTerminalServer,
-        NoDevice = NoDeviceDetected,
-        RecorderUnavailable,
-        ControlDeviceUnavailable
+        NoDevice = NoDeviceDetected
     }
 }
