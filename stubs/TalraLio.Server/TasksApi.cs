@@ -274,9 +274,10 @@ public static class TasksApi
                 var caller = Http.Caller(context);
                 var current = Json.Prop(entry.Task, "Lock") as JsonObject;
                 var holder = Json.IdOf(current, "LockedBy");
-                // Another user's lock keeps the task from being locked again, not from being unlocked (the task list's Unlock).
+                // Another user's lock keeps the task from being locked again (423 Locked, the client's lock error), not from
+                // being unlocked (the task list's Unlock).
                 if (locked && Json.Prop(current, "Locked")?.GetValue<bool>() == true && holder != null && holder != Http.CallerId(context))
-                    return Http.Problem(409, "The task is locked by another user.");
+                    return Http.Problem(423, "The task is locked by another user.");
                 Json.Set(entry.Task, "Lock", locked ? new JsonObject { ["Locked"] = true, ["LockedBy"] = caller } : new JsonObject { ["Locked"] = false });
                 Changed(store, entry);
             }

@@ -616,6 +616,24 @@ namespace TalraLio.Login.Tests
             Assert.Contains(task.Id, tasks.GetTasksInFolder(completed).Select(t => t.Id));
         }
 
+        /// <summary>Opening a task the typist has taken: the server refuses the lock, and the open fails as locked (the client's lock error).</summary>
+        [Fact]
+        public async Task A_task_another_user_has_open_is_refused_as_locked()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var id = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Held by the typist" }).Id;
+            // A new task is the author's open one: released, and the typist's to take.
+            await Settled(credentials, id);
+            tasks.Unlock(id);
+            using (var typist = Authorised(await _f.Server.TokenFor("typist", "typist-pass")))
+                Assert.True((await typist.PostAsync(new Uri(_f.Server.BaseAddress, "/tasks/v1/tasks/" + id + "/lock"), null)).IsSuccessStatusCode);
+
+            var refused = Assert.IsAssignableFrom<ApiException>(Record.Exception(() => tasks.Open(id)));
+            Assert.Equal(ErrorCode.TaskLocked, refused.ErrorCode);
+        }
+
         [Fact]
         public async Task A_comment_and_then_a_deletion_committed_through_the_session_reach_the_server()
         {

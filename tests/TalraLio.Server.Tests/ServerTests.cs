@@ -178,7 +178,7 @@ namespace TalraLio.Server.Tests
             var created = await CreateTask("Locked letter");
             var typist = await Client<ITaskServiceV1>(await _server.TokenFor("typist", "typist-pass"));
             using (var locked = await (await Client<ITaskServiceV1>()).Lock(created.Id)) Assert.True(locked.IsSuccessStatusCode);
-            using (var taken = await typist.Lock(created.Id)) Assert.Equal(HttpStatusCode.Conflict, taken.StatusCode);
+            using (var taken = await typist.Lock(created.Id)) Assert.Equal(423, (int)taken.StatusCode);
             using (var released = await typist.Unlock(created.Id)) Assert.True(released.IsSuccessStatusCode, released.Error?.Message);
         }
 
