@@ -1099,6 +1099,35 @@ namespace TalraLio.Login.Tests
             second.LogOff();
         }
 
+        /// <summary>
+        /// The housekeeping a logon starts (its first pass at once: here the next start's) deletes a file marked for deletion (as
+        /// the task page's email delivery marks the message it opened) and keeps the 20 latest of a client's typed matters
+        /// (as 066's most recently used writer saves them: the latest with the lowest order).
+        /// </summary>
+        [Fact]
+        public async Task The_next_starts_housekeeping_deletes_a_file_marked_for_deletion_and_keeps_the_latest_typed_matters()
+        {
+            var (_, credentials) = await LoggedOn();
+            var email = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IEmailFileService>();
+            var path = email.CreateEmailFile(_f.Session.SessionInfo.UserInfo.UserName, "<html>Typed letter</html>").FilePath;
+            email.MarkFileForDeletion(path);
+            var values = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IDataValueService>();
+            var client = "Initech " + Guid.NewGuid().ToString("N");
+            values.SetValues(Enumerable.Range(1, 21).Select(i => new TalraLio.Client.API.Model.DataValue
+            {
+                Id = "Matter " + i, Value = "Matter " + i, ParentId = client, Local = true, Order = i,
+                SourceId = TalraLio.NetCommon.Forms.Profiling.Sources.FreeTextChildId, IdType = TalraLio.Client.API.Model.DataValue.DataValueIdType.String
+            }).ToList());
+            IEnumerable<string> Matters() => values.GetValues(TalraLio.NetCommon.Forms.Profiling.Sources.FreeTextChildId).Where(v => v.ParentId == client).OrderBy(v => v.Order).Select(v => v.Value);
+
+            var next = _f.Start();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, next.Logon(credentials, 2057));
+            for (var i = 0; i < 100 && (System.IO.File.Exists(path) || Matters().Count() > 20); i++) await Task.Delay(100);
+            next.LogOff();
+            Assert.False(System.IO.File.Exists(path));
+            Assert.Equal(Enumerable.Range(1, 20).Select(i => "Matter " + i), Matters());
+        }
+
         /// <summary>A form template the task page saves (066 PostFormTemplateHandler) is found for its form, author and work type
         /// (GetFormTemplatesHandler) and read back with its values (GetFormTemplateHandler).</summary>
         [Fact]

@@ -108,6 +108,10 @@ namespace TalraLio.Client.API.Configuration
             container.RegisterType<IMessageProcessor, MessageProcessorAsync>(new ContainerControlledLifetimeManager());
             // Sync content goes through the composite filter (folder filter, then language filter).
             container.RegisterType<IContentFilter, TalraLio.Client.API.Synchronisation.Filters.ContentFilter>(new ContainerControlledLifetimeManager());
+            // The housekeeping service's keepers, by name (Unity's IEnumerable takes the named ones), one instance each, as its
+            // IEnumerable resolves them again at each pass (the deadline keeper stays not ready for a day); the file keeper is the IFileHouseKeeper.
+            foreach (var keeper in new[] { typeof(HouseKeeping.DeadlineHouseKeeper), typeof(HouseKeeping.FileHouseKeeper), typeof(HouseKeeping.FormInstanceHouseKeeper), typeof(HouseKeeping.DataValuesHouseKeeper) })
+                container.RegisterFactory<HouseKeeping.IHouseKeeping>(keeper.Name, c => (HouseKeeping.IHouseKeeping)c.Resolve(keeper), new ContainerControlledLifetimeManager());
         }
 
         /// <summary>The WCF services (hub, files...): one channel factory per service contract.</summary>

@@ -26,7 +26,10 @@ namespace Devart.Data.SQLite.Entity
         protected override DbCommandDefinition CreateDbCommandDefinition(DbProviderManifest providerManifest, DbCommandTree commandTree)
         {
             var prototype = _inner.CreateCommandDefinition(providerManifest, commandTree).CreateCommand();
-            var command = new SQLiteCommand(prototype.CommandText) { CommandType = prototype.CommandType };
+            // SQLite takes OFFSET only after a LIMIT; System.Data.SQLite.EF6 writes a Skip without a Take (the data values
+            // housekeeping's) as OFFSET alone: no limit (-1) is put before it.
+            var text = System.Text.RegularExpressions.Regex.Replace(prototype.CommandText, @"(?<!LIMIT\s+\S+\s+)\bOFFSET\b", "LIMIT -1 OFFSET");
+            var command = new SQLiteCommand(text) { CommandType = prototype.CommandType };
             foreach (DbParameter parameter in prototype.Parameters)
             {
                 command.Parameters.Add(new SQLiteParameter
