@@ -35,10 +35,11 @@ namespace TalraLio.Now.Infrastructure
         UnableToPreviewTask,
         PreviewTriage,
 
-        // Errors the task module (066) reports; appended so the values above stay as they are.
+        // Errors the task module (066) reports; appended so the values above stay as they are. Its failed
+        // preview and open are the lookup's UnableToPreviewTask and UnableToOpenTask (caption and text).
         DriverChange,
-        GeneralPreviewErrorMessage,
-        GeneralOpenErrorMessage,
+        GeneralPreviewErrorMessage = UnableToPreviewTask,
+        GeneralOpenErrorMessage = UnableToOpenTask,
 
         // 035 pebble: its names for the offline and no-permission errors (TaskErrorLookup's cases).
         NoConnection = SecretaryOffline,
