@@ -1,4 +1,6 @@
+using TalraLio.Client.API;
 using TalraLio.Client.API.Model;
+using TalraLio.Client.Common.Infrastructure;
 using TalraLio.Client.Infrastructure.Events;
 using TalraLio.NetCommon;
 
@@ -11,12 +13,21 @@ namespace TalraLio.Client.Module.Recorder
     {
         /// <summary>
         /// Creates a voice task with the given parameters and opens it, as an imported dictation is
-        /// opened (ImportManagerTaskCreator). A ClientException from the task service reaches the caller.
+        /// opened (ImportManagerTaskCreator). The task service's ApiException reaches the caller (001's
+        /// task service worker) as a ClientException with its error code.
         /// </summary>
         public void CreateDictation(TaskParameters taskParameters)
         {
             TaskOptions taskOptions;
-            var task = _taskService.Create(TaskType.Voice, out taskOptions, taskParameters ?? new TaskParameters());
+            Task task;
+            try
+            {
+                task = _taskService.Create(TaskType.Voice, out taskOptions, taskParameters ?? new TaskParameters());
+            }
+            catch (ApiException e)
+            {
+                throw new ClientException(e.ErrorCode, e);
+            }
 
             _eventAggregator.GetEvent<OpenTaskEvent>().Publish(new OpenTaskEventArgs
             {
