@@ -84,6 +84,30 @@ namespace TalraLio.Tasks.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task A_save_the_page_reports_is_tracked_as_saved_task_changes()
+        {
+            var telemetry = new Mock<ITelemetryService>();
+            var session = new Mock<ISession>();
+            session.Setup(s => s.GetService<ITelemetryService>()).Returns(telemetry.Object);
+            var events = new Microsoft.Practices.Prism.PubSubEvents.EventAggregator();
+            var helper = new TalraLio.Client.Infrastructure.Helpers.HubTelemetryHelper(session.Object, events);
+            var converter = new Mock<TalraLio.Module.Tasks.IModelConverter>();
+            converter.Setup(c => c.Convert(It.IsAny<TalraLio.Module.Tasks.Models.Task>())).Returns(new TalraLio.Client.API.Model.Task());
+            var container = new UnityContainer();
+            container.RegisterInstance(session.Object);
+            container.RegisterType<IJsonSerializer, JsonSerializer>();
+            container.RegisterInstance<Microsoft.Practices.Prism.PubSubEvents.IEventAggregator>(events);
+            container.RegisterInstance(converter.Object);
+
+            var response = await new PostTelemetryHandler(container).Handle(
+                new TestRequest(HttpMethod.Post, "http://local.talralio.com/telemetry/TaskEvent", "{\"Name\":\"Save\",\"Task\":{}}"), null);
+
+            Assert.Equal(HttpStatusCode.NoContent, response.Code);
+            telemetry.Verify(t => t.TrackEvent("Save Task Changes", It.IsAny<System.Collections.Generic.IDictionary<string, string>>(), null), Times.Once);
+            System.GC.KeepAlive(helper);
+        }
+
+        [Fact]
         public void Interceptor_matches_its_url_only_for_its_method()
         {
             var (handler, _) = CreateHandler();

@@ -135,9 +135,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                     break;
 
                 case "Save":
-                    // Both Save and Discard publish a closed event with false as the first
-                    // argument.
-                    _eventAggregator.GetEvent<TelemetryTaskClosedEvent>().Publish(new TelemetryTaskClosedEventArgs(false, task, taskEvent.Properties));
+                    _eventAggregator.GetEvent<TelemetryTaskClosedEvent>().Publish(new TelemetryTaskClosedEventArgs(true, task, taskEvent.Properties));
                     break;
 
                 case "Discard":
