@@ -54,8 +54,11 @@ namespace TalraLio.Client.Shell.Bootstrapping
                 : (TalraLioApplication)Enum.Parse(typeof(TalraLioApplication), applicationName, true);
 
             // The program's log (Serilog, from the logging settings of the configuration); the API's and the
-            // application's ILogger (TalraLio.Client.API.Logging.Logger) write to it.
-            Container.RegisterInstance<TalraLio.Client.Logging.ILogger>(new TalraLio.Client.Logging.LogConfiguration().CreateLogger());
+            // application's ILogger (TalraLio.Client.API.Logging.Logger) write to it, and so does the legacy logger
+            // (061 CalriNor) through the log's adapter (none from a NullLogger: CalriNor then keeps its own).
+            var log = new TalraLio.Client.Logging.LogConfiguration().CreateLogger();
+            Container.RegisterInstance<TalraLio.Client.Logging.ILogger>(log);
+            TalraLio.Logging.CalriNor.LoggerInstance = log.GetLegacyEventLogger();
 
             _clientApplication = new ClientApplication(application);
             _apiContainer = new ApiContainer(_clientApplication);
