@@ -148,7 +148,7 @@ public static class Http
     /// <summary>The text of a (nested, "a/b" or "a.b") value of an object.</summary>
     public static string Value(JsonObject o, string path) => Values(o, path).FirstOrDefault();
 
-    /// <summary>The texts of a (nested) value of an object; a list on the way gives each of its items' values.</summary>
+    /// <summary>The texts of a (nested) value of an object; a list on the way or at its end gives each of its items' values.</summary>
     private static IEnumerable<string> Values(JsonObject o, string path)
     {
         IEnumerable<JsonNode> current = new JsonNode[] { o };
@@ -157,6 +157,7 @@ public static class Http
             current = current.SelectMany(n => n is JsonArray a ? (IEnumerable<JsonNode>)a : new[] { n })
                 .Select(n => n is JsonObject co ? global::TalraLio.Server.Json.Prop(co, segment) : null).Where(n => n != null).ToList();
         }
-        return current.Select(n => n is JsonValue v && v.TryGetValue<string>(out var s) ? s : n.ToJsonString());
+        return current.SelectMany(n => n is JsonArray a ? a.Where(i => i != null) : new[] { n })
+            .Select(n => n is JsonValue v && v.TryGetValue<string>(out var s) ? s : n.ToJsonString());
     }
 }

@@ -199,9 +199,10 @@ public static class TasksApi
                 var tasks = store.Tasks.Values.Where(t => !t.Deleted).Select(t => t.Task)
                     .Where(t => string.IsNullOrEmpty(userId) || new[] { "Author", "SubmittedBy", "CreatedBy" }.Any(f => string.Equals(Json.IdOf(t, f)?.ToString(), userId, StringComparison.OrdinalIgnoreCase)))
                     .OrderBy(t => long.Parse(Json.Str(t, "RefId")))
-                    .Select(t => { var listed = (JsonObject)t.DeepClone(); Json.Set(listed, "State", Listed(Json.Str(t, "State"))); return listed; });
-                // Filtered on the whole task (its state by the list's names), answered as task references.
-                return Http.Json(new JsonArray(Http.Page(tasks, request).OfType<JsonObject>().Select(t => (JsonNode)Reference(store, t)).ToArray()));
+                    .Select(t => { var listed = (JsonObject)t.DeepClone(); Json.Set(listed, "State", new JsonArray(Listed(Json.Str(t, "State")), Json.Str(t, "State"))); return listed; });
+                // Filtered on the whole task (its state by the list's name or its own: 018 StateMapper names a completed task
+                // Complete, the list Approving), answered as task references.
+                return Http.Json(new JsonArray(Http.Page(tasks, request).OfType<JsonObject>().Select(t => (JsonNode)Reference(store, store.Tasks[Json.IdOf(t, "Id")!.Value].Task)).ToArray()));
             }
         });
 

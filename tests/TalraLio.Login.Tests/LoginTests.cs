@@ -596,7 +596,7 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
-        public async Task A_task_sent_for_typing_then_opened_and_completed_ends_in_the_completed_folder()
+        public async Task A_task_sent_for_typing_then_opened_and_completed_ends_in_the_completed_folder_and_a_search_for_completed_tasks_finds_it()
         {
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
             var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
@@ -614,6 +614,13 @@ namespace TalraLio.Login.Tests
             for (var i = 0; i < 300 && !tasks.GetTasksInFolder(completed).Any(t => t.Id == task.Id); i++) await Task.Delay(100);
             Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Complete, tasks.GetById(task.Id).Status.Id);
             Assert.Contains(task.Id, tasks.GetTasksInFolder(completed).Select(t => t.Id));
+
+            // The search page's search for completed tasks ("state eq 'complete'") finds it.
+            var container = Handlers();
+            container.RegisterType<TalraLio.Module.Tasks.Search.Rest.ISearchPredicateBuilder<TalraLio.Rest.Client.Tasks.Queries.FilteredTaskQueryParameters>, TalraLio.Module.Tasks.Search.Rest.TasksSearchPredicateBuilder>();
+            var found = await new TalraLio.Module.Tasks.Interceptors.GetTasksHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/tasks?state=" + TalraLio.NetCommon.PelriRo.DictationState.Complete) }, null);
+            Assert.Contains(task.Id.ToString(), Listed(found, "id"));
         }
 
         /// <summary>Opening a task the typist has taken: the server refuses the lock, and the open fails as locked (the client's lock error).</summary>
