@@ -49,7 +49,17 @@ public static class TasksApi
         if (r["Priority"] is JsonObject p) p["TextColour"] = Json.Prop(Seeded(store, "priorities", Json.IdOf(p, "Id")), "TextColour")?.DeepClone();
         r["State"] = Listed(Json.Str(r, "State"));
         r["HasAttachments"] = (Json.Prop(task, "Files") as JsonArray)?.Count > 0 || (Json.Prop(task, "Links") as JsonArray)?.Count > 0;
+        r["Profiling"] = Profiling(task);
         return r;
+    }
+
+    /// <summary>A voice task's profiling (054 ProfilingResponse) from its Profiling.Client and Profiling.Matter data fields; none for other types.</summary>
+    private static JsonObject Profiling(JsonObject task)
+    {
+        if (Json.Str(task, "Type") != "Basic") return null;
+        string Field(string name) => (Json.Prop(task, "DataFields") as JsonArray)?.OfType<JsonObject>()
+            .LastOrDefault(f => string.Equals(Json.Str(f, "FieldName"), name, StringComparison.OrdinalIgnoreCase)) is { } f ? Json.Str(f, "FieldValue") : null;
+        return new JsonObject { ["ClientName"] = Field("Profiling.Client"), ["MatterName"] = Field("Profiling.Matter") };
     }
 
     /// <summary>A stored state by the name that the task list answers with (066 GetTasksHandler reads those names).</summary>
@@ -199,9 +209,9 @@ public static class TasksApi
                 var tasks = store.Tasks.Values.Where(t => !t.Deleted).Select(t => t.Task)
                     .Where(t => string.IsNullOrEmpty(userId) || new[] { "Author", "SubmittedBy", "CreatedBy" }.Any(f => string.Equals(Json.IdOf(t, f)?.ToString(), userId, StringComparison.OrdinalIgnoreCase)))
                     .OrderBy(t => long.Parse(Json.Str(t, "RefId")))
-                    .Select(t => { var listed = (JsonObject)t.DeepClone(); Json.Set(listed, "State", new JsonArray(Listed(Json.Str(t, "State")), Json.Str(t, "State"))); return listed; });
-                // Filtered on the whole task (its state by the list's name or its own: 018 StateMapper names a completed task
-                // Complete, the list Approving), answered as task references.
+                    .Select(t => { var listed = (JsonObject)t.DeepClone(); Json.Set(listed, "State", new JsonArray(Listed(Json.Str(t, "State")), Json.Str(t, "State"))); listed["Profiling"] = Profiling(t); return listed; });
+                // Filtered and ordered on the whole task (its state by the list's name or its own: 018 StateMapper names a completed task
+                // Complete, the list Approving; a voice task's profiling), answered as task references.
                 return Http.Json(new JsonArray(Http.Page(tasks, request).OfType<JsonObject>().Select(t => (JsonNode)Reference(store, store.Tasks[Json.IdOf(t, "Id")!.Value].Task)).ToArray()));
             }
         });

@@ -793,7 +793,7 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
-        public async Task The_search_pages_task_list_lists_the_users_tasks_a_sent_one_as_pending_and_a_search_by_state_finds_it()
+        public async Task The_search_pages_task_list_lists_the_users_tasks_a_sent_one_as_pending_and_a_search_by_state_or_client_finds_it()
         {
             var (result, credentials) = await LoggedOn();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
@@ -802,6 +802,8 @@ namespace TalraLio.Login.Tests
             // A dictation sent from the cache, as the recorder sends it.
             var sent = tasks.Create(TalraLio.NetCommon.TaskType.Dictation);
             sent.Status = new TalraLio.Client.API.Model.Status { Id = TalraLio.NetCommon.PelriRo.DictationState.Send };
+            sent.CustomAttributes["profiling_parentname"] = "Ama Owusu";
+            sent.CustomAttributes["profiling_childname"] = "M-3301";
             tasks.Update(sent);
             tasks.Commit(sent);
             await ServerTask(credentials, sent.Id, json => json.Contains("\"Held\""));
@@ -827,6 +829,14 @@ namespace TalraLio.Login.Tests
             var ids = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(pending.Content).ReadToEnd()).Select(t => (Guid)t["id"]).ToList();
             Assert.Contains(sent.Id, ids);
             Assert.DoesNotContain(draft.Id, ids);
+
+            // A search by client finds the dictation with that client, and its row has its client and matter.
+            var byClient = await new TalraLio.Module.Tasks.Interceptors.GetTasksHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/tasks?clientName=owusu&state!=" + TalraLio.NetCommon.PelriRo.DictationState.Deleted) }, null);
+            var rows = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(byClient.Content).ReadToEnd());
+            Assert.Equal(new[] { sent.Id }, rows.Select(t => (Guid)t["id"]));
+            Assert.Equal("Ama Owusu", (string)rows[0]["clientName"]);
+            Assert.Equal("M-3301", (string)rows[0]["matterName"]);
         }
 
         /// <summary>The task page's profiling fields (066 GetProfilingSettingsHandler) are named by the Hub profiling columns' texts of the sync.</summary>
