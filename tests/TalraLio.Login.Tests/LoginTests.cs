@@ -596,7 +596,7 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
-        public async Task A_task_sent_for_typing_then_opened_and_completed_ends_in_the_completed_folder_and_a_search_for_completed_tasks_finds_it()
+        public async Task A_task_sent_for_typing_then_opened_and_completed_ends_in_the_completed_folder_and_a_search_for_completed_tasks_or_by_who_completed_it_finds_it()
         {
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
             var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
@@ -621,6 +621,10 @@ namespace TalraLio.Login.Tests
             var found = await new TalraLio.Module.Tasks.Interceptors.GetTasksHandler(container)
                 .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/tasks?state=" + TalraLio.NetCommon.PelriRo.DictationState.Complete) }, null);
             Assert.Contains(task.Id.ToString(), Listed(found, "id"));
+            // And its search for tasks completed by the user (who held its lock) finds it.
+            var completedBy = await new TalraLio.Module.Tasks.Interceptors.GetTasksHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/tasks?completedBy=" + _f.Session.UserId + "&state!=" + TalraLio.NetCommon.PelriRo.DictationState.Deleted) }, null);
+            Assert.Contains(task.Id.ToString(), Listed(completedBy, "id"));
         }
 
         /// <summary>Opening a task the typist has taken: the server refuses the lock, and the open fails as locked (the client's lock error).</summary>

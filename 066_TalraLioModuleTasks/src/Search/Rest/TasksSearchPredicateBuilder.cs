@@ -176,8 +176,8 @@ namespace TalraLio.Module.Tasks.Search.Rest
 				// "Completed by" matches the user who holds the lock on completed tasks, and also
 				// on archived ones when archived tasks are included.
 				string stateClause = includeArchived
-					? "(state eq 'completed' or state eq 'archived')"
-					: "state eq 'completed'";
+					? "(state eq 'complete' or state eq 'archived')"
+					: "state eq 'complete'";
 				builder.Append($" and ({stateClause} and lock.lockedBy.id eq {completedByUserGuid})");
 			}
 
