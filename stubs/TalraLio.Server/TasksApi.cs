@@ -46,7 +46,7 @@ public static class TasksApi
         r["Lock"] ??= new JsonObject { ["Locked"] = false };
         Name(store, r, "Priority", "priorities");
         Name(store, r, "Workflow", "workflows");
-        if (r["Priority"] is JsonObject p) p["TextColour"] = Json.Prop(Seeded(store, "priorities", Json.IdOf(p, "Id")), "TextColour")?.DeepClone();
+        if (r["Priority"] is JsonObject p) foreach (var f in new[] { "TextColour", "Order" }) p[f] = Json.Prop(Seeded(store, "priorities", Json.IdOf(p, "Id")), f)?.DeepClone();
         r["State"] = Listed(Json.Str(r, "State"));
         r["HasAttachments"] = (Json.Prop(task, "Files") as JsonArray)?.Count > 0 || (Json.Prop(task, "Links") as JsonArray)?.Count > 0;
         r["Profiling"] = Profiling(task);
@@ -209,9 +209,10 @@ public static class TasksApi
                 var tasks = store.Tasks.Values.Where(t => !t.Deleted).Select(t => t.Task)
                     .Where(t => string.IsNullOrEmpty(userId) || new[] { "Author", "SubmittedBy", "CreatedBy" }.Any(f => string.Equals(Json.IdOf(t, f)?.ToString(), userId, StringComparison.OrdinalIgnoreCase)))
                     .OrderBy(t => long.Parse(Json.Str(t, "RefId")))
-                    .Select(t => { var listed = (JsonObject)t.DeepClone(); Json.Set(listed, "State", new JsonArray(Listed(Json.Str(t, "State")), Json.Str(t, "State"))); listed["Profiling"] = Profiling(t); return listed; });
-                // Filtered and ordered on the whole task (its state by the list's name or its own: 018 StateMapper names a completed task
-                // Complete, the list Approving; a voice task's profiling), answered as task references.
+                    .Select(t => { var listed = (JsonObject)t.DeepClone(); foreach (var (name, value) in Reference(store, t)) Json.Set(listed, name, value?.DeepClone()); Json.Set(listed, "State", new JsonArray(Listed(Json.Str(t, "State")), Json.Str(t, "State"))); return listed; });
+                // Filtered and ordered on the whole task with its reference's fields (its state by the list's name or its own: 018 StateMapper
+                // names a completed task Complete, the list Approving; its priority's order, whether it has attachments, a voice task's
+                // profiling), answered as task references.
                 return Http.Json(new JsonArray(Http.Page(tasks, request).OfType<JsonObject>().Select(t => (JsonNode)Reference(store, store.Tasks[Json.IdOf(t, "Id")!.Value].Task)).ToArray()));
             }
         });

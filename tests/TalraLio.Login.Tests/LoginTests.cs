@@ -797,7 +797,7 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
-        public async Task The_search_pages_task_list_lists_the_users_tasks_a_sent_one_as_pending_and_a_search_by_state_or_client_finds_it()
+        public async Task The_search_pages_task_list_lists_the_users_tasks_a_sent_one_as_pending_a_search_by_state_or_client_finds_it_and_a_sort_by_priority_puts_it_first()
         {
             var (result, credentials) = await LoggedOn();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
@@ -808,6 +808,7 @@ namespace TalraLio.Login.Tests
             sent.Status = new TalraLio.Client.API.Model.Status { Id = TalraLio.NetCommon.PelriRo.DictationState.Send };
             sent.CustomAttributes["profiling_parentname"] = "Ama Owusu";
             sent.CustomAttributes["profiling_childname"] = "M-3301";
+            sent.Priority = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IPriorityService>().GetById(Guid.Parse("7c2b0f30-0000-4000-8000-000000000002"));
             tasks.Update(sent);
             tasks.Commit(sent);
             await ServerTask(credentials, sent.Id, json => json.Contains("\"Held\""));
@@ -823,7 +824,7 @@ namespace TalraLio.Login.Tests
             Newtonsoft.Json.Linq.JToken Listed(Guid id) => listed.Single(t => (Guid)t["id"] == id);
             Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Draft, (Guid)Listed(draft.Id)["status"]["id"]);
             Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Pending, (Guid)Listed(sent.Id)["status"]["id"]);
-            Assert.Equal("Normal", (string)Listed(sent.Id)["priority"]["displayName"]);
+            Assert.Equal("Urgent", (string)Listed(sent.Id)["priority"]["displayName"]);
             // Its type is the client's dictation, which the page's Preview hands back to the task window (its recorder).
             Assert.Equal((int)TalraLio.NetCommon.TaskType.Dictation, (int)Listed(sent.Id)["taskType"]);
 
@@ -841,6 +842,12 @@ namespace TalraLio.Login.Tests
             Assert.Equal(new[] { sent.Id }, rows.Select(t => (Guid)t["id"]));
             Assert.Equal("Ama Owusu", (string)rows[0]["clientName"]);
             Assert.Equal("M-3301", (string)rows[0]["matterName"]);
+
+            // Sorted by priority, highest first (its order, "priority.order desc"), the urgent dictation comes before the normal draft.
+            var byPriority = await new TalraLio.Module.Tasks.Interceptors.GetTasksHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/tasks?orderBy=priority.displayName,desc&pageSize=500&state!=" + TalraLio.NetCommon.PelriRo.DictationState.Deleted) }, null);
+            var sorted = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(byPriority.Content).ReadToEnd()).Select(t => (Guid)t["id"]);
+            Assert.Equal(new[] { sent.Id, draft.Id }, sorted.Where(id => id == sent.Id || id == draft.Id));
         }
 
         /// <summary>The task page's profiling fields (066 GetProfilingSettingsHandler) are named by the Hub profiling columns' texts of the sync.</summary>
