@@ -42,7 +42,7 @@ public static class Http
     /// <summary>
     /// Applies the OData-like query the clients send: $filter ("Name eq 'x'", "ne", "ct" (contains), "gt", "lt",
     /// "contains(Name,'x')", joined by "and" and "or", bracketed; a/b or a.b for nested names, any item of a list),
-    /// $orderby ("Name [asc|desc], ...", "Name?" for whether it has a value), $skip and $limit; X-Total-Count tells
+    /// $orderby ("Name [asc|desc], ...", "Name?" for whether it has a value; values ordered as the filter compares them), $skip and $limit; X-Total-Count tells
     /// the count before paging.
     /// </summary>
     public static JsonArray Page(IEnumerable<JsonObject> items, HttpRequest request)
@@ -61,6 +61,7 @@ public static class Http
         if (!string.IsNullOrWhiteSpace(orderBy))
         {
             IOrderedEnumerable<JsonObject> ordered = null;
+            var byValue = Comparer<string>.Create(Compare);
             foreach (var term in orderBy.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
             {
                 var parts = term.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -68,8 +69,8 @@ public static class Http
                 var name = parts[0].TrimEnd('?');
                 Func<JsonObject, string> key = parts[0].EndsWith('?') ? o => Value(o, name) == null ? "0" : "1" : o => Value(o, name);
                 ordered = ordered == null
-                    ? (desc ? list.OrderByDescending(key, StringComparer.OrdinalIgnoreCase) : list.OrderBy(key, StringComparer.OrdinalIgnoreCase))
-                    : (desc ? ordered.ThenByDescending(key, StringComparer.OrdinalIgnoreCase) : ordered.ThenBy(key, StringComparer.OrdinalIgnoreCase));
+                    ? (desc ? list.OrderByDescending(key, byValue) : list.OrderBy(key, byValue))
+                    : (desc ? ordered.ThenByDescending(key, byValue) : ordered.ThenBy(key, byValue));
             }
             if (ordered != null) list = ordered.ToList();
         }

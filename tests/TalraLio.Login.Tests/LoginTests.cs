@@ -797,7 +797,7 @@ namespace TalraLio.Login.Tests
         }
 
         [Fact]
-        public async Task The_search_pages_task_list_lists_the_users_tasks_a_sent_one_as_pending_a_search_by_state_or_client_finds_it_and_a_sort_by_priority_puts_it_first()
+        public async Task The_search_pages_task_list_lists_the_users_tasks_a_sent_one_as_pending_a_search_by_state_or_client_finds_it_and_sorts_by_priority_and_task_id_are_in_order()
         {
             var (result, credentials) = await LoggedOn();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
@@ -848,6 +848,13 @@ namespace TalraLio.Login.Tests
                 .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/tasks?orderBy=priority.displayName,desc&pageSize=500&state!=" + TalraLio.NetCommon.PelriRo.DictationState.Deleted) }, null);
             var sorted = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(byPriority.Content).ReadToEnd()).Select(t => (Guid)t["id"]);
             Assert.Equal(new[] { sent.Id, draft.Id }, sorted.Where(id => id == sent.Id || id == draft.Id));
+
+            // Sorted by task id ("refId asc"), ten tasks or more are in their numbers' order: 10 after 9, not after 1.
+            for (var n = listed.Count; n < 10; n++) tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Numbered " + n });
+            var byId = await new TalraLio.Module.Tasks.Interceptors.GetTasksHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/tasks?orderBy=taskIdentifier,asc&pageSize=500&state!=" + TalraLio.NetCommon.PelriRo.DictationState.Deleted) }, null);
+            var numbers = Newtonsoft.Json.Linq.JArray.Parse(new System.IO.StreamReader(byId.Content).ReadToEnd()).Select(t => (long)t["taskIdentifier"]).ToList();
+            Assert.Equal(numbers.OrderBy(n => n), numbers);
         }
 
         /// <summary>The task page's profiling fields (066 GetProfilingSettingsHandler) are named by the Hub profiling columns' texts of the sync.</summary>
