@@ -77,5 +77,21 @@ namespace TalraLio.TaskList.Tests
 
             Assert.Equal(pageSize, new UserProvider(config.Object, new Mock<ISession> { DefaultValue = DefaultValue.Mock }.Object).PageSize);
         }
+
+        [Fact]
+        public void With_OpenID_Connect_switched_off_in_the_app_settings_the_current_user_comes_from_the_user_service()
+        {
+            var config = new Mock<IConfigEditor>();
+            config.Setup(c => c.GetAppSetting(It.IsAny<string>(), It.IsAny<bool>())).Returns((string name, bool missing) => missing);
+            config.Setup(c => c.GetAppSetting("UseOpenIdConnect", true)).Returns(false);
+            var me = new User { UserGuid = Guid.NewGuid(), DisplayName = "From the user service" };
+            var users = new Mock<TalraLio.Client.API.Services.Interfaces.IUserService>();
+            users.Setup(u => u.GetCurrentUserAsync(false)).ReturnsAsync(me);
+            var session = new Mock<ISession> { DefaultValue = DefaultValue.Mock };
+            session.Setup(s => s.GetService<TalraLio.Client.API.Services.Interfaces.IUserService>()).Returns(users.Object);
+            session.Setup(s => s.SessionInfo.UserInfo).Returns(new TalraLio.Client.API.Comms.Session.UserInfo());
+
+            Assert.Same(me, new TalraLio.Client.Common.Infrastructure.Helpers.CurrentUserManager(session.Object, config.Object).CurrentUser);
+        }
     }
 }

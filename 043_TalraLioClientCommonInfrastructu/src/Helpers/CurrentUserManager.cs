@@ -20,7 +20,7 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
         /// App setting key; a missing setting counts as true, so OpenID Connect mode is the
         /// default.
         /// </summary>
-        public const string OpenIdConnectAppSetting = "UsingOpenIdConnect";
+        public const string OpenIdConnectAppSetting = "UseOpenIdConnect";
 
         private readonly ISession _session;
         private readonly IUserService _userService;
