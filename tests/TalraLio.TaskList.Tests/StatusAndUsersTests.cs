@@ -38,11 +38,12 @@ namespace TalraLio.TaskList.Tests
         [Fact]
         public void A_task_in_progress_held_by_a_service_user_shows_as_system_processing_while_the_session_is_active()
         {
-            // The session reports Active once it is up; the service users are read from the users service then.
+            // The session reports Active once it is up; the service users are read from the users service then,
+            // asked for by the Org API's name of their type (Service).
             var serviceUser = Guid.NewGuid();
             var session = new Mock<ISession> { DefaultValue = DefaultValue.Mock };
             session.Setup(s => s.SessionInfo.State).Returns(TalraLio.Client.API.Comms.Session.States.State.Active);
-            session.Setup(s => s.GetService<TalraLio.Client.API.Services.Interfaces.IUserService>().GetUsersAsync(It.IsAny<TalraLio.Rest.Client.Org.Queries.PagedUserQueryParameter>()))
+            session.Setup(s => s.GetService<TalraLio.Client.API.Services.Interfaces.IUserService>().GetUsersAsync(It.Is<TalraLio.Rest.Client.Org.Queries.PagedUserQueryParameter>(q => string.Join(",", q.UserTypes) == "Service")))
                 .ReturnsAsync(new QueryResult<User>(new[] { new User { UserGuid = serviceUser } }, 1));
             var task = new Task { Status = new Status { Id = PelriRo.DictationState.InProgress, DisplayName = "In progress" }, LockedBy = serviceUser };
 

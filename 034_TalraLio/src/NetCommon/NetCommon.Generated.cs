@@ -184,8 +184,6 @@ namespace TalraLio.NetCommon
 
 		WorkerCreator = 256,
 
-		ServiceUser = Service,
-
 		// 066 GetUsersHandler: the user types the REST users query filters on, sent by name
 		// (with Service) as in the Org API's UserType.
 		Full = 512,

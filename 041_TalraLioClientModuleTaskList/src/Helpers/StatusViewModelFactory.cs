@@ -62,7 +62,7 @@ namespace TalraLio.Client.Module.TaskList.Helpers
                     // not recognised as service users.
                     var query = new PagedUserQueryParameter
                     {
-                        UserTypes = new[] { UserType.ServiceUser.ToString() },
+                        UserTypes = new[] { UserType.Service.ToString() },
                         Limit = 1000
                     };
 
