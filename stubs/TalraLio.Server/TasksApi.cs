@@ -266,9 +266,16 @@ public static class TasksApi
                 // is then held on its step, deleted, or its author's draft again.
                 var becomes = Json.Str(updated, "State") switch { "Active" or "OnSpecificStep" => "Held", "Closed" => "Deleted", "TO_VOICE" => "Draft", _ => null };
                 if (becomes != null) Json.Set(updated, "State", becomes);
-                // The voice file and attachments a client sends belong to the task.
-                foreach (var file in ArrayOf(updated, "Files").OfType<JsonObject>().Append(Json.Prop(updated, "VoiceFile") as JsonObject).OfType<JsonObject>())
+                // The voice file, attachments and links a client sends belong to the task.
+                foreach (var file in ArrayOf(updated, "Files").OfType<JsonObject>().Concat(ArrayOf(updated, "Links").OfType<JsonObject>()).Append(Json.Prop(updated, "VoiceFile") as JsonObject).OfType<JsonObject>())
                     if (Json.Prop(file, "Owner") == null) Json.Set(file, "Owner", new JsonObject { ["Id"] = id.ToString() });
+                // A link the client names (Id, Name) is the files API's link: its path and creation (054 LinkReference).
+                foreach (var link in ArrayOf(updated, "Links").OfType<JsonObject>())
+                    if (Json.IdOf(link, "Id") is { } linkId && store.Links.TryGetValue(linkId, out var stored))
+                    {
+                        Json.Set(link, "Path", Json.Prop(stored, "Path")?.DeepClone());
+                        Json.Set(link, "CreatedAt", Json.Prop(stored, "Created")?.DeepClone());
+                    }
                 entry.Task = updated;
                 Changed(store, entry);
             }

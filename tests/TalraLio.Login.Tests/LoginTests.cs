@@ -703,6 +703,32 @@ namespace TalraLio.Login.Tests
             Assert.Equal(TalraLio.Client.API.Model.TaskCommentType.Generic, reply.Type);
         }
 
+        /// <summary>A link the task page adds (066 PutTaskHandler: an attachment marked as a link) is created on the files API and named
+        /// in the task with its address, and shows among the page's attachments on the next open.</summary>
+        [Fact]
+        public async Task A_link_the_task_page_adds_reaches_the_server_and_shows_on_the_next_open()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var container = TaskPageHandlers();
+            var id = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Linked", WorkTypeId = Guid.Parse("9e4d2f50-0000-4000-8000-000000000001") }).Id;
+            await Settled(credentials, id);
+            var uri = new Uri("http://local.talralio.com/task/" + id);
+
+            var page = Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader((await new TalraLio.Module.Tasks.Interceptors.GetTaskHandler(container).Handle(new BrowserRequest { Uri = uri }, null)).Content).ReadToEnd());
+            ((Newtonsoft.Json.Linq.JArray)page["attachments"]).Add(Newtonsoft.Json.Linq.JObject.FromObject(new { id = Guid.NewGuid(), name = "Minutes online", path = "https://intranet.example/minutes", isLink = true, operation = 1, ownerId = _f.Session.UserId }));
+            Assert.Equal(HttpStatusCode.NoContent, (await new TalraLio.Module.Tasks.Interceptors.PutTaskHandler(container).Handle(new BrowserRequest { Uri = uri, Body = page.ToString() }, null)).Code);
+            await ServerTask(credentials, id, json => json.Contains("Minutes online"));
+            await Settled(credentials, id);
+
+            tasks.Open(id);
+            var reopened = Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader((await new TalraLio.Module.Tasks.Interceptors.GetTaskHandler(container).Handle(new BrowserRequest { Uri = uri }, null)).Content).ReadToEnd());
+            var link = reopened["attachments"].Single();
+            Assert.True((bool)link["isLink"]);
+            Assert.Equal("https://intranet.example/minutes", (string)link["path"]);
+        }
+
         [Fact]
         public async Task A_task_split_as_the_task_page_does_is_split_and_its_parts_keep_whose_choice_their_workflow_was()
         {

@@ -86,8 +86,9 @@ namespace TalraLio.Core
 		IndexData = TranscriptionIdx,
 		Draft = 7,
 
-		// Aux data kinds the client reads (018 replication and mapping).
-		Link = 8,
+		// Aux data kinds the client reads (018 replication and mapping). A link is a reference: 018's REST task
+		// mapping gives a task's links the type 1, and 066 saves the page's links as 1.
+		Link = Reference,
 		EditorInkFile = 9,
 		Image = 10,
 		DatHealthPatientIdentifierRetained = 11,
