@@ -466,7 +466,8 @@ namespace TalraLio.Core
         DuplicateLogin = 10045,
         EFORM_COMPONENT_VERSION_NOT_SUPPORTED = 10046,
         ERROR_API_GENERAL_FATAL = 10047,
-        ERROR_FILEWORKER_FILEREADWRITE_PROBLEM = 10048,
+        // 018 file workers' failure to write a local file: the file write error that 066 AttachmentHelper reads.
+        ERROR_FILEWORKER_FILEREADWRITE_PROBLEM = FileWriteError,
         ERROR_WORKER_FILE_WORKER_DOWNLOAD_FILE_FAILED = 10049,
         ERROR_WORKER_FILE_WORKER_FILE_TRANSFER_CANCELLED = 10050,
         EncodingError = 10051,
