@@ -149,7 +149,7 @@ public static class OrgApi
                     .ToList();
                 var size = Json.Prop(query, "PageSize")?.GetValue<int>() ?? 0;
                 var page = Json.Prop(query, "PageNumber")?.GetValue<int>() ?? 0;
-                var paged = size > 0 ? found.Skip(Math.Max(0, page - 1) * size).Take(size) : found;
+                var paged = size > 0 ? found.Skip(Math.Max(0, page) * size).Take(size) : found;
                 return Http.Json(new JsonArray(paged.Select(u => (JsonNode)new JsonObject
                 {
                     ["Id"] = Json.Str(u, "Id"), ["UserName"] = Json.Str(u, "UserName"), ["DisplayName"] = Json.Str(u, "DisplayName"),

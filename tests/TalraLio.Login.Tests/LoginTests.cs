@@ -572,7 +572,7 @@ namespace TalraLio.Login.Tests
         public async Task The_author_pickers_search_finds_the_matching_author_and_not_the_typist()
         {
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
-            var condition = new UserSearchCondition { SearchTerm = "alex", PageSize = 20, PageNumber = 1, ExcludeDisabledUsers = true };
+            var condition = new UserSearchCondition { SearchTerm = "alex", PageSize = 20, PageNumber = 0, ExcludeDisabledUsers = true };
 
             var found = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IUserService>().GetAuthors(condition, null, out _);
 
@@ -585,6 +585,14 @@ namespace TalraLio.Login.Tests
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, (await LoggedOn()).Result);
             var users = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.IUserService>();
             var typist = Guid.Parse("0b7e5a52-33f4-4d8e-9a0c-6c1f2d3e4a02");
+
+            // The window's user list (041 UserProvider, the user's own id left out) gives its pages as its virtualising list
+            // numbers them, from 0: the typist is on the first page and not on the next.
+            var list = new TalraLio.Client.Module.TaskList.Virtualisation.UserProvider(_f.ConfigEditor, _f.Session);
+            list.ApplyFilter(" ");
+            list.ApplyFilter(new[] { _f.Session.UserId });
+            Assert.Equal(new[] { typist }, list.GetPagedItems(0).Select(u => u.UserGuid));
+            Assert.Empty(list.GetPagedItems(1));
 
             // As 041's UserViewModel: the user loaded with its relationships, one added, saved against those it had.
             var user = await users.GetUserByIdAsync(_f.Session.UserId);
