@@ -923,6 +923,38 @@ namespace TalraLio.Login.Tests
             Assert.Equal("Alex Author", (string)page["submittedByUser"]["displayName"]);
         }
 
+        /// <summary>The healthcare page's appointment (068: its encounter mapped with the server's FHIR data mappings into the initial form
+        /// object) fills the task page's new dictation (066 PostTaskHandler), which the server creates with the encounter and the patient.</summary>
+        [Fact]
+        public async Task A_dictation_the_task_page_creates_after_the_healthcare_pages_appointment_carries_its_encounter_and_patient()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var initialObject = new TalraLio.Client.Forms.DataProviders.InitialFormObjectDataProvider();
+            var healthcare = new TalraLio.Client.Module.Healthcare.ViewModel.HealthcareWindowViewModel(_f.Session, new EventAggregator(),
+                new Moq.Mock<IEnvironmentSettings>().Object, new Moq.Mock<Talralio.Client.Module.Healthcare.Helpers.IHealthcareAmbientHandler>().Object,
+                new Talralio.Client.Module.Healthcare.Helpers.HealthcareFhirPropertiesBuilder(_f.Session), initialObject,
+                new Moq.Mock<TalraLio.Client.API.Comms.IClientCredentialsProvider>().Object, null);
+            // The page's call, handed to the view model as the healthcare window hands it.
+            var page = new Talralio.Client.Module.Healthcare.ScriptedMessageHandler(new Talralio.Client.Module.Healthcare.AppConfigBridge());
+            page.SendAppointmentRequested += e => healthcare.PopulateFormInitialObject(e.Encounter);
+            Assert.Contains("\"IsSuccessful\":true", await page.SendAppointmentInfo("{\"EncounterId\":\"E-17\",\"PatientName\":\"Jane Doe\",\"PatientId\":\"P-7\"}"));
+            var container = TaskPageHandlers();
+            container.RegisterInstance<TalraLio.Client.Forms.DataProviders.Interfaces.IInitialFormObjectDataProvider>(initialObject);
+
+            var created = await new TalraLio.Module.Tasks.Interceptors.PostTaskHandler(container).Handle(new BrowserRequest
+            {
+                Uri = new Uri("http://local.talralio.com/tasks"),
+                Body = "{\"taskType\":1,\"title\":\"Clinic letter\",\"formInstanceId\":\"" + TalraLio.NetCommon.Forms.Profiling.InstanceId + "\"}"
+            }, null);
+
+            Assert.Equal(HttpStatusCode.Created, created.Code);
+            var id = (Guid)Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader(created.Content).ReadToEnd())["id"];
+            var fields = Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, id, json => true))["DataFields"].ToDictionary(f => (string)f["FieldName"], f => (string)f["FieldValue"]);
+            Assert.Equal("E-17", fields["field_encounterid"]);
+            Assert.Equal("Jane Doe", fields["Profiling.Client"]);
+        }
+
         /// <summary>The task page's favourite work types (066's handlers): a voice work type it marks is listed among the user's voice favourites.</summary>
         [Fact]
         public async Task A_work_type_the_task_page_marks_as_a_favourite_is_listed_among_the_users_favourites()

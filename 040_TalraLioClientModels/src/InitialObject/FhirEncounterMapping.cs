@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace TalraLio.Client.Models.InitialObject
 {
@@ -47,8 +48,8 @@ namespace TalraLio.Client.Models.InitialObject
         /// <param name="result">The result.</param>
         private void AddProfilingFields(Dictionary<string, string> result)
         {
-            // These five keys are always present. They hold null when their source property is not
-            // mapped.
+            // A key whose source property is not mapped is left out (removed below), as a mapped
+            // property without a value is: a task's custom attributes hold no null values.
             result["profiling_parentname"] = GetPropertyValue("PatientName");
             result["profiling_childname"] = GetPropertyValue("PatientId");
             // The date of birth drops the time part, for example "2001/02/03". Unparseable values
@@ -56,6 +57,7 @@ namespace TalraLio.Client.Models.InitialObject
             result["profiling_datetime"] = FormatValue(GetPropertyValue("PatientDOB"), DateFormat);
             result["profiling_location"] = GetPropertyValue("PatientlistDescription");
             result["profiling_startdate"] = FormatValue(GetPropertyValue("AppointmentDateTime"), DateTimeFormat);
+            foreach (var key in result.Where(x => x.Value == null).Select(x => x.Key).ToList()) result.Remove(key);
         }
 
         /// <summary>
