@@ -40,6 +40,9 @@ namespace TalraLio.Module.Tasks.View
             _jsonSerializer = jsonSerializer;
             InitializeComponent();
             Closed += (sender, args) => (DataContext as IDisposable)?.Dispose();
+            // A transcription handed to this window (an ambient task's) is its task's only: the page's
+            // next window reads its own task's transcription and creates its tasks without it.
+            Closed += (sender, args) => _pendingTranscriptionHandler.Clear();
 
             // The page's attachment calls go to the view model; its results reach the page as JSON.
             _scriptedMessageHandler = new ScriptedMessageHandler();
