@@ -40,9 +40,9 @@ namespace TalraLio.Module.Tasks.View
             _jsonSerializer = jsonSerializer;
             InitializeComponent();
             Closed += (sender, args) => (DataContext as IDisposable)?.Dispose();
-            // A transcription handed to this window (an ambient task's) is its task's only: the page's
-            // next window reads its own task's transcription and creates its tasks without it.
-            Closed += (sender, args) => _pendingTranscriptionHandler.Clear();
+            // A transcription or attachments handed to this window (an ambient task's) are its task's only: the
+            // page's next window reads its own task's transcription and creates its tasks without them.
+            Closed += (sender, args) => { _pendingTranscriptionHandler.Clear(); _pendingAttachmentHandler.Clear(); };
 
             // The page's attachment calls go to the view model; its results reach the page as JSON.
             _scriptedMessageHandler = new ScriptedMessageHandler();
@@ -50,6 +50,14 @@ namespace TalraLio.Module.Tasks.View
                 _jsonSerializer.Serialize(await ViewModel.GetFileAttachments(Guid.Parse(e.TaskId), Guid.Parse(e.AddInId), e.CurrentFileCount));
             _scriptedMessageHandler.GetLinkAttachmentsRequestedFunc += async e =>
                 _jsonSerializer.Serialize(await ViewModel.GetLinkAttachments(Guid.Parse(e.TaskId), Guid.Parse(e.AddInId), e.CurrentFileCount));
+            // What the window was handed for its new task (files dropped on the pebble, an ambient session's
+            // notes) is attached when the page asks, once that task exists; off the UI thread, as the copies block.
+            _scriptedMessageHandler.HandlePendingAttachmentsRequestedFunc += e =>
+            {
+                var viewModel = ViewModel;
+                return System.Threading.Tasks.Task.Run(() =>
+                    _jsonSerializer.Serialize(_pendingAttachmentHandler.Handle(viewModel, Guid.Parse(e.TaskId), Guid.Parse(e.AddInId), e.CurrentFileCount)));
+            };
             _scriptedMessageHandler.OpenAttachmentRequested += e =>
             {
                 var attachment = _jsonSerializer.Deserialize<OpenAttachmentRequest>(e.AttachmentData);
