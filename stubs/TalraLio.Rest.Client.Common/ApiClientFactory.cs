@@ -50,14 +50,26 @@ namespace TalraLio.Rest.Client.Common.Factories
     /// <summary>
     /// Builds a client from the Refit implementation that the contract's assembly holds
     /// (Refit.Implementation.Generated+{namespace without dots}{interface name}), with the reflection request
-    /// builder, a Json.NET serializer (JSON patch documents and enum names) and the bearer token.
+    /// builder, a Json.NET serializer (JSON patch documents and enum names) and the bearer token. A value of type
+    /// object (a task's data field value) is read as System.Text.Json reads it, a JsonElement with its text as sent,
+    /// which the client's REST task mapping (018 DataFieldMapper) takes apart.
     /// </summary>
     public static class RefitClients
     {
+        private sealed class JsonElementConverter : JsonConverter
+        {
+            public override bool CanConvert(Type objectType) => objectType == typeof(object);
+            public override bool CanWrite => false;
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer) =>
+                reader.TokenType == JsonToken.Null ? null : System.Text.Json.JsonDocument.Parse(Newtonsoft.Json.Linq.JToken.Load(reader).ToString(Formatting.None)).RootElement.Clone();
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) => throw new NotSupportedException();
+        }
+
         public static RefitSettings CreateSettings(IAccessTokenProvider accessTokenProvider)
         {
-            var json = new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore };
+            var json = new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore, DateParseHandling = DateParseHandling.None };
             json.Converters.Add(new StringEnumConverter());
+            json.Converters.Add(new JsonElementConverter());
             var settings = new RefitSettings(new NewtonsoftJsonContentSerializer(json));
             if (accessTokenProvider != null)
             {

@@ -530,6 +530,40 @@ namespace TalraLio.Login.Tests
             Assert.Equal("Acme", pushed.CustomAttributes["profiling_parentname"]);
         }
 
+        /// <summary>
+        /// A dictation's profiling dates (the date of birth, the start date and time) saved where the clock is behind UTC are read back from
+        /// the server as saved (018 DataFieldMapper sends them as UTC and reads them back as UTC), as opening the task reads it.
+        /// </summary>
+        [Fact]
+        public async Task Profiling_dates_saved_west_of_UTC_read_back_from_the_server_as_saved()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "America/New_York");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                var task = tasks.GetById(tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Dated" }).Id);
+                task.CustomAttributes["BHFormInstanceId"] = TalraLio.NetCommon.Forms.Profiling.InstanceId.ToString();
+                task.CustomAttributes["profiling_datetime"] = "2024/05/01";
+                task.CustomAttributes["profiling_startdate"] = "2024/05/01 09:00";
+                tasks.Update(task);
+                tasks.Commit(task);
+                await ServerTask(credentials, task.Id, json => json.Contains("Profiling.StartDate"));
+
+                var read = tasks.Retrieve(task.Id);
+                Assert.Equal("2024/05/01", read.CustomAttributes["profiling_datetime"]);
+                Assert.Equal("2024/05/01 09:00", read.CustomAttributes["profiling_startdate"]);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
         [Fact]
         public async Task The_local_folders_list_the_session_users_tasks_by_their_state()
         {

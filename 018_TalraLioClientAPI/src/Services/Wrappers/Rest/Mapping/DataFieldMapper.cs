@@ -660,9 +660,9 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
         /// </returns>
         private static string ParseDateTime(string dateTimeStr, string format)
         {
-            // The value is parsed leniently with the invariant culture. If it does not parse, it
-            // is returned unchanged rather than throwing.
-            return DateTime.TryParse(dateTimeStr, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dateTime)
+            // The value is parsed leniently with the invariant culture, in UTC as TryParseDateTime sends it. If it does
+            // not parse, it is returned unchanged rather than throwing.
+            return DateTime.TryParse(dateTimeStr, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out var dateTime)
                 ? dateTime.ToString(format, CultureInfo.InvariantCulture)
                 : dateTimeStr;
         }
