@@ -175,8 +175,10 @@ namespace TalraLio.NetCommon
             ComplexTextBoxField,
             ContactCode,
             Container,
-            Custom,
-            DateSelectorField,
+            // A custom control is the form's CustomControl (the type 26 that 018's form mapping unpacks and the
+            // designer's own custom fields carry); the names after it keep their numbers.
+            Custom = CustomControl,
+            DateSelectorField = 54,
             DateTimeProfile,
             DeadlineFieldsControl,
             DeadlineList,
