@@ -174,7 +174,8 @@ namespace TalraLio.NetCommon
             Combo,
             ComplexTextBoxField,
             ContactCode,
-            Container,
+            // The form's page, section and container under the names 024's version checks read (ControlVersion keys).
+            Container = ControlContainer,
             // A custom control is the form's CustomControl (the type 26 that 018's form mapping unpacks and the
             // designer's own custom fields carry); the names after it keep their numbers.
             Custom = CustomControl,
@@ -195,10 +196,10 @@ namespace TalraLio.NetCommon
             ExternalId,
             ExternalIdProfile,
             FilteredComboBox,
-            FormContainer,
-            FormPage,
-            FormSection,
-            FreeTextBox,
+            FormContainer = ControlContainer,
+            FormPage = Page,
+            FormSection = Section,
+            FreeTextBox = 74,
             FreeTextComboBoxField,
             Image,
             Instruction,
