@@ -500,7 +500,8 @@ namespace TalraLio.Core
         FileReadFailed = 10078,
         FileTransferFailed = 10079,
         FolderNotFound = 10080,
-        FormComponentVersionIncompatible = 10081,
+        // 024 FormDesignerFactory's newer form part: the form component version error 1406 that 024 FormDesignerController lets through.
+        FormComponentVersionIncompatible = FormComponentVersionInCompatible,
         FormNotFound = 10082,
         GE_OFFLINE = 10083,
         General = 10084,
