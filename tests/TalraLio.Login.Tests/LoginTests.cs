@@ -1051,6 +1051,30 @@ namespace TalraLio.Login.Tests
             Assert.Contains("Dear Dr Khan, thank you.", new System.IO.StreamReader(served.Content).ReadToEnd());
         }
 
+        /// <summary>The transcript a new task takes from an ambient session (066 PendingTranscriptionHandler, TranscriptionHelper) is the task's transcription, sent as its text file.</summary>
+        [Fact]
+        public async Task The_ambient_transcript_a_new_task_takes_is_sent_as_its_transcription()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var id = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Consultation" }).Id;
+            await Settled(credentials, id);
+
+            // As PostTaskHandler and PutTaskHandler do with the transcript waiting for the new task.
+            var converter = new TalraLio.Module.Tasks.Converters.TranscriptionDocumentConverter();
+            var pending = new TalraLio.Module.Tasks.Helpers.PendingTranscriptionHandler(new TalraLio.Module.Tasks.Helpers.TranscriptionHelper(_f.Session, converter));
+            pending.Set("<p>Plan: rest and fluids</p>");
+            var task = tasks.GetById(id);
+            await pending.Handle(task);
+            pending.Clear();
+            tasks.Update(task);
+            tasks.Commit(task);
+
+            var stored = Newtonsoft.Json.Linq.JObject.Parse(await ServerTask(credentials, id, json => Newtonsoft.Json.Linq.JObject.Parse(json)["Transcription"]?["TextFile"]?.Type == Newtonsoft.Json.Linq.JTokenType.Object));
+            Assert.NotNull(stored["Transcription"]?["TextFile"]?["Id"]);
+        }
+
         /// <summary>The task page's work type (066 GetWorkTypeHandler) names its form and the form's current instance, which a new task of it is created with.</summary>
         [Fact]
         public async Task The_task_pages_work_type_names_its_forms_current_instance()

@@ -81,10 +81,11 @@ namespace TalraLio.Core
 		Healthcare = 6,
 
 		// Names the client uses (018 REST task mapping, 066): the transcription's text and
-		// index files, and a new draft transcription.
+		// index files, and a new draft transcription: the task's transcription, as 066's transcription
+		// provider reads it back (IncompleteTranscription).
 		TranscribedText = Transcription,
 		IndexData = TranscriptionIdx,
-		Draft = 7,
+		Draft = Transcription,
 
 		// Aux data kinds the client reads (018 replication and mapping). A link is a reference: 018's REST task
 		// mapping gives a task's links the type 1, and 066 saves the page's links as 1.
