@@ -43,7 +43,7 @@ namespace TalraLio.UI.Tests
         }
 
         [Fact]
-        public void Password_protected_task_is_a_warning_and_an_unlisted_code_gives_the_action_message()
+        public void Password_protected_task_and_no_default_priority_are_warnings_and_an_unlisted_code_gives_the_action_message()
         {
             var sent = new SentNotifications();
             var dispatcher = new ErrorDispatcher(sent, new Session());
@@ -51,6 +51,8 @@ namespace TalraLio.UI.Tests
             var protectedTask = dispatcher.GetNotificationMessages(null, ErrorCode.TaskPasswordProtected, TaskAction.Open);
             Assert.Equal(Client.Common.Infrastructure.Interaction.Models.MessageType.Warning, protectedTask.MessageType);
             Assert.Equal(Resources.TaskPasswordProtectedContent, protectedTask.Content);
+            // A task created with no priority to default to (018 TaskService's DefaultPriorityUnspecified) gets the default priority message.
+            Assert.Equal(Resources.DefaultPriorityUnspecifiedContent, dispatcher.GetNotificationMessages(null, ErrorCode.DefaultPriorityUnspecified, TaskAction.Create).Content);
 
             var unlisted = dispatcher.GetNotificationMessages(null, ErrorCode.Success, TaskAction.Open);
             dispatcher.DispatchTaskError(TaskAction.Open);

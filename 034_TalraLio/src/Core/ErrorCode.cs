@@ -456,7 +456,8 @@ namespace TalraLio.Core
         DataAccessFailure = 10035,
         DataTypeMismatch = 10036,
         DataUnreachable = 10037,
-        DefaultPrioritySpecifiedButNotValid = 10038,
+        // 043 ErrorDispatcher's default priority message (its DefaultPriorityUnspecified texts) for 018 TaskService's error.
+        DefaultPrioritySpecifiedButNotValid = DefaultPriorityUnspecified,
         DeviceServerNotRunning = 10039,
         DifferentSenderRecall = 10040,
         DocGenInvalidTemplate = 10041,
