@@ -80,6 +80,19 @@ namespace TalraLio.TaskList.Tests
         }
 
         [Fact]
+        public void A_task_coming_into_the_synced_completed_folder_is_placed_by_when_it_was_completed()
+        {
+            // Newest completion first (10:00, then 9:00): one completed at 9:30 goes between them, though it was created last.
+            ITaskViewModel Row(int completedMinute, int createdHour) => Mock.Of<ITaskViewModel>(t => t.Completed == new DateTime(2026, 1, 1, 9, 0, 0).AddMinutes(completedMinute) && t.Created == new DateTime(2026, 1, 1, createdHour, 0, 0));
+            var rows = new System.Collections.ObjectModel.ObservableCollection<ITaskViewModel> { Row(60, 1), Row(0, 2) };
+            var arriving = Row(30, 3);
+
+            rows.InsertInOrder(arriving, TalraLioFolderType.CompletedItems);
+
+            Assert.Same(arriving, rows[1]);
+        }
+
+        [Fact]
         public void With_OpenID_Connect_switched_off_in_the_app_settings_the_current_user_comes_from_the_user_service()
         {
             var config = new Mock<IConfigEditor>();

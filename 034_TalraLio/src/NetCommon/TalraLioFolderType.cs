@@ -49,7 +49,7 @@ namespace TalraLio.NetCommon
         // DeletedItems folders: the client's names for them (018 folder filters, 043 icons) are theirs.
         Complete = CompletedItems,
         Completed = CompletedItems,
-        CompletedFolder = 112,
+        CompletedFolder = CompletedItems,
         DefaultSite = 113,
         Deleted = DeletedItems,
         Done = 115,
