@@ -347,6 +347,17 @@ namespace TalraLio.ClientApi.Tests
             };
         }
 
+        /// <summary>An upload whose request got no answer (the communication error of 018's file processor and REST calls)
+        /// leaves its job to be tried again, not the task failed.</summary>
+        [Fact]
+        public void An_upload_that_got_no_answer_from_the_server_is_tried_again()
+        {
+            var processor = (TalraLio.Client.API.Replication.RestTaskUploadProcessor)System.Runtime.Serialization.FormatterServices
+                .GetUninitializedObject(typeof(TalraLio.Client.API.Replication.RestTaskUploadProcessor));
+
+            Assert.False(processor.IsErrorFatal(TalraLio.Core.ErrorCode.CommunicationError));
+        }
+
         /// <summary>A signed-in user of the Hub application.</summary>
         internal sealed class SignedInSession : ISessionInfo
         {

@@ -449,7 +449,8 @@ namespace TalraLio.Core
         ClientSecurity = 10028,
         CommsDown = 10029,
         CommsFailThrowable = 10030,
-        CommunicationError = 10031,
+        // A request that got no answer (018 FileProcessor, REST calls): the communication failure the uploads try again after.
+        CommunicationError = CommunicationFailure,
         ConfigurationInvalid = 10032,
         ConnectionLost = 10033,
         CouldntCopyFileToWorkingDirectory = 10034,
