@@ -47,7 +47,7 @@ namespace TalraLio.Client.API.Data
             using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(false))
             {
                 return unitOfWork.GetRepository<UserData>().GetAll().AsNoTracking()
-                    .FirstOrDefault(user => user.UserId == userName);
+                    .FirstOrDefault(user => user.UserId.ToLower() == userName.ToLower());
             }
         }
 

@@ -1179,6 +1179,30 @@ namespace TalraLio.Login.Tests
         }
 
         /// <summary>
+        /// A start with the identity provider away logs the remembered user on from the local cache (the login's
+        /// CredentialsManager gives the last user's name, the cache their tokens), also when that name has capitals, as the
+        /// provider's principal may give it (DOMAIN\JSmith: JSmith).
+        /// </summary>
+        [Fact]
+        public async Task The_remembered_user_starts_offline_from_the_cache_whatever_the_case_of_their_name()
+        {
+            var (_, credentials) = await LoggedOn();
+            var login = MakeLogin();
+            var factory = new CredentialsFactory(new TokenManagerFactory(new TokenRefreshHandler(login.Manager, login.Client, login.Protector)), login.Protector);
+            var tokens = credentials.TokenManager.Tokens;
+            var named = factory.Create("Author", null);
+            named.TokenManager.Update(new TokenContainer { IdentityToken = tokens.IdentityToken, AccessToken = tokens.AccessToken, RefreshToken = tokens.RefreshToken, ExpiryDate = tokens.ExpiryDate });
+            var online = _f.Start();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, online.Logon(named, 2057));
+            online.LogOff();
+
+            var offline = _f.Start();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, offline.Logon(factory.Create("Author", null), 2057));
+            Assert.Equal(TalraLio.Client.API.Comms.Session.States.State.Offline, offline.SessionInfo.State);
+            offline.LogOff();
+        }
+
+        /// <summary>
         /// The housekeeping a logon starts (its first pass at once: here the next start's) deletes a file marked for deletion (as
         /// the task page's email delivery marks the message it opened) and keeps the 20 latest of a client's typed matters
         /// (as 066's most recently used writer saves them: the latest with the lowest order).
