@@ -747,6 +747,18 @@ namespace TalraLio.Login.Tests
             var reply = tasks.Open(id).Comments.Single(c => c.Comment == "Date checked");
             Assert.Equal("Terry Typist", reply.UserDisplayName);
             Assert.Equal(TalraLio.Client.API.Model.TaskCommentType.Generic, reply.Type);
+
+            // The page deletes its comment, then the task is saved again: the deletion is not sent a second time.
+            await Settled(credentials, id);
+            page = Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader((await new TalraLio.Module.Tasks.Interceptors.GetTaskHandler(container).Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/task/" + id) }, null)).Content).ReadToEnd());
+            page["comments"].Single(c => (string)c["comment"] == "Check the date")["action"] = 3;
+            await new TalraLio.Module.Tasks.Interceptors.PutTaskHandler(container).Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/task/" + id), Body = page.ToString() }, null);
+            await ServerTask(credentials, id, json => !json.Contains("Check the date"));
+            await Settled(credentials, id);
+            page = Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader((await new TalraLio.Module.Tasks.Interceptors.GetTaskHandler(container).Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/task/" + id) }, null)).Content).ReadToEnd());
+            page["title"] = "Remarked, retitled";
+            await new TalraLio.Module.Tasks.Interceptors.PutTaskHandler(container).Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/task/" + id), Body = page.ToString() }, null);
+            Assert.Contains("Remarked, retitled", await ServerTask(credentials, id, json => json.Contains("retitled")));
         }
 
         /// <summary>A link the task page adds (066 PutTaskHandler: an attachment marked as a link) is created on the files API and named

@@ -88,6 +88,13 @@ namespace TalraLio.Client.API.Replication
                     commentRepository.Update(commentToTidy);
                 }
 
+                // Deleted comments are gone from the server: remove them, as deleted files are.
+                foreach (var deleted in task.Comments.Where(c => c.Action == TaskCommentAction.Delete).ToList())
+                {
+                    commentRepository.Delete(deleted);
+                    task.Comments.Remove(deleted);
+                }
+
                 unitOfWork.Save();
             }
         }
