@@ -84,10 +84,11 @@ public sealed class SyncHub : Hub
             {
                 data.Tasks.Add(ToSync(entry));
             }
-            data.FolderObjects.AddRange(FolderObjects(entries, user));
+            data.FolderObjects.AddRange(FolderObjects(_store, entries, user));
             if (full || lastFullRefresh == null)
             {
-                foreach (var f in _store.SeedList("folders").OfType<JsonObject>())
+                // A folder that names its user (a typist's folders of an author's tasks) is that user's only.
+                foreach (var f in _store.SeedList("folders").OfType<JsonObject>().Where(f => Json.Prop(f, "User") == null || Json.GuidOf(Json.Prop(f, "User")) == user))
                 {
                     data.Folders.Add(new FolderResponse
                     {
@@ -170,10 +171,31 @@ public sealed class SyncHub : Hub
     /// <summary>
     /// The links that put the user's own tasks (authored or created by them) in their Local folder; the client
     /// files each under the Local folder of the task's state (Drafts, Work in progress, Outbox, Completed, Deleted).
+    /// A folder of the user's that names an author (a typist's folder of the author's tasks) gets that author's
+    /// tasks sent on past their workflow's initial step (sent for typing).
     /// </summary>
-    public static IEnumerable<FolderObjectResponse> FolderObjects(IEnumerable<TaskEntry> entries, Guid user) =>
-        entries.Where(e => !e.Deleted && (Json.IdOf(e.Task, "Author") == user || Json.IdOf(e.Task, "CreatedBy") == user))
-            .Select(e => new FolderObjectResponse(Json.GuidOf(Json.Prop(e.Task, "Id")) ?? Guid.Empty, LocalFolder, false));
+    public static IEnumerable<FolderObjectResponse> FolderObjects(Store store, IEnumerable<TaskEntry> entries, Guid user)
+    {
+        var sentOn = store.SeedList("workflows").OfType<JsonObject>().SelectMany(w => (Json.Prop(w, "Steps") as JsonArray ?? new JsonArray()).OfType<JsonObject>())
+            .Where(s => Json.Prop(s, "IsInitialStep")?.GetValue<bool>() != true).Select(s => Json.IdOf(s, "Id")).ToHashSet();
+        var folders = store.SeedList("folders").OfType<JsonObject>().Where(f => Json.GuidOf(Json.Prop(f, "User")) == user && Json.Prop(f, "Author") != null).ToList();
+        foreach (var e in entries.Where(e => !e.Deleted))
+        {
+            var id = Json.GuidOf(Json.Prop(e.Task, "Id")) ?? Guid.Empty;
+            var author = Json.IdOf(e.Task, "Author");
+            if (author == user || Json.IdOf(e.Task, "CreatedBy") == user)
+            {
+                yield return new FolderObjectResponse(id, LocalFolder, false);
+            }
+            if (Json.Str(e.Task, "State") is not ("Draft" or "Deleted") && sentOn.Contains(Json.IdOf(Json.Prop(e.Task, "Workflow") as JsonObject, "CurrentStep")))
+            {
+                foreach (var f in folders.Where(f => Json.GuidOf(Json.Prop(f, "Author")) == author))
+                {
+                    yield return new FolderObjectResponse(id, Json.GuidOf(Json.Prop(f, "Id")) ?? Guid.Empty, false);
+                }
+            }
+        }
+    }
 
     /// <summary>
     /// The custom attribute names under which the client keeps the data fields that it writes under well-known names
@@ -309,7 +331,7 @@ public sealed class SyncHub : Hub
             foreach (var (connection, push) in store.Pushes.ToList())
             {
                 store.Pushes[connection] = (push.User, push.NextId + 1);
-                var data = new SyncData { Tasks = tasks, FolderObjects = FolderObjects(entries, push.User).ToList() };
+                var data = new SyncData { Tasks = tasks, FolderObjects = FolderObjects(store, entries, push.User).ToList() };
                 var message = new SyncMessage
                 {
                     Id = push.NextId,

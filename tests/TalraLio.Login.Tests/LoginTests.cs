@@ -219,7 +219,7 @@ namespace TalraLio.Login.Tests
             }
         }
 
-        private async Task<(Login Login, LogonResult Result)> SignedIn()
+        private async Task<(Login Login, LogonResult Result)> SignedIn(string userName = "author", string password = "author-pass")
         {
             var login = MakeLogin();
             var authority = (OidcIdentityProvider)login.Manager.Initialise();
@@ -227,7 +227,7 @@ namespace TalraLio.Login.Tests
             login.Worker.Initialise(authority);
             var startUrl = await login.Worker.PrepareLoginAsync();
 
-            var redirect = await SignIn(startUrl, "author", "author-pass");
+            var redirect = await SignIn(startUrl, userName, password);
             Assert.Equal(HttpStatusCode.Redirect, redirect.StatusCode);
 
             var done = new TaskCompletionSource<LogonResult>();
@@ -667,6 +667,47 @@ namespace TalraLio.Login.Tests
             var completedBy = await new TalraLio.Module.Tasks.Interceptors.GetTasksHandler(container)
                 .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/tasks?completedBy=" + _f.Session.UserId + "&state!=" + TalraLio.NetCommon.PelriRo.DictationState.Deleted) }, null);
             Assert.Contains(task.Id.ToString(), Listed(completedBy, "id"));
+        }
+
+        /// <summary>
+        /// A task the author sends for typing reaches the typist's client (a second session, logged on as the typist) in the
+        /// typist's folder of the author's tasks, counted there as pending, and its adding to that folder is kept for a
+        /// notification by 041's filter, the typist having asked for that folder's notifications.
+        /// </summary>
+        [Fact]
+        public async Task A_task_the_author_sends_for_typing_reaches_the_typists_folder_of_the_authors_tasks_with_a_notification()
+        {
+            var (result, credentials) = await LoggedOn();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
+            var (_, signedIn) = await SignedIn("typist", "typist-pass");
+            var typist = _f.Start();
+            Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, typist.Logon(signedIn.Credentials, 2057));
+            var folders = typist.GetService<TalraLio.Client.API.Services.Interfaces.IFolderService>();
+            var folder = folders.GetAll().Single(f => f.Name == "Alex Author");
+            folder.ReceiveNotifications = true;
+            folders.UpdateFolderNotificationSettings(folder);
+            var added = new TaskCompletionSource<IDictionary<TalraLio.Client.API.Model.Folder, IList<TalraLio.Client.API.Model.Task>>>();
+            folders.TasksAddedToFolders += (s, folderTasks, id) => { if (folderTasks.Keys.Any(f => f.Id == folder.Id)) added.TrySetResult(folderTasks); };
+
+            var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var typing = Guid.Parse("8d3c1e40-0000-4000-8000-000000000001");
+            var task = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "For the typist", WorkflowId = typing });
+            // A new task is the author's open one: released, then sent from the task list (041's batch, the Dictate step's "Send for typing").
+            await Settled(credentials, task.Id);
+            tasks.Unlock(task.Id);
+            task = tasks.GetById(task.Id);
+            tasks.SelectOption(task.Id, typing, Guid.Parse("8d3c1e40-0000-4000-8000-0000000000a1"), Guid.Parse("8d3c1e40-0000-4000-8000-0000000000b1"), task.ETag);
+
+            var notified = await added.Task.TimeoutAfter(TimeSpan.FromSeconds(30));
+            var typistsTasks = typist.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
+            var listed = typistsTasks.GetTasksInFolder(folder.Id).ToList();
+            Assert.Contains(task.Id, listed.Select(t => t.Id));
+            Assert.Equal(TalraLio.NetCommon.PelriRo.DictationState.Pending, listed.Single(t => t.Id == task.Id).Status.Id);
+            Assert.Equal(listed.Count(t => t.Status.Id == TalraLio.NetCommon.PelriRo.DictationState.Pending), folders.GetFolderCounts(folder.Id).Count.Count);
+            var kept = new TalraLio.Client.Module.TaskList.Helpers.FolderNotificationFilter(new TalraLio.Client.Module.TaskList.Helpers.FolderRightsManager(typist, new EventAggregator()))
+                .FilterFolderNotifications(notified);
+            Assert.Contains(task.Id, kept.Single(f => f.Key.Id == folder.Id).Value.Select(t => t.Id));
+            typist.LogOff();
         }
 
         /// <summary>Opening a task the typist has taken: the server refuses the lock, and the open fails as locked (the client's lock error).</summary>
