@@ -172,7 +172,7 @@ public sealed class SyncHub : Hub
     /// The links that put the user's own tasks (authored or created by them) in their Local folder; the client
     /// files each under the Local folder of the task's state (Drafts, Work in progress, Outbox, Completed, Deleted).
     /// A folder of the user's that names an author (a typist's folder of the author's tasks) gets that author's
-    /// tasks sent on past their workflow's initial step (sent for typing).
+    /// tasks sent on past their workflow's initial step (sent for typing), and the others' links deleted.
     /// </summary>
     public static IEnumerable<FolderObjectResponse> FolderObjects(Store store, IEnumerable<TaskEntry> entries, Guid user)
     {
@@ -187,12 +187,11 @@ public sealed class SyncHub : Hub
             {
                 yield return new FolderObjectResponse(id, LocalFolder, false);
             }
-            if (Json.Str(e.Task, "State") is not ("Draft" or "Deleted") && sentOn.Contains(Json.IdOf(Json.Prop(e.Task, "Workflow") as JsonObject, "CurrentStep")))
+            // One no longer past that step (returned to its author) leaves those folders: the link comes deleted.
+            var linked = Json.Str(e.Task, "State") is not ("Draft" or "Deleted") && sentOn.Contains(Json.IdOf(Json.Prop(e.Task, "Workflow") as JsonObject, "CurrentStep"));
+            foreach (var f in folders.Where(f => Json.GuidOf(Json.Prop(f, "Author")) == author))
             {
-                foreach (var f in folders.Where(f => Json.GuidOf(Json.Prop(f, "Author")) == author))
-                {
-                    yield return new FolderObjectResponse(id, Json.GuidOf(Json.Prop(f, "Id")) ?? Guid.Empty, false);
-                }
+                yield return new FolderObjectResponse(id, Json.GuidOf(Json.Prop(f, "Id")) ?? Guid.Empty, !linked);
             }
         }
     }

@@ -707,6 +707,40 @@ namespace TalraLio.Login.Tests
             var kept = new TalraLio.Client.Module.TaskList.Helpers.FolderNotificationFilter(new TalraLio.Client.Module.TaskList.Helpers.FolderRightsManager(typist, new EventAggregator()))
                 .FilterFolderNotifications(notified);
             Assert.Contains(task.Id, kept.Single(f => f.Key.Id == folder.Id).Value.Select(t => t.Id));
+
+            // The typist opens it from the task list (029 OpenHelper with its validator), then reads it on the task page (066 GetTaskHandler).
+            var opened = new List<TalraLio.Client.Infrastructure.Events.OpenTaskEventArgs>();
+            var events = new EventAggregator();
+            events.GetEvent<TalraLio.Client.Infrastructure.Events.OpenTaskEvent>().Subscribe(opened.Add);
+            var downloads = new Moq.Mock<TalraLio.Client.Common.Infrastructure.Helpers.IDownloadManager>();
+            downloads.Setup(d => d.DownloadFiles(Moq.It.IsAny<IList<TalraLio.Client.API.Model.TaskFile>>())).Returns(Task.CompletedTask);
+            var errors = new Moq.Mock<TalraLio.Client.Common.Infrastructure.Interaction.Helpers.IErrorDispatcher>();
+            var helper = new TalraLio.Client.Infrastructure.Helpers.ActionHelpers.OpenHelper(typist, events, errors.Object,
+                new TalraLio.Client.Infrastructure.Helpers.ITaskValidator[] { new TalraLio.Client.Infrastructure.Helpers.TaskValidator(typist) },
+                downloads.Object, new Moq.Mock<TalraLio.Client.Common.Infrastructure.Interfaces.ITaskWindowStateService>().Object);
+            var errorsSeen = new List<string>();
+            errors.Setup(e => e.DispatchTaskError(Moq.It.IsAny<TalraLio.Client.API.Model.Task>(), Moq.It.IsAny<ErrorCode>(), Moq.It.IsAny<TalraLio.Client.Common.Infrastructure.Interaction.Helpers.TaskAction>(), Moq.It.IsAny<Action<Microsoft.Practices.Prism.Interactivity.InteractionRequest.INotification>>(), Moq.It.IsAny<ApiException>()))
+                .Callback<TalraLio.Client.API.Model.Task, ErrorCode, TalraLio.Client.Common.Infrastructure.Interaction.Helpers.TaskAction, Action<Microsoft.Practices.Prism.Interactivity.InteractionRequest.INotification>, ApiException>((t, c, a, n, l) => errorsSeen.Add(c.ToString()));
+            Assert.Null(helper.Action(listed.Single(t => t.Id == task.Id)));
+            Assert.Equal("", string.Join(",", errorsSeen));
+            Assert.Equal(typist.UserId, opened.Single().Task.LockedBy);
+            var container = TaskPageHandlers();
+            container.RegisterInstance(typist);
+            var page = Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader((await new TalraLio.Module.Tasks.Interceptors.GetTaskHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri("http://local.talralio.com/task/" + task.Id) }, null)).Content).ReadToEnd());
+            Assert.Equal(_f.Session.UserId.ToString(), (string)page["author"]);
+            Assert.Equal("Alex Author", (string)page["requestedByUser"]["displayName"]);
+
+            // The typist returns it to the author (the Type step's "Return to author") and releases it (029 UnlockHelper's Unlock).
+            var held = opened.Single().Task;
+            typistsTasks.SelectOption(task.Id, typing, held.WorkflowStep, Guid.Parse("8d3c1e40-0000-4000-8000-0000000000b2"), held.ETag);
+            typistsTasks.Unlock(task.Id);
+            TalraLio.Client.API.Model.Task back = null;
+            for (var i = 0; i < 300 && (back = tasks.GetById(task.Id)).WorkflowStep != Guid.Parse("8d3c1e40-0000-4000-8000-0000000000a1") | back.LockedBy != null; i++) await Task.Delay(100);
+            Assert.Equal(Guid.Parse("8d3c1e40-0000-4000-8000-0000000000a1"), back.WorkflowStep);
+            Assert.Null(back.LockedBy);
+            for (var i = 0; i < 300 && typistsTasks.GetTasksInFolder(folder.Id).Any(t => t.Id == task.Id); i++) await Task.Delay(100);
+            Assert.DoesNotContain(task.Id, typistsTasks.GetTasksInFolder(folder.Id).Select(t => t.Id));
             typist.LogOff();
         }
 
