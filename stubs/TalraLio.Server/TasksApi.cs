@@ -267,8 +267,10 @@ public static class TasksApi
                 // is then held on its step, deleted, or its author's draft again.
                 var becomes = Json.Str(updated, "State") switch { "Active" or "OnSpecificStep" => "Held", "Closed" => "Deleted", "TO_VOICE" => "Draft", _ => null };
                 if (becomes != null) Json.Set(updated, "State", becomes);
-                // The voice file, attachments and links a client sends belong to the task.
-                foreach (var file in ArrayOf(updated, "Files").OfType<JsonObject>().Concat(ArrayOf(updated, "Links").OfType<JsonObject>()).Append(Json.Prop(updated, "VoiceFile") as JsonObject).OfType<JsonObject>())
+                // The voice file, attachments, links and transcript files a client sends belong to the task.
+                var transcription = Json.Prop(updated, "Transcription") as JsonObject;
+                foreach (var file in ArrayOf(updated, "Files").OfType<JsonObject>().Concat(ArrayOf(updated, "Links").OfType<JsonObject>()).Append(Json.Prop(updated, "VoiceFile") as JsonObject)
+                    .Append(Json.Prop(transcription, "TextFile") as JsonObject).Append(Json.Prop(transcription, "IndexFile") as JsonObject).OfType<JsonObject>())
                     if (Json.Prop(file, "Owner") == null) Json.Set(file, "Owner", new JsonObject { ["Id"] = id.ToString() });
                 // A link the client names (Id, Name) is the files API's link: its path and creation (054 LinkReference).
                 foreach (var link in ArrayOf(updated, "Links").OfType<JsonObject>())

@@ -1142,7 +1142,7 @@ namespace TalraLio.Login.Tests
             var (result, credentials) = await LoggedOn();
             Assert.Equal(TalraLio.Core.Authentication.AuthenticationResult.Success, result);
             var tasks = _f.Session.GetService<TalraLio.Client.API.Services.Interfaces.ITaskService>();
-            var id = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Transcribed" }).Id;
+            var id = tasks.SynchronousCreate(TalraLio.NetCommon.TaskType.GeneralTask, new TalraLio.Client.API.Model.TaskParameters { Title = "Transcribed", WorkTypeId = Guid.Parse("9e4d2f50-0000-4000-8000-000000000001") }).Id;
             await Settled(credentials, id);
 
             // The typist's transcript: a file on the files API, the task's transcription text file.
@@ -1176,6 +1176,20 @@ namespace TalraLio.Login.Tests
                 .Handle(new BrowserRequest { Uri = new Uri($"http://local.talralio.com/tasks/{id}/transcription/file") }, null);
 
             Assert.Contains("Dear Dr Khan, thank you.", new System.IO.StreamReader(served.Content).ReadToEnd());
+
+            // The page saves its edit of the transcript (PutTranscriptionHandler, then the task: PutTaskHandler), and the next open serves it.
+            container.RegisterType<TalraLio.Module.Tasks.Writers.ITranscriptionFileWriter, TalraLio.Module.Tasks.Writers.TranscriptionFileWriter>();
+            var uri = new Uri("http://local.talralio.com/task/" + id);
+            var page = Newtonsoft.Json.Linq.JObject.Parse(new System.IO.StreamReader((await new TalraLio.Module.Tasks.Interceptors.GetTaskHandler(container).Handle(new BrowserRequest { Uri = uri }, null)).Content).ReadToEnd());
+            await new TalraLio.Module.Tasks.Interceptors.PutTranscriptionHandler(container).Handle(new BrowserRequest { Uri = new Uri($"http://local.talralio.com/tasks/{id}/transcription/file"),
+                Body = new Newtonsoft.Json.Linq.JObject { ["task"] = page, ["transcription"] = "<p>Dear Dr Khan, revised.</p>" }.ToString() }, null);
+            Assert.Equal(HttpStatusCode.NoContent, (await new TalraLio.Module.Tasks.Interceptors.PutTaskHandler(container).Handle(new BrowserRequest { Uri = uri, Body = page.ToString() }, null)).Code);
+            Assert.Contains("\"Version\":2", await ServerTask(credentials, id, json => json.Contains("\"Version\":2")));
+            await Settled(credentials, id);
+            tasks.Open(id);
+            served = await new TalraLio.Module.Tasks.Interceptors.GetTranscriptionHandler(container)
+                .Handle(new BrowserRequest { Uri = new Uri($"http://local.talralio.com/tasks/{id}/transcription/file") }, null);
+            Assert.Contains("Dear Dr Khan, revised.", new System.IO.StreamReader(served.Content).ReadToEnd());
         }
 
         /// <summary>The transcript a new task takes from an ambient session (066 PendingTranscriptionHandler, TranscriptionHelper) is the task's transcription, sent as its text file.</summary>
