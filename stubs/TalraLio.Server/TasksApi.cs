@@ -209,11 +209,13 @@ public static class TasksApi
                 var tasks = store.Tasks.Values.Where(t => !t.Deleted).Select(t => t.Task)
                     .Where(t => string.IsNullOrEmpty(userId) || new[] { "Author", "SubmittedBy", "CreatedBy" }.Any(f => string.Equals(Json.IdOf(t, f)?.ToString(), userId, StringComparison.OrdinalIgnoreCase)))
                     .OrderBy(t => long.Parse(Json.Str(t, "RefId")))
-                    .Select(t => { var listed = (JsonObject)t.DeepClone(); foreach (var (name, value) in Reference(store, t)) Json.Set(listed, name, value?.DeepClone()); Json.Set(listed, "State", new JsonArray(Listed(Json.Str(t, "State")), Json.Str(t, "State"))); return listed; });
+                    .Select(t => (Task: t, Reference: Reference(store, t))).ToList();
+                var references = tasks.ToDictionary(e => Json.IdOf(e.Task, "Id")!.Value, e => e.Reference);
+                var listed = tasks.Select(e => { var l = (JsonObject)e.Task.DeepClone(); foreach (var (name, value) in e.Reference) Json.Set(l, name, value?.DeepClone()); Json.Set(l, "State", new JsonArray(Listed(Json.Str(e.Task, "State")), Json.Str(e.Task, "State"))); return l; });
                 // Filtered and ordered on the whole task with its reference's fields (its state by the list's name or its own: 018 StateMapper
                 // names a completed task Complete, the list Approving; its priority's order, whether it has attachments, a voice task's
                 // profiling), answered as task references.
-                return Http.Json(new JsonArray(Http.Page(tasks, request).OfType<JsonObject>().Select(t => (JsonNode)Reference(store, store.Tasks[Json.IdOf(t, "Id")!.Value].Task)).ToArray()));
+                return Http.Json(new JsonArray(Http.Page(listed, request).OfType<JsonObject>().Select(t => (JsonNode)references[Json.IdOf(t, "Id")!.Value]).ToArray()));
             }
         });
 
