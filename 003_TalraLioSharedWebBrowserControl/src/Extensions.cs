@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using TalraLio.Shared.WebBrowserControl;
@@ -57,12 +58,12 @@ namespace TalraLio.Shared.WebBrowserControl
     {
         public static CoreWebView2WebResourceResponse ToCoreWebView2Response(this WebResourceResponse response, CoreWebView2Environment environment)
         {
-            // WebView2 expects headers as one string; an empty JSON object is sent when there are
+            // WebView2 expects headers as one string; an empty string is sent when there are
             // none.
             return environment.CreateWebResourceResponse(response.Contents,
                                                          response.StatusCode,
                                                          response.ReasonPhrase,
-                                                         response.Headers == null ? "{}" : JsonConvert.SerializeObject(response.Headers));
+                                                         response.Headers == null ? "" : string.Join("\r\n", response.Headers.Select(h => h.Key + ": " + h.Value)));
         }
         /// <summary>
         /// proxyHeaders replaces values only for keys the response already has, with case-sensitive
@@ -97,7 +98,7 @@ namespace TalraLio.Shared.WebBrowserControl
             return environment.CreateWebResourceResponse(response.Contents,
                                                          response.StatusCode,
                                                          response.ReasonPhrase,
-                                                         responseHeaders == null ? "{}" : JsonConvert.SerializeObject(responseHeaders));
+                                                         responseHeaders == null ? "" : string.Join("\r\n", responseHeaders.Select(h => h.Key + ": " + h.Value)));
         }
     }
 }
