@@ -41,7 +41,7 @@ namespace TalraLio.Shared.WebBrowserControl
                 }
 
                 var path = string.Empty;
-                var requestPath = request.Uri.AbsolutePath;
+                var requestPath = Uri.UnescapeDataString(request.Uri.AbsolutePath);
 
                 if (requestPath == "/")
                 {
