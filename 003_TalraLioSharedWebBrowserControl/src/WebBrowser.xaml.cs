@@ -41,11 +41,15 @@ namespace TalraLio.Shared.WebBrowserControl
 
             InitializeComponent();
 
-            // Initialization runs on every Loaded event, which WPF can raise again when the
-            // control is re-parented; each run creates a fresh environment and subscribes the
-            // handlers again.
+            // WPF can raise Loaded again when the control is re-parented; only the first run
+            // initializes, so the environment is created and the handlers subscribed once.
             Loaded += (s, e) =>
             {
+                if (isInitStarted)
+                {
+                    return;
+                }
+                isInitStarted = true;
                 Dispatcher.Invoke(async () =>
                 {
                     // The custom scheme must be registered in the environment options, before the
@@ -138,6 +142,7 @@ namespace TalraLio.Shared.WebBrowserControl
         ContractResolver = new CamelCasePropertyNamesContractResolver()
         };
         private Dictionary<string, object> ToAttachObjects;
+        private bool isInitStarted;
 
 
         public string Source
@@ -346,9 +351,9 @@ namespace TalraLio.Shared.WebBrowserControl
         {
             CoreWebView2 webView = (CoreWebView2)sender;
 
-            // Matching uses the current page source, not the URI that had the certificate error.
+            // Matching uses the URI that had the certificate error.
             for (int i = 0; i < ServerCertificateErrorInterceptors.Count; i++){
-                var interceptor = ServerCertificateErrorInterceptors[i].Match(new Uri(webView.Source));
+                var interceptor = ServerCertificateErrorInterceptors[i].Match(new Uri(e.RequestUri));
                 if (interceptor != null)
                 {
                     X509Certificate2 cert = e.ServerCertificate.ToX509Certificate2();
@@ -377,22 +382,21 @@ namespace TalraLio.Shared.WebBrowserControl
                     var settings = interceptor.GetWebViewSettings();
                     if (settings != null){
                         // The cookie lookup is asynchronous; HandleResponse runs only after it
-                        // finishes, marshalled back to the UI thread, and reads the result through
-                        // the shared cookieToAttach field.
-                        populateCookie(webView, settings.CookieDomain, settings.CookieName)
+                        // finishes, marshalled back to the UI thread, and reads the result from
+                        // its own lookup task.
+                        var cookieTask = GetCookie(settings.CookieName, settings.CookieDomain);
+                        cookieTask
                             .ConfigureAwait(false).GetAwaiter().OnCompleted(() =>
                             {
                                 Dispatcher.BeginInvoke(new Action(() =>
                                 {
-                                    string url = interceptor.HandleResponse(statuscode, cookieToAttach);
+                                    string url = interceptor.HandleResponse(statuscode, cookieTask.Status == TaskStatus.RanToCompletion ? cookieTask.Result : null);
                                     this.ChangeUrl(url);
                                 }));
                             });
                     }
                     else{
-                        // Reset so this call cannot see a cookie left over from an earlier lookup.
-                        cookieToAttach = null;
-                        string url = interceptor.HandleResponse(statuscode, cookieToAttach);
+                        string url = interceptor.HandleResponse(statuscode, null);
                         this.ChangeUrl(url);
                     }
                 } 
@@ -507,11 +511,11 @@ namespace TalraLio.Shared.WebBrowserControl
 
             string eventName = jsonObject[WebMessageEventDiscriminatorField].ToString();
 
-            // Only the first handler with this event name runs. A missing "data" key throws a
-            // NullReferenceException here.
+            // Only the first handler with this event name runs. A missing "data" key gives a null
+            // message.
             foreach (var messageHandler in MessageHandlers){
                 if (messageHandler.EventName == eventName){
-                    object message = jsonObject[WebMessagePayloadField].ToObject(messageHandler.Type, serializer);
+                    object message = jsonObject[WebMessagePayloadField]?.ToObject(messageHandler.Type, serializer);
                     messageHandler.Handle(message);
                     break;
                 }
@@ -519,22 +523,6 @@ namespace TalraLio.Shared.WebBrowserControl
         }
 
         private bool isWebViewLoaded = false;
-        /// <summary>
-        /// The result goes into cookieToAttach rather than being returned, so overlapping calls can
-        /// overwrite each other's cookie before it is read.
-        /// </summary>
-        private async Task populateCookie(CoreWebView2 coreWebView2, string url, string name)
-        {
-            CoreWebView2Cookie cookieToGet = (await coreWebView2.CookieManager.GetCookiesAsync(url))
-                                                                  .Find(c => c.Name == name);
-            if (cookieToGet == null)
-            {
-                cookieToAttach = null;
-                return;
-            }
-            cookieToAttach = cookieToGet.ToSystemNetCookie();
-        }
-        private System.Net.Cookie cookieToAttach;
         private Webview2Settings getSettingsFromInterceptor(IWebViewRequestInterceptor interceptor){
             try
             {
