@@ -148,7 +148,7 @@ namespace TalraLio.Audio.Container.Selmeria.Managers
                 unicodePasswordData[0] = 0x01;
                 Encoding.Default.GetBytes(password, 0, length, unicodePasswordData, 1);
                 byte[] hashData = _cryptoProvider.Protect(unicodePasswordData, null);
-                return _password.SequenceEqual(hashData);
+                return _password.Take(hashData.Length).SequenceEqual(hashData);
             }
             return false;
         }
