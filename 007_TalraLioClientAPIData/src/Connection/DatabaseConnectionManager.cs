@@ -59,8 +59,9 @@ namespace TalraLio.Client.API.Data.Connection
             {
                 if (_connection == null)
                 {
-                    _connection = _dbConnectionProvider.CreateDbConnection();
-                    _connection.Open();
+                    var connection = _dbConnectionProvider.CreateDbConnection();
+                    connection.Open();
+                    _connection = connection;
                 }
 
                 return _connection;
