@@ -36,6 +36,7 @@ namespace TalraLio.Client.API.Data.Connection
         private bool _initialised;
         private ITaskWrapper _task;
         private CancellationTokenSource _cancellationToken;
+        private readonly object _taskLock = new object();
 
         public DatabaseLockFileManager(IDBPathManager dbPathManager, IFileAccessor fileAccessor, IEnvironmentWrapper environmentWrapper, IDateTimeWrapper dateTimeWrapper, 
                                        IConfigEditor configEditor, ITaskFactory taskFactory, ICancellationTokenSourceFactory tokenSourceFactory, ILogger logger)
@@ -109,6 +110,7 @@ namespace TalraLio.Client.API.Data.Connection
                 // The refresh task is cancelled first so it does not reopen the file once it is
                 // gone.
                 _cancellationToken.Cancel();
+                _initialised = false;
                 _fileAccessor.Delete(_lockFilePath);
                 return true;
             }
@@ -129,7 +131,7 @@ namespace TalraLio.Client.API.Data.Connection
                 if (IsMachineNameValid(_lockFilePath) || (expiryTime.HasValue && expiryTime <= now))
                 {
                     // Machine names match or the lock has expired, we can replace it.
-                    using (Stream newStream = _fileAccessor.Open(_lockFilePath, FileMode.Open, FileAccess.Write, FileShare.Read | FileShare.Write | FileShare.Delete))
+                    using (Stream newStream = _fileAccessor.Open(_lockFilePath, FileMode.Truncate, FileAccess.Write, FileShare.Read | FileShare.Write | FileShare.Delete))
                     {
                         WriteContentToStream(updateInterval, newStream);
                     }
@@ -145,7 +147,10 @@ namespace TalraLio.Client.API.Data.Connection
         private void StartUpdateThread()
         {
             _cancellationToken = _tokenSourceFactory.Create();
-            _task = _taskFactory.StartNew(UpdateLock, _cancellationToken.Token);
+            lock (_taskLock)
+            {
+                _task = _taskFactory.StartNew(UpdateLock, _cancellationToken.Token);
+            }
 
             _initialised = true;
         }
@@ -157,16 +162,22 @@ namespace TalraLio.Client.API.Data.Connection
         private void UpdateLock()
         {
             double updateInterval = GetUpdateInterval();
-            while (!_cancellationToken.IsCancellationRequested)
+            // Waits until StartUpdateThread has stored the task.
+            lock (_taskLock)
+            {
+            }
+            // This run's own source, so a lock created again after a delete does not keep it going.
+            var cancellationToken = _cancellationToken;
+            while (!cancellationToken.IsCancellationRequested)
             {
                 // Refreshes 10 seconds before expiry; with the 5 minute default the file is
                 // rewritten every 4 minutes 50 seconds.
-                _task.Delay(TimeSpan.FromMinutes(updateInterval) - TimeSpan.FromSeconds(10), _cancellationToken.Token)
+                _task.Delay(TimeSpan.FromMinutes(updateInterval) - TimeSpan.FromSeconds(10), cancellationToken.Token)
                      .Wait();
 
                 // Checked again because cancellation during the delay must not write to a file
                 // that may already be deleted.
-                if (!_cancellationToken.IsCancellationRequested)
+                if (!cancellationToken.IsCancellationRequested)
                 {
                     using (Stream stream = _fileAccessor.Open(_lockFilePath, FileMode.Open, FileAccess.Write, FileShare.Read | FileShare.Write | FileShare.Delete))
                     {
