@@ -80,8 +80,15 @@ namespace TalraLio.Client.API.Data.Initialisation
             var targetMigration = allMigrationMetadata.Where(x => x.Id == migrationName);
 
             context.Database.Connection.Open();
-            MigrationHistoryHelper.PopulateMigrationHistory(context.Database.Connection, targetMigration);
-            context.SaveChanges();
+            try
+            {
+                MigrationHistoryHelper.PopulateMigrationHistory(context.Database.Connection, targetMigration);
+                context.SaveChanges();
+            }
+            finally
+            {
+                context.Database.Connection.Close();
+            }
         }
     }
 }
