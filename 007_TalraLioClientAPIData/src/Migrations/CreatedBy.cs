@@ -9,7 +9,7 @@ namespace TalraLio.Client.API.Data.Migrations
         {
             // CreatedBy is a required Guid on every task. Down drops it with its values.
             AddColumn("dbo.Tasks", "CreatedBy", c => c.Guid(nullable: false));
-            Sql(String.Format("UPDATE Tasks SET CreatedBy = CASE WHEN SubmittedBy IS NULL THEN Author ELSE SubmittedBy END WHERE CreatedBy = NULL"));
+            Sql(String.Format("UPDATE Tasks SET CreatedBy = CASE WHEN SubmittedBy IS NULL THEN Author ELSE SubmittedBy END WHERE CreatedBy = '{0}'", Guid.Empty));
         }
         
         public override void Down()
