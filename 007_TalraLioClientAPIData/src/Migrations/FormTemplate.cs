@@ -13,10 +13,10 @@ namespace TalraLio.Client.API.Data.Migrations
                     {
                         Id = c.Guid(nullable: false),
                         Name = c.String(),
-                        CreatedDateTime = c.Guid(nullable: false),
+                        CreatedDateTime = c.DateTime(nullable: false),
                         AccountPersonId = c.Guid(nullable: false),
                         EntitySyncId = c.Guid(nullable: false),
-                        ModifiedDateTime = c.Guid(nullable: false),
+                        ModifiedDateTime = c.DateTime(nullable: false),
                         SyncAction = c.Guid(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
