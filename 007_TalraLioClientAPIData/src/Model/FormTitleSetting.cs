@@ -35,11 +35,11 @@ namespace TalraLio.Client.API.Data.Model
         public virtual Form Form{ get; set; }
 
         /// <summary>
-        /// Returns InstanceId, not Id, so every setting of one form yields the same key.
+        /// Returns Id, so each setting of one form yields its own key.
         /// </summary>
         public override object[] GetKey()
         {
-            return new object[] { InstanceId };
+            return new object[] { Id };
         }
     }
 }
