@@ -28,7 +28,7 @@ namespace TalraLio.Client.API.Data.Model
         /// <summary>
         /// The unique identifier for this workflow
         /// </summary>
-        [Key, Column(@"Id"), ForeignKey("WorkflowSteps")]
+        [Key, Column(@"Id")]
         public Guid Id { get; set; }
 
         /// <summary>
