@@ -47,12 +47,13 @@ namespace TalraLio.Client.API.Data.Query
             TableName = metadata.TableName;
             AllColumnsSpecified = metadata.AllColumnsSpecified;
             Columns = new List<EntityColumn>();
-            // Size is not copied, so copied columns have Size 0.
+            // Size is copied with the other column properties.
             metadata.Columns.ForEach(x => Columns.Add(
                 new EntityColumn
                 {
                     ColumnName = x.ColumnName,
                     DbType = x.DbType,
+                    Size = x.Size,
                     IsKeyColumn = x.IsKeyColumn,
                     PropertyInfo = x.PropertyInfo,
                     PropertyName = x.PropertyName
