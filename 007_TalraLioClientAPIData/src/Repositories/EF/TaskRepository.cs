@@ -29,9 +29,10 @@ namespace TalraLio.Client.API.Data.Repositories.EF
         public override IQueryable<Task> GetAll()
         {
             // Loads the collections Update merges into, so comparisons run against stored rows
-            // rather than empty unloaded collections. PerformanceData is not included here.
+            // rather than empty unloaded collections. PerformanceData is included as well.
             return _dbset.Include(t => t.Files.Select(f => f.AuxFileData))
                             .Include(t => t.CustomAttributes)
+                            .Include(t => t.PerformanceData)
                             .Include(t => t.DeadlineEntries)
                             .Include(t => t.Comments);
         }
