@@ -51,7 +51,15 @@ namespace TalraLio.Client.API.Data.Repositories
             _context = context;
             _transactionalUpdate = transactionalUpdate;
             // Everything done through this unit goes into this transaction until Save commits it.
-            _transaction = _context.BeginTransaction();
+            try
+            {
+                _transaction = _context.BeginTransaction();
+            }
+            catch
+            {
+                System.Threading.Monitor.Exit(UnitOfWork._lockObject);
+                throw;
+            }
             _notificationQueue = notificationQueue;
             _dateTimeWrapper = dateTimeWrapper;
             _repositories = new Dictionary<Type, object>();
