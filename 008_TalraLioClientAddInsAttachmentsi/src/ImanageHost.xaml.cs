@@ -76,7 +76,20 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.UI
             // Subscribed first so WebView2 is shut down on close even if a later step fails.
             Closing += ImanageHost_Closing;
 
-            var loginStrategy = await _loginStrategyFactory.Create();
+            ILoginStrategy loginStrategy;
+            try
+            {
+                loginStrategy = await _loginStrategyFactory.Create();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(
+                    ex.Message,
+                    Properties.Resources.AddInTitle,
+                    MessageBoxButton.OK,
+                    MessageBoxImage.Exclamation);
+                throw;
+            }
 
             var viewModel = _viewModelFactory(loginStrategy);
             viewModel.Initialize();
@@ -150,7 +163,7 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.UI
         internal void ImanageHost_Closing(object sender, CancelEventArgs e)
         {
             // Releases the WebView2 runtime before the window goes away.
-            webbrowser.ShutDownWebView2();
+            webbrowser?.ShutDownWebView2();
         }
 
         /// <summary>
