@@ -199,6 +199,11 @@ namespace TalraLio.Client.Module.Login
 
         private async void OnLogout(LogoutEventArgs args)
         {
+            if (_loginViewModel == null)
+            {
+                return;
+            }
+
             await _loginViewModel.LogoutAsync(_authority.Url);
         }
 
