@@ -41,8 +41,13 @@ namespace TalraLio.Client.Module.Login.States
 				}
 				catch (ServiceUnavailableException)
 				{
-					// Only ServiceUnavailableException leads to Offline; other exceptions are not
-					// caught here.
+					// ServiceUnavailableException leads to Offline.
+					_context.ChangeState(new OfflineState(_context, _worker));
+				}
+				catch (Exception)
+				{
+					// Any other failure to fetch the settings also falls back to Offline, so the
+					// exception does not escape the async lambda.
 					_context.ChangeState(new OfflineState(_context, _worker));
 				}
 			});
