@@ -46,6 +46,11 @@ namespace TalraLio.Client.Module.Login.States
 				// falling back to saved credentials.
 				_context.ChangeState(new OfflineState(_context, _worker));
 			}
+			catch (Exception e)
+			{
+				_logger.Error($"OpenId logon failed: {e.Message}");
+				_context.ChangeState(new OfflineState(_context, _worker));
+			}
 		}
 	}
 }
