@@ -13,6 +13,7 @@ using TalraLio.Client.Module.Login.Worker;
 using TalraLio.Client.Module.Login.States;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
 using TalraLio.Client.Common.Infrastructure.Helpers;
+using TalraLio.Core;
 using TalraLio.Core.Credentials;
 using TalraLio.Client.Common.Infrastructure.Interaction;
 using TalraLio.Client.Module.Login.Properties;
@@ -87,18 +88,26 @@ namespace TalraLio.Client.Module.Login.ViewModel
                 };
 
                 // Runs on the injected scheduler so the response is processed where the view model
-                // expects it. The browser is closed and cleared whether login succeeded or timed
-                // out.
+                // expects it. The browser is closed and cleared whether login succeeded, timed
+                // out or failed; a failure ends the login in error instead of escaping unhandled.
                 new Task(async () =>
                 {
-                    var result = await _browser.InvokeAsync(options);
-                    if (result.ResultType == BrowserResultType.Timeout)
+                    try
                     {
-                        ShowMessage(Resources.Message_LoginTimeout, true);
+                        var result = await _browser.InvokeAsync(options);
+                        if (result.ResultType == BrowserResultType.Timeout)
+                        {
+                            ShowMessage(Resources.Message_LoginTimeout, true);
+                        }
+                        else
+                        {
+                            _responseProcessor.ProcessResponse(result.Response);
+                        }
                     }
-                    else
+                    catch (Exception e)
                     {
-                        _responseProcessor.ProcessResponse(result.Response);
+                        Logger.Error(e, "OpenId logon failed in the system browser");
+                        ChangeState(new ErrorState(this, ErrorCode.FailedToLogon));
                     }
                     _browser.Close();
                     _browser = null;

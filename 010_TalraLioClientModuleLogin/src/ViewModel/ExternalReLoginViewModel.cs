@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using TalraLio.Client.API;
 using TalraLio.Client.Common.Configuration;
@@ -6,6 +7,7 @@ using TalraLio.Client.Common.Infrastructure.Interaction;
 using TalraLio.Client.Common.Infrastructure.Interfaces;
 using TalraLio.Client.Common.Infrastructure.Wrappers;
 using TalraLio.Client.Module.Login.Properties;
+using TalraLio.Client.Module.Login.States;
 using TalraLio.Client.Module.Login.View;
 using TalraLio.Client.Module.Login.Worker;
 using TalraLio.Client.Oidc;
@@ -66,12 +68,20 @@ namespace TalraLio.Client.Module.Login.ViewModel
                 DisplayText = string.Format(Resources.ExternalLogin_Message, _clientApplication.Application)
             };
 
-            // The async lambda makes this an async void delegate. Start returns once the first
-            // await yields, so an exception after that is not observed through this Task.
+            // The async lambda makes this an async void delegate, so a failure after the first
+            // await is caught here and ends the re-login in error instead of escaping unhandled.
             new Task(async () =>
             {
-                var result = await _browser.InvokeAsync(options);
-                _responseProcessor.ProcessResponse(result.Response);
+                try
+                {
+                    var result = await _browser.InvokeAsync(options);
+                    _responseProcessor.ProcessResponse(result.Response);
+                }
+                catch (Exception e)
+                {
+                    Logger.Error(e, "OpenId re-logon failed in the system browser");
+                    ChangeState(new ErrorState(this, ErrorCode.FailedToLogon));
+                }
 
                 // _browser is shared, so a second Logon before this completes replaces it, and
                 // this close and null then act on the newer instance.

@@ -73,11 +73,20 @@ namespace TalraLio.Client.Module.Login.Worker
 
         /// <summary>
         /// LoginEvent is raised for both outcomes. On error the credentials are null and IsError
-        /// and ErrorMessage come from the token result.
+        /// and ErrorMessage come from the token result, or from the exception that processing the
+        /// response threw, which would otherwise escape this async void method.
         /// </summary>
         public async void ProcessResponse(string url)
         {
-            TokenResult tokenResult = await _clientWrapper.ProcessResponseAsync(url);
+            TokenResult tokenResult;
+            try
+            {
+                tokenResult = await _clientWrapper.ProcessResponseAsync(url);
+            }
+            catch (Exception e)
+            {
+                tokenResult = new TokenResult { IsError = true, ErrorMessage = e.Message };
+            }
 
             ITokenCredentials tokenCredentials = null;
             if (!tokenResult.IsError)
