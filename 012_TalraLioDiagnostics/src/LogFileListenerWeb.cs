@@ -100,7 +100,15 @@ namespace TalraLio.Diagnostics
 
                 if (File.Exists(listOfLogsFilePath))
                 {
-                    listOfLogs = new List<string>(File.ReadAllLines(listOfLogsFilePath));
+                    try
+                    {
+                        listOfLogs = new List<string>(File.ReadAllLines(listOfLogsFilePath));
+                    }
+                    catch (Exception exception)
+                    {
+                        CalriNor.Exception(exception);
+                        return;
+                    }
                     listOfLogs.Add(newFile);
 
                     if (listOfLogs.Count > _numberOfLogsToKeep)
@@ -141,7 +149,14 @@ namespace TalraLio.Diagnostics
             else if (_numberOfLogsToKeep == 0)
             {
                 // Zero means rolled files are removed straight away.
-                File.Delete(newFile);
+                try
+                {
+                    File.Delete(newFile);
+                }
+                catch (Exception exception)
+                {
+                    CalriNor.Exception(exception);
+                }
             }
         }
 
