@@ -8,7 +8,9 @@ namespace TalraLio.Security.Identity.ClaimsProviders
 	{
 		protected override ClaimsPrincipal GetCurrentPrincipal()
 		{
-			IDictionary<string, object> properties = ServiceSecurityContext.Current.AuthorizationContext.Properties;
+			ServiceSecurityContext context = ServiceSecurityContext.Current;
+			if (context == null) return null;
+			IDictionary<string, object> properties = context.AuthorizationContext.Properties;
 			if (properties.ContainsKey("ClaimsPrincipal")) return properties["ClaimsPrincipal"] as ClaimsPrincipal;
 
 			return null;
