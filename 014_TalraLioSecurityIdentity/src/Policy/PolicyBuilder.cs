@@ -337,10 +337,9 @@ namespace TalraLio.Security.Identity.Policy
         private static void AddServiceSettingsPolicies(IDictionary<ResourceAction, IReadOnlyCollection<PolicyModel>> policyModels)
         {
             policyModels.AddPolicy(Resources.ServiceSettings, Actions.View, new[] { Policies.TalraLioUserPolicy });
-            // Edit on ServiceSettings lists TalraLioUserPolicy, which is the same policy that
-            // grants View. Listing SystemAdminPolicy alongside it widens access only for a caller
-            // who does not meet TalraLioUserPolicy.
-            policyModels.AddPolicy(Resources.ServiceSettings, Actions.Edit, new[] { Policies.TalraLioUserPolicy,Policies.SystemAdminPolicy });
+            // Edit on ServiceSettings lists only SystemAdminPolicy, while View is open to
+            // TalraLioUserPolicy.
+            policyModels.AddPolicy(Resources.ServiceSettings, Actions.Edit, new[] { Policies.SystemAdminPolicy });
         }
 
         private static void AddUseractivityPolicies(IDictionary<ResourceAction, IReadOnlyCollection<PolicyModel>> policyModels)
