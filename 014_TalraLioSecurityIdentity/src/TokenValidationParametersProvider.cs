@@ -149,7 +149,7 @@ namespace TalraLio.Security.Identity
 		private void UpdateCacheEntry(CacheEntryUpdateArguments args)
 		{
 			var tokenValidationParams = CreateTokenValidationParameters();
-			args.UpdatedCacheItem = new CacheItem(Guid.NewGuid().ToString(), tokenValidationParams);
+			args.UpdatedCacheItem = new CacheItem(args.Key, tokenValidationParams);
 			args.UpdatedCacheItemPolicy = GetCacheItemPolicy();
 		}
 
