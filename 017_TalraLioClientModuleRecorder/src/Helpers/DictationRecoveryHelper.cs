@@ -81,18 +81,26 @@ namespace TalraLio.Client.Module.Recorder.Helpers
                     // comes from the recovered file rather than the damaged one.
                     foreach (var taskPendingRecovery in tasksRequiringRecovery)
                     {
-                        var taskReference = taskPendingRecovery.Files.First(x => x.Type == TaskFileType.Dictation);
-                        RecoverFileFromTemp(taskReference.FilePath);
-                        // The length is rebuilt from the audio itself because the stored value may
-                        // not match the recovered file.
-                        taskPendingRecovery.Length = GetFileLength(taskReference.FilePath, securityInfo);
-                        // Clearing OpenLocally marks the task as no longer held open by this
-                        // client once it has been recovered.
-                        taskPendingRecovery.OpenLocally = false;
+                        try
+                        {
+                            var taskReference = taskPendingRecovery.Files.First(x => x.Type == TaskFileType.Dictation);
+                            RecoverFileFromTemp(taskReference.FilePath);
+                            // The length is rebuilt from the audio itself because the stored value may
+                            // not match the recovered file.
+                            taskPendingRecovery.Length = GetFileLength(taskReference.FilePath, securityInfo);
+                            // Clearing OpenLocally marks the task as no longer held open by this
+                            // client once it has been recovered.
+                            taskPendingRecovery.OpenLocally = false;
 
-                        _taskService.Update(taskPendingRecovery);
-                        _taskService.Commit(taskPendingRecovery);
-                        recoveredTaskSucceeded = true;
+                            _taskService.Update(taskPendingRecovery);
+                            _taskService.Commit(taskPendingRecovery);
+                            recoveredTaskSucceeded = true;
+                        }
+                        catch (Exception e)
+                        {
+                            _loggerService.Error(e);
+                            _notificationDispatcher.DispatchTaskError(TaskAction.Recover, null);
+                        }
                     }
                 }
             }
