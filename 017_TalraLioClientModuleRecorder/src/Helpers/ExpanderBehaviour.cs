@@ -48,7 +48,7 @@ namespace TalraLio.Client.Module.Recorder.Helpers
         {
             // Only focus arriving while Tab is held expands the panel, so mouse clicks and
             // programmatic focus leave it as it is.
-            if (e.KeyboardDevice.GetKeyStates(Key.Tab) == KeyStates.Down)
+            if ((e.KeyboardDevice.GetKeyStates(Key.Tab) & KeyStates.Down) == KeyStates.Down)
             {
                 var expander = (Expander)sender;
 
