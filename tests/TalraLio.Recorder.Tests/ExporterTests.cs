@@ -131,7 +131,8 @@ namespace TalraLio.Recorder.Tests
                 new TalraLio.Client.API.Common.Wrappers.FileAccessor(), Worker(), new EventAggregator(), new Mock<IErrorDispatcher>().Object);
 
             Assert.IsType<WavExporter>(factory.Create(Path.Combine(_dir, "out.wav")));
-            var copyPath = Path.Combine(_dir, "out.WAV");
+            Assert.IsType<WavExporter>(factory.Create(Path.Combine(_dir, "out.WAV")));
+            var copyPath = Path.Combine(_dir, "out.selmeria");
             var copier = factory.Create(copyPath);
             Assert.IsType<SELMERIAExporter>(copier);
 

@@ -1,3 +1,4 @@
+using System;
 using TalraLio.Client.API;
 using TalraLio.Client.API.Common.Wrappers;
 using TalraLio.Client.Common.Infrastructure.Interaction.Helpers;
@@ -34,9 +35,9 @@ namespace TalraLio.Client.Module.Recorder.Helpers.Exporters
 
         public IAudioExporter Create(string exportPath)
         {
-            // The comparison is exact and case-sensitive, so only ".wav" gets WAV conversion; any
-            // other extension, including ".WAV", gets a plain copy.
-            return _fileAccessor.GetExtension(exportPath) == WavFileExtension
+            // The comparison ignores case, so ".wav" in any casing gets WAV conversion; any
+            // other extension gets a plain copy.
+            return string.Equals(_fileAccessor.GetExtension(exportPath), WavFileExtension, StringComparison.OrdinalIgnoreCase)
               ? (IAudioExporter)new WavExporter(_audioConversionWorker, _eventAggregator, _errorDispatcher, _loggerService)
               : new SELMERIAExporter(_fileAccessor);
         }
