@@ -97,10 +97,11 @@ namespace TalraLio.Client.Module.Recorder.Helpers
 
                     // ShowDialog is modal, so the closing event has already set _submitOnBehalfOf
                     // by the time it returns.
+                    _submitOnBehalfOf = null;
                     _dialogService.ShowDialog(ImportUserSearchViewUri, dialogProperties);
 
-                    // A value left from an earlier selection also passes this check, because the
-                    // field is never cleared here.
+                    // The field is cleared before the dialog opens, so only a selection made in
+                    // it passes this check.
                     if (_submitOnBehalfOf.HasValue)
                     {
                         return true;
@@ -157,6 +158,7 @@ namespace TalraLio.Client.Module.Recorder.Helpers
 
             if (filePath == null)
             {
+                _submitOnBehalfOf = null;
                 return;
             }
 
@@ -169,10 +171,12 @@ namespace TalraLio.Client.Module.Recorder.Helpers
                 Features = DisableFeatureFlags.SelmeriaExportImport
             });
 
-            // If the helper calls in this task throw, the finishing progress event and the
-            // re-enable event are never published.
+            // The finishing progress event and the re-enable event are published even if the
+            // helper calls in this task throw.
             var task = new System.Threading.Tasks.Task(() =>
             {
+              try
+              {
                 _eventAggregator.GetEvent<ProgressEvent>().Publish(new ProgressEventArgs
                 {
                     ActionText = Resources.ConvertingFile,
@@ -194,6 +198,10 @@ namespace TalraLio.Client.Module.Recorder.Helpers
                 {
                     _errorDispatcher.DispatchTaskError(null, ErrorCode.InvalidFileFormat, TaskAction.FileImport);
                 }
+              }
+              finally
+              {
+                _submitOnBehalfOf = null;
 
                 _eventAggregator.GetEvent<ProgressEvent>().Publish(new ProgressEventArgs
                 {
@@ -204,6 +212,7 @@ namespace TalraLio.Client.Module.Recorder.Helpers
                 {
                     Features = DisableFeatureFlags.None
                 });
+              }
             });
 
             task.Start(_taskScheduler);
