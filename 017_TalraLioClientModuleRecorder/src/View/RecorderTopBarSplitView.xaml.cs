@@ -10,11 +10,11 @@ namespace TalraLio.Client.Module.Recorder.View
     #endregion
 
     [ExcludeFromCodeCoverage]
-    [ViewSortHint("50")]
+    [ViewSortHint("050")]
     public partial class RecorderTopBarSplitView : RibbonControl
     {
         /// <summary>
-        /// Sort hint 50 places this split toolbar ahead of the main top bar, which has hint 100,
+        /// Sort hint 050 (hints compare as text) places this split toolbar ahead of the main top bar, which has hint 100,
         /// when both share a region.
         /// </summary>
         public RecorderTopBarSplitView(IRecorderTopBarSplitViewModel viewModel)
