@@ -332,9 +332,9 @@ namespace TalraLio.Client.Module.Recorder.ViewModel
                 _datePicker.ResetDefaultDateTime();
 
                 // Handlers are detached from the outgoing task before _task is replaced. This runs
-                // only when the new value is null, so assigning one task over another keeps the
-                // old task's subscriptions.
-                if (value == null)
+                // whenever a task is current, so assigning one task over another drops the old
+                // task's subscriptions.
+                if (_task != null)
                 {
                     UnsubscribeEventsWhenTaskDismissed();
 
@@ -547,7 +547,7 @@ namespace TalraLio.Client.Module.Recorder.ViewModel
         {
             get
             {
-                return !CurrentTask.CustomAttributes.ContainsKey("SpeechKitTranscriptionId");
+                return CurrentTask != null && !CurrentTask.CustomAttributes.ContainsKey("SpeechKitTranscriptionId");
             }
         }
 
@@ -748,7 +748,7 @@ namespace TalraLio.Client.Module.Recorder.ViewModel
             // States can be chosen only while the task keeps the workflow it was loaded with. The
             // states list belongs to the loaded workflow step. A null task with a null initial
             // workflow compares equal and gives true.
-            get { return _task?.Workflow.Id == _initialWorkflow?.Id; }
+            get { return _task?.Workflow?.Id == _initialWorkflow?.Id; }
         }
 
         public ObservableCollection<IWorkflowStateViewModel> States { get; private set; }
@@ -1244,7 +1244,7 @@ namespace TalraLio.Client.Module.Recorder.ViewModel
 
         public bool ShowStateSelection
         {
-            get { return !IsDraft; }
+            get { return !IsDraft && TaskIsNotBeingSplit; }
         }
     }
 
