@@ -153,7 +153,7 @@ namespace TalraLio.Client.API
         /// <returns></returns>
         private static ClientVersion GetSemanticVersion(TalraLioApplication application)
         {
-            var assembly = Assembly.GetCallingAssembly();
+            var assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
             var versionInfo = FileVersionInfo.GetVersionInfo(assembly.Location);
             // The file revision part is left out. application.ToString() uses the default format,
             // which gives the same text as Name.
