@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using TalraLio.Client.API.Comms.Session.Responses;
 using TalraLio.Client.API.Data.Model;
 
@@ -56,9 +57,9 @@ namespace TalraLio.Client.API.Comms.Session.Commands
 
         private static string GetFormattedDate(DateTime? date)
         {
-            // OLE Automation date formatted with the current culture, so the decimal separator can
+            // OLE Automation date formatted with the invariant culture, so the decimal separator does not
             // vary by locale.
-            return date == null ? "0" : date.Value.ToOADate().ToString();
+            return date == null ? "0" : date.Value.ToOADate().ToString(CultureInfo.InvariantCulture);
         }
     }
 }
