@@ -158,7 +158,7 @@ namespace TalraLio.Client.API.Comms.Session.Helper
             }
 
             // An invalid hex character is skipped by decoding again from the updated index. During
-            // Peek the index is not stored, so this recursion reads the same bad character again.
+            // Peek the index is moved on for the recursion only and then put back.
             if (badEncoding)
             {
                 // If we have bad encoding, we are going to return
@@ -168,7 +168,29 @@ namespace TalraLio.Client.API.Comms.Session.Helper
                 //
                 // If you think about it really a lot of the XML output is in this 
                 // format; normal text and sometimes an attribute...
-                output = UnescapeNextCharacter(updateIndex);
+                if (updateIndex)
+                {
+                    output = UnescapeNextCharacter(updateIndex);
+                }
+                else
+                {
+                    int savedPosition = this._position;
+                    int savedSubPosition = this._subPosition;
+                    XmlPosition savedPositionState = this._positionState;
+                    this._position = index;
+                    this._subPosition = subIndex;
+                    this._positionState = positionState;
+                    try
+                    {
+                        output = UnescapeNextCharacter(false);
+                    }
+                    finally
+                    {
+                        this._position = savedPosition;
+                        this._subPosition = savedSubPosition;
+                        this._positionState = savedPositionState;
+                    }
+                }
             }
 
             return output;
