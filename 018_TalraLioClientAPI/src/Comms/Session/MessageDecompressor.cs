@@ -19,14 +19,17 @@ namespace TalraLio.Client.API.Comms.Session
             using (var decompressionStream = new GZipStream(compressedstream, CompressionMode.Decompress, true))
             {
                 var buffer = new byte[65536];
+                var decoder = Encoding.Unicode.GetDecoder();
 
                 var size = decompressionStream.Read(buffer, 0, buffer.Length);
 
                 while (size > 0)
                 {
-                    // Each chunk is decoded on its own, so a chunk of odd length splits a UTF-16
-                    // code unit and garbles that character.
-                    decompressedMessage.Write(Encoding.Unicode.GetString(buffer, 0, size));
+                    // The decoder keeps state across chunks, so a UTF-16 code unit split between
+                    // chunks is decoded whole.
+                    var chars = new char[decoder.GetCharCount(buffer, 0, size)];
+                    decoder.GetChars(buffer, 0, size, chars, 0);
+                    decompressedMessage.Write(chars);
                     size = decompressionStream.Read(buffer, 0, buffer.Length);
                 }
             }
