@@ -51,14 +51,15 @@ namespace TalraLio.Client.API.Comms.Session
                         logger.Warn($"Reconnect interval minimum {clientSettings.MinReconnectInterval} less than default {DefaultMinInterval}. Proceeding with default minimum.");
                     }
                     // Compared against the chosen minimum; a maximum that is not above it falls
-                    // back to the 5 minute default.
+                    // back to the 5 minute default, or to the minimum when that is larger.
                     if (clientSettings.MaxReconnectInterval > _minInterval)
                     {
                         _maxInterval = clientSettings.MaxReconnectInterval;
                     }
                     else
                     {
-                        logger.Warn($"Reconnect interval maximum lower than minimum. Proceeding with default maximum {DefaultMaxInterval}");
+                        _maxInterval = _minInterval > DefaultMaxInterval ? _minInterval : DefaultMaxInterval;
+                        logger.Warn($"Reconnect interval maximum lower than minimum. Proceeding with maximum {_maxInterval}");
                     }
                 }
                 catch (JsonException ex)
