@@ -405,8 +405,14 @@ namespace TalraLio.Client.API.Comms.Session
         {
             try
             {
-                _sessionServiceWrapper?.DoStopSession();
-                _localCacheManager.ReleaseLock();
+                try
+                {
+                    _sessionServiceWrapper?.DoStopSession();
+                }
+                finally
+                {
+                    _localCacheManager.ReleaseLock();
+                }
             }
             catch (Exception exception)
             {
