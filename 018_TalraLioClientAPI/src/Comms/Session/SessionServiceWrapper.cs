@@ -46,8 +46,8 @@ namespace TalraLio.Client.API.Comms.Session
 
         private void OnDisconnected()
         {
-            // Throws NullReferenceException when nobody has subscribed to Disconnected.
-            Disconnected(this, new EventArgs());
+            // Does nothing when nobody has subscribed to Disconnected.
+            Disconnected?.Invoke(this, new EventArgs());
         }
 
         /// <summary>
