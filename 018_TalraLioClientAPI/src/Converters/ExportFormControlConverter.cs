@@ -56,7 +56,8 @@ namespace TalraLio.Client.API.Converters
                 Type = control.Type,
                 FilterControlId = control.FilterControlId,
                 CustomControlId = control.CustomControlId,
-                Properties = control.Properties.Select(p => _exportFormControlPropertyConverter.ToExportModel(p)).ToList()
+                Properties = control.Properties.Select(p => _exportFormControlPropertyConverter.ToExportModel(p)).ToList(),
+                DataValues = control.DataValues
             };
         }
     }
