@@ -360,6 +360,7 @@ namespace TalraLio.Client.API.Converters
                 HasComments = apiModel.HasComments,
                 StepDescriptionId = apiModel.StepDescriptionId,
                 StepIconId = apiModel.StepIconId,
+                Open = apiModel.Open,
                 OpenLocally = apiModel.OpenLocally,
                 Completed = apiModel.Completed,
 
