@@ -66,9 +66,10 @@ namespace TalraLio.Client.API.HouseKeeping
 
         private void PerformHouseKeeping()
         {
-            var cancellationToken = _cancellationTokenSource.Token;
+            var cancellationTokenSource = _cancellationTokenSource;
+            var cancellationToken = cancellationTokenSource.Token;
 
-            while (!_cancellationTokenSource.IsCancellationRequested)
+            while (!cancellationTokenSource.IsCancellationRequested)
             {
                 try
                 {
@@ -98,7 +99,7 @@ namespace TalraLio.Client.API.HouseKeeping
 
             // The source is disposed only after the loop ends, since Stop cancels it from another
             // thread.
-            _cancellationTokenSource.Dispose();
+            cancellationTokenSource.Dispose();
         }
     }
 }
