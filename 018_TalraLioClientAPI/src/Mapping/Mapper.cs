@@ -100,7 +100,7 @@ namespace TalraLio.Client.API.Mapping
                     // Only scalar properties and strings are copied; collections are skipped and
                     // left as the new TDest initialised them. Same-named properties whose types
                     // cannot be assigned throw from SetValue.
-                    if (!type.IsAssignableFrom(destProperty.PropertyType) || destProperty.PropertyType == typeof(string))
+                    if (destProperty.CanWrite && (!type.IsAssignableFrom(destProperty.PropertyType) || destProperty.PropertyType == typeof(string)))
                     {
                         destProperty.SetValue(destObject, sourceProperty.GetValue(sourceObject));
                     }
