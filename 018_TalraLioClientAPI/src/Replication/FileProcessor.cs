@@ -276,7 +276,7 @@ namespace TalraLio.Client.API.Replication
 
             var fileService = _fileServiceFactory.Create(_securityTokenProvider,true, TokenAction.SessionOpen);
 
-            // Select is lazy, so no upload starts until WhenAll enumerates the sequence.
+            // Select is lazy, so each upload starts only when the loop below enumerates it.
             var fileUploadTasks = filesToUpload.Select(async file =>
             {
                 if (file.Action == (int)ProcessingFileAction.Create)
@@ -291,9 +291,12 @@ namespace TalraLio.Client.API.Replication
 
             try
             {
-                // Blocks until every task finishes. GetResult rethrows only the first failure, not
+                // Each task finishes before the next starts. GetResult rethrows the failure, not
                 // an AggregateException, so the catch in Process does not see it.
-                Task.WhenAll(fileUploadTasks).GetAwaiter().GetResult();
+                foreach (var fileUploadTask in fileUploadTasks)
+                {
+                    fileUploadTask.GetAwaiter().GetResult();
+                }
             }
             finally
             {
