@@ -74,7 +74,8 @@ namespace TalraLio.Client.API.Replication
                         Author = task.Author,
                         CreationTime = new DateTimeOffset(task.Created.Year, task.Created.Month, task.Created.Day, task.Created.Hour, task.Created.Minute, task.Created.Second, 0, TimeSpan.FromMinutes(task.CreatedOffset)),
                         Priority = task.Priority,
-                        RequiredBy = task.RequiredBy.HasValue ? new DateTimeOffset(task.RequiredBy.Value.Year, task.RequiredBy.Value.Month, task.RequiredBy.Value.Day, task.RequiredBy.Value.Hour, task.RequiredBy.Value.Minute, task.RequiredBy.Value.Second, 0, DateTimeOffset.Now.Offset) : (DateTimeOffset?) null,
+                        // RequiredBy is stored in UTC, so it is sent with no offset, as an update sends it.
+                        RequiredBy = task.RequiredBy.HasValue ? new DateTimeOffset(task.RequiredBy.Value.Year, task.RequiredBy.Value.Month, task.RequiredBy.Value.Day, task.RequiredBy.Value.Hour, task.RequiredBy.Value.Minute, task.RequiredBy.Value.Second, 0, TimeSpan.Zero) : (DateTimeOffset?) null,
                         TaskType = (TalraLio.NetCommon.TaskType) task.TaskType,
                         Title = task.Title,
                         Workflow = task.Workflow,
