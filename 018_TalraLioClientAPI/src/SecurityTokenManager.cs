@@ -228,7 +228,7 @@ namespace TalraLio.Client.API
                 finally
                 {
                     _isMonitoring = false;
-                    _monitoringTask?.Dispose(); // Clean up task
+                    if (_monitoringTask != null && _monitoringTask.IsCompleted) _monitoringTask.Dispose(); // Clean up task
                     _monitoringTask = null;
                     _cancellationTokenSource?.Dispose(); // Clean up CancellationTokenSource
                     _cancellationTokenSource = null;
