@@ -9,7 +9,7 @@ namespace TalraLio.Client.Oidc.Serialization
         {
             // Expects the reader to yield a DateTime; the result uses the local offset for that
             // instant.
-            return DateTimeOffset.FromFileTime(((DateTime)reader.Value).ToFileTime());
+            return new DateTimeOffset(((DateTime)reader.Value).ToUniversalTime()).ToLocalTime();
         }
 
         public override void WriteJson(JsonWriter writer, DateTimeOffset value, Newtonsoft.Json.JsonSerializer serializer)

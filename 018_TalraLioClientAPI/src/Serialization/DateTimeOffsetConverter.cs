@@ -7,9 +7,9 @@ namespace TalraLio.Client.API.Serialization
     {
         public override DateTimeOffset ReadJson(JsonReader reader, Type objectType, DateTimeOffset existingValue, bool hasExistingValue, Newtonsoft.Json.JsonSerializer serializer)
         {
-            // Assumes the reader has already parsed the token as a DateTime. The file-time round
-            // trip yields a value at the local offset.
-            return DateTimeOffset.FromFileTime(((DateTime)reader.Value).ToFileTime());
+            // Assumes the reader has already parsed the token as a DateTime. Converting through
+            // UTC yields a value at the local offset.
+            return new DateTimeOffset(((DateTime)reader.Value).ToUniversalTime()).ToLocalTime();
         }
 
         public override void WriteJson(JsonWriter writer, DateTimeOffset value, Newtonsoft.Json.JsonSerializer serializer)

@@ -7,7 +7,7 @@ namespace TalraLio.Client.AddIns.Attachments.NetDocuments.Serialization
     {
         public override DateTimeOffset ReadJson(JsonReader reader, Type objectType, DateTimeOffset existingValue, bool hasExistingValue, Newtonsoft.Json.JsonSerializer serializer)
         {
-            return DateTimeOffset.FromFileTime(((DateTime)reader.Value).ToFileTime());
+            return new DateTimeOffset(((DateTime)reader.Value).ToUniversalTime()).ToLocalTime();
         }
 
         public override void WriteJson(JsonWriter writer, DateTimeOffset value, Newtonsoft.Json.JsonSerializer serializer)

@@ -37,9 +37,9 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.Common.Serialization
     {
         public override DateTimeOffset ReadJson(JsonReader reader, Type objectType, DateTimeOffset existingValue, bool hasExistingValue, Newtonsoft.Json.JsonSerializer serializer)
         {
-            // Round-trips through file time, so the result carries the local offset and precision
-            // below 100 ns is lost; expects the reader to have parsed a DateTime.
-            return DateTimeOffset.FromFileTime(((DateTime)reader.Value).ToFileTime());
+            // Converts through UTC, so the result carries the local offset; expects the reader to
+            // have parsed a DateTime.
+            return new DateTimeOffset(((DateTime)reader.Value).ToUniversalTime()).ToLocalTime();
         }
 
         public override void WriteJson(JsonWriter writer, DateTimeOffset value, Newtonsoft.Json.JsonSerializer serializer)
