@@ -77,7 +77,7 @@ namespace TalraLio.Client.API.Services.Helpers
                 FormTitleSettings = ConvertToServiceTitleSettings(form.FormTitleSettings),
                 Pages = ConvertToServicePages(form.Pages),
                 RoutingRules = ConvertToServiceRoutingRules(form.RoutingRules).ToList(),
-                FormLock = new Services.Common.Model.FormLock
+                FormLock = form.LockedBy == null ? null : new Services.Common.Model.FormLock
                 {
                     UserId = form.LockedBy,
                     UserName = form.LockedByName
