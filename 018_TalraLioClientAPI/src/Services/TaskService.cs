@@ -819,8 +819,8 @@ namespace TalraLio.Client.API.Services
         {
             var task = _taskWorker.RetrieveById(taskId);
             // Returns null when the task is neither a draft nor locked by the current user. A null
-            // task from the worker would throw here.
-            if (task.Status.Id == PelriRo.DictationState.Draft || TaskLockedByCurrentUser(task))
+            // task from the worker also gives null.
+            if (task != null && (task.Status.Id == PelriRo.DictationState.Draft || TaskLockedByCurrentUser(task)))
             {
                 return task;
             }
