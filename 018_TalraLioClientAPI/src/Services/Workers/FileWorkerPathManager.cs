@@ -78,15 +78,16 @@ namespace TalraLio.Client.API.Services.Workers
             {
                 var taskFileRepository = uow.GetRepository<Data.Model.TaskFile>();
                 var file = taskFileRepository.GetById(fileId);
+                var relativePath = String.IsNullOrEmpty(filePath)
+                    ? String.Empty
+                    : filePath.Replace(_rootPath, String.Empty).TrimStart(System.IO.Path.DirectorySeparatorChar);
                 // Nothing is saved or deleted when the path is unchanged, which keeps a repeated
                 // call from deleting the file it just recorded.
-                if (file != null && file.FilePath != filePath)
+                if (file != null && file.FilePath != relativePath)
                 {
                     // The old path is kept so its file can be deleted after the new one is saved.
                     var path = file.FilePath;
-                    file.FilePath = String.IsNullOrEmpty(filePath)
-                        ? String.Empty
-                        : filePath.Replace(_rootPath, String.Empty).TrimStart(System.IO.Path.DirectorySeparatorChar);
+                    file.FilePath = relativePath;
                     taskFileRepository.Update(file);
                     uow.Save();
 
