@@ -68,7 +68,15 @@ namespace TalraLio.Client.API.Services.Workers
                 // leaves a truncated file with no error.
                 while (offset < fileSize)
                 {
-                    var bytesRead = await downloadStream.ReadAsync(buffer, 0, buffer.Length, cancelToken);
+                    var bytesRead = 0;
+                    try
+                    {
+                        bytesRead = await downloadStream.ReadAsync(buffer, 0, buffer.Length, cancelToken);
+                    }
+                    catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
+                    {
+                        break;
+                    }
                     if (bytesRead > 0)
                     {
                         fileStream.Write(buffer, 0, bytesRead);
