@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.ServiceModel;
 using System.Threading.Tasks;
 using RestFormTemplate = TalraLio.Rest.Client.Tasks.Models.FormTemplate.FormTemplate;
@@ -129,6 +130,10 @@ namespace TalraLio.Client.API.Services.Workers
                 return results.Select(_formTemplateServiceConverter.ConvertToApiModel);
             }
             catch (EndpointNotFoundException)
+            {
+                _logger.Warn("An error occurred retrieving the form templates from the server. The templates will be retrieved from the cache.");
+            }
+            catch (ApiException ex) when (ex.ErrorCode == ErrorCode.CommunicationError)
             {
                 _logger.Warn("An error occurred retrieving the form templates from the server. The templates will be retrieved from the cache.");
             }
@@ -258,12 +263,15 @@ namespace TalraLio.Client.API.Services.Workers
             }
             catch (Exception exception)
             {
-                // The inner exception is used when one exists. The error code is kept only if that
-                // exception is an ApiException, otherwise it becomes Unknown. GetFormTemplate
-                // relies on this code to decide whether to use the cache.
+                // The inner exception is logged when one exists. A request that got no answer
+                // (CommunicationError, or a transport failure) becomes DataUnreachable; otherwise
+                // the error code of an ApiException (outer first, then inner) is kept, or it
+                // becomes Unknown. GetFormTemplate relies on this code to decide whether to use
+                // the cache.
                 Exception ex = exception.InnerException ?? exception;
-                var apiEx = ex as ApiException;
-                var errorCode = apiEx != null ? apiEx.ErrorCode : ErrorCode.Unknown;
+                var apiEx = exception as ApiException ?? ex as ApiException;
+                var unreachable = apiEx?.ErrorCode == ErrorCode.CommunicationError || exception is HttpRequestException || ex is HttpRequestException;
+                var errorCode = unreachable ? ErrorCode.DataUnreachable : apiEx?.ErrorCode ?? ErrorCode.Unknown;
 
                 _logger.Error(ex, "An error occurred while retrieving form template: {formTemplateId}.", formTemplateId);
                 throw new ApiException(errorCode, "Failed to retrieve form template. Please see logs for more details.");
