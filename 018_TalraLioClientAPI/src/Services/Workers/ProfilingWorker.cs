@@ -42,11 +42,15 @@ namespace TalraLio.Client.API.Services.Workers
             {
                 IRepository<Data.Model.User> userRepo = uow.GetRepository<Data.Model.User>();
                 Data.Model.User user = userRepo.GetById(userId);
+                if (user == null)
+                {
+                    return Enumerable.Empty<Model.Profiling.WorkType>();
+                }
 
-                // The select is deferred but the unit of work is disposed on return, so
-                // enumerating the result later runs against a closed context; a user id with no
-                // stored user throws here.
-                return user.WorkTypes.Select(DataToApiModel);                
+                // The select is materialised before the unit of work is disposed on return, so
+                // the result does not depend on the closed context; a user id with no stored
+                // user yields no work types.
+                return user.WorkTypes.Select(DataToApiModel).ToList();                
             }
         }
 
