@@ -188,10 +188,9 @@ namespace TalraLio.Client.API.Services.Workers
                 var configEditor = _configEditorProvider.GetConfigEditor(userSettingsFilePath);
 
                 var culture = configEditor.GetAppSetting(CultureAppSetting);
-                // ContainsKey throws on a null key, so a missing culture setting makes this line
-                // throw; only an exception whose inner exception is an XmlException is caught
-                // below.
-                if (_backwardsCompatCultures.ContainsKey(culture))
+                // A missing culture setting stays null and skips the mapping; only an exception
+                // whose inner exception is an XmlException is caught below.
+                if (culture != null && _backwardsCompatCultures.ContainsKey(culture))
                 {
                     culture = _backwardsCompatCultures[culture];
                     configEditor.SetAppSetting(CultureAppSetting, culture);
