@@ -175,12 +175,11 @@ namespace TalraLio.Client.API.Services.Workers
             var totalCount = 0;
             var results = new List<T>();
             // Works on a clone so the caller's Skip is not advanced. With null queryParams a fresh
-            // PagedQueryParameters is cast with "as" to P, which gives null unless P is exactly
-            // PagedQueryParameters.
-            var queryParameters = (queryParams?.Clone() ?? new PagedQueryParameters()) as P;
+            // instance of P is created.
+            var queryParameters = (queryParams?.Clone() ?? Activator.CreateInstance<P>()) as P;
 
             // Loops until Skip reaches the header's total. If a page comes back empty while Skip
-            // is still below the total, Skip stays the same and the same page is requested again.
+            // is still below the total, paging stops.
             // Example: total 250, pages of 100, 100, 50 give Skip 100, 200, 250, and the loop
             // stops.
             do
@@ -204,7 +203,12 @@ namespace TalraLio.Client.API.Services.Workers
                     }
                     // Advances by the number of items actually returned rather than by Limit, so a
                     // server that returns shorter pages than requested is still paged through.
-                    queryParameters.Skip += response.Content?.Count ?? 0;
+                    var pageCount = response.Content?.Count ?? 0;
+                    if (pageCount == 0)
+                    {
+                        break;
+                    }
+                    queryParameters.Skip += pageCount;
                 }
 
             } while (queryParameters.Skip < totalCount);
