@@ -35,7 +35,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
 
             // Read before the data fields are mapped because the id is sent both as the form
             // instance reference and to the data field mapper.
-            var formInstanceId = GetFormInstanceId(task.CustomAttributes);
+            var formInstanceId = task.CustomAttributes != null ? GetFormInstanceId(task.CustomAttributes) : null;
 
             // Map everything from client to server.
             patch.Replace(x => x.Title, task.Title);
