@@ -148,8 +148,8 @@ namespace TalraLio.Client.API
                     _currentState = newState;
                 }
 
-                StateChanged(_currentState.State);
-                _currentState.EnterState();
+                StateChanged(newState.State);
+                newState.EnterState();
                 UpdateConnectionRecoveryStatus();
 
                 // Re-read rather than using newState, because EnterState or another thread may
