@@ -68,8 +68,12 @@ namespace TalraLio.Client.API.Synchronisation
 					_logger.Warn($"Received out-of-order message with ID {message.Id}, expected next ID: {_nextMessageId}. Gap of {gap} messages. Message buffered.");
 				}
 
-				// SortedDictionary.Add throws ArgumentException if a message with this ID is
-				// already buffered but not yet taken.
+				// A message with this ID already buffered but not yet taken is a duplicate.
+				if (_buffer.ContainsKey(message.Id))
+				{
+					_logger.Warn($"Received duplicate message with ID {message.Id} which is already buffered. Message will be ignored.");
+					return;
+				}
 				_buffer.Add(message.Id, message);
 			}
 		}
