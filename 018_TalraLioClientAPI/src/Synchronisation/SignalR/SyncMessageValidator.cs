@@ -90,8 +90,8 @@ namespace TalraLio.Client.API.Synchronisation.SignalR
             // A deleted task is always kept, whatever its company, so the client can still remove
             // it locally.
             var validDeletedTask     = task is DeletedTaskResponse;
-            // A live task is kept only when its company guid matches the user's company exactly.
-            var validCompanyTask = task is TaskResponse t && t.CompanyGuid == userInfo.CompanyId;
+            // A live task is kept when it has no company restriction, or its company guid matches the user's company.
+            var validCompanyTask = task is TaskResponse t && (t.CompanyGuid == Guid.Empty || t.CompanyGuid == userInfo.CompanyId);
 
             if (validDeletedTask || validCompanyTask)
             {
