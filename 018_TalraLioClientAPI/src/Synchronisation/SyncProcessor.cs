@@ -28,6 +28,7 @@ namespace TalraLio.Client.API.Synchronisation
         private static readonly TimeSpan DefaultPendingMessageTimeout = TimeSpan.FromSeconds(60);
 
         private readonly object _lock = new object();
+        private readonly object _stopLock = new object();
         private readonly ISyncDataWorker _syncDataWorker;
         private readonly ITaskFactoryWrapper _taskFactory;
         private readonly ICancellationTokenSourceFactory _tokenSourceFactory;
@@ -98,44 +99,48 @@ namespace TalraLio.Client.API.Synchronisation
 
         /// <summary>
         /// Stop takes the lock only to check whether a loop exists. Cancel, wait and reset run
-        /// outside it, so the processing loop is never blocked by the lock.
+        /// outside it, so the processing loop is never blocked by the lock; _stopLock lets one
+        /// Stop at a time run, so a second Stop waits and then finds no loop.
         /// </summary>
         public void Stop()
         {
-            lock (_lock)
+            lock (_stopLock)
             {
-                if (_task == null)
+                lock (_lock)
                 {
-                    _messageBuffer.Reset();
-                    _reSyncCompleted = false;
-                    return;
+                    if (_task == null)
+                    {
+                        _messageBuffer.Reset();
+                        _reSyncCompleted = false;
+                        return;
+                    }
                 }
-            }
 
-            _tokenSource.Cancel();
+                _tokenSource.Cancel();
 
-            // ensure if we are waiting for the next message we process it and exit.
-            _waitEvent.Set();
+                // ensure if we are waiting for the next message we process it and exit.
+                _waitEvent.Set();
 
-            try
-            {
-                // wait for all outstanding messages to process
-                _task.Wait();
-            }
-            catch (OperationCanceledException)
-            {
-            }
-            catch (AggregateException)
-            {
-            }
-            finally
-            {
-                // Clearing the buffer and the resync flag allows a new ProcessResync after Stop.
-                _messageBuffer.Reset();
-                _task = null;
-                _tokenSource?.Dispose();
-                _tokenSource = null;
-                _reSyncCompleted = false;
+                try
+                {
+                    // wait for all outstanding messages to process
+                    _task.Wait();
+                }
+                catch (OperationCanceledException)
+                {
+                }
+                catch (AggregateException)
+                {
+                }
+                finally
+                {
+                    // Clearing the buffer and the resync flag allows a new ProcessResync after Stop.
+                    _messageBuffer.Reset();
+                    _task = null;
+                    _tokenSource?.Dispose();
+                    _tokenSource = null;
+                    _reSyncCompleted = false;
+                }
             }
         }
 
