@@ -111,8 +111,8 @@ namespace TalraLio.Client.API.Synchronisation
             {
                 foreach (var propertyValueCollection in content.PropertyValueCollection)
                 {
-                    // Unlike the other sections, a null PropertyValues array here would throw.
-                    foreach (var property in propertyValueCollection.PropertyValues)
+                    // As with the other sections, a group with no items adds nothing.
+                    foreach (var property in propertyValueCollection.PropertyValues ?? Enumerable.Empty<PropertyValue>())
                     {
                         // Only property values for the priority property become priorities; all
                         // others are dropped.
