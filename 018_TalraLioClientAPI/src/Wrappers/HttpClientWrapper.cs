@@ -19,26 +19,18 @@ namespace TalraLio.Client.API.Wrappers
        
         public async Task<HttpResponseMessage> Put(string requestedUri, HttpContent content, Dictionary<string, string> headers = null)
         {
+            var request = new HttpRequestMessage(HttpMethod.Put, requestedUri) { Content = content };
             if (headers != null)
             {
-                AddHeaders(headers);
+                foreach (var header in headers)
+                {
+                    request.Headers.Add(header.Key, header.Value);
+                }
             }
 
             using (CancellationTokenSource tokenSource = new CancellationTokenSource(System.TimeSpan.FromSeconds(_requestTimeoutInSeconds)))
             {
-                return await _client.PutAsync(requestedUri, content, tokenSource.Token);
-            }
-        }
-
-        private void AddHeaders(Dictionary<string, string> headers)
-        {
-            foreach (var header in headers)
-            {
-                if (_client.DefaultRequestHeaders.Contains(header.Key))
-                {
-                    _client.DefaultRequestHeaders.Remove(header.Key);
-                }
-                _client.DefaultRequestHeaders.Add(header.Key, header.Value);
+                return await _client.SendAsync(request, tokenSource.Token);
             }
         }
     }
