@@ -515,7 +515,7 @@ namespace TalraLio.Client.Devices
                     {
                         bhDevice = new DeviceModel()
                         {
-                            FriendlyName = string.IsNullOrEmpty(controlDevice.AudioDisplayName) ? Guid.NewGuid().ToString() : controlDevice.AudioDisplayName,
+                            FriendlyName = string.IsNullOrEmpty(controlDevice.AudioDisplayName) ? string.Format("{0}:{1}", controlDevice.VendorId, controlDevice.ProductId) : controlDevice.AudioDisplayName,
                             Capabilities = controlDevice.Capabilities & (Detection.Capabilities.Control | Detection.Capabilities.DeviceSync),
                             SyncDriver = controlDevice.SyncDriver,
                             Connected = controlDevice.Connected,
