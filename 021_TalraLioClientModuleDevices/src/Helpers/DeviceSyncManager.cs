@@ -564,10 +564,14 @@ namespace TalraLio.Client.Module.Devices.Helpers
 
                 if (this._syncHandler != null)
                 {
-                    // The handler is disposed but not set to null, so a later
-                    // InitializeSyncHandler disposes it again.
+                    // The handler is disposed and set to null, so a later
+                    // InitializeSyncHandler does not dispose it again.
                     this._syncHandler.Dispose();
+                    this._syncHandler = null;
                 }
+
+                // A parked sync belongs to the closed device, so it is dropped.
+                this._doSync = null;
             }
         }
 
