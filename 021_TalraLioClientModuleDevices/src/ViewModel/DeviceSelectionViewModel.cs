@@ -865,7 +865,7 @@ namespace TalraLio.Client.Module.Devices.ViewModel
         {
             // The portable choice is written only when it differs from the stored id, which avoids
             // an unneeded save and event.
-            if (SelectedPortableDevice != null && SelectedPortableDevice.SyncDriver != _portableDeviceSettings.SelectedDeviceId)
+            if (SelectedPortableDevice != null && _portableDeviceSettings != null && SelectedPortableDevice.SyncDriver != _portableDeviceSettings.SelectedDeviceId)
             {
                 SavePortableDevice();
             }
