@@ -37,7 +37,7 @@ namespace TalraLio.Client.Forms.Converters
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Null gives DateTime.MinValue; text that is not a date throws.
-            return System.Convert.ToDateTime(value);
+            return System.Convert.ToDateTime(value, CultureInfo.InvariantCulture);
         }
     }
 }

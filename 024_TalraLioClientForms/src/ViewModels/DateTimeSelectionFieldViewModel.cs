@@ -86,9 +86,9 @@ namespace TalraLio.Client.Forms.ViewModels
             }
             try
             {
-                // ChangeType parses with the current culture. Text that is not a valid date falls
-                // back to the current time below.
-                _currentValue = (DateTime)Convert.ChangeType(DefaultValue, typeof(DateTime));
+                // The stored value is written in the invariant form (CustomProfilingFieldValue), so it is read with
+                // the invariant culture. Text that is not a valid date falls back to the current time below.
+                _currentValue = (DateTime)Convert.ChangeType(DefaultValue, typeof(DateTime), CultureInfo.InvariantCulture);
             }
             catch (FormatException)
             {
