@@ -77,6 +77,8 @@ namespace TalraLio.Client.Forms.DataProviders
                     {
                         this.DataReceived(new List<FormFieldOption>());
                     }
+
+                    return;
                 }
 
                 // Compared by reference, so an equal but separate condition object from a later
