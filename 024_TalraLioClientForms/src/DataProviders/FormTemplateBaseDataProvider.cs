@@ -99,9 +99,9 @@ namespace TalraLio.Client.Forms.DataProviders
 
         private bool ShouldGetData()
         {
-            // A faulted or still-running task blocks further requests; a new one starts only
-            // before the first request or after a successful one.
-            return this._task == null || this._task.Status == TaskStatus.RanToCompletion;
+            // A still-running task blocks further requests; any finished one, whether completed,
+            // faulted or cancelled, allows a new one.
+            return this._task == null || this._task.IsCompleted;
         }
 
         private IEnumerable<FormFieldOption> GetFormTemplateInfo()

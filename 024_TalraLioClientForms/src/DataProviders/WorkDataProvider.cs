@@ -114,9 +114,8 @@ namespace TalraLio.Client.Forms.DataProviders
 
       private bool ShouldGetData()
       {
-         // A faulted or cancelled task blocks all later fetches, since only RanToCompletion allows
-         // a new one.
-         return _task == null || _task.Status == TaskStatus.RanToCompletion;
+         // Any finished task, whether completed, faulted or cancelled, allows a new one.
+         return _task == null || _task.IsCompleted;
       }
       public void RequestData(string parentValue)
       {
