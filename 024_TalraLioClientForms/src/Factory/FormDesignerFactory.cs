@@ -229,9 +229,9 @@ namespace TalraLio.Client.Forms.Factory
             sectionViewModel.VisibilityConditionFieldValues = visibilityCondition.Value;
             // The section counts as conditional only when the condition names a field.
             sectionViewModel.IsConditionalSection = !string.IsNullOrEmpty(visibilityCondition.FieldId);
-            // The raw section id is set again here, so an empty id from the form overrides the
-            // generated one when a condition is present.
-            sectionViewModel.Id = section.Id;
+            // The raw section id is set again here, unless it is empty, so the generated one is
+            // kept for a section without an id.
+            sectionViewModel.Id = section.Id == Guid.Empty ? sectionViewModel.Id : section.Id;
         }
 
         private IFormField CreateClientMatterFormField(IEventAggregator eventAggregator, IFormField clientSearchField, IFormField formField)
