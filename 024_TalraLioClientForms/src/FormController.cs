@@ -177,7 +177,10 @@ namespace TalraLio.Client.Forms
             {
                 this.OnFormCreated(this, formViewModel);
                 // This snapshot is the baseline for later comparison of changes.
-                this.InitialFormData = this.GetFormData();
+                if (_currentFormId != Guid.Empty)
+                {
+                    this.InitialFormData = this.GetFormData();
+                }
             }
         }
 
