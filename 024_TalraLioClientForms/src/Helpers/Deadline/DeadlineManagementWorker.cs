@@ -131,6 +131,10 @@ namespace TalraLio.Client.Forms.Helpers.Deadline
             _isNewTask = isNewTask;
             _taskViewModel = null;
 
+            // Close detaches the rights handler, so it is attached again here, once only.
+            _rightsService.RightsModified -= RightsServiceOnRightsModified;
+            _rightsService.RightsModified += RightsServiceOnRightsModified;
+
             _priorityDeadlineField.DeadlineUpdated += OnDeadlineUpdated;
             _requestedDeadlineField.DateUpdated += OnRequestedDeadlineChanged;
 
@@ -330,6 +334,8 @@ namespace TalraLio.Client.Forms.Helpers.Deadline
         /// </summary>
         public void Close()
         {
+            _rightsService.RightsModified -= RightsServiceOnRightsModified;
+
             if (_priorityDeadlineField != null)
             {
                 _priorityDeadlineField.DeadlineUpdated = null;
