@@ -75,9 +75,10 @@ namespace TalraLio.Client.Forms.Updater
                 && multipleChoiceField is IMultipleChoiceFormField<FormFieldOption>)
             {
                 // Multi-select values are stored as one string joined by "%|%", so "A%|%B" selects
-                // options A and B. A null current value here throws, because Split is called on
-                // it.
-                var options = multipleChoiceField.CurrentValue.Split(new[] { "%|%" },
+                // options A and B. A null current value selects no option.
+                var options = multipleChoiceField.CurrentValue == null
+                    ? new string[0]
+                    : multipleChoiceField.CurrentValue.Split(new[] { "%|%" },
                     StringSplitOptions.None);
                 foreach (FormFieldOption option in ((IMultipleChoiceFormField<FormFieldOption>)multipleChoiceField).Items
                     .Where(x => options.Any(y => y == x.Value)))
