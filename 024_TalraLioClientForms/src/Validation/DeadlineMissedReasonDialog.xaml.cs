@@ -29,7 +29,14 @@ namespace TalraLio.Client.Forms.Validation
         {
           // Setting DialogResult closes a modal window on its own. The explicit Close covers
           // windows that were shown without ShowDialog.
-          window.DialogResult = args.DialogResult;
+          try
+          {
+            window.DialogResult = args.DialogResult;
+          }
+          catch (InvalidOperationException)
+          {
+            // DialogResult can only be set on a window shown with ShowDialog.
+          }
           window.Close();
         };
 
