@@ -59,6 +59,7 @@ namespace TalraLio.Client.Forms.View
 				else if (string.IsNullOrEmpty(value))
 				{
 					this.MaskedTextEdit.MaskType = MaskType.DateTimeAdvancingCaret;
+					this.MaskedTextEdit.EditValue = null;
 				}
 				else
 				{
