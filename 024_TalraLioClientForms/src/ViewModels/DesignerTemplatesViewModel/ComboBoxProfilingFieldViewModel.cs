@@ -167,7 +167,7 @@ namespace TalraLio.Client.Forms.ViewModels.DesignerTemplatesViewModel
             }
             if (Options.Count > 0)
             {
-                SelectedItem = Options[0];
+                SelectedItem = Options.FirstOrDefault(x => x.DropDownIsChecked == true) ?? Options[0];
             }
             // After loading, if no option matched the selected item, none is marked as default
             // until the next add or remove.
