@@ -181,11 +181,11 @@ namespace TalraLio.Client.Forms.ViewModels.DesignerViewModel
                             formField.CustomProfilingFieldName = "profiling_parentname";
                             j++;
                             break;
-                        // An item takes the order just after the last node or field, so every item
-                        // after one node shares an order. For example, node, item, item, text
-                        // gives orders 0, 1, 1, 1.
+                        // An item takes the slot left between its node and the next field, so every
+                        // item after one node shares an order. For example, node, item, item, text
+                        // gives orders 0, 1, 1, 2.
                         case ControlType.ExpanderNodeItem:
-                            formField.Order = j + 1;
+                            formField.Order = j - 1;
                             formField.CustomProfilingFieldName = "profiling_childname";
                             break;
                         default:
