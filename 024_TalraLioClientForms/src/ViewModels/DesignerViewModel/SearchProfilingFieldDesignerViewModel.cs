@@ -183,6 +183,7 @@ namespace TalraLio.Client.Forms.ViewModels.DesignerViewModel
             set
             {
                 _currentValue = value;
+                _hasValidSelection = !string.IsNullOrEmpty(value);
                 _isDirty = true;
                 OnPropertyChanged(() => CurrentValue);
             }
