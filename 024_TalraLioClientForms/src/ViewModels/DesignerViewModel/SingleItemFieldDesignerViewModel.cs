@@ -47,7 +47,7 @@ namespace TalraLio.Client.Forms.ViewModels.DesignerViewModel
                     // never "1"; running it again turns "true" into "false".
                     DefaultValue = DefaultValue == "1" ? "true" : "false";
                 }
-                _currentValue = (T)Convert.ChangeType(DefaultValue, typeof(T));
+                _currentValue = (T)Convert.ChangeType(DefaultValue, System.Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
             }
 
             OnPropertyChanged(() => CurrentValue);
@@ -64,7 +64,7 @@ namespace TalraLio.Client.Forms.ViewModels.DesignerViewModel
             {
                 if (typeof(T) == typeof(Boolean))
                 {
-                    DefaultValue = DefaultValue == "1" ? "true" : "false";
+                    DefaultValue = DefaultValue == "1" || String.Equals(DefaultValue, "true", StringComparison.OrdinalIgnoreCase) ? "true" : "false";
                 }
 
                 if (!String.IsNullOrEmpty(DefaultValue))
