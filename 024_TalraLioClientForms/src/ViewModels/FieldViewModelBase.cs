@@ -148,8 +148,10 @@ namespace TalraLio.Client.Forms.ViewModels
                             value = false.ToString();
                         }
                     }
-                    // This throws if the text cannot be converted to T.
-                    result = (T) Convert.ChangeType(value, typeof (T));
+                    // This throws if the text cannot be converted to T. Dates are stored in the
+                    // invariant "yyyy/MM/dd HH:mm" form, so they are read with the invariant culture.
+                    var type = Nullable.GetUnderlyingType(typeof (T)) ?? typeof (T);
+                    result = (T) Convert.ChangeType(value, type, type == typeof (DateTime) ? System.Globalization.CultureInfo.InvariantCulture : System.Globalization.CultureInfo.CurrentCulture);
                 }
             }
 
