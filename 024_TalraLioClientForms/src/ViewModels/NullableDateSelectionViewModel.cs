@@ -145,10 +145,10 @@ namespace TalraLio.Client.Forms.ViewModels
             base.OnPropertyValueChanged(name, value, id);
 
             // Only writes under "CurrentValue" are reported through DateUpdated. An empty or null
-            // value is passed on as a null date. Other text is parsed with the current culture.
+            // value is passed on as a null date. Other text is parsed with the invariant culture.
             if (name == "CurrentValue")
             {
-                DateTime? dateTime = string.IsNullOrEmpty(value) ? (DateTime?) null : DateTime.Parse(value);
+                DateTime? dateTime = string.IsNullOrEmpty(value) ? (DateTime?) null : DateTime.Parse(value, CultureInfo.InvariantCulture);
                 DateUpdated?.Invoke(dateTime);
             }
         }
