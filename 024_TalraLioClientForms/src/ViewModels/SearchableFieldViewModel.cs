@@ -137,6 +137,7 @@ namespace TalraLio.Client.Forms.ViewModels
             {
                 _searchBoxActive = value;
                 OnPropertyChanged(() => SearchBoxActive);
+                (_startSearchCommand as DelegateCommand)?.RaiseCanExecuteChanged();
             }
         }
 
@@ -275,7 +276,7 @@ namespace TalraLio.Client.Forms.ViewModels
                 // The parent filter field is assumed to be a SearchableFieldViewModel; any other
                 // type throws here.
                 var searchTemplateFormField = (SearchableFieldViewModel)ParentFilterFormField;
-                if (!SearchViewModel.ValidateData(CurrentValue, searchTemplateFormField.SourceId, searchTemplateFormField.CurrentValue))
+                if (!SearchViewModel.ValidateData(CurrentValue, searchTemplateFormField.SourceId, searchTemplateFormField.GetKeyForFilter()))
                 {
                     message = ValidatorResources.MatterNumberDoesNotExists;
                     _hasValidSelection = false;
@@ -302,9 +303,9 @@ namespace TalraLio.Client.Forms.ViewModels
                 ((SearchableFieldViewModel)ParentFilterFormField).Error = string.Empty;
             }
 
-            // This runs after both branches, so the selection ends up marked valid even when the
-            // check failed.
-            _hasValidSelection = true;
+            // This runs after both branches and marks the selection valid only when the check
+            // passed.
+            _hasValidSelection = message == string.Empty;
         }
 
         public override void Update(Guid userId)
