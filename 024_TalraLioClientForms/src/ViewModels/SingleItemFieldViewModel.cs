@@ -36,7 +36,7 @@ namespace TalraLio.Client.Forms.ViewModels
                 {
                     DefaultValue = DefaultValue == "1" ? "true" : "false";
                 }
-                _currentValue = (T)Convert.ChangeType(DefaultValue, typeof(T));
+                _currentValue = (T)Convert.ChangeType(DefaultValue, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
             }
 
             OnPropertyChanged(() => CurrentValue);
@@ -53,7 +53,7 @@ namespace TalraLio.Client.Forms.ViewModels
 
                 if (typeof (T) == typeof (bool)) //takes into account booleans.
                 {
-                    DefaultValue = DefaultValue == "1" ? "true" : "false";
+                    DefaultValue = DefaultValue == "1" || DefaultValue == "true" ? "true" : "false";
                 }
                 if (!string.IsNullOrEmpty(DefaultValue))
                 {
