@@ -361,10 +361,10 @@ namespace TalraLio.Client.Infrastructure.Helpers.ActionHelpers
             {
                 _loggerService.Error(ex);
 
-                // errorCode is left null here, so AsyncAction returns null even though the open
-                // failed. The error has already been shown.
+                // The error has already been shown, and its code is returned to AsyncAction.
                 _notificationDispatcher.DispatchTaskError(task, ex.ErrorCode, TaskAction.Open, null, ex as LockException);
 
+                errorCode = ex.ErrorCode;
                 return false;
             }
             catch (TaskValidationException tve)
@@ -398,7 +398,7 @@ namespace TalraLio.Client.Infrastructure.Helpers.ActionHelpers
                 else
                 {
                     _notificationDispatcher.DispatchTaskError(task, ce.ErrorCode, TaskAction.Open);
-                    return (false, errorCode);
+                    return (false, ce.ErrorCode);
                 }
             }
 
