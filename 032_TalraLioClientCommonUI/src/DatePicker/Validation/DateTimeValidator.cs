@@ -39,9 +39,10 @@ namespace TalraLio.Client.Common.UI.DatePicker.Validation
 
                 if (ruleResult != DateValidationResult.Valid)
                 {
-                    // Every rule runs and every failure message is kept, but the result returned
-                    // is the last failing rule's, not the most severe.
-                    worstDateValidationResult = ruleResult;
+                    // Every rule runs and every failure message is kept; the result returned
+                    // is the first failing rule's, as earlier rules are the more severe.
+                    if (worstDateValidationResult == DateValidationResult.Valid)
+                        worstDateValidationResult = ruleResult;
                     messages.Add(validationRule.ValidationMessage);
                 }
             }
