@@ -41,9 +41,19 @@ namespace TalraLio.Client.Common.UI.Slider
         {
             base.OnApplyTemplate();
 
+            if (AttachedEditor != null)
+            {
+                UnregisterBaseEdit();
+            }
+
             _display = Template.FindName("PART_Display", this) as TextBlock;
             _pointer = Template.FindName("PART_Pointer", this) as Polygon;
             _border = Template.FindName("PART_Border", this) as Border;
+
+            if (AttachedEditor != null)
+            {
+                RegisterBaseEdit(AttachedEditor);
+            }
 
             // Hidden until the mouse enters the attached editor.
             Visibility = Visibility.Collapsed;          
@@ -67,6 +77,8 @@ namespace TalraLio.Client.Common.UI.Slider
                 // This subscribes again on every editor change; the handler removes only one
                 // subscription per unload.
                 hoverTip.Unloaded += HoverTip_Unloaded;
+                hoverTip.Loaded -= HoverTip_Loaded;
+                hoverTip.Loaded += HoverTip_Loaded;
 
                 var oldEditor = args.OldValue as RangeBaseEdit;
                 var newEditor = args.NewValue as RangeBaseEdit;
@@ -98,6 +110,19 @@ namespace TalraLio.Client.Common.UI.Slider
             }
         }
 
+        private static void HoverTip_Loaded(object sender, RoutedEventArgs e)
+        {
+            var hoverTip = sender as HoverTip;
+
+            if (hoverTip != null && hoverTip.AttachedEditor != null)
+            {
+                hoverTip.UnregisterBaseEdit();
+                hoverTip.RegisterBaseEdit(hoverTip.AttachedEditor);
+                hoverTip.Unloaded -= HoverTip_Unloaded;
+                hoverTip.Unloaded += HoverTip_Unloaded;
+            }
+        }
+
         public void RegisterBaseEdit(RangeBaseEdit edit)
         {
             _rangeBaseEdit = edit;
@@ -109,8 +134,8 @@ namespace TalraLio.Client.Common.UI.Slider
             // offset.
             var sizeChangedRegistration = DependencyPropertyDescriptor.FromProperty(TextBlock.TextProperty,
                                                                                     typeof (TextBlock));
-            // Only wired if the template was applied before the editor was set; otherwise only
-            // SizeChanged triggers repositioning.
+            // Only wired once the template is applied; OnApplyTemplate registers again when the
+            // editor was set first.
             if((sizeChangedRegistration != null) && _display!=null )
             {
                 sizeChangedRegistration.AddValueChanged(_display,SetPosition);
