@@ -70,7 +70,7 @@ namespace TalraLio.Core.ActiveDirectory
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return PrincipalGuid.GetHashCode();
         }
 
         /// <summary>
