@@ -323,7 +323,12 @@ namespace TalraLio.Core.ActiveDirectory
             {
                 while (dateTimeOfNextFutureSync < DateTime.Now)
                 {
-                    dateTimeOfNextFutureSync = GetDateTimeOfNextSync(dateTimeOfNextFutureSync, schedule);
+                    DateTime nextSync = GetDateTimeOfNextSync(dateTimeOfNextFutureSync, schedule);
+                    if (nextSync <= dateTimeOfNextFutureSync)
+                    {
+                        break;
+                    }
+                    dateTimeOfNextFutureSync = nextSync;
                 }
             }
             return dateTimeOfNextFutureSync;
@@ -336,7 +341,12 @@ namespace TalraLio.Core.ActiveDirectory
             {
                 while (dateTimeOfNextFutureSync < DateTime.UtcNow)
                 {
-                    dateTimeOfNextFutureSync = GetDateTimeOfNextSync(dateTimeOfNextFutureSync, schedule);
+                    DateTime nextSync = GetDateTimeOfNextSync(dateTimeOfNextFutureSync, schedule);
+                    if (nextSync <= dateTimeOfNextFutureSync)
+                    {
+                        break;
+                    }
+                    dateTimeOfNextFutureSync = nextSync;
                 }
             }
             return dateTimeOfNextFutureSync;
