@@ -26,12 +26,12 @@ namespace TalraLio.Core
         public DateTime date;
 
         /// <summary>
-        /// Hash uses the ordinal case-sensitive string hash while Equals ignores case, so ids
-        /// differing only in case compare equal but may hash apart in dictionaries and sets.
+        /// Hash uses the same case-insensitive comparison as Equals, so ids
+        /// differing only in case compare equal and hash alike in dictionaries and sets.
         /// </summary>
         public override int GetHashCode()
         {
-            return sessionId != null ? sessionId.GetHashCode() : base.GetHashCode();
+            return sessionId != null ? StringComparer.InvariantCultureIgnoreCase.GetHashCode(sessionId) : base.GetHashCode();
         }
 
         /// <summary>
