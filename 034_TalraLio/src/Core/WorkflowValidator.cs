@@ -35,7 +35,7 @@ namespace TalraLio.Core
 			}
 
 			// This runs before the per-step null check on Options, so a step with null Options
-			// throws NullReferenceException here rather than NoOptions.
+			// passes here and is reported as NoOptions below.
 			this.CheckWorkflowForSuccessAndFailureSteps(workflow);
 
 			foreach (WorkflowStep step in workflow.steps)
@@ -186,8 +186,8 @@ namespace TalraLio.Core
 		{
 			foreach (WorkflowStep step in workflow.steps)
 			{
-				bool hasSuccessOption = step.Options.Exists(x => x.OptionType == PelriRo.OptionTypes.Success);
-				bool hasFailureOption = step.Options.Exists(x => x.OptionType == PelriRo.OptionTypes.Failure);
+				bool hasSuccessOption = step.Options?.Exists(x => x.OptionType == PelriRo.OptionTypes.Success) == true;
+				bool hasFailureOption = step.Options?.Exists(x => x.OptionType == PelriRo.OptionTypes.Failure) == true;
 
 				if ((hasSuccessOption && !hasFailureOption) || (hasFailureOption && !hasSuccessOption))
 				{
