@@ -71,7 +71,7 @@ namespace TalraLio.Services.Common.Configuration
         public TimeSpan DefaultTimeout
         {
             get { return (TimeSpan)base["defaultTimeout"]; }
-            set { base["defaultTimeout"] = value.ToString(); }
+            set { base["defaultTimeout"] = value; }
         }
     }
 }
