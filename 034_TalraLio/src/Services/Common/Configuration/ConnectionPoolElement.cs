@@ -33,7 +33,7 @@ namespace TalraLio.Services.Common.Configuration
         public TimeSpan Timeout
         {
             get { return (TimeSpan)base["timeout"]; }
-            set { base["timeout"] = value.ToString(); }
+            set { base["timeout"] = value; }
         }
     }
 }
