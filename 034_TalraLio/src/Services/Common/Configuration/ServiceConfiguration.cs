@@ -46,6 +46,11 @@ namespace TalraLio.Services.Common.Configuration
                 throw new ApplicationException("Failed to resolve service endpoint for " + typeof(T).Name);
             }
 
+            if (_services.Count == 0)
+            {
+                Initialise();
+            }
+
             // Only a configured entry with UseConfigFile set skips setup; names absent from
             // configuration are always wired in code.
             if (_services.ContainsKey(endpoint.Name) && _services[endpoint.Name].UseConfigFile)
