@@ -44,6 +44,7 @@ namespace TalraLio.Services.Common.IdentityModel.Selectors
                 // Steps past the start element to its text before the base64 content is decoded.
                 xmlReader.Read();
                 tokenBytes = xmlReader.ReadContentAsBase64();
+                xmlReader.ReadEndElement();
             }
             else
             {
