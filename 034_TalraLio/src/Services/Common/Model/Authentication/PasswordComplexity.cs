@@ -14,14 +14,14 @@ namespace TalraLio.Services.Common.Model.Authentication
         public bool Enabled { get; set; }
 
         /// <summary>
-        /// With no setter, DataContractSerializer cannot assign this member when reading, so a
-        /// received value is dropped and the default stays.
+        /// The setter is private, so only DataContractSerializer assigns this member, when reading;
+        /// callers cannot change it.
         /// </summary>
         [DataMember]
-        public int MinLength { get; } = DefaultMinimumPasswordLength;
+        public int MinLength { get; private set; } = DefaultMinimumPasswordLength;
 
         [DataMember]
-        public int MaxLength { get; } = DefaultMaximumPasswordLength;
+        public int MaxLength { get; private set; } = DefaultMaximumPasswordLength;
 
         [DataMember]
         public bool RequireUpperCase { get; set; } = true;
