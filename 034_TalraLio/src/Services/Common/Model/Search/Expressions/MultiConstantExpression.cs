@@ -66,8 +66,7 @@ namespace TalraLio.Services.Common.Model.Search.Expressions
          unchecked
          {
             int hash = 23;
-            hash = (hash * 53) + base.GetHashCode();
-            return (hash * 53) + Constants.GetHashCode();
+            return (hash * 53) + Constants.Distinct().Aggregate(0, (acc, c) => acc ^ c.GetHashCode());
          }
       }
 
