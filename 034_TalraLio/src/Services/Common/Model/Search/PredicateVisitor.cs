@@ -115,7 +115,7 @@ namespace TalraLio.Services.Common.Model.Search
             var lambda = Expression.Lambda(node);
             var @delegate = lambda.Compile();
             var value = @delegate.DynamicInvoke();
-            _value = GetValueExpression(value);
+            _value = value == null ? GetValueExpression(value, node.Type) : GetValueExpression(value);
             return node;
         }
         /// <summary>
