@@ -48,7 +48,8 @@ namespace TalraLio.Services.Common.Model.Search
 
             // Changes this instance in place and returns it. The existing tree becomes the left
             // side, so a.And(b).Or(c) groups as ((a AND b) OR c).
-            Expression = new LogicalExpression(Expression, LogicalOperator.And, visitor.GetExpression() as ComplexExpression);
+            var right = visitor.GetExpression() as ComplexExpression;
+            Expression = Expression == null ? right : new LogicalExpression(Expression, LogicalOperator.And, right);
             return this;
         }
 
@@ -63,7 +64,8 @@ namespace TalraLio.Services.Common.Model.Search
             visitor.Visit(predicate);
 
             // Same left-nested grouping as And, also in place.
-            Expression = new LogicalExpression(Expression, LogicalOperator.Or, visitor.GetExpression() as ComplexExpression);
+            var right = visitor.GetExpression() as ComplexExpression;
+            Expression = Expression == null ? right : new LogicalExpression(Expression, LogicalOperator.Or, right);
             return this;
         }
 
