@@ -17,6 +17,7 @@ namespace TalraLio.Services.Common.ServiceModel
         {
             Security.Message.EstablishSecurityContext = false;
             Security.Message.NegotiateServiceCredential = true;
+            Security.Message.ClientCredentialType = MessageCredentialType.None;
         }
 
         protected override SecurityBindingElement CreateMessageSecurity()
