@@ -48,7 +48,7 @@ namespace TalraLio.WcfServices
         /// which the plain FaultException contracts elsewhere do not give.
         /// </summary>
         [OperationContract]
-        [FaultContract(typeof(FaultException<BhErrorCode>))]
+        [FaultContract(typeof(BhErrorCode))]
         [TransactionFlow(TransactionFlowOption.Allowed)]
         void UpdateTask(Task task);
 
