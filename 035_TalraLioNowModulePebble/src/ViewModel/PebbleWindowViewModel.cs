@@ -247,11 +247,12 @@ namespace TalraLio.Now.Module.Pebble.ViewModel
 
         private void RefreshSettings(SettingsUpdatedEventArgs obj)
         {
-            _uiSettings = _settingsHelper.GetUISettingsForWindow(PelriRo.WindowPositioning.NowPebble);
+            var uiSettings = _settingsHelper.GetUISettingsForWindow(PelriRo.WindowPositioning.NowPebble);
 
             // When no settings are returned, the current visibility, size and topmost state are
             // left unchanged.
-            if (_uiSettings == null) return;
+            if (uiSettings == null) return;
+            _uiSettings = uiSettings;
 
             // Maximized is reused to persist whether the widget is shown.
             CurrentPebbleVisibility = _uiSettings.Maximized ? Visibility.Visible : Visibility.Hidden;
