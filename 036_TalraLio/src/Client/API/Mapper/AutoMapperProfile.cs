@@ -50,7 +50,7 @@ namespace TalraLio.Client.API.Mapper
                         : new Model.Status { Id = s.State });
                 })
                 .ForMember(d => d.LockedBy, o => o.MapFrom(s => s.Lock != null ? s.Lock.UserId : null))
-                .ForMember(d => d.Created, o => o.MapFrom(s => new DateTimeOffset(DateTime.SpecifyKind(s.Created.ToLocalTime(), DateTimeKind.Unspecified), TimeSpan.FromMinutes(s.SourceTimezone))))
+                .ForMember(d => d.Created, o => o.MapFrom(s => new DateTimeOffset(s.Created.ToLocalTime()).ToOffset(TimeSpan.FromMinutes(s.SourceTimezone))))
                 .ForMember(d => d.Priority, o =>
                 {
                     // Keyed on Priority having a value, but reads PriorityRef, so PriorityRef must
