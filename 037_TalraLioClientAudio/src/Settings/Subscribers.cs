@@ -49,7 +49,7 @@ namespace TalraLio.Client.Audio.Settings
         {
             lock (_lock)
             {
-                foreach (var subscriber in this)
+                foreach (var subscriber in new List<KeyValuePair<Guid, ISubscriber>>(this))
                 {
                     if (!subscriber.Value.OnSettingsChanged(notification, value))
                     {
