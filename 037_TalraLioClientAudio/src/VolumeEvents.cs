@@ -102,11 +102,11 @@ namespace TalraLio.Client.Audio
 
         public void Dispose()
         {
-            // Unhooks VolumeChanged only; the StateChanged handler from the constructor stays
-            // attached.
+            // Unhooks VolumeChanged and the StateChanged handler from the constructor.
             if (_recordingEvents != null)
             {
                 _recordingEvents.VolumeChanged -= OnVolumeChanged;
+                _recordingEvents.StateChanged -= OnStateChanged;
                 _recordingEvents = null;
             }
         }
