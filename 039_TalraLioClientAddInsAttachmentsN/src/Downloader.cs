@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using TalraLio.Client.AddIns.Attachments.AddInView;
 using TalraLio.Client.AddIns.Attachments.NetDocuments.Properties;
+using NetDocuments.Client.COM;
 using NetDocuments.Client.COM.Interfaces;
 
 namespace TalraLio.Client.AddIns.Attachments.NetDocuments
@@ -56,11 +57,19 @@ namespace TalraLio.Client.AddIns.Attachments.NetDocuments
                 // value no longer fits in an int.
                 if (DownloadDocumentResetEvent.WaitOne((int)TimeSpan.FromMinutes(_timeout).TotalMilliseconds))
                 {
-                    // A nonzero result skips the file silently, leaving it out of the returned
-                    // attachments.
+                    // A cancelled download ends the enumeration as a cancel; any other nonzero result
+                    // with an IOException. Attachments already yielded stay with the caller.
                     if (_downloadOperationResult.Result == 0)
                     {
                         yield return new NetDocumentsFileAttachment(_downloadOperationResult.DocumentInfo.FileName, _downloadOperationResult.FilePath);
+                    }
+                    else if (_downloadOperationResult.Result == (int)ExtensibilityResult.OperationCanceled)
+                    {
+                        throw new OperationCanceledException();
+                    }
+                    else
+                    {
+                        throw new IOException(string.Format("Download of {0} failed with result {1}.", documentInfo.FileName, _downloadOperationResult.Result));
                     }
                 }
                 else
