@@ -47,7 +47,7 @@ namespace TalraLio.Client.AddIns.Attachments.NetDocuments
                     documentManagementSystem.LogIn();
                     var fileAttachments = documentManagementSystem.GetFileAttachments();
 
-                    return fileAttachments.Any() ? fileAttachments.ToArray() : null;
+                    return fileAttachments?.Any() == true ? fileAttachments.ToArray() : null;
                 }
                 catch (OperationCanceledException)
                 {
@@ -76,7 +76,7 @@ namespace TalraLio.Client.AddIns.Attachments.NetDocuments
                     documentManagementSystem.LogIn();
                     var linkedAttachments = documentManagementSystem.GetLinkedAttachments();
 
-                    return linkedAttachments.Any() ? linkedAttachments.ToArray() : null;
+                    return linkedAttachments?.Any() == true ? linkedAttachments.ToArray() : null;
                 }
                 catch (OperationCanceledException)
                 {
