@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace TalraLio.Client.Models.InitialObject
 {
@@ -426,7 +427,7 @@ namespace TalraLio.Client.Models.InitialObject
                     {
                         // ToLower uses the current culture, whereas FhirEncounterMapping uses
                         // ToLowerInvariant.
-                        dictionary[property.Name.ToLower()] = ((DateTime)value).ToString(DateTimeFormat);
+                        dictionary[property.Name.ToLower()] = ((DateTime)value).ToString(DateTimeFormat, CultureInfo.InvariantCulture);
                     }
                     else
                     {
