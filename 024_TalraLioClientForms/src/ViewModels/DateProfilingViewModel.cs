@@ -62,7 +62,7 @@ namespace TalraLio.Client.Forms.ViewModels
                 // back into the storage format when it parses.
                 if (DateTime.TryParseExact(_currentValue, CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out var result))
                 {
-                    return _initialFormat == null ? result.ToString(DefaultStorageFormat) : result.ToString(_initialFormat);
+                    return _initialFormat == null ? result.ToString(DefaultStorageFormat, CultureInfo.InvariantCulture) : result.ToString(_initialFormat);
                 }
 
                 // Text that does not parse is passed through unchanged, and null becomes an empty

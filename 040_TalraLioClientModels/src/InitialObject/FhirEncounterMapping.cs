@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace TalraLio.Client.Models.InitialObject
@@ -81,7 +82,7 @@ namespace TalraLio.Client.Models.InitialObject
         {
             // Parsing uses the current culture. A null or empty value fails to parse and is
             // returned as is.
-            return DateTime.TryParse(value, out DateTime date) ? date.ToString(dateFormat) : value;
+            return DateTime.TryParse(value, out DateTime date) ? date.ToString(dateFormat, CultureInfo.InvariantCulture) : value;
         }
     }
 }
