@@ -701,7 +701,7 @@ namespace TalraLio.Client.Models
                 ViewMode |= TaskViewMode.Recording;
             }
 
-            if (_task.Files.Any(f => f.AuxiliaryFile != null && f.AuxiliaryFile.Type == (int)AdditionalFileType.Proof))
+            if (Files.Any(f => f.AuxiliaryFile != null && f.AuxiliaryFile.Type == (int)AdditionalFileType.Proof))
             {
                 ViewMode |= TaskViewMode.Proofing;
             }
