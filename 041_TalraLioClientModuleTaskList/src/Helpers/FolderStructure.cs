@@ -76,6 +76,10 @@ namespace TalraLio.Client.Module.TaskList.Helpers
         public void MoveToParent(Guid parentId, IFolderNode node)
         {
             var parentExists = _folderMap.MoveNode(parentId, node);
+
+            // A node leaving the root must not stay listed there.
+            Remove(node);
+
             if (!parentExists)
             {
                 // The parent isn't found, add this node as
