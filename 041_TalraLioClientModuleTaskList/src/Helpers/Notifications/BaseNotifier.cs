@@ -73,6 +73,10 @@ namespace TalraLio.Client.Module.TaskList.Helpers.Notifications
         /// <param name="priorities">The priorities.</param>
         private void PriorityService_PrioritiesUpdated(object sender, IList<Priority> priorities)
         {
+            if (Priorities == null)
+            {
+                return;
+            }
             foreach (var priority in priorities)
             {
                 // IndexOf on a null result gives -1, so priorities not already cached are skipped
@@ -92,6 +96,10 @@ namespace TalraLio.Client.Module.TaskList.Helpers.Notifications
         /// <param name="priorities">The priorities.</param>
         private void PriorityService_PrioritiesDeleted(object sender, IList<Guid> priorities)
         {
+            if (Priorities == null)
+            {
+                return;
+            }
             // Matches are gathered first because removing while enumerating the same list would
             // throw.
             var p = Priorities.Where(x => priorities.Contains(x.Id)).ToList();
@@ -108,6 +116,10 @@ namespace TalraLio.Client.Module.TaskList.Helpers.Notifications
         /// <param name="priorities">The priorities.</param>
         private void PriorityService_PrioritiesAdded(object sender, IList<Priority> priorities)
         {
+            if (Priorities == null)
+            {
+                return;
+            }
             ((List<Priority>)Priorities).AddRange(priorities);
         }
 
