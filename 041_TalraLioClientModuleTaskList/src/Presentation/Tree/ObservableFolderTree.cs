@@ -124,7 +124,7 @@ namespace TalraLio.Client.Module.TaskList.Presentation.Tree
 
                 if (Contains(child))
                 {
-                    Remove(child);
+                    base.RemoveItem(IndexOf(child));
                 }
             }
         }
