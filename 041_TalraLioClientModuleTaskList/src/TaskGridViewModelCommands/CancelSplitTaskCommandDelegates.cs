@@ -116,7 +116,7 @@ namespace TalraLio.Client.Module.TaskList.TaskGridViewModelCommands
 
             // The selection and status are read again after the dialog, since they may have
             // changed while it was open. Only a task still awaiting split goes ahead.
-            var selectedTaskModel = _viewModel.Value.SelectedTasks.SingleOrDefault();
+            var selectedTaskModel = _viewModel.Value.SelectedTasks.Count() == 1 ? _viewModel.Value.SelectedTasks.Single() : null;
             if (selectedTaskModel == null)
             {
                 return;
