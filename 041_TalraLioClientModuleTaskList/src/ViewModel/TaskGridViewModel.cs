@@ -1813,8 +1813,8 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
                 columnList = columnList.OrderBy(x => x.Order).ToList();
                 ICollection<Column> adjustedColumnList = new List<Column>();
 
-                // Here GetSiteData is called without a null check, unlike IsHealthcareEnvironment.
-                var isHealthcareEnvironment = _securityService.GetSiteData().SiteType == 1;
+                // As in IsHealthcareEnvironment, missing site data counts as not healthcare.
+                var isHealthcareEnvironment = _securityService?.GetSiteData()?.SiteType == 1;
 
                 foreach (var column in columnList)
                 {
