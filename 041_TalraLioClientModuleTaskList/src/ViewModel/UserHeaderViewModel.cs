@@ -147,7 +147,15 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
             // The cast assumes the search only yields user options; any other option type throws
             // InvalidCastException.
             var item = (Common.Infrastructure.FormFieldOptions.UserSearchFieldOption)selectedItem;
-            _userViewModel.Initialise(item.Id, Searchable);
+            try
+            {
+                _userViewModel.Initialise(item.Id, Searchable);
+            }
+            catch (Common.Infrastructure.ClientException ex)
+            {
+                _notificationDispatcher.SendWarningNotification(Resources.TalraLioHub, Resources.EditUserSearchFailed,
+                    ex.ErrorCode == ErrorCode.GE_OFFLINE ? Resources.EditUserSearchOffline : Resources.EditUserNotFound, null);
+            }
         }
 
         void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
