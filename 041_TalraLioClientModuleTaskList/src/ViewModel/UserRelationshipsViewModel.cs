@@ -49,6 +49,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
         private bool _modified;
         private bool _isloading;
         private bool _userSearchEnabled;
+        private System.Threading.Tasks.Task _loadTask;
         private ICommand _deleteCommand;
         private ICommand _addCommand;
         private ICommand _saveCommand;
@@ -108,7 +109,11 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
             // Any unsaved edits are discarded, because the copy is rebuilt from the user's saved
             // relationships.
             _modified = false;
-            Relationships.Clear();
+            lock (_lock)
+            {
+                _loadTask = null;
+                Relationships.Clear();
+            }
 
             // With no relationships the load is skipped, so IsLoading never becomes true for an
             // empty list.
@@ -117,6 +122,10 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
                 IsLoading = true;
 
                 var loadRelationshipsTask = new System.Threading.Tasks.Task(LoadRelationships);
+                lock (_lock)
+                {
+                    _loadTask = loadRelationshipsTask;
+                }
                 
                 loadRelationshipsTask.Start(_taskScheduler);
             }
@@ -283,7 +292,15 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
 
             foreach (var user in users)
             {
-                Relationships.Add(user);
+                lock (_lock)
+                {
+                    if (_loadTask == null || System.Threading.Tasks.Task.CurrentId != _loadTask.Id)
+                    {
+                        break;
+                    }
+
+                    Relationships.Add(user);
+                }
             }
 
             IsLoading = false;
@@ -301,7 +318,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
                 Relationships.Insert(0, user);
                 // The provider now excludes every linked user, and the added one is removed from
                 // the results already on screen.
-                _itemsProvider.ApplyFilter(Relationships.Select(r => r.UserGuid));
+                _itemsProvider.ApplyFilter(Relationships.Select(r => r.UserGuid).Union(new[] { _userViewModel.Id }));
                 UserSearchResults.Remove(user);
                 Modified = true;
             }
@@ -317,7 +334,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
             }
 
             Relationships.Remove(Relationships.SingleOrDefault(u => u.UserGuid == userId.Value));
-            _itemsProvider.ApplyFilter(Relationships.Select(r => r.UserGuid));
+            _itemsProvider.ApplyFilter(Relationships.Select(r => r.UserGuid).Union(new[] { _userViewModel.Id }));
             Modified = true;
             // The removed user can appear in search results again, so the expected result count is
             // adjusted by one.
