@@ -116,7 +116,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
             GlobalEditUserCommands.SaveCommand.CommandExecuteCompleted -= OnSave;
 
             var region = _regionManager.Regions[EditUserRegionNames.ContentRegion];
-            foreach (UserControl view in region.Views)
+            foreach (UserControl view in region.Views.ToList())
             {
                 var viewModel = view.DataContext as IUserContentViewModel;
                 if (viewModel != null)
