@@ -22,7 +22,14 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.Api
 
         public void Delete(string path)
         {
-            File.Delete(path);
+            try
+            {
+                File.Delete(path);
+            }
+            catch (IOException)
+            {
+                // The file is still in use elsewhere; leave it in place.
+            }
         }
 
         public FileStream Create(string path)
