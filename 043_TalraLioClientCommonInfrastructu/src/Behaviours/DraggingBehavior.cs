@@ -56,6 +56,12 @@ namespace TalraLio.Client.Common.Infrastructure.Behaviours
         {
             var sender = (DraggingBehavior) obj;
 
+            // Before attach there is no control yet; OnAttached picks up the current value.
+            if (sender.AssociatedObject == null)
+            {
+                return;
+            }
+
             if (sender.IsDragEnabled)
             {
                 sender.AttachEvents();
