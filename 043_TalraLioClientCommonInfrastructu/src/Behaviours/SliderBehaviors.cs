@@ -52,6 +52,7 @@ namespace TalraLio.Client.Common.Infrastructure.Behaviours
                     // A template without PART_Track or a thumb gets no drag commands and no error.
                     if (thumb != null)
                     {
+                        thumb.DragStarted -= ThumbDragStarted;
                         thumb.DragStarted += ThumbDragStarted;
                     }
                 };
@@ -65,6 +66,7 @@ namespace TalraLio.Client.Common.Infrastructure.Behaviours
                     var thumb = GetThumbFromSlider(slider);
                     if (thumb != null)
                     {
+                        thumb.DragDelta -= ThumbDragDelta;
                         thumb.DragDelta += ThumbDragDelta;
                     }
                 };
@@ -78,6 +80,7 @@ namespace TalraLio.Client.Common.Infrastructure.Behaviours
                 var thumb = GetThumbFromSlider(slider);
                 if (thumb != null)
                 {
+                    thumb.DragCompleted -= ThumbDragCompleted;
                     thumb.DragCompleted += ThumbDragCompleted;
                 }
             };
@@ -87,7 +90,11 @@ namespace TalraLio.Client.Common.Infrastructure.Behaviours
         {
             var slider = (Slider)d;
             // This one hooks the slider itself, so it needs no template and no Loaded wait.
-            slider.PreviewMouseLeftButtonUp += SliderPreviewMouseLeftButtonUp;
+            slider.PreviewMouseLeftButtonUp -= SliderPreviewMouseLeftButtonUp;
+            if (e.NewValue != null)
+            {
+                slider.PreviewMouseLeftButtonUp += SliderPreviewMouseLeftButtonUp;
+            }
         }
 
         private static void SliderPreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -120,7 +127,7 @@ namespace TalraLio.Client.Common.Infrastructure.Behaviours
                     // The sender is the Thumb. The value and the command are on the enclosing
                     // Slider, found by walking up the visual tree.
                     var parent = FindParentControl<Slider>(element) as Slider;
-                    command.Execute(parent.Value);
+                    command?.Execute(parent.Value);
                 });
         }
 
@@ -132,7 +139,7 @@ namespace TalraLio.Client.Common.Infrastructure.Behaviours
                 {
                     var command = GetDragDeltaCommand(element);
                     var parent = FindParentControl<Slider>(element) as Slider;
-                    command.Execute(parent.Value);
+                    command?.Execute(parent.Value);
                 });
         }
 
@@ -144,7 +151,7 @@ namespace TalraLio.Client.Common.Infrastructure.Behaviours
                 {
                     var command = GetDragCompletedCommand(element);
                     var parent = FindParentControl<Slider>(element) as Slider;
-                    command.Execute(parent.Value);
+                    command?.Execute(parent.Value);
                 });
         }
 
