@@ -81,12 +81,13 @@ namespace TalraLio.Client.Common.Infrastructure.Behaviours
             {
                 var target = GetTargetTabControl(dependencyObject);
 
-                // e.Handled stays false, so later handlers still see the Tab key.
+                // e.Handled is set, so the default tab navigation does not move focus past the target.
                 dependencyElement.KeyDown += (sender, e) =>
                 {
                     if (e.Key == Key.Tab)
                     {
                         Keyboard.Focus(target);
+                        e.Handled = true;
                     }
                 };
             }
