@@ -1,5 +1,6 @@
 namespace TalraLio.Client.Common.Infrastructure.Behaviours
 {
+    using System.ComponentModel;
     using System.Diagnostics.CodeAnalysis;
     using System.Windows;
     using System.Windows.Controls;
@@ -47,6 +48,9 @@ namespace TalraLio.Client.Common.Infrastructure.Behaviours
                 return;
             }
 
+            Window attachedWindow = null;
+            CancelEventHandler closingHandler = (o, cancelEventArgs) => { newCommand.Execute(cancelEventArgs); };
+
             control.Loaded += (sender, args) =>
             {
                 // The window is known only once the control is loaded. A control not hosted in a
@@ -58,7 +62,13 @@ namespace TalraLio.Client.Common.Infrastructure.Behaviours
                     return;
                 }
 
-                window.Closing += (o, cancelEventArgs) => { newCommand.Execute(cancelEventArgs); };
+                if (attachedWindow != null)
+                {
+                    attachedWindow.Closing -= closingHandler;
+                }
+
+                attachedWindow = window;
+                window.Closing += closingHandler;
             };
         }
 
