@@ -161,6 +161,10 @@ namespace TalraLio.Client.Common.Infrastructure.Behaviours
                 AssociatedObject.Height = _uiSettings.Height;
                 AssociatedObject.Left = _uiSettings.WindowX;
                 AssociatedObject.Top = _uiSettings.WindowY;
+                _restoreX = _uiSettings.WindowX;
+                _restoreY = _uiSettings.WindowY;
+                _restoreWidth = _uiSettings.Width;
+                _restoreHeight = _uiSettings.Height;
                 // Bounds are set first and the state last, so a maximised window keeps the saved
                 // bounds as its Normal bounds.
                 AssociatedObject.WindowState = _uiSettings.Maximized ? WindowState.Maximized : WindowState.Normal;
