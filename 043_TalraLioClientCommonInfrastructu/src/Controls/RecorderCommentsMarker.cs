@@ -129,9 +129,8 @@ namespace TalraLio.Client.Common.Infrastructure.Controls
             {
                 var selectedMarkerPosition = MarkerPositions[selectedMarkerIndex.Value];
 
-                // A command must be bound here, because CanExecute is called on it without a null
-                // check.
-                if (MarkerSelectedCommand.CanExecute(selectedMarkerPosition))
+                // CanExecute is asked only when a command is bound; without one the pin is selected.
+                if (MarkerSelectedCommand?.CanExecute(selectedMarkerPosition) ?? true)
                 {
                     SelectedMarkerPosition = selectedMarkerPosition;
                     MarkerSelectedCommand?.Execute(SelectedMarkerPosition);
@@ -191,6 +190,11 @@ namespace TalraLio.Client.Common.Infrastructure.Controls
         /// </summary>
         private int? FindMarkerPinFromPosition(Point mousePosition)
         {
+            if (MarkerPositions == null)
+            {
+                return null;
+            }
+
             var positionPerSecond = GetRatioOfWidthToAudioLength();
 
             for (var i = MarkerPositions.Count - 1; i >= 0; i--)
