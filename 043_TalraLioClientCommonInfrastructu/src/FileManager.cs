@@ -104,15 +104,20 @@ namespace TalraLio.Client.Common.Infrastructure
 
             // Replacing the shared token means CancelTransfer affects only this transfer while it
             // runs. The token is disposed once the transfer ends, even on failure.
-            _cancellationToken = _cancellationTokenProvider.CreateToken();
+            ICancellationToken token = _cancellationTokenProvider.CreateToken();
+            _cancellationToken = token;
             try
             {
                 SiteData siteData = _securityService.GetSiteData();
-                    newFile = await _fileService.CopyFileLocalAsync(filePath, siteData, progressReport, _cancellationToken.Token);
+                    newFile = await _fileService.CopyFileLocalAsync(filePath, siteData, progressReport, token.Token);
             }
             finally
             {
-                _cancellationToken.Dispose();
+                if (ReferenceEquals(_cancellationToken, token))
+                {
+                    _cancellationToken = null;
+                }
+                token.Dispose();
             }
 
             return newFile;
@@ -122,15 +127,20 @@ namespace TalraLio.Client.Common.Infrastructure
         {
             string newFile = string.Empty;
 
-            _cancellationToken = _cancellationTokenProvider.CreateToken();
+            ICancellationToken token = _cancellationTokenProvider.CreateToken();
+            _cancellationToken = token;
             try
             {
                 SiteData siteData = _securityService.GetSiteData();
-                newFile = await _fileService.CopyFileLocalAsync(fileStream, fileName, siteData, progressReport, _cancellationToken.Token);
+                newFile = await _fileService.CopyFileLocalAsync(fileStream, fileName, siteData, progressReport, token.Token);
             }
             finally
             {
-                _cancellationToken.Dispose();
+                if (ReferenceEquals(_cancellationToken, token))
+                {
+                    _cancellationToken = null;
+                }
+                token.Dispose();
             }
 
             return newFile;
@@ -140,19 +150,24 @@ namespace TalraLio.Client.Common.Infrastructure
         {
             var newFile = string.Empty;
 
-            _cancellationToken = _cancellationTokenProvider.CreateToken();
+            ICancellationToken token = _cancellationTokenProvider.CreateToken();
+            _cancellationToken = token;
             try
             {
                 var siteData = _securityService.GetSiteData();
                 // Both branches pass the same site data and token, and only the service call
                 // differs for read-only downloads.
                 newFile = isReadOnly
-                    ? await _fileService.DownloadReadonlyFileAsync(fileId, version, siteData, progressReport, _cancellationToken.Token, false)
-                    : await _fileService.DownloadFileAsync(fileId, version, siteData, progressReport, _cancellationToken.Token, false);
+                    ? await _fileService.DownloadReadonlyFileAsync(fileId, version, siteData, progressReport, token.Token, false)
+                    : await _fileService.DownloadFileAsync(fileId, version, siteData, progressReport, token.Token, false);
             }
             finally
             {
-                _cancellationToken.Dispose();
+                if (ReferenceEquals(_cancellationToken, token))
+                {
+                    _cancellationToken = null;
+                }
+                token.Dispose();
             }
 
             return newFile;
@@ -171,9 +186,9 @@ namespace TalraLio.Client.Common.Infrastructure
             var directory = Path.GetDirectoryName(path);
 
             var newPath = Path.Combine(directory, newFileName);
-            // An existing file at the target name is deleted first, so the rename replaces it
+            // An existing other file at the target name is deleted first, so the rename replaces it
             // instead of failing.
-            if (_fileAccessor.Exists(newPath))
+            if (!string.Equals(path, newPath, StringComparison.OrdinalIgnoreCase) && _fileAccessor.Exists(newPath))
             {
                 _fileAccessor.Delete(newPath);
             }
