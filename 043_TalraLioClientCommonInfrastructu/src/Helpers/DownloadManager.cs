@@ -136,13 +136,13 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
                 catch (ApiException ex)
                 {
                     // Cancellation keeps its own code so callers can tell it apart. Other API
-                    // failures map to WrongFileType.
+                    // failures map to DownloadFileFailed.
                     if (ex.ErrorCode == ErrorCode.DownloadFileCancelled)
                     {
                         throw new ClientException(ErrorCode.DownloadFileCancelled, ex);
                     }
 
-                    throw new ClientException(ErrorCode.WrongFileType, ex);
+                    throw new ClientException(ErrorCode.DownloadFileFailed, ex);
                 }
             }
 
