@@ -442,8 +442,8 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
         {
             // The title is chosen based on whether the running application is Recorder.
             var title = _clientApplication.Application == TalraLioApplication.Recorder
-                ? Resources.TalraLioNowTitle
-                : Resources.RecorderWindowTitle;
+                ? Resources.RecorderWindowTitle
+                : Resources.TalraLioNowTitle;
 
             var n = new DetailedNotification
             {
