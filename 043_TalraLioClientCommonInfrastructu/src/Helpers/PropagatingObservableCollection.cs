@@ -60,16 +60,40 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
             {
                 foreach (var item in e.OldItems)
                 {
-                    ((INotifyPropertyChanged)item).PropertyChanged -= ItemPropertyChanged;
+                    var notifyingItem = item as INotifyPropertyChanged;
+                    if (notifyingItem != null)
+                    {
+                        notifyingItem.PropertyChanged -= ItemPropertyChanged;
+                    }
                 }
             }
             if (e.NewItems != null)
             {
                 foreach (var item in e.NewItems)
                 {
-                    ((INotifyPropertyChanged)item).PropertyChanged += ItemPropertyChanged;
+                    var notifyingItem = item as INotifyPropertyChanged;
+                    if (notifyingItem != null)
+                    {
+                        notifyingItem.PropertyChanged += ItemPropertyChanged;
+                    }
                 }
             }
+        }
+
+        /// <summary>
+        /// A Reset carries no OldItems, so the items are unhooked here before they are cleared.
+        /// </summary>
+        protected override void ClearItems()
+        {
+            foreach (var item in Items)
+            {
+                var notifyingItem = item as INotifyPropertyChanged;
+                if (notifyingItem != null)
+                {
+                    notifyingItem.PropertyChanged -= ItemPropertyChanged;
+                }
+            }
+            base.ClearItems();
         }
 
         private void ItemPropertyChanged(Object sender, PropertyChangedEventArgs e)
