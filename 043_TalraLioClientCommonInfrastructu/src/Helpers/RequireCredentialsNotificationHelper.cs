@@ -24,11 +24,6 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
 
         #endregion
 
-        #region Fields
-
-        private static ICommand _requireCredentialsCommand;
-
-        #endregion
         #region Methods
 
         public static ToastNotificationRequestEventArgs GetRequireCredentialsNotificationEventArgs(
@@ -62,12 +57,11 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
 
         private static ICommand GetRequireCredentialsCommand(IEventAggregator eventAggregator, string userName, bool passwordExpired)
         {
-            return _requireCredentialsCommand ??
-                   (_requireCredentialsCommand = new DelegateCommand(() => eventAggregator.GetEvent<EnterCredentialsEvent>().Publish(new EnterCredentialsEventArgs
+            return new DelegateCommand(() => eventAggregator.GetEvent<EnterCredentialsEvent>().Publish(new EnterCredentialsEventArgs
                    {
                        UserName = userName,
                        PasswordExpired = passwordExpired
-                   })));
+                   }));
         }
 
         #endregion
