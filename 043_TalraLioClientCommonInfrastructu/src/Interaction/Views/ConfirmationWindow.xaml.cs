@@ -19,11 +19,12 @@ namespace TalraLio.Client.Common.Infrastructure.Interaction.Views
     }
 
     /// <summary>
-    /// Throws if the window was shown without an owner.
+    /// Activates the owner window, if the window was shown with one.
     /// </summary>
     private void ConfirmationWindow_Closed(object sender, EventArgs e)
     {
-      Owner.Activate();
+      if (Owner != null)
+        Owner.Activate();
     }
 
     public IConfirmation Confirmation
