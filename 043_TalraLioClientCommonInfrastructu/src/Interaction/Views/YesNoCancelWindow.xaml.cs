@@ -16,11 +16,12 @@ namespace TalraLio.Client.Common.Infrastructure.Interaction.Views
     }
 
     /// <summary>
-    /// Owner is not null-checked, so this window must be shown with an owner.
+    /// Owner is activated only when the window was shown with an owner.
     /// </summary>
     private void YesNoCancelWindow_Closed(object sender, EventArgs e)
     {
-      Owner.Activate();
+      if (Owner != null)
+        Owner.Activate();
     }
 
     public IYesNoCancelNotification Notification
