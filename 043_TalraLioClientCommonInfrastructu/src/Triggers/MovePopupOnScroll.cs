@@ -55,18 +55,9 @@ namespace TalraLio.Client.Common.Infrastructure.Triggers
                     }
                     else
                     {
-                        PresentationSource source = PresentationSource.FromVisual(popup);
-                        double scaling = 1.0;
-                        if (source?.CompositionTarget != null)
-                        {
-                            // M22 is the vertical device scale, e.g. 1.5 at 150 percent, which
-                            // gives a scaling of 144.
-                            scaling = (96.0 * source.CompositionTarget.TransformToDevice.M22);
-                        }
-
                         // A positive VerticalChange, from content scrolling down, lowers the
                         // offset so the popup moves up with its host.
-                        popup.VerticalOffset = popup.VerticalOffset - (e.VerticalChange / scaling);
+                        popup.VerticalOffset = popup.VerticalOffset - e.VerticalChange;
                         popup.InvalidateVisual();
                     }
 
