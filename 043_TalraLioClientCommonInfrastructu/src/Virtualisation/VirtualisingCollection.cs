@@ -114,7 +114,7 @@ namespace TalraLio.Client.Common.Infrastructure.Virtualisation
                 T item;
                 lock (_lock)
                 {
-                    if (index >= _items.Count)
+                    if (_items == null || index >= _items.Count)
                     {
                         item = default(T);
                     }
@@ -323,7 +323,7 @@ namespace TalraLio.Client.Common.Infrastructure.Virtualisation
                             CountChanged(_count);
                             // After CountChanged the list is emptied, so the next read reloads
                             // from page 0 with the new count.
-                            Clear();
+                            Task.Run(() => Dispatcher.Invoke(Clear));
                             return;
                         }
 
