@@ -28,5 +28,13 @@ public class AddInException : Exception
                          System.Runtime.Serialization.StreamingContext context)
             : base(info, context)
     {
+        AddInName = info.GetString("AddInName");
+    }
+
+    public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info,
+                                       System.Runtime.Serialization.StreamingContext context)
+    {
+        base.GetObjectData(info, context);
+        info.AddValue("AddInName", AddInName);
     }
 }
