@@ -182,7 +182,14 @@ public abstract class AddInHost<TIHostView, TIAddIn> : IAddinHost<TIAddIn>
     {
         foreach (var addInView in _addInsLoaded)
         {
-            addInView.Close();
+            try
+            {
+                addInView.Close();
+            }
+            catch (Exception e)
+            {
+                _logger.Error(e, "Failed to close a Client AddIn");
+            }
         }
     }
 
