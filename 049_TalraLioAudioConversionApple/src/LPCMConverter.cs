@@ -132,9 +132,10 @@ namespace TalraLio.Audio.Conversion.Apple
 							if (this.ConversionProgress != null && percentComplete != currentPercent)
 							{
 								percentComplete = currentPercent;
-								// BeginInvoke runs the handlers on the thread pool, and it throws
-								// when more than one handler is attached.
-								ConversionProgress.BeginInvoke(this, new ProgressChangedEventArgs(currentPercent, null), null, null);
+								// The handlers run on the thread pool.
+								ProgressChangedEventHandler handler = this.ConversionProgress;
+								ProgressChangedEventArgs progressArgs = new ProgressChangedEventArgs(currentPercent, null);
+								System.Threading.ThreadPool.QueueUserWorkItem(state => handler(this, progressArgs));
 							}
 
 							// This reads audioStream directly and not through reader; the
