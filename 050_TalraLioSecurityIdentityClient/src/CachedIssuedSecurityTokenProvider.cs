@@ -18,6 +18,18 @@ namespace TalraLio.Security.Identity.Client
 		{
 			InnerProvider = provider;
 			ClientCredentials = clientCredentials;
+			// A faulted provider throws on Close, so it is aborted instead.
+			Closed += (sender, e) =>
+			{
+				if (InnerProvider.State == CommunicationState.Faulted)
+				{
+					InnerProvider.Abort();
+				}
+				else
+				{
+					InnerProvider.Dispose();
+				}
+			};
 
 			// Every setting is copied from the inner provider so this wrapper presents the same
 			// configuration to the channel.
