@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.Entity.Infrastructure;
 using System.Data.Entity.Migrations;
 using System.Data.Entity.Migrations.Infrastructure;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using AutoMapper;
+using TalraLio.Client.API.Common.Utility;
 using TalraLio.Client.API.Common.Databases;
 using TalraLio.Client.API.Data;
 using TalraLio.Client.API.Data.Connection;
@@ -14,9 +17,11 @@ using TalraLio.Client.API.Data.Entity;
 using TalraLio.Client.API.Data.Events;
 using TalraLio.Client.API.Data.Initialisation;
 using TalraLio.Client.API.Data.Migrations;
+using TalraLio.Client.API.Data.Repositories;
 using TalraLio.Client.API.Data.Query;
 using TalraLio.Client.API.Data.Wrappers;
 using System.Data.Entity;
+using System.Globalization;
 using TalraLio.Client.API.Data.Model;
 using TalraLio.Client.Common.Configuration;
 using Xunit;
@@ -135,6 +140,82 @@ namespace TalraLio.Data.Tests
             }
         }
 
+        [Fact]
+        public void ConnectionManagerOpensNewConnectionAfterFailedOpen()
+        {
+            // The cache folder is missing at the first read (database unavailable) and there at the second.
+            var file = Path.Combine(_folder, "later", "ClientCache.db");
+            var manager = new DatabaseConnectionManager(CreateConnectionProvider(file));
+
+            Assert.ThrowsAny<Exception>(() => manager.Connection);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+
+            Assert.Equal(ConnectionState.Open, manager.Connection.State);
+            manager.ReleaseConnection();
+        }
+
+        [Fact]
+        public void SyncUnitOfWorkReleasesWriterLockWhenTransactionCannotBegin()
+        {
+            var syncProvider = new SyncUnitOfWorkProvider(
+                new DatabaseCommandFactory(new EntityMetadataFactory(new EntityMetadataProvider(new ReflectionWrapper())), new SqLiteCommandGenerator()),
+                new TransactionalUpdateFactory(() => new RecordingEventDispatcher()),
+                new TalraLio.Client.API.Common.Wrappers.DateTimeWrapper(),
+                new RecordingNotificationQueue());
+            // A damaged cache file: the database cannot be used.
+            File.WriteAllText(_file, "not a database");
+
+            Assert.ThrowsAny<Exception>(() =>
+            {
+                using (syncProvider.GetUnitOfWork(new DatabaseContextProvider().GetDbContext(CreateConnectionProvider().CreateDbConnection(), true))) { }
+            });
+
+            // Another writer (here another thread) gets the shared lock.
+            var free = false;
+            var writer = new Thread(() =>
+            {
+                free = Monitor.TryEnter(UnitOfWork._lockObject, 5000);
+                if (free)
+                {
+                    Monitor.Exit(UnitOfWork._lockObject);
+                }
+            });
+            writer.Start();
+            writer.Join();
+            Assert.True(free);
+        }
+
+        [Fact]
+        public void LockTakenOverFromLongerMachineNameHoldsOnlyTheNewLock()
+        {
+            // An expired lock written by a machine with a longer name than this one.
+            var lockFile = _file + DatabaseLockFileManager.LocalCacheLockExtension;
+            File.WriteAllText(lockFile, Environment.MachineName + "-OLD-LAPTOP" + Environment.NewLine
+                                        + DateTime.UtcNow.AddHours(-1).ToString(CultureInfo.InvariantCulture));
+            var manager = CreateLockFileManager(new TaskFactoryEx());
+
+            Assert.True(manager.CreateLock());
+
+            var lines = File.ReadAllLines(lockFile);
+            Assert.Equal(Environment.MachineName, lines[0]);
+            Assert.Equal(lines[1], DateTime.Parse(lines[1], CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture));
+            manager.DeleteLock();
+        }
+
+        [Fact]
+        public void LockRefreshStartsAgainWhenLockIsTakenAfterRelease()
+        {
+            var taskFactory = new RecordingTaskFactory();
+            var manager = CreateLockFileManager(taskFactory);
+
+            Assert.True(manager.CreateLock());
+            Assert.True(manager.DeleteLock());
+            Assert.True(manager.CreateLock());
+
+            Assert.Equal(2, taskFactory.Started);
+            manager.DeleteLock();
+        }
+
         private void InitialiseThroughProject()
         {
             using (var context = new DatabaseContextProvider().GetDbContext(CreateConnectionProvider().CreateDbConnection(), true))
@@ -189,10 +270,20 @@ namespace TalraLio.Data.Tests
             return new Configuration { TargetDatabase = new DbConnectionInfo(connection.ConnectionString, "Devart.Data.SQLite") };
         }
 
-        private DbConnectionProvider CreateConnectionProvider()
+        private DbConnectionProvider CreateConnectionProvider(string file = null)
         {
             var configFile = typeof(DataTests).Assembly.Location + ".config";
-            return new DbConnectionProvider(new FolderPathManager(_file), new FixedKeyManager(), new ConfigEditor(configFile), new DatabaseProvider());
+            return new DbConnectionProvider(new FolderPathManager(file ?? _file), new FixedKeyManager(), new ConfigEditor(configFile), new DatabaseProvider());
+        }
+
+        private DatabaseLockFileManager CreateLockFileManager(ITaskFactory taskFactory)
+        {
+            // The token source factory is internal to the common part; its own one is taken.
+            var tokenSources = Activator.CreateInstance(typeof(ITaskFactory).Assembly.GetType("TalraLio.Client.API.Common.Utility.CancellationTokenSourceFactory"), true);
+            return (DatabaseLockFileManager)Activator.CreateInstance(typeof(DatabaseLockFileManager), new FolderPathManager(_file),
+                new TalraLio.Client.API.Common.Wrappers.FileAccessor(), new TalraLio.Client.API.Common.Wrappers.EnvironmentWrapper(),
+                new TalraLio.Client.API.Common.Wrappers.DateTimeWrapper(), new ConfigEditor(typeof(DataTests).Assembly.Location + ".config"),
+                taskFactory, tokenSources, new TalraLio.Client.API.Logging.Logger(TalraLio.Client.Logging.Logger.Log));
         }
 
         private sealed class FolderPathManager : IDBPathManager
@@ -211,6 +302,16 @@ namespace TalraLio.Data.Tests
         private sealed class FixedKeyManager : IDatabaseKeyManager
         {
             public string GetKey(bool replaceIfExists) => "test-key";
+        }
+
+        /// <summary>Counts the refresh tasks asked for and runs none.</summary>
+        private sealed class RecordingTaskFactory : ITaskFactory
+        {
+            public int Started;
+
+            public ITaskWrapper StartNew(Action action, CancellationToken cancellationToken) { Started++; return null; }
+
+            public ITaskWrapper StartNew(Action action, CancellationToken cancellationToken, System.Threading.Tasks.TaskCreationOptions taskCreationOptions, System.Threading.Tasks.TaskScheduler taskScheduler) { Started++; return null; }
         }
 
         private sealed class RecordingNotificationQueue : INotificationQueue
