@@ -1691,6 +1691,35 @@ namespace TalraLio.Login.Tests
             Assert.Equal(ErrorCode.IdentityServerOffline, context.Error);
         }
 
+        [Fact]
+        public async Task A_settings_fetch_that_times_out_ends_the_login_offline_in_error()
+        {
+            var worker = new Moq.Mock<ILoginWorker>();
+            worker.Setup(w => w.GetOpenIdSettings(Moq.It.IsAny<string>())).Returns(Task.FromException<OpenIdSettings>(new TimeoutException()));
+            var context = new Context(_f.Session, new OidcIdentityProvider { Url = "http://127.0.0.1:1", AllowEmbeddedBrowser = true });
+            var errored = context.Reached(StateType.Errored);
+
+            context.ChangeState(new ConnectingState(context, worker.Object));
+            await errored.TimeoutAfter(TimeSpan.FromSeconds(30));
+
+            Assert.Equal(new[] { StateType.Connecting, StateType.Offline, StateType.Errored }, context.States.ToArray());
+        }
+
+        [Fact]
+        public async Task An_empty_login_url_ends_the_login_offline_in_error()
+        {
+            var worker = new Moq.Mock<ILoginWorker>();
+            worker.Setup(w => w.GetOpenIdSettings(Moq.It.IsAny<string>())).Returns(Task.FromResult(new OpenIdSettings()));
+            worker.Setup(w => w.PrepareLoginAsync()).Returns(Task.FromResult(""));
+            var context = new Context(_f.Session, new OidcIdentityProvider { Url = "http://127.0.0.1:1", AllowEmbeddedBrowser = true });
+            var errored = context.Reached(StateType.Errored);
+
+            context.ChangeState(new ConnectingState(context, worker.Object));
+            await errored.TimeoutAfter(TimeSpan.FromSeconds(30));
+
+            Assert.Equal(new[] { StateType.Connecting, StateType.Online, StateType.Offline, StateType.Errored }, context.States.ToArray());
+        }
+
         /// <summary>
         /// The login view model's part in the flow (ILoginContext), without its window: it changes state as the view
         /// model does (exit, enter, announce, log on), records what the states ask of it.
