@@ -87,6 +87,17 @@ namespace TalraLio.Services.Tests
         }
 
         [Fact]
+        public void AnyUserMayViewServiceSettingsButOnlyASystemAdminMayEditThem()
+        {
+            var user = Claims(new Claim("sub", UserId));
+            var admin = Claims(new Claim("sub", UserId), new Claim("role", "SystemAdmin"));
+
+            Assert.True(PolicyManager.Instance.CanAccessResourceAction(new ResourceAction("ServiceSettings", Actions.View), user, Claims()));
+            Assert.False(PolicyManager.Instance.CanAccessResourceAction(new ResourceAction("ServiceSettings", Actions.Edit), user, Claims()));
+            Assert.True(PolicyManager.Instance.CanAccessResourceAction(new ResourceAction("ServiceSettings", Actions.Edit), admin, Claims()));
+        }
+
+        [Fact]
         public void ResourceActionNeedsAResource()
         {
             Assert.Throws<ArgumentNullException>(() => new ResourceAction("", Actions.View));
