@@ -358,6 +358,39 @@ namespace TalraLio.ClientApi.Tests
             Assert.False(processor.IsErrorFatal(TalraLio.Core.ErrorCode.CommunicationError));
         }
 
+        /// <summary>An open (locked) task that is edited and saved in the cache stays open.</summary>
+        [Fact]
+        public void An_open_task_saved_in_the_cache_stays_open()
+        {
+            var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
+            var taskWorker = api.Resolve<IWorkerFactory>().CreateWorker<ITaskWorker>();
+            taskWorker.SessionInfo = _container.Resolve<ISessionInfo>();
+            var user = taskWorker.SessionInfo.UserInfo;
+            var taskId = Guid.NewGuid();
+            var message = TaskMessage(taskId, "Letter", "etag-1", user);
+            ((TaskResponse)message.Data.Tasks.Single()).Open = true;
+            api.Resolve<ISyncDataWorker>().ProcessSyncMessage(message, user);
+
+            var task = taskWorker.RetrieveById(taskId);
+            task.Title = "Letter, typed";
+            taskWorker.Update(task);
+
+            using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(false))
+            {
+                Assert.True(unitOfWork.GetRepository<DataModel.Task>().GetById(taskId).Open);
+            }
+        }
+
+        /// <summary>A form control's list of values goes into the export, so an import gets it back.</summary>
+        [Fact]
+        public void An_exported_form_control_keeps_its_data_values()
+        {
+            var converter = new TalraLio.Client.API.Converters.ExportFormControlConverter(new TalraLio.Client.API.Converters.ExportFormControlPropertyConverter());
+            var control = new ApiModel.FormControl { Properties = new List<ApiModel.FormControlProperty>(), DataValues = new List<ApiModel.DataValue> { new ApiModel.DataValue() } };
+
+            Assert.Single(converter.ToApiModel(converter.ToExportModel(control)).DataValues);
+        }
+
         /// <summary>A signed-in user of the Hub application.</summary>
         internal sealed class SignedInSession : ISessionInfo
         {
