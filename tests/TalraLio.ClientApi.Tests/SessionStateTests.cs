@@ -45,4 +45,37 @@ namespace TalraLio.ClientApi.Tests
             public void UpdateReconnectingState(SessionStateBase source, ConnectionRecoveryChangedArgs progress) { }
         }
     }
+
+    /// <summary>The wait before a reconnection, within the server's client settings.</summary>
+    public class ReconnectionTests
+    {
+        [Fact]
+        public void A_minimum_above_five_minutes_with_no_larger_maximum_gives_that_minimum()
+        {
+            var settings = new TalraLio.Client.API.Services.Models.ClientSettings { MinReconnectInterval = System.TimeSpan.FromMinutes(10) };
+
+            var manager = new RandomizedReconnectionManager(new System.Random(1), new SettingsSession(settings));
+
+            Assert.Equal(System.TimeSpan.FromMinutes(10), manager.GetReconnectionInterval());
+        }
+
+        private sealed class SettingsSession : TalraLio.Client.API.ISession
+        {
+            private readonly TalraLio.Client.API.Services.Models.ClientSettings _settings;
+            public SettingsSession(TalraLio.Client.API.Services.Models.ClientSettings settings) { _settings = settings; }
+            public TalraLio.Client.API.Services.Models.ClientSettings GetClientSettings() => _settings;
+            public TalraLio.Client.API.Logging.ILogger Logger { get; } = new TalraLio.Client.API.Logging.Logger(TalraLio.Client.Logging.Logger.Log);
+            public System.Guid UserId => System.Guid.Empty;
+            public ISessionInfo SessionInfo => null;
+            public AuthenticationResult Logon(TalraLio.Core.Credentials.ICredentials credentials, int locale) => throw new System.NotSupportedException();
+            public void LogOff() { }
+            public void LogOut() { }
+            public void Reconnect() { }
+            public TalraLio.Client.API.Services.Models.CompatibilityCheckResult PerformBackendCompatibilityCheck() => throw new System.NotSupportedException();
+            public T GetService<T>() where T : TalraLio.Client.API.Services.Interfaces.IClientService => default(T);
+            public event TalraLio.Client.API.ConnectionStatusChangedHandler ConnectionStatusChanged;
+            public event System.EventHandler<ConnectionRecoveryChangedArgs> ConnectionRecoveryChanged;
+            public event System.Action<State> StateChanged;
+        }
+    }
 }
