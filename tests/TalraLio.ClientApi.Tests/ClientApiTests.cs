@@ -391,6 +391,69 @@ namespace TalraLio.ClientApi.Tests
             Assert.Single(converter.ToApiModel(converter.ToExportModel(control)).DataValues);
         }
 
+        /// <summary>The download manager records the path a download returned (absolute) for the file whose
+        /// relative path the download stored: the file just downloaded stays.</summary>
+        [Fact]
+        public void The_path_of_a_downloaded_file_recorded_after_the_download_keeps_the_file()
+        {
+            var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
+            var workers = api.Resolve<IWorkerFactory>();
+            var fileId = AddDictationFile(workers);
+            var paths = workers.CreateWorker<TalraLio.Client.API.Services.Workers.IFileWorkerPathManager>();
+            var downloaded = paths.GetFilepath("jsmith", fileId, 1);
+            File.WriteAllText(downloaded, "audio");
+
+            paths.UpdateFilePath(downloaded, fileId);
+
+            Assert.True(File.Exists(downloaded));
+            File.Delete(downloaded);
+        }
+
+        /// <summary>A synced task with no company (an empty company id) is no company restriction, as for folders.</summary>
+        [Fact]
+        public void A_synced_task_with_no_company_reaches_the_client()
+        {
+            var validator = new TalraLio.Client.API.Synchronisation.SignalR.SyncMessageValidator(new TalraLio.Client.API.Logging.Logger(TalraLio.Client.Logging.Logger.Log));
+            var data = new SyncData { Tasks = { new TaskResponse { TaskGuid = Guid.NewGuid(), Title = "Letter" } } };
+
+            validator.ValidateSyncData(data, _container.Resolve<ISessionInfo>().UserInfo);
+
+            Assert.Single(data.Tasks);
+        }
+
+        /// <summary>With the server unreachable (nothing listens at the test's gateway) a cached form template is read.</summary>
+        [Fact]
+        public async System.Threading.Tasks.Task A_cached_form_template_is_read_when_the_server_cannot_be_reached()
+        {
+            var api = new TalraLio.Client.API.ApiContainer(new TalraLio.Client.API.ClientApplication(TalraLioApplication.Hub));
+            var templateId = Guid.NewGuid();
+            using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(true))
+            {
+                unitOfWork.GetRepository<DataModel.FormTemplate>().Add(new DataModel.FormTemplate { Id = templateId, FormTemplateName = "Letter" });
+                unitOfWork.Save();
+            }
+
+            var template = await api.Resolve<IWorkerFactory>().CreateWorker<IFormTemplateDataWorker>().GetFormTemplate(templateId);
+
+            Assert.Equal(templateId, template.Id);
+        }
+
+        private Guid AddDictationFile(IWorkerFactory workers)
+        {
+            var taskWorker = workers.CreateWorker<ITaskWorker>();
+            taskWorker.SessionInfo = _container.Resolve<ISessionInfo>();
+            var workflow = new ApiModel.Workflow { Id = Guid.NewGuid(), Name = "Typing" };
+            workflow.WorkflowSteps.Add(new ApiModel.WorkflowStep { StepId = Guid.NewGuid(), WorkflowId = workflow.Id, IsInitial = true });
+            var task = taskWorker.Create(TaskType.Dictation, workflow, new ApiModel.Priority { Id = Guid.NewGuid(), DisplayName = "Normal" });
+            var fileId = Guid.NewGuid();
+            using (var unitOfWork = _unitOfWorkProvider.GetUnitOfWork(true))
+            {
+                unitOfWork.GetRepository<DataModel.TaskFile>().Add(new DataModel.TaskFile { Id = fileId, TaskId = task.Id, Type = TalraLio.Client.API.TaskFileType.Dictation });
+                unitOfWork.Save();
+            }
+            return fileId;
+        }
+
         /// <summary>A signed-in user of the Hub application.</summary>
         internal sealed class SignedInSession : ISessionInfo
         {
