@@ -438,6 +438,33 @@ namespace TalraLio.ClientApi.Tests
             Assert.Equal(templateId, template.Id);
         }
 
+        /// <summary>Paging with no query parameters of its own, where a page comes back empty while the server's total
+        /// says more (rows deleted between the requests): the paging ends with what came.</summary>
+        [Fact]
+        public void Paging_without_parameters_ends_at_an_empty_page_below_the_total()
+        {
+            var calls = 0;
+            var all = new PagingWorker().GetAll(q =>
+            {
+                // A page asked for again and again never ends: stop it here.
+                if (++calls > 10) throw new InvalidOperationException("The same page was asked for again and again.");
+                var response = new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK) { RequestMessage = new System.Net.Http.HttpRequestMessage() };
+                response.Headers.Add("X-Total-Count", "3");
+                ICollection<string> page = calls == 1 ? new List<string> { "a", "b" } : new List<string>();
+                return System.Threading.Tasks.Task.FromResult<Refit.IApiResponse<ICollection<string>>>(new Refit.ApiResponse<ICollection<string>>(response, page, new Refit.RefitSettings()));
+            });
+
+            Assert.Equal(new[] { "a", "b" }, all);
+        }
+
+        private sealed class PagingWorker : TalraLio.Client.API.Services.Workers.WorkerBase<DataModel.FormTemplate, ApiModel.FormTemplate>
+        {
+            public PagingWorker() : base(null, null) { }
+
+            public List<string> GetAll(Func<TalraLio.Rest.Client.Tasks.Queries.FilteredQueryParameters, System.Threading.Tasks.Task<Refit.IApiResponse<ICollection<string>>>> call) =>
+                GetAllPagedResults(call, null, new TalraLio.Client.API.Logging.Logger(TalraLio.Client.Logging.Logger.Log)).GetAwaiter().GetResult();
+        }
+
         private Guid AddDictationFile(IWorkerFactory workers)
         {
             var taskWorker = workers.CreateWorker<ITaskWorker>();
