@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using Microsoft.Practices.Prism.PubSubEvents;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.Common.Infrastructure.Interaction;
+using TalraLio.Client.Common.Infrastructure.Threading;
 using TalraLio.Client.Forms;
 using TalraLio.Client.Forms.Exceptions;
 using TalraLio.Client.Forms.Factory;
 using TalraLio.Client.Forms.Helpers;
 using TalraLio.Client.Forms.Interfaces;
+using TalraLio.Client.Forms.Validation;
 using Xunit;
 
 namespace TalraLio.Forms.Tests
@@ -50,6 +52,19 @@ namespace TalraLio.Forms.Tests
             var refused = Assert.Throws<FormParseException>(() => factory.GenerateFormById(form.Id, out _, false, false));
 
             Assert.Equal(FormErrorCode.APIOutdated, refused.ErrorCode);
+        }
+
+        [Fact]
+        public void A_form_refused_while_opened_by_instance_id_reaches_the_handler_as_the_version_notice()
+        {
+            var form = FormWithVersions(1, 2);
+            var controller = new FormController(new FormFactory(new OneForm(form), new SearchDataProviderFactory(null), null), new CustomAttributeProvider(), new FormFieldValidator(), null);
+            IFormViewModel shown = null;
+            controller.OnFormCreated = (sender, formViewModel) => shown = formViewModel;
+
+            controller.CreateFormAsync(form.InstanceId, new CancellationTokenWrapper(), isFormInstanceId: true).GetAwaiter().GetResult();
+
+            Assert.True(shown.IsVersionInCompatibleError);
         }
 
         [Fact]
