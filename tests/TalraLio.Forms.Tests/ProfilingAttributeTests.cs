@@ -28,6 +28,30 @@ namespace TalraLio.Forms.Tests
         }
 
         [Fact]
+        public void A_number_field_loads_its_stored_value_or_else_its_default()
+        {
+            var pages = new SingleItemFieldViewModel<int?>(new EmptyDataProvider()) { CustomProfilingFieldName = "Pages" };
+            pages.GetPropertyValue += name => "5";
+            pages.LoadFieldData();
+            var copies = new SingleItemFieldViewModel<int?>(new EmptyDataProvider()) { DefaultValue = "3" };
+            copies.LoadFieldData();
+
+            Assert.Equal(5, pages.CurrentValue);
+            Assert.Equal(3, copies.CurrentValue);
+        }
+
+        [Fact]
+        public void A_ticked_default_stays_ticked_when_the_defaults_are_applied_again()
+        {
+            var urgent = new SingleItemFieldViewModel<bool>(new EmptyDataProvider()) { DefaultValue = "1" };
+
+            urgent.SetDefaultIfNecessary(true);
+            urgent.SetDefaultIfNecessary(true);
+
+            Assert.True(urgent.CurrentValue);
+        }
+
+        [Fact]
         public void A_form_without_an_instance_id_is_refused()
         {
             Assert.Throws<ArgumentException>(() => new CustomAttributeProvider().Generate(new List<IFormField>(), Guid.Empty));
