@@ -83,5 +83,40 @@ namespace TalraLio.TaskList.Tests
             // A hidden folder is shown expanded so its children stay reachable.
             Assert.True(tree.GetFolder(hidden.Id).IsExpanded);
         }
+
+        [Fact]
+        public void A_root_folder_moved_under_another_leaves_the_roots()
+        {
+            var inbox = Folder("Inbox", TalraLioFolderType.Inbox, order: 1);
+            var clients = Folder("Clients", TalraLioFolderType.Personal, order: 2);
+            var tree = CreateTree(Session().Object);
+            tree.GenerateTreeStructure(new[] { inbox, clients });
+
+            tree.Update(new Folder { Id = clients.Id, Name = "Clients", FolderType = TalraLioFolderType.Personal, ParentId = inbox.Id, Order = 2, Visible = true });
+
+            Assert.Equal(new[] { inbox.Id }, tree.ObservableTree.Select(f => f.Id).ToArray());
+            Assert.Same(tree.GetFolder(clients.Id), Assert.Single(tree.GetFolder(inbox.Id).Children));
+        }
+
+        [Fact]
+        public void A_subfolder_added_before_its_parent_is_kept_under_it()
+        {
+            var session = Session().Object;
+            var eventAggregator = new EventAggregator();
+            var stateCache = new TreeViewItemStateCache();
+            var tree = new ObservableFolderTree(new TreeViewItemViewModelFactory(stateCache, new FolderRightsManager(session, eventAggregator),
+                eventAggregator, session, new Mock<INotificationDispatcher>().Object, new Mock<ICursorManager>().Object));
+            var inbox = Folder("Inbox", TalraLioFolderType.Inbox);
+            var child = Folder("Clients", TalraLioFolderType.Personal, inbox.Id);
+            var grandchild = Folder("Smith", TalraLioFolderType.Personal, child.Id);
+
+            tree.AddFolder(grandchild);
+            tree.AddFolder(child);
+            tree.AddFolder(inbox);
+
+            Assert.Equal(new[] { inbox.Id }, tree.Select(f => f.Id).ToArray());
+            Assert.Same(tree.FindById(inbox.Id), tree.FindById(child.Id).Parent);
+            Assert.Same(tree.FindById(child.Id), tree.FindById(grandchild.Id).Parent);
+        }
     }
 }
