@@ -61,5 +61,25 @@ namespace TalraLio.TaskList.Tests
 
             settings.Verify(s => s.SetLocalSetting("NotificationPriority", urgent.Id.ToString()), Times.Once);
         }
+
+        [Fact]
+        public void Priority_events_before_any_priorities_are_loaded_change_nothing()
+        {
+            var priorities = new Mock<IPriorityService>();
+            var session = new Mock<ISession>();
+            session.Setup(s => s.GetService<IUserSettingsService>()).Returns(new Mock<IUserSettingsService>().Object);
+            session.Setup(s => s.GetService<IPriorityService>()).Returns(priorities.Object);
+            new EscalationNotifier(session.Object, new Mock<ITaskNotificationDispatcher>().Object);
+            var added = new Priority { Id = Guid.NewGuid() };
+
+            var error = Record.Exception(() =>
+            {
+                priorities.Raise(p => p.PrioritiesAdded += null, priorities.Object, new[] { added });
+                priorities.Raise(p => p.PrioritiesUpdated += null, priorities.Object, new[] { added });
+                priorities.Raise(p => p.PrioritiesDeleted += null, priorities.Object, new[] { added.Id });
+            });
+
+            Assert.Null(error);
+        }
     }
 }
