@@ -31,5 +31,23 @@ namespace TalraLio.Data.Tests
             Assert.Equal((int)DataModel.Staff.UserSiteType.Clinical, user.UserSiteType);
             Assert.Equal(new[] { "jane@example.org" }, user.UserEmails);
         }
+
+        /// <summary>
+        /// A server task created at 10:00 UTC by a client two hours ahead keeps its instant and shows the source offset.
+        /// </summary>
+        [Fact]
+        public void TypeMapperKeepsTheCreatedInstantOfAServerTaskInItsSourceTimezone()
+        {
+            var source = new TalraLio.Services.Common.Model.v2.Task
+            {
+                Created = new DateTime(2026, 3, 2, 10, 0, 0, DateTimeKind.Utc),
+                SourceTimezone = 120,
+            };
+
+            var task = TypeMapper.Instance.Map<TalraLio.Services.Common.Model.v2.Task, TalraLio.Client.API.Model.Task>(source);
+
+            Assert.Equal(new DateTimeOffset(2026, 3, 2, 12, 0, 0, TimeSpan.FromHours(2)), task.Created);
+            Assert.Equal(TimeSpan.FromHours(2), task.Created.Offset);
+        }
     }
 }
