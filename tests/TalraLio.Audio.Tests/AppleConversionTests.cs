@@ -60,5 +60,27 @@ namespace TalraLio.Audio.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void PcmConversionWithTwoProgressListenersWritesEverySample()
+        {
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            try
+            {
+                var wav = Path.Combine(dir, "memo.wav");
+                var converter = new TalraLio.Audio.Conversion.Apple.LPCMConverter();
+                converter.ConversionProgress += (s, e) => { };
+                converter.ConversionProgress += (s, e) => { };
+                var format = new TalraLio.Audio.Conversion.Apple.AudioFormatData { NumChannels = 1, BitsPerSample = 16, SampleRate = 8000, SampleFrames = 200, ExtraData = new byte[0] };
+
+                converter.ConvertToPCM(new MemoryStream(new byte[400]), wav, format);
+
+                Assert.Equal(46 + 400, new FileInfo(wav).Length);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
