@@ -62,5 +62,42 @@ namespace TalraLio.Recorder.Tests
             Assert.Equal(new[] { 120, 300 }, lengths.ToArray());
             Assert.Equal(new[] { 120, 150 }, positions.ToArray());
         }
+
+        [Fact]
+        public void AVolumeMeterDisposedBeforeTheNextRecordingIgnoresIt()
+        {
+            var events = new RecordingEvents(new EventAggregator());
+            var meter = new VolumeEvents(events);
+            meter.Dispose();
+
+            var error = Record.Exception(() => events.OnButtonDown(CommandType.BHCOMMAND_RECORD));
+
+            Assert.Null(error);
+        }
+
+        [Fact]
+        public void ASettingsSubscriberCancellingItselfWhileNotifiedLetsTheOthersBeNotified()
+        {
+            var subscribers = new TalraLio.Client.Audio.Settings.Subscribers(new TalraLio.Client.Audio.Settings.SubscriberFactory());
+            var notified = new List<string>();
+            TalraLio.Client.Audio.Settings.ISettingsSubscriptionToken first = null;
+            var firstCallback = new Callback(() => { notified.Add("first"); first.Cancel(); });
+            var secondCallback = new Callback(() => notified.Add("second"));
+            first = subscribers.New(firstCallback);
+            subscribers.New(secondCallback);
+
+            subscribers.Notify(default(TalraLio.Devices.Configuration.Enum.InteractiveNotifications), 1);
+
+            Assert.Equal(new[] { "first", "second" }, notified.ToArray());
+        }
+
+        private sealed class Callback : TalraLio.Client.Audio.Settings.ISettingsChangedCallback
+        {
+            private readonly System.Action _onChanged;
+
+            public Callback(System.Action onChanged) => _onChanged = onChanged;
+
+            public void SettingsChangedCallback(TalraLio.Devices.Configuration.Enum.InteractiveNotifications notificationType, int value) => _onChanged();
+        }
     }
 }
