@@ -39,15 +39,10 @@ namespace TalraLio.Client.Module.Login.States
 					provider.Settings = settings;
 					_context.ChangeState(new OnlineState(_context, _worker));
 				}
-				catch (ServiceUnavailableException)
-				{
-					// ServiceUnavailableException leads to Offline.
-					_context.ChangeState(new OfflineState(_context, _worker));
-				}
 				catch (Exception)
 				{
-					// Any other failure to fetch the settings also falls back to Offline, so the
-					// exception does not escape the async lambda.
+					// Any failure to fetch the settings, ServiceUnavailableException included, leads
+					// to Offline, so the exception does not escape the async lambda.
 					_context.ChangeState(new OfflineState(_context, _worker));
 				}
 			});

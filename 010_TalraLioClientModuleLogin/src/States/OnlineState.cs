@@ -39,16 +39,11 @@ namespace TalraLio.Client.Module.Login.States
 				_logger.Error($"OpenId logon failed: {e.ErrorCode} {e.Message}");
 				_context.ChangeState(new ErrorState(_context, e.ErrorCode));
 			}
-			catch (InvalidOperationException e)
-			{
-				_logger.Error($"OpenId logon failed: {e.Message}");
-				// An InvalidOperationException is treated as the provider being unreachable,
-				// falling back to saved credentials.
-				_context.ChangeState(new OfflineState(_context, _worker));
-			}
 			catch (Exception e)
 			{
 				_logger.Error($"OpenId logon failed: {e.Message}");
+				// Any other failure, an InvalidOperationException included, is treated as the
+				// provider being unreachable, falling back to saved credentials.
 				_context.ChangeState(new OfflineState(_context, _worker));
 			}
 		}
