@@ -70,7 +70,21 @@ namespace TalraLio.Client.API.Telemetry.ApplicationInsights
         /// </summary>
         public async Task<bool> FlushAsync(CancellationToken cancellationToken)
         {
-            return await this.LogOnFailure(() => this._telemetryClient.FlushAsync(cancellationToken));
+            Task<bool> flushTask = this.LogOnFailure(() => this._telemetryClient.FlushAsync(cancellationToken));
+            if (flushTask == null)
+            {
+                return false;
+            }
+
+            try
+            {
+                return await flushTask;
+            }
+            catch (Exception e)
+            {
+                this._logger.Error(e);
+                return false;
+            }
         }
 
         public void TrackAvailability(string name, DateTimeOffset timeStamp, TimeSpan duration, string runLocation,
@@ -88,9 +102,9 @@ namespace TalraLio.Client.API.Telemetry.ApplicationInsights
                 Message = message,
             };
             // Caller properties go in first; the standard keys are then added with Add, so a
-            // caller key with the same name throws there, outside LogOnFailure.
-            availabilityTelemetry.AddAll(properties)
-                .AddStandardProperties(this.Configuration);
+            // caller key with the same name throws there, and that failure is logged by LogOnFailure.
+            this.LogOnFailure(() => availabilityTelemetry.AddAll(properties)
+                .AddStandardProperties(this.Configuration));
             availabilityTelemetry.AddAll(metrics);
 
             this.LogOnFailure(() => this._telemetryClient.TrackAvailability(availabilityTelemetry));
@@ -111,8 +125,8 @@ namespace TalraLio.Client.API.Telemetry.ApplicationInsights
                 ResultCode = resultCode,
                 Success = success,
             };
-            dependencyTelemetry.AddAll(properties)
-                .AddStandardProperties(this.Configuration);
+            this.LogOnFailure(() => dependencyTelemetry.AddAll(properties)
+                .AddStandardProperties(this.Configuration));
             dependencyTelemetry.AddAll(metrics);
 
             this.LogOnFailure(() => this._telemetryClient.TrackDependency(dependencyTelemetry));
@@ -138,8 +152,8 @@ namespace TalraLio.Client.API.Telemetry.ApplicationInsights
             };
             // Set before the caller properties, so a caller-supplied category replaces UserAction.
             eventTelemetry.Properties[PropertyKeys.Category] = Telemetry.Categories.UserAction;
-            eventTelemetry.AddAll(properties)
-                .AddStandardProperties(this.Configuration);
+            this.LogOnFailure(() => eventTelemetry.AddAll(properties)
+                .AddStandardProperties(this.Configuration));
             eventTelemetry.AddAll(metrics);
 
             this.LogOnFailure(() => this._telemetryClient.TrackEvent(eventTelemetry));
@@ -148,7 +162,7 @@ namespace TalraLio.Client.API.Telemetry.ApplicationInsights
         public void TrackException(Exception exception, IDictionary<string, string> properties = null,
             IDictionary<string, double> metrics = null)
         {
-            // Only this method checks for a missing configuration; the others would throw on the
+            // Only this method checks for a missing configuration; the others log the failure of the
             // first standard property.
             if (this.Configuration == null)
             {
@@ -161,8 +175,8 @@ namespace TalraLio.Client.API.Telemetry.ApplicationInsights
             {
                 Exception = exception,
             };
-            exceptionTelemetry.AddAll(properties)
-                .AddStandardProperties(this.Configuration);
+            this.LogOnFailure(() => exceptionTelemetry.AddAll(properties)
+                .AddStandardProperties(this.Configuration));
             exceptionTelemetry.AddAll(metrics);
 
             this.LogOnFailure(() => this._telemetryClient.TrackException(exceptionTelemetry));
@@ -175,8 +189,8 @@ namespace TalraLio.Client.API.Telemetry.ApplicationInsights
                 Name = name,
                 Sum = value
             };
-            metricTelemetry.AddAll(properties)
-                .AddStandardProperties(this.Configuration);
+            this.LogOnFailure(() => metricTelemetry.AddAll(properties)
+                .AddStandardProperties(this.Configuration));
             this.LogOnFailure(() => this._telemetryClient.TrackMetric(metricTelemetry));
         }
 
@@ -191,8 +205,8 @@ namespace TalraLio.Client.API.Telemetry.ApplicationInsights
                 Url = url,
                 Duration = duration ?? TimeSpan.Zero
             };
-            pageViewTelemetry.AddAll(properties)
-                .AddStandardProperties(this.Configuration);
+            this.LogOnFailure(() => pageViewTelemetry.AddAll(properties)
+                .AddStandardProperties(this.Configuration));
             pageViewTelemetry.AddAll(metrics);
 
             this.LogOnFailure(() => this._telemetryClient.TrackPageView(pageViewTelemetry));
@@ -209,8 +223,8 @@ namespace TalraLio.Client.API.Telemetry.ApplicationInsights
                 ResponseCode = responseCode,
                 Success = success
             };
-            requestTelemetry.AddAll(properties)
-                .AddStandardProperties(this.Configuration);
+            this.LogOnFailure(() => requestTelemetry.AddAll(properties)
+                .AddStandardProperties(this.Configuration));
             requestTelemetry.AddAll(metrics);
 
             this.LogOnFailure(() => this._telemetryClient.TrackRequest(requestTelemetry));
@@ -231,8 +245,8 @@ namespace TalraLio.Client.API.Telemetry.ApplicationInsights
                 Message = message,
                 SeverityLevel = telemetrySeverityLevel
             };
-            traceTelemetry.AddAll(properties)
-                .AddStandardProperties(this.Configuration);
+            this.LogOnFailure(() => traceTelemetry.AddAll(properties)
+                .AddStandardProperties(this.Configuration));
 
             this.LogOnFailure(() => this._telemetryClient.TrackTrace(traceTelemetry));
         }
