@@ -29,6 +29,7 @@ namespace TalraLio.Client.Module.Settings.ViewModel
             // The preferences region may be created after this view model. Regions are watched
             // until it appears, and the handler then detaches itself.
             _regionManager.Regions.CollectionChanged += RegionsOnCollectionChanged;
+            RegionsOnCollectionChanged(_regionManager.Regions, null);
 
             ConfigureGlobalCommands();
         }
