@@ -55,11 +55,13 @@ namespace TalraLio.Services.Factory.Providers
 
             if (connectionPoolSettings != null)
             {
-                var tcp = b.CreateBindingElements().Find<TcpTransportBindingElement>();
+                var custom = new CustomBinding(b);
+                var tcp = custom.Elements.Find<TcpTransportBindingElement>();
                 tcp.ConnectionPoolSettings.GroupName = connectionPoolSettings.Name;
                 tcp.ConnectionPoolSettings.MaxOutboundConnectionsPerEndpoint = connectionPoolSettings.MaxSize;
                 tcp.ConnectionPoolSettings.IdleTimeout = connectionPoolSettings.Timeout;
                 tcp.ConnectionPoolSettings.LeaseTimeout = connectionPoolSettings.Timeout;
+                return custom;
             }
 
             return b;
