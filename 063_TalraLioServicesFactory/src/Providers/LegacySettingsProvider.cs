@@ -73,9 +73,8 @@ namespace TalraLio.Services.Factory.Providers
             switch (_serviceType)
             {
                 case TargetServiceType.Services:
-                    // The SPN is built from the raw address, so a full URI produces an SPN that
-                    // contains the scheme and path.
-                    _servicePrincipalName = $"{ServicesSpnClass}/{baseAddress}";
+                    // The SPN is built from the host part of the resolved address.
+                    _servicePrincipalName = $"{ServicesSpnClass}/{_address.Host}";
                     break;
 
                 default:
