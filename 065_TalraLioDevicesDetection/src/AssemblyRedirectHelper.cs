@@ -17,6 +17,9 @@ namespace TalraLio.Devices.Detection
         private static readonly object _lock = new object();
         private static bool _redirectsApplied;
 
+        [ThreadStatic]
+        private static bool _resolving;
+
         /// <summary>
         /// Applies assembly binding redirects from the specified config file path.
         /// </summary>
@@ -132,13 +135,14 @@ namespace TalraLio.Devices.Detection
                 (string.IsNullOrEmpty(r.Culture) || r.Culture.Equals("neutral", StringComparison.OrdinalIgnoreCase) ||
                  r.Culture.Equals(assemblyName.CultureName, StringComparison.OrdinalIgnoreCase)));
 
-            if (redirect == null)
+            if (redirect == null || _resolving)
             {
                 return null;
             }
 
             try
             {
+                _resolving = true;
                 if (redirect.UseWildcard)
                 {
                     // Wildcard version - load without specifying version, .NET will use whatever is available
@@ -152,6 +156,10 @@ namespace TalraLio.Devices.Detection
             catch
             {
                 return null;
+            }
+            finally
+            {
+                _resolving = false;
             }
         }
 
