@@ -61,6 +61,7 @@ namespace TalraLio.Module.Tasks.Behaviors
 
 		private Task JsInteractionObjectOnCloseWindowCanceled(ScriptedMethodEventArgs e)
 		{
+			_eventAggregator.GetEvent<ClosedWindowEvent>().Unsubscribe(Action);
 			_task = null;
 			_mode = null;
 			return Task.CompletedTask;
@@ -75,7 +76,8 @@ namespace TalraLio.Module.Tasks.Behaviors
 				new Client.API.Model.Task{Id = e.TaskId, Status = new Status{Id = PelriRo.DictationState.Archived}}: 
 				_taskService.GetById(e.TaskId);
 			// Subscribes with keepSubscriberReferenceAlive set to false, meaning a weak reference.
-			// Each request adds a new subscription.
+			// Any earlier subscription is removed first, so only one stays.
+			_eventAggregator.GetEvent<ClosedWindowEvent>().Unsubscribe(Action);
 			_eventAggregator.GetEvent<ClosedWindowEvent>().Subscribe(Action, false);
 			_dispatcher.InvokeAsync(() =>
 			{
@@ -88,6 +90,7 @@ namespace TalraLio.Module.Tasks.Behaviors
 
 		private void Action(ClosedWindowEventArgs e)
 		{
+			_eventAggregator.GetEvent<ClosedWindowEvent>().Unsubscribe(Action);
 			if (_task != null)
 			{
 				// Runs the open on the injected scheduler instead of inside the event callback.
