@@ -361,9 +361,9 @@ namespace TalraLio.Module.Tasks.Helpers.DocumentGenerator
                     var spaceEntityChildNodeNames = allChildNodeNames.Where(n =>
                         n.Name.Equals("span", StringComparison.OrdinalIgnoreCase) && n.InnerHtml.Trim() == "&nbsp;").ToList();
 
-                    /*If one of the child nodes of an <li> is a <span> with the empty text, iterate through each of
+                    /*If every child node of an <li> is a <span> with the empty text, iterate through each of
                      * the spaces and replace their inner HTML with a placeholder*/
-                    if (spaceEntityChildNodeNames.Count > 0 && allChildNodeNames.Count > spaceEntityChildNodeNames.Count)
+                    if (spaceEntityChildNodeNames.Count > 0 && allChildNodeNames.Count == spaceEntityChildNodeNames.Count)
                     {
                         foreach (var childSpace in spaceEntityChildNodeNames)
                         {
