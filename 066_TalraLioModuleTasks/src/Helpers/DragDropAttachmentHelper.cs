@@ -100,6 +100,7 @@ namespace TalraLio.Module.Tasks.Helpers
         {
             uri = null;
             return !string.IsNullOrEmpty(filePath) && Uri.TryCreate(filePath, UriKind.RelativeOrAbsolute, out uri)
+                                                   && uri.IsAbsoluteUri
                                                    && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
         }
 
