@@ -41,12 +41,39 @@ namespace TalraLio.Module.Tasks.Helpers
             staticHeaders.ToList().ForEach(h => eml.AppendLine(h.Key + ": " + h.Value));
             eml.AppendLine($"Date: {DateTimeOffset.Now:R}");
             eml.AppendLine("Subject: " + subject);
-            // The blank line ends the headers; the body is appended as-is even though the headers
-            // declare quoted-printable encoding.
+            // The blank line ends the headers; the body is encoded as quoted-printable, as the
+            // headers declare.
             eml.AppendLine();
 
-            eml.AppendLine(bodyHtml);
+            eml.AppendLine(EncodeQuotedPrintable(bodyHtml));
             return eml.ToString();
+        }
+
+        private static string EncodeQuotedPrintable(string text)
+        {
+            var result = new StringBuilder();
+            var lineLength = 0;
+            foreach (var b in Encoding.UTF8.GetBytes(text.Replace("\r\n", "\n")))
+            {
+                if (b == (byte)'\n')
+                {
+                    result.Append(Environment.NewLine);
+                    lineLength = 0;
+                    continue;
+                }
+
+                var token = b >= 33 && b <= 126 && b != (byte)'=' ? ((char)b).ToString() : "=" + b.ToString("X2");
+                if (lineLength + token.Length > 75)
+                {
+                    result.Append("=" + Environment.NewLine);
+                    lineLength = 0;
+                }
+
+                result.Append(token);
+                lineLength += token.Length;
+            }
+
+            return result.ToString();
         }
     }
 }
