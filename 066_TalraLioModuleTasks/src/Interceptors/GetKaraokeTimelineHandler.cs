@@ -56,7 +56,7 @@ namespace TalraLio.Module.Tasks.Interceptors
 			if (request.Uri.Segments.Count() < 3)
 				return null;
 
-			var taskId = request.Uri.Segments[2].TrimEnd('/');
+			var taskId = request.Uri.Segments.Last().TrimEnd('/');
 			var response = await Task.Run(async () =>
 			{
 				var idxFile = _transcriptionProvider.GetIdxFile(taskId);
