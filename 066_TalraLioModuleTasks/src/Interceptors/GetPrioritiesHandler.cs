@@ -119,7 +119,7 @@ namespace TalraLio.Module.Tasks.Interceptors
 			var filterCondition = new StringBuilder();
 
 			if (queryParams.TryGetValue(QueryParamKeys.SearchTerm, out string searchTerm))
-				filterCondition.Append($"name ct '{searchTerm}'");
+				filterCondition.Append($"name ct '{searchTerm.Replace("'", "''")}'");
 			
 			return new FilteredQueryParameters
 			{
