@@ -556,7 +556,7 @@ namespace TalraLio.Module.Tasks.Mappings
 				MessageId = attachment.MessageId,
 				AuxiliaryFile = new Client.API.Model.AuxiliaryFile
 				{
-					Type = attachment.IsLink ? AuxFileTypeLink : attachment.FileType == AuxFileTypeSlides ? AuxFileTypeSlides : AuxFileTypeDocs,
+					Type = attachment.IsLink ? AuxFileTypeLink : attachment.FileType == AuxFileTypeSlides ? AuxFileTypeSlides : attachment.FileType == AuxFileTypeSheets ? AuxFileTypeSheets : AuxFileTypeDocs,
 					Name = attachment.Name,
 					Description = string.Empty,
 					Imported = false,
