@@ -114,9 +114,8 @@ namespace TalraLio.Module.Tasks.Providers
             }
 
             var currentUser = await this._userService.GetCurrentUserAsync(true);
-            // This dereferences user without a null check, so GetUserByIdAsync must return a user
-            // here.
-            return user.Relationships.Any(x => x.UserId == currentUser.UserGuid) ? user : null;
+            // A user that GetUserByIdAsync does not find yields null here.
+            return user != null && user.Relationships.Any(x => x.UserId == currentUser.UserGuid) ? user : null;
         }
 
         /// <summary>
