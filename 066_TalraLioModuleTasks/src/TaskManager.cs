@@ -250,7 +250,10 @@ namespace TalraLio.Module.Tasks
             // The cache only lives as long as one window, because a single task window is allowed
             // at a time.
             _taskCache.Clear();
-            _taskWindowView.Closed -= NowWindowView_Closed;
+            if (sender is ITaskWindowView closedView)
+            {
+                closedView.Closed -= NowWindowView_Closed;
+            }
             if (_pageViewOperation != null)
             {
                 _pageViewOperation.Stop();
