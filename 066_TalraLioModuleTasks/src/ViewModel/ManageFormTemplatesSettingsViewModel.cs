@@ -221,6 +221,7 @@ namespace TalraLio.Module.Tasks.ViewModel
 
 				if (confirmed)
 				{
+					args.StopWindowClosure = true;
 					await TryDeleteFormTemplatesAsync(args);
 				}
 				else
@@ -263,13 +264,9 @@ namespace TalraLio.Module.Tasks.ViewModel
 				ShowGenericErrorNotification(args);
 			}
 
-			// StopWindowClosure is set only on a failure path, so a failed delete reloads the
-			// list. The reload clears all deletion marks. A successful delete lets the window
-			// close with no reload.
-			if (args.StopWindowClosure)
-			{
-				await GetFormTemplateDataAsync();
-			}
+			// StopWindowClosure is set before the delete starts, so the window stays open and the
+			// list is reloaded after the delete. The reload clears all deletion marks.
+			await GetFormTemplateDataAsync();
 		}
 
 		private void HandleApiException(ApiException ex, SaveSettingsEventArgs args)
