@@ -114,16 +114,15 @@ namespace TalraLio.Module.Tasks.ViewModel
         }
 
         /// <summary>
-        /// Closing ambient re-enables all three commands without rechecking rights, so a button can
-        /// become executable while its Can flag is false until the next rights update.
+        /// Closing ambient re-enables each command only when its Can flag is set.
         /// </summary>
         private void OnIsAmbientUpdated(HealthcareAmbientOpenedEventArgs args)
         {
             IsAmbientOpened = args.IsOpened;
 
-            CreateVoiceTaskEnabled = !IsAmbientOpened;
-            CreateNowTaskEnabled = !IsAmbientOpened;
-            CreateAmbientTaskEnabled = !IsAmbientOpened;
+            CreateVoiceTaskEnabled = CanCreateVoiceTask && !IsAmbientOpened;
+            CreateNowTaskEnabled = CanCreateNowTask && !IsAmbientOpened;
+            CreateAmbientTaskEnabled = CanCreateAmbientTask && !IsAmbientOpened;
         }
 
         /// <summary>
