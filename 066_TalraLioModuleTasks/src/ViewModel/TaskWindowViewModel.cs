@@ -193,9 +193,9 @@ namespace TalraLio.Module.Tasks.ViewModel
         public async Task<GetAttachmentsResult> GetFileAttachments(Guid taskId, Guid addInId, int currentFileCount)
         {
             var addIns = await _attachmentAddInManager.AddInDiscoveryTask;
-            // Unlike GetAttachmentAddIn there is no fallback here; an unknown addInId leaves
-            // attachmentHost null.
-            var attachmentHost = addIns.FirstOrDefault(x => x.Id == addInId);
+            // As in GetAttachmentAddIn, an unknown addInId falls back to the default file
+            // source.
+            var attachmentHost = addIns.FirstOrDefault(x => x.Id == addInId) ?? addIns.First(x => x.Id == TalraLio.Client.API.Constants.FileSources.DefaultFileSourceId);
             var files = attachmentHost.AddFiles(taskId);
 
             var progress = new Progress<int>();
@@ -892,7 +892,7 @@ namespace TalraLio.Module.Tasks.ViewModel
                 // raises a change; if the held task has no priority, no change is ever reported.
                 // The held task is not updated here, so every later update with a differing
                 // priority reports again.
-                var priority = tasks.FirstOrDefault(x => x != null && x.Id == _task.Id && _task.Priority != null && x.Priority.Id != _task.Priority.Id)?.Priority;
+                var priority = tasks.FirstOrDefault(x => x != null && x.Id == _task.Id && _task.Priority != null && x.Priority?.Id != _task.Priority.Id)?.Priority;
 
                 if (priority != null)
                 {
