@@ -139,13 +139,13 @@ namespace Talralio.Client.Module.Healthcare.Helpers
                     // Only the first 64 bytes at most are passed for format detection; the WAV
                     // check needs 12.
                     var ext = _ambientCortiFormatter.DetectAudioExtension(audioFile.AsMemory(0, Math.Min(audioFile.Length, 64)));
-                    // Names have one-second resolution, e.g. Dictation_20240101_120000.wav, so two
-                    // recordings in the same second share a path.
-                    var fileName = $"Dictation_{DateTime.UtcNow:yyyyMMdd_HHmmss}{ext}";
+                    // Names carry a one-second timestamp plus a unique suffix, e.g.
+                    // Dictation_20240101_120000_<guid>.wav, so each recording gets its own path.
+                    var fileName = $"Dictation_{DateTime.UtcNow:yyyyMMdd_HHmmss}_{Guid.NewGuid():N}{ext}";
                     filePath = Path.Combine(Path.GetTempPath(), fileName);
 
-                    // An existing file with the same name is kept and its path returned, so the
-                    // new audio is not written.
+                    // The unique suffix means no earlier file has this name; one that did would be
+                    // kept and its path returned.
                     if (!File.Exists(filePath))
                     {
                         File.WriteAllBytes(filePath, audioFile);
