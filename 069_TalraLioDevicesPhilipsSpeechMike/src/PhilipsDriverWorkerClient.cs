@@ -439,9 +439,15 @@ namespace TalraLio.Devices.PhilipsSpeechMike
                 _callbackEvent.WaitOne(WaitTimeout, false);
                 // Drains everything queued since the last wake, since one Set can cover several
                 // enqueues.
-                while (_buttonEvents.Count > 0)
+                while (true)
                 {
-                    ButtonEvent buttonEvent = _buttonEvents.Dequeue();
+                    ButtonEvent buttonEvent;
+                    lock (_buttonEvents)
+                    {
+                        if (_buttonEvents.Count == 0)
+                            break;
+                        buttonEvent = _buttonEvents.Dequeue();
+                    }
                     DoButtonPressed(buttonEvent.DeviceID, buttonEvent.EventId);
                 }
             }
@@ -449,7 +455,10 @@ namespace TalraLio.Devices.PhilipsSpeechMike
 
         protected override void OnButtonPressed(int lDeviceID, spmControlDeviceEvent EventId)
         {
-            _buttonEvents.Enqueue(new ButtonEvent(lDeviceID, EventId));
+            lock (_buttonEvents)
+            {
+                _buttonEvents.Enqueue(new ButtonEvent(lDeviceID, EventId));
+            }
             _callbackEvent.Set();
         }
 
