@@ -37,14 +37,17 @@ namespace TalraLio.Client.API.Common.Events.Helpers
         }
 
         /// <summary>
-        /// Reads without the lock; it returns null for an unknown type or a stored event of a
+        /// Reads under the lock; it returns null for an unknown type or a stored event of a
         /// different type.
         /// </summary>
         public TEvent Retrieve<TEvent>() where TEvent : class, IRegisteredEvent, new()
         {
-            return _events.ContainsKey(typeof(TEvent))
-                ? _events[typeof(TEvent)] as TEvent
-                : null;
+            lock (_lock)
+            {
+                return _events.ContainsKey(typeof(TEvent))
+                    ? _events[typeof(TEvent)] as TEvent
+                    : null;
+            }
         }
 
         public void AddToRegistry(IRegisteredEvent registeredEvent)
