@@ -13,8 +13,7 @@ namespace TalraLio.Client.API.Common.Events.Models
     internal abstract class DistributedEventBase<TPayload> : IDistributedEvent<TPayload>
     {
         /// <summary>
-        /// Guards only the registration flag; the subscriber dictionary is not locked by any
-        /// method.
+        /// Guards the registration flag and every access to the subscriber dictionary.
         /// </summary>
         private object _lock = new object();
         private ISubscriptionTokenFactory _subscriptionTokenFactory;
@@ -54,9 +53,12 @@ namespace TalraLio.Client.API.Common.Events.Models
         public void Unsubscribe(EventSubscriptionToken eventSubscriptionToken)
         {
             // Unknown or already-removed tokens are ignored, so unsubscribing twice is harmless.
-            if (_subscribers.ContainsKey(eventSubscriptionToken))
+            lock (_lock)
             {
-                _subscribers.Remove(eventSubscriptionToken);
+                if (_subscribers.ContainsKey(eventSubscriptionToken))
+                {
+                    _subscribers.Remove(eventSubscriptionToken);
+                }
             }
         }
 
@@ -64,7 +66,13 @@ namespace TalraLio.Client.API.Common.Events.Models
         {
             // Iterates over a snapshot, so subscribers can be removed inside the loop without
             // invalidating the enumerator.
-            foreach (var pair in _subscribers.ToList())
+            List<KeyValuePair<EventSubscriptionToken, INotification<TPayload>>> snapshot;
+            lock (_lock)
+            {
+                snapshot = _subscribers.ToList();
+            }
+
+            foreach (var pair in snapshot)
             {
                 var subscriber = pair.Value;
                 if (subscriber == null)
@@ -76,7 +84,10 @@ namespace TalraLio.Client.API.Common.Events.Models
                 // dropped.
                 if (!subscriber.Fire(payload, allowAsync))
                 {
-                    _subscribers.Remove(pair.Key);
+                    lock (_lock)
+                    {
+                        _subscribers.Remove(pair.Key);
+                    }
                 }
             }
         }
@@ -87,7 +98,10 @@ namespace TalraLio.Client.API.Common.Events.Models
             var token = _subscriptionTokenFactory.Create(this);
             var subscription = _notificationFactory.Create(action, filter, taskScheduler);
             // Each call creates a new token, so the same action subscribed twice fires twice.
-            _subscribers.Add(token, subscription);
+            lock (_lock)
+            {
+                _subscribers.Add(token, subscription);
+            }
 
             return token;
         }
