@@ -15,7 +15,7 @@ public sealed class CountdownTimer : ICountdownTimer
     private static readonly TimeSpan UpdateInterval = TimeSpan.FromMilliseconds(100);
 
     public CountdownTimer()
-        : this(() => TimeSpan.FromTicks(Stopwatch.GetTimestamp()), Task.Delay)
+        : this(() => TimeSpan.FromTicks((long)(Stopwatch.GetTimestamp() * ((double)TimeSpan.TicksPerSecond / Stopwatch.Frequency))), Task.Delay)
     {
     }
 
