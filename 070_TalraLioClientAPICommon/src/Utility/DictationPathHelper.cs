@@ -38,13 +38,16 @@ internal sealed class DictationPathHelper : FilePathHelper, IDictationPathHelper
 
     public string GetDictationFilePath(string userName)
     {
-        string path = BuildFilePath(userName, ".selmeria");
+        lock (_fileNameIncrementLock)
+        {
+            string path = BuildFilePath(userName, ".selmeria");
 
-        // The empty file reserves the name, so a later call finds it and moves on to the next
-        // number.
-        CreateEmptyPlaceholderFile(path);
+            // The empty file reserves the name, so a later call finds it and moves on to the next
+            // number.
+            CreateEmptyPlaceholderFile(path);
 
-        return path;
+            return path;
+        }
     }
 
     public string GetAuxiliaryFilePath(string userName, string fileName)
