@@ -16,7 +16,7 @@ public class FileReader : IFileReader
 
     public bool TryRead(int count, byte[] bytes)
     {
-        bytes = new byte[count];
+        bytes ??= new byte[count];
 
         var read = _fileStream.Read(bytes, 0, count);
 
