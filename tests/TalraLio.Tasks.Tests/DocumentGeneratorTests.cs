@@ -130,5 +130,22 @@ namespace TalraLio.Tasks.Tests
 
             Assert.Equal(TalraLio.Core.ErrorCode.DocGenInvalidTemplate, error.ErrorCode);
         }
+
+        [Fact]
+        public void A_list_item_with_text_and_an_empty_span_keeps_its_text()
+        {
+            var path = Path.Combine(_folder, "letter.docx");
+            using (var doc = WordprocessingDocument.Create(path, WordprocessingDocumentType.Document))
+            {
+                doc.AddMainDocumentPart().Document = new Document(new Body(new Paragraph(new Run(new Text("TRANSCRIPT")))));
+            }
+
+            new DocumentPropertyReplacer().ReplaceDocumentTranscript(path, "<ul><li><span>Keep me</span><span>&nbsp;</span></li></ul>", "TRANSCRIPT");
+
+            using (var doc = WordprocessingDocument.Open(path, false))
+            {
+                Assert.Contains("Keep me", doc.MainDocumentPart.Document.Body.InnerText);
+            }
+        }
     }
 }
