@@ -108,6 +108,15 @@ namespace TalraLio.Tasks.Tests
         }
 
         [Fact]
+        public void An_emailed_body_is_quoted_printable_as_its_header_says()
+        {
+            var content = new TalraLio.Module.Tasks.Helpers.EmailFileHelper().BuildContent("Letter", "<td width=100>");
+
+            Assert.Contains("Content-Transfer-Encoding: quoted-printable", content);
+            Assert.Contains("width=3D100", content);
+        }
+
+        [Fact]
         public void Interceptor_matches_its_url_only_for_its_method()
         {
             var (handler, _) = CreateHandler();
