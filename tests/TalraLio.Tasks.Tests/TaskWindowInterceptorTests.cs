@@ -117,6 +117,25 @@ namespace TalraLio.Tasks.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task A_remembered_author_who_no_longer_exists_gives_no_requester()
+        {
+            var id = System.Guid.NewGuid();
+            var settings = new Mock<IUserSettingsService>();
+            settings.Setup(s => s.GetLocalSetting<bool>("RetainPersistedAuthor")).Returns(true);
+            settings.Setup(s => s.GetLocalSetting<string>("PersistedAuthorForSecretary")).Returns(id.ToString());
+            var users = new Mock<IUserService>();
+            users.Setup(u => u.GetUserByIdAsync(id)).ReturnsAsync((TalraLio.Client.API.Model.User)null);
+            users.Setup(u => u.GetCurrentUserAsync(true)).ReturnsAsync(new TalraLio.Client.API.Model.User());
+            var session = new Mock<ISession>();
+            session.Setup(s => s.GetService<IUserSettingsService>()).Returns(settings.Object);
+            session.Setup(s => s.GetService<IUserService>()).Returns(users.Object);
+            session.Setup(s => s.GetService<IUserRightService>()).Returns(new Mock<IUserRightService>().Object);
+            session.Setup(s => s.GetService<ILoggerService>()).Returns(new Mock<ILoggerService>().Object);
+
+            Assert.Null(await new TalraLio.Module.Tasks.Providers.MostRecentlyUsedProvider(session.Object).GetRequestedByAsync());
+        }
+
+        [Fact]
         public void Interceptor_matches_its_url_only_for_its_method()
         {
             var (handler, _) = CreateHandler();
