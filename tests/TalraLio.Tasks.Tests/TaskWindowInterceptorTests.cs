@@ -136,6 +136,29 @@ namespace TalraLio.Tasks.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task The_karaoke_timeline_is_read_for_the_task_at_the_end_of_the_pages_path()
+        {
+            var id = System.Guid.NewGuid().ToString();
+            var idx = new TalraLio.Client.API.Model.TaskFile();
+            var transcription = new Mock<TalraLio.Module.Tasks.Providers.ITranscriptionProvider>();
+            transcription.Setup(t => t.GetIdxFile(id)).Returns(idx);
+            transcription.Setup(t => t.EnsureFileIsDownloaded(idx)).Returns(System.Threading.Tasks.Task.CompletedTask);
+            transcription.Setup(t => t.GetUnencryptedText(idx)).Returns("<idx/>");
+            var converter = new Mock<TalraLio.Module.Tasks.Converters.IIdxFileConverter>();
+            converter.Setup(c => c.ConvertToKaraokeTimeline("<idx/>")).Returns(new TalraLio.Module.Tasks.Models.KaraokeTimeline());
+            var container = new UnityContainer();
+            container.RegisterInstance(new Mock<ISession>().Object);
+            container.RegisterType<IJsonSerializer, JsonSerializer>();
+            container.RegisterInstance(transcription.Object);
+            container.RegisterInstance(converter.Object);
+
+            var response = await new GetKaraokeTimelineHandler(container).Handle(
+                new TestRequest(HttpMethod.Get, "http://local.talralio.com/assets/plugins/bhdocs/karaoke-timeline/" + id), null);
+
+            Assert.Equal(HttpStatusCode.OK, response.Code);
+        }
+
+        [Fact]
         public void Interceptor_matches_its_url_only_for_its_method()
         {
             var (handler, _) = CreateHandler();
