@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using AutoMapper;
 using Moq;
 using TalraLio.Client.API.Common.Wrappers;
@@ -56,6 +57,18 @@ namespace TalraLio.Tasks.Tests
             Assert.True(task.Attachments[1].IsLink);
             Assert.True(task.HasTranscriptionIdx);
             Assert.Equal(TalraLio.Module.Tasks.Properties.Resources.StateArchived, task.Status.DisplayName);
+        }
+
+        [Fact]
+        public void A_spreadsheet_added_to_a_task_is_saved_as_a_spreadsheet()
+        {
+            var converter = CreateConverter();
+            var task = converter.Convert(ArchivedTask());
+            task.Attachments = new[] { new TalraLio.Module.Tasks.Models.Attachment { Id = Guid.NewGuid(), Name = "budget.xlsx", FileType = 5, Operation = TalraLio.Module.Tasks.Models.AttachmentOperation.Add } };
+
+            var saved = converter.Convert(task);
+
+            Assert.Equal(5, saved.Files.Single(f => f.AuxiliaryFile?.Name == "budget.xlsx").AuxiliaryFile.Type);
         }
 
         [Fact]
