@@ -69,5 +69,14 @@ namespace TalraLio.Common.Tests
             Assert.Throws<ArgumentException>(() =>
                 client.TrackEvent("Login", new Dictionary<string, string> { [PropertyKeys.UserId] = "someone" }));
         }
+
+        [Fact]
+        public async Task FlushAsyncBeforeInitReturnsFalse()
+        {
+            var logger = new TalraLio.Client.API.Logging.Logger(new NullLogger());
+            var client = new TalraLio.Client.API.Telemetry.ApplicationInsights.Client(logger, new DateTimeOffsetWrapper());
+
+            Assert.False(await client.FlushAsync(CancellationToken.None));
+        }
     }
 }
