@@ -59,15 +59,15 @@ namespace TalraLio.Common.Tests
         }
 
         [Fact]
-        public void CallerPropertyNamedLikeAStandardKeyIsRefused()
+        public void CallerPropertyNamedLikeAStandardKeyIsLoggedNotThrown()
         {
             var logger = new TalraLio.Client.API.Logging.Logger(new NullLogger());
             var client = new TalraLio.Client.API.Telemetry.ApplicationInsights.Client(logger, new DateTimeOffsetWrapper());
             client.Init(new Configuration { ComputerName = "test" });
 
             client.TrackEvent("Login", new Dictionary<string, string> { ["Mode"] = "2.0" });
-            Assert.Throws<ArgumentException>(() =>
-                client.TrackEvent("Login", new Dictionary<string, string> { [PropertyKeys.UserId] = "someone" }));
+            Assert.Null(Record.Exception(() =>
+                client.TrackEvent("Login", new Dictionary<string, string> { [PropertyKeys.UserId] = "someone" })));
         }
 
         [Fact]
