@@ -57,6 +57,25 @@ namespace TalraLio.Healthcare.Tests
             File.Delete(ambient.HealthcareAmbientAudioFilePath);
         }
 
+        // Job 11: two ambient sessions that end in the same second each keep their own recording.
+        [Fact]
+        public void TwoAmbientResponsesInOneSecond_KeepTheirOwnAudio()
+        {
+            var aggregator = new EventAggregator();
+            var paths = new System.Collections.Generic.List<string>();
+            aggregator.GetEvent<NewTaskEvent>().Subscribe(a => paths.Add(((NewAmbientTaskEventArgs)a).HealthcareAmbientAudioFilePath));
+            var handler = CreateHandler(aggregator);
+            var first = Encoding.ASCII.GetBytes("RIFF\0\0\0\0WAVEfmt 1");
+            var second = Encoding.ASCII.GetBytes("RIFF\0\0\0\0WAVEfmt 2");
+
+            handler.HandleAmbientResponse(new OpenTaskAfterDocumentCreationEventArgs { AudioFile = first });
+            handler.HandleAmbientResponse(new OpenTaskAfterDocumentCreationEventArgs { AudioFile = second });
+
+            Assert.Equal(first, File.ReadAllBytes(paths[0]));
+            Assert.Equal(second, File.ReadAllBytes(paths[1]));
+            paths.ForEach(File.Delete);
+        }
+
         [Fact]
         public void AmbientResponse_WithoutResult_StillOpensAnEmptyAmbientTask()
         {
