@@ -89,8 +89,7 @@ namespace TalraLio.Client.Logging
                     binWriter.Write(encryptedLogEvent);
 
                     binWriter.Flush();
-                    var result = Convert.ToBase64String(outStream.ToArray());
-                    return result;
+                    return Convert.ToBase64String(outStream.ToArray());
                 }
             }
         }
