@@ -33,9 +33,7 @@ namespace TalraLio.Security.Identity.Helpers
 				serializer.Serialize(xmlWriter, obj, namespaces);
 				// The writer is read before disposal, so any output still buffered in the
 				// XmlWriter may not appear in the string yet.
-				var s = stringWriter.ToString();
-
-				return s;
+				return stringWriter.ToString();
 			}
 		}
 	}
