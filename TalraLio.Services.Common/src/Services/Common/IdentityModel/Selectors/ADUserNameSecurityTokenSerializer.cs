@@ -105,38 +105,38 @@ namespace TalraLio.Services.Common.IdentityModel.Selectors
             {
                 // The inner XML is built in a separate string writer so that it can be
                 // base64-encoded as a whole into the outer element.
-                using (var w =
+                using (var stringWriter =
                     new StringWriter())
                 {
-                    using (XmlWriter token1 = new XmlTextWriter(w)
+                    using (XmlWriter tokenWriter = new XmlTextWriter(stringWriter)
                     {
                     })
                     {
-                        token1.WriteStartElement(
+                        tokenWriter.WriteStartElement(
                             ADUserNameTokenConstants.ADUsernameTokenPrefix, 
                             ADUserNameTokenConstants.ADUserNameTokenName,
                             ADUserNameTokenConstants.ADUserNameTokenNameNamespace);
 
                         // Writes the token Id as a wsu:Id attribute, which
                         // ReadSecurityTokenFromString reads back.
-                        token1.WriteAttributeString(
+                        tokenWriter.WriteAttributeString(
                             ADUserNameTokenConstants.WsUtilityPrefix,
                             ADUserNameTokenConstants.Id,
                             ADUserNameTokenConstants.WsUtilityNamespace,
                             token.Id);
                         
-                        token1.WriteElementString(ADUserNameTokenConstants.ADUserNameElementName, ADUserNameTokenConstants.ADUserNameTokenNameNamespace, adToken.UserName);
-                        token1.WriteElementString(ADUserNameTokenConstants.ADPasswordElementName, ADUserNameTokenConstants.ADUserNameTokenNameNamespace, adToken.Password);
+                        tokenWriter.WriteElementString(ADUserNameTokenConstants.ADUserNameElementName, ADUserNameTokenConstants.ADUserNameTokenNameNamespace, adToken.UserName);
+                        tokenWriter.WriteElementString(ADUserNameTokenConstants.ADPasswordElementName, ADUserNameTokenConstants.ADUserNameTokenNameNamespace, adToken.Password);
 
-                        token1.WriteEndElement();
+                        tokenWriter.WriteEndElement();
                         // Flushes before the writer is disposed so the StringWriter holds the
                         // complete document before it is read below.
-                        token1.Flush();
+                        tokenWriter.Flush();
                     }
 
                     // The round trip is UTF-8 XML text, then base64, mirroring what ReadToken does
                     // in reverse.
-                    var tokenValueAsBinary = Convert.ToBase64String(Encoding.UTF8.GetBytes(w.GetStringBuilder().ToString()));
+                    var tokenValueAsBinary = Convert.ToBase64String(Encoding.UTF8.GetBytes(stringWriter.GetStringBuilder().ToString()));
                     writer.WriteStartElement(ADUserNameTokenConstants.BinarySecurityToken);
                     // These attribute names and values must match what CanReadToken and ReadToken
                     // check for, or the token can no longer be read back.
