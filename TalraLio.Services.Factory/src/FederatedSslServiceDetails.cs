@@ -22,7 +22,7 @@ namespace TalraLio.Services.Factory
         /// Default buffer of 8192 bytes; the streamed subclass may raise it before the binding is
         /// built.
         /// </summary>
-        protected int ConnectionBufferSize = 8192;
+        protected int ConnectionBufferSize = TalraLioBinding.DefaultConnectionBufferSizeInBytes;
 
         /// <summary>
         /// The default maxReceivedMessageSize of 269484032 bytes is 257 MiB (257 × 1048576).

@@ -1,6 +1,7 @@
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using TalraLio.Services.Common.ServiceModel;
 using TalraLio.Services.Factory.Interfaces;
 
 namespace TalraLio.Services.Factory
@@ -20,7 +21,7 @@ namespace TalraLio.Services.Factory
         {
             // Settings can only raise the buffer: 16384 replaces 8192, while 4096 or 0 is ignored.
             // The raised value is kept on this instance for later calls.
-            if(settingsProvider.ConnectionBufferSize > 8192) ConnectionBufferSize = settingsProvider.ConnectionBufferSize;
+            if(settingsProvider.ConnectionBufferSize > TalraLioBinding.DefaultConnectionBufferSizeInBytes) ConnectionBufferSize = settingsProvider.ConnectionBufferSize;
             return base.CreateBinding(settingsProvider, endpointAddressFactory);
         }
     }

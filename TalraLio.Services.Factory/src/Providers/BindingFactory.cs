@@ -192,7 +192,7 @@ namespace TalraLio.Services.Factory.Providers
             {
                 MaxBufferPoolSize = 524288,
                 MaxReceivedMessageSize = 5242880,
-                ConnectionBufferSize = 8192,
+                ConnectionBufferSize = TalraLioBinding.DefaultConnectionBufferSizeInBytes,
                 HostNameComparisonMode = HostNameComparisonMode.StrongWildcard,
                 ChannelInitializationTimeout = System.TimeSpan.FromMinutes(1),
                 MaxBufferSize = 5242880,
@@ -275,7 +275,7 @@ namespace TalraLio.Services.Factory.Providers
             {
                 MaxBufferPoolSize = 524288,
                 MaxReceivedMessageSize = maxReceivedMessageSize ?? 5242880,
-                ConnectionBufferSize = 8192,
+                ConnectionBufferSize = TalraLioBinding.DefaultConnectionBufferSizeInBytes,
                 HostNameComparisonMode = HostNameComparisonMode.StrongWildcard,
                 ChannelInitializationTimeout = System.TimeSpan.FromMinutes(1),
                 MaxBufferSize = maxReceivedMessageSize ?? 5242880,
@@ -411,7 +411,7 @@ namespace TalraLio.Services.Factory.Providers
             {
                 MaxBufferPoolSize = 524288,
                 MaxReceivedMessageSize = maxReceivedMessageSize,
-                ConnectionBufferSize = 8192,
+                ConnectionBufferSize = TalraLioBinding.DefaultConnectionBufferSizeInBytes,
                 HostNameComparisonMode = HostNameComparisonMode.StrongWildcard,
                 ChannelInitializationTimeout = System.TimeSpan.FromMinutes(1),
                 MaxBufferSize = maxReceivedMessageSize,

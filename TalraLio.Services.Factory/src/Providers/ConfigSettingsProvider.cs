@@ -131,7 +131,7 @@ namespace TalraLio.Services.Factory.Providers {
         public override bool UseChainTrust => _configEditor.GetAppSetting(ConfigSettings.UseChainTrust, true);
 
         /// <inheritdoc />
-        public override int ConnectionBufferSize => _configEditor.GetAppSetting(ConfigSettings.ConnectionBufferSize, 8192);
+        public override int ConnectionBufferSize => _configEditor.GetAppSetting(ConfigSettings.ConnectionBufferSize, TalraLioBinding.DefaultConnectionBufferSizeInBytes);
 
         /// <inheritdoc />
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -84,7 +84,7 @@ namespace TalraLio.Services.Factory.Providers
 		/// </summary>
 		public virtual int ConnectionBufferSize
 		{
-			get { return 8192; }
+			get { return TalraLioBinding.DefaultConnectionBufferSizeInBytes; }
 		}		
 
 		/// <summary>
