@@ -6,6 +6,7 @@ using System.ServiceModel.Security.Tokens;
 using System.Xml;
 using TalraLio.Client.Common.Configuration;
 using TalraLio.Core;
+using TalraLio.Services.Common.ServiceModel;
 using TalraLio.WcfComms.Common.Interfaces;
 using TalraLio.WcfServices;
 
@@ -99,9 +100,9 @@ namespace TalraLio.Services.Common.Configuration.Factories
                     new BinaryMessageEncodingBindingElement(),
                     CreateTcpTransportBindingElement(contractType, endpointName))
                 {
-                    OpenTimeout = System.TimeSpan.FromSeconds(50),
-                    SendTimeout = System.TimeSpan.FromSeconds(50),
-                    ReceiveTimeout = System.TimeSpan.FromSeconds(50),
+                    OpenTimeout = System.TimeSpan.FromSeconds(TalraLioBinding.DefaultTimeoutInSeconds),
+                    SendTimeout = System.TimeSpan.FromSeconds(TalraLioBinding.DefaultTimeoutInSeconds),
+                    ReceiveTimeout = System.TimeSpan.FromSeconds(TalraLioBinding.DefaultTimeoutInSeconds),
                 };
             }
 
@@ -109,9 +110,9 @@ namespace TalraLio.Services.Common.Configuration.Factories
             // not closed for idleness after 50 seconds.
             return new CustomBinding(CreateBindingElements(contractType, endpointName))
             {
-                OpenTimeout = System.TimeSpan.FromSeconds(50),
-                SendTimeout = System.TimeSpan.FromSeconds(50),
-                ReceiveTimeout = contractType == typeof(IBhSessionService) ? System.TimeSpan.MaxValue : System.TimeSpan.FromSeconds(50),
+                OpenTimeout = System.TimeSpan.FromSeconds(TalraLioBinding.DefaultTimeoutInSeconds),
+                SendTimeout = System.TimeSpan.FromSeconds(TalraLioBinding.DefaultTimeoutInSeconds),
+                ReceiveTimeout = contractType == typeof(IBhSessionService) ? System.TimeSpan.MaxValue : System.TimeSpan.FromSeconds(TalraLioBinding.DefaultTimeoutInSeconds),
             };
         }
 
@@ -188,7 +189,7 @@ namespace TalraLio.Services.Common.Configuration.Factories
             {
                 MaxBufferPoolSize = 512 * 1024,
                 MaxReceivedMessageSize = 5120 * 1024,
-                ConnectionBufferSize = 8192,
+                ConnectionBufferSize = TalraLioBinding.DefaultConnectionBufferSizeInBytes,
                 HostNameComparisonMode = HostNameComparisonMode.StrongWildcard,
                 ChannelInitializationTimeout = System.TimeSpan.FromMinutes(1),
                 MaxBufferSize = 5120 * 1024,
