@@ -127,7 +127,7 @@ namespace TalraLio.Services.Factory.Security.ActiveDirectory
 
             // Only a successful call that reports a domain join counts; workgroup and unknown
             // states return false.
-            return errorCode == 0 && joinStatus == NetSetupJoinStatus.NetSetupDomainName;
+            return errorCode == ErrorCodes.NERR_Success && joinStatus == NetSetupJoinStatus.NetSetupDomainName;
         }
 
         internal void RegisterSpn(string serviceClass, string hostname, string accountName = null)
@@ -147,14 +147,14 @@ namespace TalraLio.Services.Factory.Security.ActiveDirectory
                 var errorCode = NtDsApiCalls.DsGetSpn(DsSpnNameType.DS_SPN_DN_HOST, serviceClass, null, 0, (ushort)dnsHosts.Length,
                     dnsHosts, ports, ref count, ref spnarray);
 
-                if (errorCode != 0)
+                if (errorCode != ErrorCodes.ERROR_SUCCESS)
                 {
                     throw new Exception("Failed to build spn.", new Win32Exception());
                 }
 
                 errorCode = NtDsApiCalls.DsBind(null, null, out phDS);
 
-                if (errorCode != 0)
+                if (errorCode != ErrorCodes.ERROR_SUCCESS)
                 {
                     throw new Exception("Failed to retrieve domain information.", new Win32Exception());
                 }
@@ -163,7 +163,7 @@ namespace TalraLio.Services.Factory.Security.ActiveDirectory
                 var finalAccountName = accountName ?? UserPrincipal.Current.DistinguishedName;
                 errorCode = NtDsApiCalls.DsWriteAccountSpn(phDS, DsSpnWriteOp.DS_SPN_ADD_SPN_OP, finalAccountName, count, spnarray);
 
-                if (errorCode != 0)
+                if (errorCode != ErrorCodes.ERROR_SUCCESS)
                 {
                     throw new Exception("Failed to register Spn.", new Win32Exception());
                 }
