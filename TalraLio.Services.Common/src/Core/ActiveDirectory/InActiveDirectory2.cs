@@ -81,7 +81,7 @@ namespace TalraLio.Core.ActiveDirectory
             }
             if (unit == "weeks")
             {
-                if ((int)onDays == 0)
+                if (onDays == DaysOfWeek.None)
                 {
                     throw new ArgumentException("No days of the week were specified for schedule");
                 }

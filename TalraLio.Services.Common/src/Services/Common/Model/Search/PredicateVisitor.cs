@@ -251,7 +251,7 @@ namespace TalraLio.Services.Common.Model.Search
                 return null;
             }
 
-            return _comparison.HasValue ? new Expressions.BinaryExpression(_column, _comparison.Value, _value) : _column as Expressions.Expression;
+            return _comparison.HasValue ? new Expressions.BinaryExpression(_column, _comparison.Value, _value) : _column;
         }
     }
 }
