@@ -263,7 +263,7 @@ namespace TalraLio.Services.Factory
 			// channel down.
 			return keepAlive
 				? new ProxyKeepAliveInterceptor<T>(channelFactory, false)
-				: (IInterceptor)new ProxyTearDownInterceptor<T>(channelFactory);
+				: new ProxyTearDownInterceptor<T>(channelFactory);
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace TalraLio.Services.Factory.Providers
 		{
 			var relativeAddr = string.Empty;
 
-			switch ((Services.Common.ServiceModel.AuthenticationType)settingsProvider.AuthenticationType)
+			switch (settingsProvider.AuthenticationType)
 			{
 				case Services.Common.ServiceModel.AuthenticationType.ActiveDirectory:
 					relativeAddr = "issue/wstrust/mixed/ad";
