@@ -26,9 +26,9 @@ namespace TalraLio.Services.Common.ServiceModel
 
             // Every token request carries this AppliesTo element as an extra parameter, naming the
             // scope for which the issuer should issue the token.
-            var au = new XmlDocument();
-            au.LoadXml("<wsp:AppliesTo xmlns:wsp=\"http://schemas.xmlsoap.org/ws/2004/09/policy\"><EndpointReference xmlns=\"http://www.w3.org/2005/08/addressing\"><Address>http://talralio.com/</Address></EndpointReference></wsp:AppliesTo>");
-            issuerParameters.AdditionalRequestParameters.Add(au.DocumentElement);
+            var appliesTo = new XmlDocument();
+            appliesTo.LoadXml("<wsp:AppliesTo xmlns:wsp=\"http://schemas.xmlsoap.org/ws/2004/09/policy\"><EndpointReference xmlns=\"http://www.w3.org/2005/08/addressing\"><Address>http://talralio.com/</Address></EndpointReference></wsp:AppliesTo>");
+            issuerParameters.AdditionalRequestParameters.Add(appliesTo.DocumentElement);
 
             return issuerParameters;
         }
