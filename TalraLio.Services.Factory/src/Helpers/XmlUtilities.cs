@@ -31,7 +31,7 @@ namespace TalraLio.Services.Factory.Helpers
 		/// </summary>
 		public static string Serialise<T>(T obj, bool suppressNamespaces)
 		{
-			var xz = new XmlSerializer(typeof(T));
+			var serializer = new XmlSerializer(typeof(T));
 			var textWriter = new StringWriter();
 			var settings = new XmlWriterSettings();
 			settings.OmitXmlDeclaration = true;
@@ -44,7 +44,7 @@ namespace TalraLio.Services.Factory.Helpers
 					namespaces.Add(string.Empty, string.Empty);
 				}
 				
-				xz.Serialize(writer, obj, namespaces);
+				serializer.Serialize(writer, obj, namespaces);
 				// Reads the buffer inside the using block, before the writer is disposed; anything
 				// the writer has not yet flushed is not included.
 				return textWriter.ToString();
@@ -56,16 +56,16 @@ namespace TalraLio.Services.Factory.Helpers
 		/// </summary>
 		public static bool CanDeserialise<T>(string xml)
 		{
-			var xz = new XmlSerializer(typeof(T));
+			var serializer = new XmlSerializer(typeof(T));
 
 
 			// Setting XmlResolver to null stops external entities and DTDs from being resolved
 			// while the root element is checked.
-			using (XmlReader xr = new XmlTextReader(new StringReader(xml)) { XmlResolver = null })
+			using (XmlReader xmlReader = new XmlTextReader(new StringReader(xml)) { XmlResolver = null })
 			{
 				// Only checks whether the root element matches T; it does not check the rest of
 				// the document.
-				return xz.CanDeserialize(xr);
+				return serializer.CanDeserialize(xmlReader);
 			}
 		}
 
@@ -78,11 +78,11 @@ namespace TalraLio.Services.Factory.Helpers
 		public static T Deserialise<T>(string xml)
 		{
 			// Throws InvalidOperationException when the XML does not match T.
-			var xz = new XmlSerializer(typeof(T));
+			var serializer = new XmlSerializer(typeof(T));
 
 			using (var textReader = new StringReader(xml))
 			{
-				return (T)xz.Deserialize(textReader);
+				return (T)serializer.Deserialize(textReader);
 			}
 		}
 	}
