@@ -22,7 +22,6 @@ using TalraLio.Client.API.Services.Workers.Interfaces;
 using TalraLio.NetCommon;
 using TalraLio.Services.Common.Model;
 using TalraLio.Services.Common.Model.Search;
-using TalraLio.Client.API.Extensions;
 using TalraLio.Client.API.Model.Profiling;
 using Task = TalraLio.Client.API.Model.Task;
 using WorkType = TalraLio.Client.API.Model.Profiling.WorkType;
