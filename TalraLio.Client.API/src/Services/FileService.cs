@@ -94,8 +94,7 @@ namespace TalraLio.Client.API.Services
         {
             try
             {
-                var localpath = await _fileWorker.DownloadFileAsync(fileId, _userName, version, siteData, progress, cancelToken, forceNoEncryption);
-                return localpath;
+                return await _fileWorker.DownloadFileAsync(fileId, _userName, version, siteData, progress, cancelToken, forceNoEncryption);
             }
             catch (AggregateException e)
             {
@@ -132,8 +131,7 @@ namespace TalraLio.Client.API.Services
         {
             try
             {
-                var localpath = await _fileWorker.DownloadReadonlyFileAsync(fileId, _userName, version, siteData, progress, cancelToken, forceNoEncryption);
-                return localpath;
+                return await _fileWorker.DownloadReadonlyFileAsync(fileId, _userName, version, siteData, progress, cancelToken, forceNoEncryption);
             }
             catch (AggregateException e)
             {

@@ -221,8 +221,7 @@ namespace TalraLio.Client.API.Services
 
             try
             {
-                var deletedTask = _taskWorker.Delete(taskId);
-                return deletedTask;
+                return _taskWorker.Delete(taskId);
             }
             catch (ApiException apiException)
             {
@@ -597,8 +596,7 @@ namespace TalraLio.Client.API.Services
              _serverConnectivityChecker.VerifyOnline();
             try
             {
-                var response = _taskWorker.CancelSplit(taskId, eTag);
-                return response;
+                return _taskWorker.CancelSplit(taskId, eTag);
             }
             catch (ApiException apiException)
             {
