@@ -78,9 +78,7 @@ namespace TalraLio.Client.API.Services.Workers
                     return null;
                 }
 
-                var form = DataToApiModel(dataForm);
-
-                return form;
+                return DataToApiModel(dataForm);
             }
         }
 
@@ -108,8 +106,7 @@ namespace TalraLio.Client.API.Services.Workers
                     $"Get form failed, statusCode: {apiResponse.StatusCode}, reasonPhrase: {apiResponse.ReasonPhrase}");
             }
 
-            var serviceForm = _formConverter.ConvertApiFormIntoServiceForm(apiResponse.Content);
-            return serviceForm;
+            return _formConverter.ConvertApiFormIntoServiceForm(apiResponse.Content);
 
         }
 

@@ -137,8 +137,7 @@ namespace TalraLio.Client.API.Services.Workers
             }
             // One setting per group, ordered by the sort order the user chose. If nothing is
             // stored the result is an empty list.
-            List<Model.SettingsGraphItem> list1 = items.GroupBy(x => x.GroupId).Select(x => x.First()).OrderBy(x => x.SortOrder).ToList();
-            return list1;
+            return items.GroupBy(x => x.GroupId).Select(x => x.First()).OrderBy(x => x.SortOrder).ToList();
         }
 
         public void UpdateReport(TalraLio.Services.Common.Model.ReportGraph reportGraph)

@@ -34,8 +34,7 @@ namespace TalraLio.Client.API.Services.Workers
                     ModelType siteDataFromDb = uow.GetRepository<ModelType>().GetAll().SingleOrDefault();
                     if (siteDataFromDb != null)
                     {
-                        ApiModelType siteData = DataToApiModel(siteDataFromDb);
-                        return siteData;
+                        return DataToApiModel(siteDataFromDb);
                     }
                 }
                 catch (InvalidOperationException)

@@ -280,9 +280,7 @@ namespace TalraLio.Client.API.Services.Workers
                 uow.Save();
 
                 serverTask = taskRepository.GetById(taskId);
-                var apiModel = GetApiModel(serverTask, uow, taskRepository);
-
-                return apiModel;
+                return GetApiModel(serverTask, uow, taskRepository);
             }
         }
 
@@ -675,8 +673,7 @@ namespace TalraLio.Client.API.Services.Workers
                         serverTask.State = PelriRo.DictationState.InProgress;
                     }
                 }
-                var apiModel = GetApiModel(serverTask, uow, taskRepository);
-                return apiModel;
+                return GetApiModel(serverTask, uow, taskRepository);
             }
         }
 
@@ -689,16 +686,14 @@ namespace TalraLio.Client.API.Services.Workers
             if (serverTask == null)
                 throw new ApiException(Core.ErrorCode.ST_UNABLE_TO_QUERY_MAIL_CONNECTOR);
 
-            Model.Task task = ConverterProvider.Get<Data.Model.Task, Model.Task>().ToApiModel(serverTask);
-            return task;
+            return ConverterProvider.Get<Data.Model.Task, Model.Task>().ToApiModel(serverTask);
         }
 
         private Data.Model.Task Lock(Guid taskId)
         {
             try
             {
-                var lockedTask = _taskService.Value.Lock(taskId);
-                return lockedTask;
+                return _taskService.Value.Lock(taskId);
             }
             catch (Exception exception)
             {
@@ -711,8 +706,7 @@ namespace TalraLio.Client.API.Services.Workers
             try
             {
                 var serverTask = GetTaskInternal(taskId);
-                var task = ConverterProvider.Get<Data.Model.Task, Model.Task>().ToApiModel(serverTask);
-                return task;
+                return ConverterProvider.Get<Data.Model.Task, Model.Task>().ToApiModel(serverTask);
             }
             catch (Exception exception)
             {
@@ -741,8 +735,7 @@ namespace TalraLio.Client.API.Services.Workers
                     throw new ApiException(Core.ErrorCode.ST_UNABLE_TO_RETRIEVE_TICKET, "Failed to get the preview task, as it does not exist");
                 }
 
-                var task = ConverterProvider.Get<Data.Model.Task, Model.Task>().ToApiModel(serverTask);
-                return task;
+                return ConverterProvider.Get<Data.Model.Task, Model.Task>().ToApiModel(serverTask);
             }
             catch (Exception exception)
             {

@@ -278,9 +278,7 @@ namespace TalraLio.Client.API.Services.Workers
 
             // The total count is discarded because the caller only wants the users for the given
             // ids.
-            var users = GetUsers(query, out var _);
-
-            return users;
+            return GetUsers(query, out var _);
         }
 
         /// <summary>
@@ -306,9 +304,7 @@ namespace TalraLio.Client.API.Services.Workers
                 UserRoles = ((UserRole)userSearchCondition.UserType).ToRestApiModel()
             };
 
-            var users = GetUsers(query, out totalCount);
-
-            return users;
+            return GetUsers(query, out totalCount);
         }
 
         /// <summary>

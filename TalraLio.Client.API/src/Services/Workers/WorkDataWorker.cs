@@ -90,9 +90,7 @@ namespace TalraLio.Client.API.Services.Workers
 
             try
             {
-                var workData = GetWorkDataFromCache(includeWorkTypes, userId);
-
-                return workData;
+                return GetWorkDataFromCache(includeWorkTypes, userId);
             }
             catch (Exception ex)
             {
