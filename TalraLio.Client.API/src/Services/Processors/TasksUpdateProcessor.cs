@@ -277,8 +277,7 @@ namespace TalraLio.Client.API.Services.Processors
         {
             var folderType = _folderFilterHelper.GetLocalFolderTypeForTaskState(state);
             // Returns null when no local folder has the type for this state.
-            ApiModel.Folder folder = localFolders.FirstOrDefault(x => x.FolderType == folderType);
-            return folder;
+            return localFolders.FirstOrDefault(x => x.FolderType == folderType);
         }
 
 

@@ -92,9 +92,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Wcf
         /// </summary>
         public Guid Split(Guid taskId, TaskSplitInfo splitInfo, ref string eTag)
         {
-            Guid childTaskId = _hubServiceProvider.GetInstance().SplitTask(taskId, splitInfo);
-
-            return childTaskId;
+            return _hubServiceProvider.GetInstance().SplitTask(taskId, splitInfo);
         }
 
         public bool CancelSplit(Guid taskId, string eTag)

@@ -333,9 +333,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
         /// </summary>
         private static int MapAuxiliaryFileType(FileReference apiFile)
         {
-            var type = ParseFileAttribute<int>(apiFile.Attributes, "AuxType");
-
-            return type;
+            return ParseFileAttribute<int>(apiFile.Attributes, "AuxType");
         }
 
         /// <summary>
