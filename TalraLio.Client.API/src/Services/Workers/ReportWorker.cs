@@ -147,18 +147,18 @@ namespace TalraLio.Client.API.Services.Workers
             // deadlock and settings cannot be rebuilt between the delete and the add.
             lock (_updateLock)
             {
-                Data.Model.ReportGraph reportGraph1 = reportGraph.Map<TalraLio.Services.Common.Model.ReportGraph, Data.Model.ReportGraph>();
+                Data.Model.ReportGraph localReportGraph = reportGraph.Map<TalraLio.Services.Common.Model.ReportGraph, Data.Model.ReportGraph>();
                 // Names are translated on the mapped copy before it is saved, so the stored report
                 // already holds the localised view and key names.
-                this.LocaliseGraphViewNames(reportGraph1.Views);
+                this.LocaliseGraphViewNames(localReportGraph.Views);
                 // The old report and its views, items and key values are deleted in their own unit
                 // of work and saved before the new copy is added, so the add never meets rows that
                 // still carry the same keys.
-                this.ClearLocalReport(reportGraph1.Id);
+                this.ClearLocalReport(localReportGraph.Id);
                 using (IUnitOfWork unitOfWork = this.GetUnitOfWork(true, false))
                 {
                     IRepository<Data.Model.ReportGraph> repository = unitOfWork.GetRepository<Data.Model.ReportGraph>();
-                    repository.Add(reportGraph1);
+                    repository.Add(localReportGraph);
                     unitOfWork.Save();
                 }
 
@@ -172,8 +172,8 @@ namespace TalraLio.Client.API.Services.Workers
         {
             using (IUnitOfWork unitOfWork = this.GetUnitOfWork(true, false))
             {
-                IRepository<Data.Model.ReportGraph> repository1 = unitOfWork.GetRepository<Data.Model.ReportGraph>();
-                Data.Model.ReportGraph byId = repository1.GetById(new object[]
+                IRepository<Data.Model.ReportGraph> reportRepository = unitOfWork.GetRepository<Data.Model.ReportGraph>();
+                Data.Model.ReportGraph byId = reportRepository.GetById(new object[]
                 {
                     reportId
                 });
@@ -186,17 +186,17 @@ namespace TalraLio.Client.API.Services.Workers
                     {
                         foreach (Data.Model.GraphItem graphItem in graphView.GraphItems.ToList())
                         {
-                            IRepository<Data.Model.GraphKeyValue> repository2 = unitOfWork.GetRepository<Data.Model.GraphKeyValue>();
-                            repository2.DeleteAll(graphItem.KeyValues.ToList());
+                            IRepository<Data.Model.GraphKeyValue> keyValueRepository = unitOfWork.GetRepository<Data.Model.GraphKeyValue>();
+                            keyValueRepository.DeleteAll(graphItem.KeyValues.ToList());
                         }
 
-                        IRepository<Data.Model.GraphItem> repository3 = unitOfWork.GetRepository<Data.Model.GraphItem>();
-                        repository3.DeleteAll(graphView.GraphItems.ToList());
+                        IRepository<Data.Model.GraphItem> graphItemRepository = unitOfWork.GetRepository<Data.Model.GraphItem>();
+                        graphItemRepository.DeleteAll(graphView.GraphItems.ToList());
                     }
 
-                    IRepository<Data.Model.GraphView> repository4 = unitOfWork.GetRepository<Data.Model.GraphView>();
-                    repository4.DeleteAll(byId.Views.ToList());
-                    repository1.Delete(byId);
+                    IRepository<Data.Model.GraphView> graphViewRepository = unitOfWork.GetRepository<Data.Model.GraphView>();
+                    graphViewRepository.DeleteAll(byId.Views.ToList());
+                    reportRepository.Delete(byId);
                 }
 
                 unitOfWork.Save();
@@ -215,14 +215,14 @@ namespace TalraLio.Client.API.Services.Workers
                     // This query is not run until DeleteAll uses it, after the list for items ==
                     // null has been read, so the rows already loaded are the ones removed.
                     IQueryable<Data.Model.SettingsGraphItem> all = repository.GetAll();
-                    IRepository<Data.Model.GraphItem> repository2 = unitOfWork.GetRepository<Data.Model.GraphItem>();
-                    List<Data.Model.GraphItem> list1 = repository2.GetAll().ToList();
-                    List<Data.Model.SettingsGraphItem> list2;
+                    IRepository<Data.Model.GraphItem> graphItemRepository = unitOfWork.GetRepository<Data.Model.GraphItem>();
+                    List<Data.Model.GraphItem> allGraphItems = graphItemRepository.GetAll().ToList();
+                    List<Data.Model.SettingsGraphItem> updatedItems;
                     if (items == null)
-                        list2 = repository.GetAll().ToList();
+                        updatedItems = repository.GetAll().ToList();
                     else
-                        list2 = items.Select(x => x.Map<Model.SettingsGraphItem, Data.Model.SettingsGraphItem>()).ToList();
-                    List<Data.Model.SettingsGraphItem> itemsToUpdate = this.GetItemsToUpdate(list1, list2);
+                        updatedItems = items.Select(x => x.Map<Model.SettingsGraphItem, Data.Model.SettingsGraphItem>()).ToList();
+                    List<Data.Model.SettingsGraphItem> itemsToUpdate = this.GetItemsToUpdate(allGraphItems, updatedItems);
                     // The whole settings table is emptied and rebuilt, so any group with no
                     // matching graph item is dropped here.
                     repository.DeleteAll(all);
