@@ -93,11 +93,11 @@ namespace TalraLio.Client.API.Comms.Session.Responses
             if (message.Length >= 134)
             {
             	var msg = message.Substring(96, 38);
-                var tmp = new Guid(msg);
+                var companyId = new Guid(msg);
                 // An empty GUID leaves CompanyId null, meaning no company.
-                if (tmp != Guid.Empty)
+                if (companyId != Guid.Empty)
                 {
-                    CompanyId = tmp;
+                    CompanyId = companyId;
                 }
             }
             
