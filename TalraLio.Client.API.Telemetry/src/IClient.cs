@@ -25,10 +25,7 @@ namespace TalraLio.Client.API.Telemetry
         void TrackMetric(string name, double value, IDictionary<string, string> properties = null);        
         void TrackPageView(string pageName, Uri url = null, DateTimeOffset? startTime = null, TimeSpan? duration = null, IDictionary<string, string> properties = null, IDictionary<string, double> metrics = null);
         void TrackRequest(string name, DateTimeOffset startTime, TimeSpan duration, string responseCode, bool success, IDictionary<string, string> properties = null, IDictionary<string, double> metrics = null);
-        /// <summary>
-        /// The parameter name suggests warning, but any level may be passed.
-        /// </summary>
-        void TrackTrace(string message, SeverityLevel warningSeverityLevel, IDictionary<string, string> properties);
+        void TrackTrace(string message, SeverityLevel severityLevel, IDictionary<string, string> properties);
 
         /// <summary>
         /// Affects records sent after the call, not ones already sent.

@@ -34,7 +34,7 @@ namespace TalraLio.Common.Tests
             public void TrackMetric(string name, double value, IDictionary<string, string> properties = null) { }
             public void TrackPageView(string pageName, Uri url = null, DateTimeOffset? startTime = null, TimeSpan? duration = null, IDictionary<string, string> properties = null, IDictionary<string, double> metrics = null) { }
             public void TrackRequest(string name, DateTimeOffset startTime, TimeSpan duration, string responseCode, bool success, IDictionary<string, string> properties = null, IDictionary<string, double> metrics = null) { }
-            public void TrackTrace(string message, SeverityLevel warningSeverityLevel, IDictionary<string, string> properties) { }
+            public void TrackTrace(string message, SeverityLevel severityLevel, IDictionary<string, string> properties) { }
             public void SetSessionInfo(Guid? companyId, Guid userId, UserRole role) { }
             public void Flush() { }
             public Task<bool> FlushAsync(CancellationToken cancellationToken) => Task.FromResult(true);

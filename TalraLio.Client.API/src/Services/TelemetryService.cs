@@ -63,8 +63,8 @@ namespace TalraLio.Client.API.Services
         public void TrackRequest(string name, DateTimeOffset startTime, TimeSpan duration, string responseCode, bool success, IDictionary<string, string> properties = null, IDictionary<string, double> metrics = null) =>
             _client.TrackRequest(name, startTime, duration, responseCode, success, properties, metrics);
 
-        public void TrackTrace(string message, SeverityLevel warningSeverityLevel, IDictionary<string, string> properties) =>
-            _client.TrackTrace(message, warningSeverityLevel, properties);
+        public void TrackTrace(string message, SeverityLevel severityLevel, IDictionary<string, string> properties) =>
+            _client.TrackTrace(message, severityLevel, properties);
 
         public void SetSessionInfo(Guid? companyId, Guid userId, UserRole role) =>
             _client.SetSessionInfo(companyId, userId, role);
