@@ -104,12 +104,12 @@ namespace TalraLio.Client.API.Replication
             {
                 // Links are never uploaded as content. They are only registered through AddLinks
                 // below, so the two filters must stay mutually exclusive.
-                var files2Upload = files.Where(f => (f.Action == (int)ProcessingFileAction.Create || f.Action == (int)ProcessingFileAction.Update) &&
-                                                         (f.AuxFileData == null || f.AuxFileData.Type != (int)AuxiliaryType.Link)).ToList();
-                var links = files.Where(f => (f.Action == (int)ProcessingFileAction.Create || f.Action == (int)ProcessingFileAction.Update) &&
-                                                    f.AuxFileData != null && f.AuxFileData.Type == (int)AuxiliaryType.Link).ToList();
+                var files2Upload = files.Where(f => (f.Action == ProcessingFileAction.Create || f.Action == ProcessingFileAction.Update) &&
+                                                         (f.AuxFileData == null || f.AuxFileData.Type != AuxiliaryType.Link)).ToList();
+                var links = files.Where(f => (f.Action == ProcessingFileAction.Create || f.Action == ProcessingFileAction.Update) &&
+                                                    f.AuxFileData != null && f.AuxFileData.Type == AuxiliaryType.Link).ToList();
 
-                var files2Delete = files.Where(f => f.Action == (int)ProcessingFileAction.Delete).ToList();
+                var files2Delete = files.Where(f => f.Action == ProcessingFileAction.Delete).ToList();
 
                 if (cancellationToken.IsCancellationRequested == false && files2Upload.Any())
                 {
@@ -163,9 +163,9 @@ namespace TalraLio.Client.API.Replication
 
             // Only files with a pending action are updated, so unchanged rows are not written
             // again.
-            foreach (var updatedFile in files.Where(f => f.Action != (int)ProcessingFileAction.None))
+            foreach (var updatedFile in files.Where(f => f.Action != ProcessingFileAction.None))
             {
-                updatedFile.Action = (int)ProcessingFileAction.None;
+                updatedFile.Action = ProcessingFileAction.None;
 
                 taskFileRepo.Update(updatedFile);
             }
@@ -279,7 +279,7 @@ namespace TalraLio.Client.API.Replication
             // Select is lazy, so each upload starts only when the loop below enumerates it.
             var fileUploadTasks = filesToUpload.Select(async file =>
             {
-                if (file.Action == (int)ProcessingFileAction.Create)
+                if (file.Action == ProcessingFileAction.Create)
                 {
                     await ProcessFileUsingAPIs(sessionId, file, fileService, cancellationToken, fileApiCreateFilefileApiCreateFile);
                 }
@@ -312,7 +312,7 @@ namespace TalraLio.Client.API.Replication
                 // The source stream is disposed after the reader stream, because using
                 // declarations and blocks unwind in reverse order.
                 using var stream = _fileAccessor.OpenRead(GetFilePath(file));
-                using (var fileContent = _readerFactory.CreateReaderStream(_siteData, stream, file.Type == (int)AuxiliaryType.Audio))
+                using (var fileContent = _readerFactory.CreateReaderStream(_siteData, stream, file.Type == AuxiliaryType.Audio))
                 {
                     CreateFileInfoModel response = await fileOperation(fileContent, fileMetadataModel, file.Id, cancellationToken);
                     var servicesFile = ConvertTaskFileToFile(file);
@@ -353,7 +353,7 @@ namespace TalraLio.Client.API.Replication
                 // that channel in the finally.
                 cancellationToken.ThrowIfCancellationRequested();
                 using var stream = _fileAccessor.OpenRead(GetFilePath(taskFile));
-                using (var fileContent = _readerFactory.CreateReaderStream(_siteData, stream, taskFile.Type == (int)AuxiliaryType.Audio))
+                using (var fileContent = _readerFactory.CreateReaderStream(_siteData, stream, taskFile.Type == AuxiliaryType.Audio))
                 {
                     var message = new FileUploadMessage
                     {
@@ -399,7 +399,7 @@ namespace TalraLio.Client.API.Replication
 
             // Audio paths are always treated as relative to the root directory, even if they look
             // rooted.
-            if (file.Type == (int)AuxiliaryType.Audio)
+            if (file.Type == AuxiliaryType.Audio)
             {
                 return Path.Combine(_rootDirectory, file.FilePath);
             }
@@ -428,25 +428,25 @@ namespace TalraLio.Client.API.Replication
                 throw new ApiException("Each taskFile in the collection must have the same task id");
             }
 
-            if (files.Count(file => file.Type == (int)AuxiliaryType.Audio) > 1)
+            if (files.Count(file => file.Type == AuxiliaryType.Audio) > 1)
             {
                 throw new ApiException("More than one audio file in collection");
             }
 
-            if (files.Any(file => file.Type == (int)AuxiliaryType.Auxiliary && file.AuxFileData == null))
+            if (files.Any(file => file.Type == AuxiliaryType.Auxiliary && file.AuxFileData == null))
             {
                 throw new ApiException(ErrorCode.MissingAuxFilePropertiesInRequestValidation, "Auxilary Data should not be null for Auxilary Files");
             }
 
             // Because && binds tighter than ||, this selects files with no aux data, plus files
             // whose aux type is none of audio, image or link.
-            var auxiliaryFiles = files.Where(file=> file.AuxFileData == null || file.AuxFileData.Type != (int)AuxiliaryType.Audio &&
-                                                                        file.AuxFileData.Type != (int)AuxiliaryType.Image &&
-                                                                        file.AuxFileData.Type != (int)AuxiliaryType.Link).ToList();
+            var auxiliaryFiles = files.Where(file=> file.AuxFileData == null || file.AuxFileData.Type != AuxiliaryType.Audio &&
+                                                                        file.AuxFileData.Type != AuxiliaryType.Image &&
+                                                                        file.AuxFileData.Type != AuxiliaryType.Link).ToList();
             
             // A missing path is only rejected for the Normal task type; other task types may carry
             // such files without failing validation.
-            if (auxiliaryFiles.Any(file => string.IsNullOrWhiteSpace(file.FilePath)) && taskType == (int)TaskTypeRestricted.Normal)
+            if (auxiliaryFiles.Any(file => string.IsNullOrWhiteSpace(file.FilePath)) && taskType == TaskTypeRestricted.Normal)
             {
                 throw new ApiException(ErrorCode.MissingFilePathErrorInRequestValidation, "At least one of the files does not have a valid file path");
             }
@@ -454,9 +454,9 @@ namespace TalraLio.Client.API.Replication
             // The file.Type == Auxiliary && AuxFileData.Type != Link part is grouped by
             // precedence. An auxiliary file with null aux data never reaches here, because the
             // earlier check has already thrown.
-            var filesToValidateSizeFor =  files.Where(file => (file.Type == (int)AuxiliaryType.Audio || 
-                                                              (file.Type == (int)AuxiliaryType.Auxiliary) &&
-                                                               file.AuxFileData.Type != (int)AuxiliaryType.Link));
+            var filesToValidateSizeFor =  files.Where(file => (file.Type == AuxiliaryType.Audio || 
+                                                              (file.Type == AuxiliaryType.Auxiliary) &&
+                                                               file.AuxFileData.Type != AuxiliaryType.Link));
 
             ValidateFileSizes(filesToValidateSizeFor);
         }
@@ -539,16 +539,16 @@ namespace TalraLio.Client.API.Replication
             switch (taskFile.Type)
             {
                 // Just map to AudioFile here as task files don't support system audios.
-                case (int)AuxiliaryType.Audio:
+                case AuxiliaryType.Audio:
                     var fileData = new AudioFile();
                     fileData.Id = taskFile.Id;
                     fileData.OwnerId = taskFile.OwnerId;
                     fileData.Version = taskFile.Version;
                     fileData.SourceId = taskFile.SourceId;
                     return fileData;
-                case (int)AuxiliaryType.Auxiliary when taskFile.AuxFileData != null:
+                case AuxiliaryType.Auxiliary when taskFile.AuxFileData != null:
 
-                    if (taskFile.AuxFileData.Type == (int)AuxiliaryType.Link)
+                    if (taskFile.AuxFileData.Type == AuxiliaryType.Link)
                     {
                         var link = new Link();
                         link.Id = taskFile.Id;

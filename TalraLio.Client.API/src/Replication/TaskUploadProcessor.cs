@@ -100,7 +100,7 @@ namespace TalraLio.Client.API.Replication
 
             // Files are uploaded only if at least one carries a pending action; an empty file list
             // goes straight to commit.
-            if (task.Files.Any(x => x.Action != (int) FileSyncAction.NoAction))
+            if (task.Files.Any(x => x.Action != FileSyncAction.NoAction))
             {
                 try
                 {
@@ -142,20 +142,20 @@ namespace TalraLio.Client.API.Replication
 
         private void TidyCommentsAfterSuccessfulCommit(Task task)
         {
-            if (task.Comments.Any(f => f.Action != (int) CommentSyncAction.NoAction))
+            if (task.Comments.Any(f => f.Action != CommentSyncAction.NoAction))
                 using (var uow = _unitOfWorkProvider.GetUnitOfWork(true, false))
                 {
                     var commentRepo = uow.GetRepository<TaskComment>();
 
                     // Clear the action for comments that should now be Committed
                     var comments = task.Comments
-                        .Where(c => c.Action == (int) CommentSyncAction.Create || c.Action == (int) CommentSyncAction.Update);
+                        .Where(c => c.Action == CommentSyncAction.Create || c.Action == CommentSyncAction.Update);
 
                     // ToList materialises the filter before the loop changes Action, which the
                     // Where clause reads.
                     foreach (var comment in comments.ToList())
                     {
-                        comment.Action = (int) CommentSyncAction.NoAction;
+                        comment.Action = CommentSyncAction.NoAction;
                         commentRepo.Update(comment);
                     }
 
@@ -169,18 +169,18 @@ namespace TalraLio.Client.API.Replication
         /// </summary>
         private void TidyFilesAfterSuccessfulCommit(Task task)
         {
-            if (task.Files.Any(f => f.Action != (int) FileSyncAction.NoAction))
+            if (task.Files.Any(f => f.Action != FileSyncAction.NoAction))
                 using (var uow = _unitOfWorkProvider.GetUnitOfWork(treatAsWriteable: true, isReadOnly: false))
                 {
                     // Clear the action for files that should now be Committed
                     var files = task.Files
-                        .Where(file => file.Action == (int) FileSyncAction.Add || file.Action == (int) FileSyncAction.Update).ToList();
+                        .Where(file => file.Action == FileSyncAction.Add || file.Action == FileSyncAction.Update).ToList();
 
                     _fileProcessor.ClearFileAction(uow, files);
 
                     // Now delete the files that were marked as Remove
                     var removeFiles = task.Files
-                        .Where(file => file.Action == (int) FileSyncAction.Remove).ToList();
+                        .Where(file => file.Action == FileSyncAction.Remove).ToList();
 
                     _fileProcessor.RemoveFiles(uow, removeFiles);
 

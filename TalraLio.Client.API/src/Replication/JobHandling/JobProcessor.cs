@@ -85,7 +85,7 @@ namespace TalraLio.Client.API.Replication.JobHandling
                 var repository = unitOfWork.GetRepository<TaskModel>();
                 var task = repository.GetById(id);
                 if (task == null) return;
-                task.SyncStatus = (int)TaskSyncStatus.Failed;
+                task.SyncStatus = TaskSyncStatus.Failed;
                 // No longer committed: it waits for the user's retry (RetryAllFailed takes the failed tasks not committed).
                 task.DoCommit = false;
                 task.SyncErrorCode = (int)errorCode;

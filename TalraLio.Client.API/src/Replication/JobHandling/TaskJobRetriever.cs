@@ -35,7 +35,7 @@ namespace TalraLio.Client.API.Replication.JobHandling
                 // is still open.
                 TaskModel[] tasks = repo.GetAll()
                     .Where(x => x.DoCommit)
-                    .Where(x => x.SyncStatus == (int)TaskSyncState.InProgress)
+                    .Where(x => x.SyncStatus == TaskSyncState.InProgress)
                     .OrderBy(x => x.Timestamp)
                     .Select(y => y)
                     .ToArray();
@@ -45,10 +45,10 @@ namespace TalraLio.Client.API.Replication.JobHandling
                     // High priority when any file is audio, or has audio or editor ink aux data,
                     // and still has a transfer action other than None.
                     var priorityJob = task.Files.Any(x =>
-                        (x.Type == (int) TaskFileType.Audio ||
-                         x.AuxFileData?.Type == (int)TaskFileType.Audio ||
-                         x.AuxFileData?.Type == (int) TaskFileType.EditorInkFile) &&
-                        x.Action != (int) TaskFileTransferAction.None);
+                        (x.Type == TaskFileType.Audio ||
+                         x.AuxFileData?.Type == TaskFileType.Audio ||
+                         x.AuxFileData?.Type == TaskFileType.EditorInkFile) &&
+                        x.Action != TaskFileTransferAction.None);
 
                     jobs.Add(new UpdateTaskJob {Id = task.Id, Priority = priorityJob ? JobPriority.High : JobPriority.Low});
                 }
