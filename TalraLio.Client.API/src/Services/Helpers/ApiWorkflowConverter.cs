@@ -24,7 +24,7 @@ namespace TalraLio.Client.API.Services.Helpers
                 Name = workflow.Name,
                 Description = workflow.Description,
                 Caption = workflow.Caption,
-                SortOrder = (int)workflow.SortOrder,
+                SortOrder = workflow.SortOrder,
                 IconId = workflow.IconId,
                 WorkflowSteps = workflow.Steps?.Select(x => ToApiModel(workflow.Id, x)).ToList() ?? [],
             };
@@ -52,7 +52,7 @@ namespace TalraLio.Client.API.Services.Helpers
                 StateId = option.Id,
                 StepId = workflowStepId,
                 WorkflowId = workflowId,
-                SortOrder = (int)option.SortOrder,
+                SortOrder = option.SortOrder,
                 DisplayName = option.Name,
             };
         }
@@ -69,7 +69,7 @@ namespace TalraLio.Client.API.Services.Helpers
                 Name = workflow.Name,
                 Description = workflow.Description,
                 Caption = workflow.Caption,
-                SortOrder = (int)workflow.SortOrder,
+                SortOrder = workflow.SortOrder,
                 IconId = workflow.IconId,
                 WorkflowSteps = workflow.Steps?.Select(x => ToDataModel(workflow.Id, x)).ToList() ?? []
             };
@@ -94,7 +94,7 @@ namespace TalraLio.Client.API.Services.Helpers
                 WorkflowId = workflowId,
                 StepId = workflowStepId,
                 StateId = option.Id,
-                SortOrder = (int)option.SortOrder
+                SortOrder = option.SortOrder
             };
         }
     }

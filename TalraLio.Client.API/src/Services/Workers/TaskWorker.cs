@@ -311,17 +311,17 @@ namespace TalraLio.Client.API.Services.Workers
                 task.SessionId = SessionInfo.SessionId;
                 Data.Model.Task modifiedTask = ApiToDataModel(task);
                 modifiedTask.Timestamp = _dateTimeWrapper.UtcNow;
-                modifiedTask.SyncStatus = (int)TaskSyncStatus.Pending;
+                modifiedTask.SyncStatus = TaskSyncStatus.Pending;
                 modifiedTask.SyncErrorCode = null;
                 modifiedTask.SyncErrorMessage = null;
 
                 // A task not yet created remotely stays ActionCreate, so the edit is sent as part
                 // of the create.
-                if (currentTask.SyncAction == (int)SyncActionType.ActionCreate)
+                if (currentTask.SyncAction == SyncActionType.ActionCreate)
                 {
                     modifiedTask.SyncAction = currentTask.SyncAction;
                 }
-                else if (currentTask.SyncAction == (int)SyncActionType.ActionSplit)
+                else if (currentTask.SyncAction == SyncActionType.ActionSplit)
                 {
                     modifiedTask.SyncAction = currentTask.SyncAction;
                     modifiedTask.SplitTaskId = currentTask.SplitTaskId;
@@ -340,7 +340,7 @@ namespace TalraLio.Client.API.Services.Workers
                         modifiedTask.Completed = null;
                     }
 
-                    modifiedTask.SyncAction = (int)SyncActionType.ActionUpdate;
+                    modifiedTask.SyncAction = SyncActionType.ActionUpdate;
                 }
 
                 // Draft means not sent, so any previous send time is cleared.
@@ -398,13 +398,13 @@ namespace TalraLio.Client.API.Services.Workers
                 taskToBeDeleted.State = PelriRo.DictationState.Deleted;
                 // A task never created remotely keeps ActionCreate, so no update is queued for a
                 // task the server has not seen.
-                if (taskToBeDeleted.SyncAction == (int)SyncActionType.ActionCreate)
+                if (taskToBeDeleted.SyncAction == SyncActionType.ActionCreate)
                 {
                     // leave the create action as is
                 }
                 else
                 {
-                    taskToBeDeleted.SyncAction = (int)SyncActionType.ActionUpdate;
+                    taskToBeDeleted.SyncAction = SyncActionType.ActionUpdate;
                 }
 
                 // DoCommit is set to true here, while RetryAllFailed only picks up tasks whose
@@ -443,10 +443,10 @@ namespace TalraLio.Client.API.Services.Workers
                 task.SessionId = SessionInfo.SessionId;
                 Data.Model.Task modifiedTask = ApiToDataModel(task);
                 modifiedTask.Timestamp = _dateTimeWrapper.UtcNow;
-                modifiedTask.SyncStatus = (int)TaskSyncStatus.None;
+                modifiedTask.SyncStatus = TaskSyncStatus.None;
                 modifiedTask.SyncErrorCode = null;
                 modifiedTask.SyncErrorMessage = null;
-                modifiedTask.SyncAction = (int)SyncActionType.ActionNone;
+                modifiedTask.SyncAction = SyncActionType.ActionNone;
                 modifiedTask.State = PelriRo.DictationState.Draft;
 
                 modifiedTask.Sent = null;
@@ -525,12 +525,12 @@ namespace TalraLio.Client.API.Services.Workers
                     throw new ApiException(Core.ErrorCode.ST_UNABLE_TO_RETRIEVE_TICKET, "This task is no longer available");
                 }
 
-                if (task.SyncStatus != (int)TaskSyncStatus.Failed)
+                if (task.SyncStatus != TaskSyncStatus.Failed)
                 {
                     throw new ApiException("This task is no longer in the failed state");
                 }
 
-                task.SyncStatus = (int)TaskSyncStatus.Pending;
+                task.SyncStatus = TaskSyncStatus.Pending;
                 task.SyncErrorCode = null;
                 task.SyncErrorMessage = null;
 
@@ -551,10 +551,10 @@ namespace TalraLio.Client.API.Services.Workers
                 var repository = uow.GetRepository<Data.Model.Task>();
 
                 // Tasks with DoCommit set are skipped, so failed deletes are not retried here.
-                var failedTasks = repository.GetAll().Where(x => x.SyncStatus == (int)TaskSyncStatus.Failed && x.DoCommit == false);
+                var failedTasks = repository.GetAll().Where(x => x.SyncStatus == TaskSyncStatus.Failed && x.DoCommit == false);
                 foreach (var task in failedTasks)
                 {
-                    task.SyncStatus = (int)TaskSyncStatus.Pending;
+                    task.SyncStatus = TaskSyncStatus.Pending;
                     task.SyncErrorCode = null;
                     task.SyncErrorMessage = null;
 
@@ -951,8 +951,8 @@ namespace TalraLio.Client.API.Services.Workers
                 WorkflowStep = workflow.Id == Guid.Empty ? Guid.Empty : workflow.WorkflowSteps.First(x => x.IsInitial).StepId,
                 WorkType = GetWorktypeId(taskParams),
                 Priority = priority.Id,
-                SyncAction = (int)SyncActionType.ActionCreate,
-                SyncStatus = (int)TaskSyncStatus.Pending,
+                SyncAction = SyncActionType.ActionCreate,
+                SyncStatus = TaskSyncStatus.Pending,
                 Created = creationTime.DateTime,
                 CreatedOffset = (int)creationTime.Offset.TotalMinutes,
                 OpenLocally = taskParams != null && taskParams.OpenLocally,
@@ -1011,7 +1011,7 @@ namespace TalraLio.Client.API.Services.Workers
                 if (taskParams.SplitTaskId.HasValue)
                 {
                     task.SplitTaskId = taskParams.SplitTaskId;
-                    task.SyncAction = (int)SyncActionType.ActionSplit;
+                    task.SyncAction = SyncActionType.ActionSplit;
                 }
 
                 task.AutoGeneratedEffortEstimate = taskParams.AutoGeneratedEffortEstimate;

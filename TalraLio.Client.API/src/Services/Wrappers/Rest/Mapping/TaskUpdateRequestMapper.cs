@@ -66,7 +66,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
             // Thus need only to be applied one time if doctype is present.
             var length = MapTimeFromTenths(task.Length);
             var position = MapTimeFromTenths(task.Position);
-            var voiceFile = task.Files?.FirstOrDefault(f => f.Type == (int)FileType.Voice);
+            var voiceFile = task.Files?.FirstOrDefault(f => f.Type == FileType.Voice);
             // Length and position are patched only when the task has a voice file, even one whose
             // action is None.
             if(voiceFile != null)
@@ -102,9 +102,9 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
             if(task.Files != null && task.Files.Any())
             {
                 // Map the attachments to JSON Patch Operations
-                foreach(var file in task.Files.Where(x => x.Action != (int)TaskOperation.None))
+                foreach(var file in task.Files.Where(x => x.Action != TaskOperation.None))
                 {
-                    if(file.Type == (int)FileType.Voice)
+                    if(file.Type == FileType.Voice)
                     {
                         PatchVoiceFile(patch,file, length, position);
                         continue;
@@ -113,16 +113,16 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
                     // Handle aux files.
                     switch(file.AuxFileData.Type)
                     {
-                        case (int)TalraLio.NetCommon.PelriRo.AuxFileType.Link:
+                        case TalraLio.NetCommon.PelriRo.AuxFileType.Link:
                             PatchLinkFile(patch, file);
                             continue;
-                        case (int)TalraLio.NetCommon.PelriRo.AuxFileType.Transcription:
+                        case TalraLio.NetCommon.PelriRo.AuxFileType.Transcription:
                             PatchTranscriptionFile(patch, file);
                             continue;
-                        case (int)TalraLio.NetCommon.PelriRo.AuxFileType.IndexFile:
+                        case TalraLio.NetCommon.PelriRo.AuxFileType.IndexFile:
                             PatchTranscriptionIndexFile(patch, file);
                             continue;
-                        case (int)TalraLio.NetCommon.PelriRo.AuxFileType.File:
+                        case TalraLio.NetCommon.PelriRo.AuxFileType.File:
                         // Unknown aux types are sent as plain attachments.
                         default:
                             PatchFile(patch, file);
@@ -218,13 +218,13 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
             // in the sibling Patch methods.
             switch(file.Action)
             {
-                case (int)TaskOperation.Added:
+                case TaskOperation.Added:
                     patch.Add(x => x.Transcription.IndexFile, MapTranscriptionFile(file));
                     break;
-                case (int)TaskOperation.Updated:
+                case TaskOperation.Updated:
                     patch.Replace(x => x.Transcription.IndexFile, MapTranscriptionFile(file));
                     break;
-                case (int)TaskOperation.Removed:
+                case TaskOperation.Removed:
                     patch.Remove(x => x.Transcription.IndexFile);
                     break;
             }
@@ -234,13 +234,13 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
         {
             switch(file.Action)
             {
-                case (int)TaskOperation.Added:
+                case TaskOperation.Added:
                     patch.Add(x => x.Transcription.TextFile, MapTranscriptionFile(file));
                     break;
-                case (int)TaskOperation.Updated:
+                case TaskOperation.Updated:
                     patch.Replace(x => x.Transcription.TextFile, MapTranscriptionFile(file));
                     break;
-                case (int)TaskOperation.Removed:
+                case TaskOperation.Removed:
                     patch.Remove(x => x.Transcription.TextFile);
                     break;
             }
@@ -250,15 +250,15 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
         {
             switch(file.Action)
             {
-                case (int)TaskOperation.Added:
+                case TaskOperation.Added:
                     // Links, files and comments are keyed by their own id, so two entries with the
                     // same id target the same path.
                     patch.Add(x => x.Links[file.Id], MapFileLink(file));
                     break;
-                case (int)TaskOperation.Updated:
+                case TaskOperation.Updated:
                     patch.Replace(x => x.Links[file.Id],  MapFileLink(file));
                     break;
-                case (int)TaskOperation.Removed:
+                case TaskOperation.Removed:
                     patch.Remove(x => x.Links[file.Id]);
                     break;
             }
@@ -268,13 +268,13 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
         {
             switch(file.Action)
             {
-                case (int)TaskOperation.Added:
+                case TaskOperation.Added:
                     patch.Add(x => x.Files[file.Id], MapAttachment(file));
                     break;
-                case (int)TaskOperation.Updated:
+                case TaskOperation.Updated:
                     patch.Replace(x => x.Files[file.Id], MapAttachment(file));
                     break;
-                case (int)TaskOperation.Removed:
+                case TaskOperation.Removed:
                     patch.Remove(x => x.Files[file.Id]);
                     break;
             }
@@ -288,13 +288,13 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
     {
             switch(file.Action)
             {
-                case (int)TaskOperation.Added:
+                case TaskOperation.Added:
                     patch.Add(x => x.VoiceFile, MapVoiceFile(file, length, position));
                     break;
-                case (int)TaskOperation.Updated:
+                case TaskOperation.Updated:
                     patch.Replace(x => x.VoiceFile, MapVoiceFile(file, length, position));
                     break;
-                case (int)TaskOperation.Removed:
+                case TaskOperation.Removed:
                     patch.Remove(x => x.VoiceFile);
                     break;
             }
@@ -350,17 +350,17 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
 
         private static void MapComments(TalraLio.Client.API.Data.Model.Task task, JsonPatchDocument<TaskUpdateRequest> patch)
         {
-            foreach(var comment in task.Comments.Where(x => x.Action != (int)TalraLio.NetCommon.PelriRo.TaskOperation.None))
+            foreach(var comment in task.Comments.Where(x => x.Action != TalraLio.NetCommon.PelriRo.TaskOperation.None))
             {
                 switch (comment.Action)
                 {
-                    case (int)TalraLio.NetCommon.PelriRo.TaskOperation.Added:
+                    case TalraLio.NetCommon.PelriRo.TaskOperation.Added:
                         patch.Add(x => x.Comments[comment.Id], CreateComment(comment));
                         break;
-                    case (int)TalraLio.NetCommon.PelriRo.TaskOperation.Updated:
+                    case TalraLio.NetCommon.PelriRo.TaskOperation.Updated:
                         patch.Replace(x => x.Comments[comment.Id], CreateComment(comment));
                         break;
-                    case (int)TalraLio.NetCommon.PelriRo.TaskOperation.Removed:
+                    case TalraLio.NetCommon.PelriRo.TaskOperation.Removed:
                         patch.Remove(x => x.Comments[comment.Id]);
                         break;
                 }
