@@ -471,7 +471,7 @@ namespace TalraLio.Client.API.Configuration
                                             // in only for an Attachment or a Link.
                                             if (serviceFile.File is TalraLio.Services.Common.Model.Files.AudioFile)
                                             {
-                                                file.Type = (int)TaskFileType.Audio;
+                                                file.Type = TaskFileType.Audio;
                                             }
                                             else
                                             {
@@ -479,7 +479,7 @@ namespace TalraLio.Client.API.Configuration
                                                 // forced to the link auxiliary type and its path
                                                 // copied into FilePath, while an attachment keeps
                                                 // its own Type and gets no path.
-                                                file.Type = (int)TaskFileType.Link;
+                                                file.Type = TaskFileType.Link;
                                                 if (serviceFile.File is Attachment attachment)
                                                 {
                                                     file.AuxFileData = new Data.Model.AuxFileData
@@ -686,7 +686,7 @@ namespace TalraLio.Client.API.Configuration
                                         {
                                             FilePath = modelFile.FilePath,
                                             Id = modelFile.Id,
-                                            Action = (int)modelFile.Action,
+                                            Action = modelFile.Action,
                                             Type = modelFile.Type,
                                             OwnerId = modelFile.OwnerId,
                                             Version = modelFile.Version,
@@ -834,7 +834,7 @@ namespace TalraLio.Client.API.Configuration
                                                                                     FilePath = null,
                                                                                     Id = fileData.Id,
                                                                                     Action = TaskFileAction.None,
-                                                                                    Type = (int)fileData.Type,
+                                                                                    Type = fileData.Type,
                                                                                     Version = fileData.LastestVersion,
                                                                                     OwnerId = fileData.OwnerId,
                                                                                     SourceId = fileData.SourceId ?? FileSources.DefaultFileSourceId
@@ -907,7 +907,7 @@ namespace TalraLio.Client.API.Configuration
                                                                {
                                                                    StateId = workflowStepState.StateId,
                                                                    WorkflowId = workflowStepState.Id,
-                                                                   SortOrder = (int)workflowStepState.SortOrder,
+                                                                   SortOrder = workflowStepState.SortOrder,
                                                                    StepId = workflowStepState.StepId,
                                                                    TextId = workflowStepState.TextId
                                                                };

@@ -204,9 +204,9 @@ namespace TalraLio.Client.API.Synchronisation
 				DefaultColumn = columnResponse.DefaultColumn,
 				Width = columnResponse.DefaultWidth,
 				ColumnType = columnResponse.ColumnType,
-				MinWidth = (int)columnResponse.MinWidth,
+				MinWidth = columnResponse.MinWidth,
 				Visible = columnResponse.Visible,
-				Order = (int)columnResponse.ColumnOrder            
+				Order = columnResponse.ColumnOrder            
             };
 
             // A missing right is stored as Guid.Empty rather than null.
@@ -298,7 +298,7 @@ namespace TalraLio.Client.API.Synchronisation
 					   PriorityEscalate = task.PriorityEscalate,
 					   RequiredBy = task.RequiredBy,
 					   CompanyId = task.CompanyGuid == Guid.Empty ? (Guid?) null : task.CompanyGuid,
-					   EscalateIndicator = (int)task.EscalateIndicator,
+					   EscalateIndicator = task.EscalateIndicator,
 					   Confidential = task.Confidential,
 					   StartBy = task.StartBy,
 					   WorkType =
