@@ -138,7 +138,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
                     Version = Convert.ToInt16(file.Version),
                     Order = 0, // The API doesn't have the concept of multiple file types
                     OwnerId = file.Owner.Id,
-                    Type = 1, // TaskFileType.AUXFILE
+                    Type = TaskFileType.AUXFILE,
                     AuxFileData = new AuxFileData
                     {
                         Id = file.Id,
@@ -167,7 +167,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
             {
                 var taskFile = new TaskFile
                 {
-                    Type = 1, //TaskFileType.AUXFILE,
+                    Type = TaskFileType.AUXFILE,
                     Id = linkFile.Id,
                     TaskId = task.Id,
                     Version = 0,
@@ -178,7 +178,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
                     {
                         Id = linkFile.Id,
                         Name = linkFile.Name,
-                        Type = 1,
+                        Type = AuxFileDataType.Link,
                         Description = string.Empty,
                         Printed = false,
                         Imported = false,
@@ -196,7 +196,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
             {
                 files.Add(new TaskFile
                 {
-                    Type = 0, // TaskFileType.DICTATION,
+                    Type = TaskFileType.DICTATION,
                     Id = task.VoiceFile.Id,
                     TaskId = task.Id,
                     Version = Convert.ToInt16(task.VoiceFile.Version),
@@ -244,7 +244,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
                         Date = comment.CreatedAt?.UtcDateTime,
                         UserId = comment.CreatedBy.Id,
                         UserDisplayName = comment.CreatedBy.Name,
-                        Action = 0,
+                        Action = CommentSyncAction.NoAction,
                         Position = MapTimeInTenths(comment.AudioPosition),
                         Title = comment.CreatedBy.Name,
                         ModifiedDate = comment.ModifiedAt?.UtcDateTime,
@@ -307,7 +307,7 @@ namespace TalraLio.Client.API.Services.Wrappers.Rest.Mapping
         {
             return new TaskFile
             {
-                Type = 1, //TaskFileType.AUXFILE,
+                Type = TaskFileType.AUXFILE,
                 Id = transcriptionFile.Id,
                 TaskId = taskId,
                 Version = Convert.ToInt16(transcriptionFile.Version),
