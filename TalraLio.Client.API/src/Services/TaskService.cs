@@ -756,9 +756,9 @@ namespace TalraLio.Client.API.Services
 
         private void OnFileUploadFailure(ModelUpdateErrorPayload<Data.Model.TaskFile> filePayload)
         {
-            // Type 1 is reported as an attachment error only when aux file data is present. Type 0
-            // is reported as a file upload error.
-            if (AttachmentUploadErrors != null && filePayload.Model.Type == 1 && filePayload.Model.AuxFileData != null)
+            // An auxiliary file is reported as an attachment error only when aux file data is present.
+            // An audio file is reported as a file upload error.
+            if (AttachmentUploadErrors != null && filePayload.Model.Type == TaskFileType.Auxiliary && filePayload.Model.AuxFileData != null)
             {
                 AttachmentUploadErrors(this,
                     new AttachmentErrorEventArgument
@@ -770,7 +770,7 @@ namespace TalraLio.Client.API.Services
                     });
             }
 
-            if (FileUploadErrors != null && filePayload.Model.Type == 0)
+            if (FileUploadErrors != null && filePayload.Model.Type == TaskFileType.Audio)
             {
                 FileUploadErrors(this,
                     new FileUploadErrorEventArgument

@@ -96,7 +96,7 @@ namespace TalraLio.Client.API.Services.Workers
             if (forceNoEncryption)
             {
                 // Typically during an export/conversion there is no client encryption desired.
-                siteData.EncryptionMode = 0;
+                siteData.EncryptionMode = (int)TalraLio.Rest.Client.Org.Models.EncryptionMode.Disabled;
             }
 
             try
@@ -168,7 +168,7 @@ namespace TalraLio.Client.API.Services.Workers
                 if (forceNoEncryption)
                 {
                     // Typically during an export/conversion there is no client encryption desired.
-                    siteData.EncryptionMode = 0;
+                    siteData.EncryptionMode = (int)TalraLio.Rest.Client.Org.Models.EncryptionMode.Disabled;
                 }
 
                 try

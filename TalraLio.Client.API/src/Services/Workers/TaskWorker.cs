@@ -969,7 +969,7 @@ namespace TalraLio.Client.API.Services.Workers
                     TaskId = task.Id,
                     Version = 1,
                     FilePath = _dictationPathHelper.GetDictationFilePath(SessionInfo.UserInfo.UserName),
-                    Action = 1,
+                    Action = TaskFileAction.Add,
                     OwnerId = userInfo.UserId,
                     SourceId = FileSources.DefaultFileSourceId
                 });
