@@ -158,7 +158,7 @@ namespace TalraLio.Client.API
         {
             // If a previously successful login subsequently returns an invalid password result, it likely means the user has changed their
             // password and the auth token is no longer valid. We can recover from this by prompting for a new password.
-            if (e.Result == AuthenticateResult.Invalid && _session.SessionInfo.State != 0 &&
+            if (e.Result == AuthenticateResult.Invalid && _session.SessionInfo.State != State.Inactive &&
                 _session.SessionInfo.State != State.RequireCredentials)
             {
                 var sessionContext = (ISessionContext)_session;
