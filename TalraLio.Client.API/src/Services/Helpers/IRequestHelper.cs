@@ -24,7 +24,7 @@ namespace TalraLio.Client.API.Services.Helpers
         /// Calls apiCall page after page and returns the items with the total count; when no
         /// parameters are given a new instance is used.
         /// </summary>
-        Task<(System.Collections.Generic.List<T> Results, int TotalPagesCount)> GetPagedResults<T, P>(
+        Task<(System.Collections.Generic.List<T> Results, int TotalCount)> GetPagedResults<T, P>(
             Func<P, Task<IApiResponse<System.Collections.Generic.ICollection<T>>>> apiCall,
             ILogger logger, P initialParameters = default) where P : PagedQueryParameters, new();
     }

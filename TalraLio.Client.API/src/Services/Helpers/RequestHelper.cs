@@ -20,10 +20,9 @@ public class RequestHelper : IRequestHelper
     public const int MaxPageLimit = 100;
 
     /// <summary>
-    /// Returns the collected items and the X-Total-Count value; despite its name, that value is the
-    /// server's total item count.
+    /// Returns the collected items and the X-Total-Count value, the server's total item count.
     /// </summary>
-    public async Task<(List<T> Results, int TotalPagesCount)> GetPagedResults<T, P>(
+    public async Task<(List<T> Results, int TotalCount)> GetPagedResults<T, P>(
         Func<P, Task<IApiResponse<ICollection<T>>>> apiCall,
         ILogger logger, P initialParameters = null) where P : PagedQueryParameters, new()
     {
