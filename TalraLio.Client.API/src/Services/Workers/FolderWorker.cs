@@ -126,7 +126,7 @@ namespace TalraLio.Client.API.Services.Workers
                 var folder = folderRepo.GetById(folderGuid);
                 if (folder != null)
                 {
-                    // As part of USTask-2053 we now filter tasks by author guid and worktype guid using the user settings
+                    // Tasks are filtered by author guid and worktype guid using the user settings
                     var queryableTasks = _taskSetProvider.GetTasksInFolder(taskRepo, settingsRepo, folder);
 
                     var queryablePendingTasks = queryableTasks.Where(x => x.State == NetCommon.PelriRo.DictationState.Pending);
@@ -191,7 +191,7 @@ namespace TalraLio.Client.API.Services.Workers
                 var folder = folderRepo.GetById(folderGuid);
                 if (folder != null)
                 {
-                    // As part of USTask-2053 we now filter tasks by author guid and worktype guid using the user settings
+                    // Tasks are filtered by author guid and worktype guid using the user settings
                     var queryableTasks = _taskSetProvider.GetTasksInFolder(taskRepo, settingsRepo, folder);
                     return GetMainCount(queryableTasks, folder);
                 }
