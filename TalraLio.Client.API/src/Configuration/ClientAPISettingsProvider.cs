@@ -174,7 +174,7 @@ namespace TalraLio.Client.API.Configuration
 
         public override bool UseChainTrust => _configEditor.GetAppSetting(ConfigSettings.UseChainTrust, true);
 
-        public override int ConnectionBufferSize => _configEditor.GetAppSetting(ConfigSettings.ConnectionBufferSize, 8192);
+        public override int ConnectionBufferSize => _configEditor.GetAppSetting(ConfigSettings.ConnectionBufferSize, TalraLioBinding.DefaultConnectionBufferSizeInBytes);
 
         [ExcludeFromCodeCoverage]
         protected override void ConfigureServiceSettings(Type serviceType, ServiceSettings settings)
