@@ -35,7 +35,7 @@ namespace TalraLio.Module.Tasks
         {
             var apiTask = _typeMapper.Map<Models.Task, Client.API.Model.Task>(task);
 
-            //TASK-4529: update time tracker timezone for api call
+            // Update time tracker timezone for api call
             if (task.Performance != null && apiTask.TimeTracker != null)
             {
                 // An empty performance state id means no state was recorded, so the task's own

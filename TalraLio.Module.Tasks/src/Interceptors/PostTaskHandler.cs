@@ -69,7 +69,6 @@ namespace TalraLio.Module.Tasks.Interceptors
             _initialFormObjectDataProvider = container.Resolve<IInitialFormObjectDataProvider>() ?? throw new NullReferenceException(nameof(_initialFormObjectDataProvider));
             _pendingTranscriptionHandler = container.Resolve<IPendingTranscriptionHandler>() ?? throw new NullReferenceException(nameof(_pendingTranscriptionHandler));
 
-            //DICT-3744
             var currentApplication = container.Resolve<IClientApplication>().Application;
             // Used as the task source only when the request body leaves Source null.
             _dictationSource = currentApplication == TalraLioApplication.ePad ? TalraLio.Core.DictationSource.ePad : TalraLio.Core.DictationSource.WorkbenchTask;

@@ -150,7 +150,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             // a 500 and a text body.
             if (sessionId == null)
             {
-                //DICT-7629 In case of any wrong configuration - just notify the user that splitting is not enabled and dont proceed
+                // In case of any wrong configuration - just notify the user that splitting is not enabled and dont proceed
                 return WebResourceResponse.Create(code: HttpStatusCode.InternalServerError, content: "Task split feature is turned off.");
             }
 
