@@ -15,6 +15,7 @@ using System.Linq;
 using static TalraLio.NetCommon.Forms;
 using TalraLio.Client.API;
 using TalraLio.Client.Common.Infrastructure.Interaction;
+using TalraLio.Core;
 
 namespace TalraLio.Client.Forms
 {
@@ -86,7 +87,7 @@ namespace TalraLio.Client.Forms
 
                 return formVM;
             }
-            catch (FormParseException ex) when ((int)ex.ErrorCode == 1406)
+            catch (FormParseException ex) when (ex.ErrorCode == ErrorCode.FormComponentVersionIncompatible)
             {
                 throw ex;
             }
@@ -111,7 +112,7 @@ namespace TalraLio.Client.Forms
 
                 return formVM;
             }
-            catch (FormParseException ex) when ((int)ex.ErrorCode == 1406)
+            catch (FormParseException ex) when (ex.ErrorCode == ErrorCode.FormComponentVersionIncompatible)
             {
                 throw ex;
             }
@@ -137,7 +138,7 @@ namespace TalraLio.Client.Forms
 
                 return formVM;
             }
-            catch (FormParseException ex) when ((int)ex.ErrorCode == 1406)
+            catch (FormParseException ex) when (ex.ErrorCode == ErrorCode.FormComponentVersionIncompatible)
             {
                 throw ex;
             }
