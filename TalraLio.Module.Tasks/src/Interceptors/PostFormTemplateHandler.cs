@@ -49,7 +49,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             {
                 savedFormTemplate = await _formTemplateDataService.CreateFormTemplate(newFormTemplate);
             }
-            catch (ApiException e) when ((int)e.ErrorCode == 1408)
+            catch (ApiException e) when (e.ErrorCode == ErrorCode.FormTemplateAlreadyExists)
             {
                 return WebResourceResponse.Create(HttpStatusCode.Conflict, "Given form already exists");
             }
