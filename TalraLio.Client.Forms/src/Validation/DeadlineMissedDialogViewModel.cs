@@ -157,7 +157,7 @@ namespace TalraLio.Client.Forms.Validation
         //generate the sign
         return string.Format(((this.OverrideValue.HasValue && this.OverrideDeliveryDate ? OverrideValue : Completed) > Deadline ? "+" : " - ") +
         //generate the data time difference string
-        string.Format("{0}d {1}h {2}m", Math.Abs(difference.Value.Days), Math.Abs((int)difference.Value.Hours), Math.Abs(difference.Value.Minutes)));
+        string.Format("{0}d {1}h {2}m", Math.Abs(difference.Value.Days), Math.Abs(difference.Value.Hours), Math.Abs(difference.Value.Minutes)));
       }
     }
 
