@@ -15,7 +15,6 @@ using System.Threading.Tasks;
 using API = TalraLio.Client.API.Model;
 using TalraLio.Client.API.Services.Interfaces;
 using TalraLio.Client.API.Model;
-using ServiceProvider = TalraLio.Client.API.IServiceProvider;
 
 namespace TalraLio.Module.Tasks.Interceptors
 {
@@ -33,8 +32,8 @@ namespace TalraLio.Module.Tasks.Interceptors
         {
             // Session info and services are captured once, at construction time.
             _sessionInfo = Session.SessionInfo;
-            _userService = ((ServiceProvider)Session).GetService<IUserService>();
-            _userRightService = ((ServiceProvider)Session).GetService<IUserRightService>();
+            _userService = Session.GetService<IUserService>();
+            _userRightService = Session.GetService<IUserRightService>();
         }
 
         public override HttpMethod[] Methods => new[] { HttpMethod.Post };

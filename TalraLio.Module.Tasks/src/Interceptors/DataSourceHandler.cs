@@ -38,7 +38,7 @@ namespace TalraLio.Module.Tasks.Interceptors
         public DataSourceHandler(IUnityContainer container)
             : base(container.Resolve<ISession>(), container.Resolve<IJsonSerializer>())
         {
-            _dataValueService = ((TalraLio.Client.API.IServiceProvider)Session).GetService<IDataValueService>();
+            _dataValueService = Session.GetService<IDataValueService>();
         }
 
         public override HttpMethod[] Methods => new[] { HttpMethod.Get };

@@ -27,7 +27,7 @@ namespace TalraLio.Module.Tasks.Interceptors
         public DeleteFavouriteWorkTypeHandler(IUnityContainer container)
             : base(container.Resolve<ISession>(), container.Resolve<IJsonSerializer>())
         {
-            _workTypeService = ((TalraLio.Client.API.IServiceProvider)Session).GetService<IWorkTypeService>();
+            _workTypeService = Session.GetService<IWorkTypeService>();
         }
 
         public override HttpMethod[] Methods => new[] { HttpMethod.Delete };

@@ -33,9 +33,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             // Throws right away if the converter is not registered, so a missing converter fails
             // at construction and not on the first request.
             _modelConverter = container.Resolve<IModelConverter>() ?? throw new System.NullReferenceException(nameof(_modelConverter));
-            // Gets the service from the session. The session has to implement IServiceProvider, or
-            // the cast throws.
-            _deadlineService = ((IServiceProvider)Session).GetService<IDeadlineService>();
+            _deadlineService = Session.GetService<IDeadlineService>();
         }
 
         public async override Task<WebResourceResponse> Handle(IWebResourceRequest request, JsonSerializer jsonSerializer)

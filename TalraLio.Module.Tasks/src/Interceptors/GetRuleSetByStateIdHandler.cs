@@ -46,7 +46,7 @@ namespace TalraLio.Module.Tasks.Interceptors
            base(container.Resolve<ISession>(), container.Resolve<IJsonSerializer>())
         {
             _modelConverter = container.Resolve<IModelConverter>() ?? throw new System.NullReferenceException(nameof(_modelConverter));
-            _deadlineService = ((TalraLio.Client.API.IServiceProvider)Session).GetService<IDeadlineService>();
+            _deadlineService = Session.GetService<IDeadlineService>();
         }
 
         public async override Task<WebResourceResponse> Handle(IWebResourceRequest request, JsonSerializer jsonSerializer)
