@@ -85,7 +85,7 @@ namespace TalraLio.Module.Tasks.Search.Rest
 				{
 					TaskState restState = notState.MapToRest();
 					if (builder.Length > 0) builder.Append(" and ");
-					builder.Append($"state ne '{Escape(((TaskState)restState).ToString().ToLower())}'");
+					builder.Append($"state ne '{Escape(restState.ToString().ToLower())}'");
 				}
 			}
 			else
