@@ -36,12 +36,10 @@ namespace TalraLio.Client.Forms.Factory
         {
             // SourceId is set after construction, so the provider must not rely on it inside its
             // constructor.
-            var fieldDataProvider = new FieldDataProvider(_formDataProvider, _manager)
+            return new FieldDataProvider(_formDataProvider, _manager)
             {
                 SourceId = sourceGuid
             };
-
-            return fieldDataProvider;
         }
 
     }

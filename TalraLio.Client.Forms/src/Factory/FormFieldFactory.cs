@@ -259,21 +259,19 @@ namespace TalraLio.Client.Forms.Factory
             switch (type)
             {
                 case ControlType.Readonly:
-                    var readonlyTextDisplay = new LabelViewModel()
+                    return new LabelViewModel()
                     {
                         Type = ControlType.Readonly,
                         Visible = true,
                         AutomationId = "taskcreation_readonly"
                     };
-                    return readonlyTextDisplay;
                 case ControlType.SectionHeader:
-                    var textSection = new SectionHeaderFieldViewModel()
+                    return new SectionHeaderFieldViewModel()
                     {
                         Type = type,
                         Visible = true,
                         AutomationId = "taskcreation_sectionheader"
                     };
-                    return textSection;
                 default:
                     return null;
             }

@@ -67,7 +67,7 @@ namespace TalraLio.Client.Forms.Converters.Form
 
             // SectionId is whatever ViewModelId the section converter set just before this call;
             // fields are emitted in ascending Order.
-            var apiControl = new FormControlContainer
+            return new FormControlContainer
             {
                 Id = formControlContainerId,
                 SectionId = _viewModelId,
@@ -75,7 +75,6 @@ namespace TalraLio.Client.Forms.Converters.Form
                 Properties = GetContainerProperties(formControlContainerId),
                 Controls = sectionViewModel.Controls.OrderBy(item => item.Order).Select(f => _formFieldConverter.ToApiModel(f)).ToList()
             };
-            return apiControl;
         }
 
         /// <summary>

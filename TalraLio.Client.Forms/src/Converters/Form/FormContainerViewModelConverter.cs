@@ -62,7 +62,7 @@ namespace TalraLio.Client.Forms.Converters.Form
             _formFieldConverter.ViewModelId = formControlContainerId;
             // SectionId comes from ViewModelId, which the section converter must set before
             // calling this method.
-            var apiControl = new FormControlContainer
+            return new FormControlContainer
             {
                 Id = formControlContainerId,
                 SectionId = _viewModelId,
@@ -70,7 +70,6 @@ namespace TalraLio.Client.Forms.Converters.Form
                 Properties = GetContainerProperties(formControlContainerId),
                 Controls = sectionViewModel.Controls.Select(f => _formFieldConverter.ToApiModel(f)).ToList()
             };
-            return apiControl;
         }
 
         /// <summary>

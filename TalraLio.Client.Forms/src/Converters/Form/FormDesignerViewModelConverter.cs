@@ -62,7 +62,7 @@ namespace TalraLio.Client.Forms.Converters.Form
             _titleSettingsConverter.DataProvider = DataProvider;
 
             // Version is always 1 on output, whatever the view model holds.
-            var apiForm = new ApiForm
+            return new ApiForm
             {
                 Id = formViewModel.Id,
                 InstanceId = formViewModel.InstanceId,
@@ -75,8 +75,6 @@ namespace TalraLio.Client.Forms.Converters.Form
                 ServiceProviderId = formViewModel.ServiceProviderId,
                 IsReadOnly = formViewModel.IsReadOnly
             };
-
-            return apiForm;
         }
 
         #endregion

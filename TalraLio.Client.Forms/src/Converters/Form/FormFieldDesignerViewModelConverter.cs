@@ -265,7 +265,7 @@ namespace TalraLio.Client.Forms.Converters.Form
 
             // Values copied from formField include the name, required and visibility changes made
             // by the search and custom branches above.
-            var apiControl = new FormControl
+            return new FormControl
             {
                 Id = formControlId,
                 ContainerId = _viewModelId,
@@ -281,7 +281,6 @@ namespace TalraLio.Client.Forms.Converters.Form
                 CustomControlId = (formField as CustomControlDesignerViewModel)?.CustomControlViewModel.Id,
                 Properties = GetControlProperties(formField)
             };
-            return apiControl;
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace TalraLio.Client.Forms.Converters.Form
 
         public FormControl ToApiModel(IFormField formField)
         {
-            var apiControl = new FormControl
+            return new FormControl
             {
                 Id = Guid.NewGuid(),
                 ContainerId = _viewModelId,
@@ -46,7 +46,6 @@ namespace TalraLio.Client.Forms.Converters.Form
                 Type = ((int)formField.Type),
                 CustomControlId = (formField as CustomControlViewModel)?.Id
             };
-            return apiControl;
         }
         #endregion
     }

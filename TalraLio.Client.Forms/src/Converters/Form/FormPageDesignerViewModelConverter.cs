@@ -57,7 +57,7 @@ namespace TalraLio.Client.Forms.Converters.Form
             var formPageId = Guid.NewGuid();
             _sectionConverter.ViewModelId = formPageId;
             _sectionConverter.DataProvider = _dataProvider;
-            var apiSection = new FormPage
+            return new FormPage
             {
                 Id = formPageId,
                 InstanceId = formPageViewModel.InstanceId,
@@ -65,8 +65,6 @@ namespace TalraLio.Client.Forms.Converters.Form
                 Order = formPageViewModel.Order,
                 Sections = formPageViewModel.PageSections.Select(s => _sectionConverter.ToApiModel(s)).ToList()
             };
-
-            return apiSection;
         }
         #endregion
     }

@@ -53,7 +53,7 @@ namespace TalraLio.Client.Forms.Converters.Form
             // mapping this page's sections. No data provider is passed on.
             var formPageId = Guid.NewGuid();
             _sectionConverter.ViewModelId = formPageId;
-            var apiSection = new FormPage
+            return new FormPage
             {
                 Id = formPageId,
                 InstanceId = formPageViewModel.InstanceId,
@@ -61,7 +61,6 @@ namespace TalraLio.Client.Forms.Converters.Form
                 Order = formPageViewModel.Order,
                 Sections = formPageViewModel.PageSections.Select(s => _sectionConverter.ToApiModel(s)).ToList()
             };
-            return apiSection;
         }
 
         #endregion
