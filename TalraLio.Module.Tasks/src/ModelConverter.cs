@@ -27,8 +27,7 @@ namespace TalraLio.Module.Tasks
 
         public Models.Task Convert(Client.API.Model.Task task)
         {
-            var modelTask = _typeMapper.Map<Client.API.Model.Task, Models.Task>(task);
-            return modelTask;
+            return _typeMapper.Map<Client.API.Model.Task, Models.Task>(task);
         }
 
         public Client.API.Model.Task Convert(Models.Task task)
@@ -55,14 +54,12 @@ namespace TalraLio.Module.Tasks
 
         public Models.Workflow Convert(Client.API.Model.Workflow workflow)
         {
-            var modelWorkflow = _typeMapper.Map<Client.API.Model.Workflow, Models.Workflow>(workflow);
-            return modelWorkflow;
+            return _typeMapper.Map<Client.API.Model.Workflow, Models.Workflow>(workflow);
         }
 
         public AttachmentAddIn Convert(IAttachmentsAddIn attachmentAddIn)
         {
-            var modelAddIn = _typeMapper.Map<IAttachmentsAddIn, AttachmentAddIn>(attachmentAddIn);
-            return modelAddIn;
+            return _typeMapper.Map<IAttachmentsAddIn, AttachmentAddIn>(attachmentAddIn);
         }
 
         public Attachment Convert(IFileAttachmentHost fileAttachment, Guid sourceId, Guid ownerId)
@@ -105,8 +102,7 @@ namespace TalraLio.Module.Tasks
 
         public TaskFile Convert(Attachment attachment)
         {
-            var taskFile = _typeMapper.Map<Attachment, TaskFile>(attachment);
-            return taskFile;
+            return _typeMapper.Map<Attachment, TaskFile>(attachment);
         }
 
         public Client.API.Model.FormTemplate Convert(Models.FormTemplate formTemplate)

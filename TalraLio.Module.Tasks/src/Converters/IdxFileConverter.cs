@@ -109,12 +109,11 @@ namespace TalraLio.Module.Tasks.Converters
                 }
             }
 
-            var contributorTimeline = new KaraokeTimeline
+            return new KaraokeTimeline
             {
                 Words = karaokeWords,
                 RenderedText = transcriptionText.ToString()
             };
-            return contributorTimeline;
         }
 
         private static int GetRefId(XmlNode refNode)

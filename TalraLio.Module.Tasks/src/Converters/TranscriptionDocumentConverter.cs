@@ -40,9 +40,7 @@ namespace TalraLio.Module.Tasks.Converters
 			}
 
 			doc.HtmlText = html;
-			var rfts = doc.Document.RtfText;
-
-			return rfts;
+			return doc.Document.RtfText;
 		}
 
 		private MemoryStream GenerateStream(string transcription)

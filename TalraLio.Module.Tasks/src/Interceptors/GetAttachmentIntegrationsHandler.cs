@@ -107,9 +107,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             var extensions = await _fileValidator.GetAllowedFileExtensionsAsync();
             // Both conditions must hold: the AttachFiles right alone is not enough if "url" is
             // missing from the allowed extensions.
-            var allowUrls = _userRightService.UserHasRight(PelriRo.UserRights.AttachFiles) && extensions.Contains("url");
-
-            return allowUrls;
+            return _userRightService.UserHasRight(PelriRo.UserRights.AttachFiles) && extensions.Contains("url");
         }
     }
 }

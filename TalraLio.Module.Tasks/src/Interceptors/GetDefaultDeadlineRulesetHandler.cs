@@ -43,8 +43,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             var deadlineSet = await Task.Run(() =>
             {
                 var defaultDeadline = _deadlineService.GetDefaultRuleSet();
-                var converted = _modelConverter.Convert(defaultDeadline);
-                return converted;
+                return _modelConverter.Convert(defaultDeadline);
             });
 
             return CreateOkStream(deadlineSet);

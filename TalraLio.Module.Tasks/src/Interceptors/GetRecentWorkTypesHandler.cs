@@ -92,8 +92,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 // The headers are set before the body is created, so the page script can read
                 // X-Total-Count with the response.
                 Webview2Settings.SetCoreWebView2Headers(headers);
-                var result = CreateOkStream(workTypes.Items);
-                return result;
+                return CreateOkStream(workTypes.Items);
             }
             catch (ApiException e) when (e.ErrorCode == Core.ErrorCode.NetworkError)
             {

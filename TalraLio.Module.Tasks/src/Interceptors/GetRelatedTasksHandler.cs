@@ -141,8 +141,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             // Loads all related tasks in one search, in the request locale, with no paging.
             var search = Search<TaskSearch>.Where(x => x.Id).IsAnyOf(relatedTaskIds);
             var searchParams = new TaskSearchParams(1, int.MaxValue, search) { Locale = locale, Options = TaskSearchFlags.GetTaskProperties };
-            var tasks = _taskService.GetTasks(searchParams, out total);
-            return tasks;
+            return _taskService.GetTasks(searchParams, out total);
         }
     }
 }

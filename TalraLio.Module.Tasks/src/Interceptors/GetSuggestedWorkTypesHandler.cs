@@ -96,8 +96,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 };
                 // Exposes the total so the page script can page through the results.
                 Webview2Settings.SetCoreWebView2Headers(headers);
-                var result = CreateOkStream(workTypes.Items);
-                return result;
+                return CreateOkStream(workTypes.Items);
             }
             catch (ApiException e) when (e.ErrorCode == Core.ErrorCode.NetworkError)
             {

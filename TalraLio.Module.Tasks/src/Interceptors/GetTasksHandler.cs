@@ -121,7 +121,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             var uiState = MapState(backendTaskModel.State, backendTaskModel.Lock.Locked);
             // CompletedByName reuses the lock holder's name, and is filled in only once Completed
             // has a value.
-            var task = new Models.Task
+            return new Models.Task
             {
                 ClientName = backendTaskModel.Profiling?.ClientName,
                 Completed = backendTaskModel.Completed?.LocalDateTime,
@@ -149,7 +149,6 @@ namespace TalraLio.Module.Tasks.Interceptors
                 Title = backendTaskModel.Title,
                 Workflow = new Workflow {Name = backendTaskModel.Workflow.Name}
             };
-            return task;
 
         }
         /// <summary>

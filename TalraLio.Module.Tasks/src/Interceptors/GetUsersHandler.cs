@@ -230,7 +230,7 @@ namespace TalraLio.Module.Tasks.Interceptors
 
             // Roles and states are sent as enum names, and each stays null when absent so that no
             // filter is applied.
-            var vm = new PagedUserQueryParameter()
+            return new PagedUserQueryParameter()
             {
                 Skip = skip,
                 Limit = pageSize,
@@ -242,8 +242,6 @@ namespace TalraLio.Module.Tasks.Interceptors
                 SearchTerm = searchTerm,
                 IncludeCurrentUser = includeCurrentUser
             };
-
-            return vm;
         }
 
         private UserModel[] Convert(IEnumerable<User> users)

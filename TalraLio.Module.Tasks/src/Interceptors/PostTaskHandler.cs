@@ -104,7 +104,7 @@ namespace TalraLio.Module.Tasks.Interceptors
             // calling thread.
             var taskParameters = await Task.Run(() =>
             {
-                var parameters = new TalraLio.Client.API.Model.TaskParameters
+                return new TalraLio.Client.API.Model.TaskParameters
                 {
                     Title = requestTask.Title,
                     CreateOnBehalfOf = requestTask.CreateOnBehalfOf,
@@ -118,7 +118,6 @@ namespace TalraLio.Module.Tasks.Interceptors
                     CreationDate = requestTask.CreationDate,
                     WorkflowSetByUser = requestTask.WorkflowSetByUser,
                 };
-                return parameters;
             });
 
             // Form attributes are attached only when the task comes from a form instance;
@@ -150,8 +149,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 // so the page gets the task back only after that step is done.
                 if (_pendingTranscriptionHandler.HasPendingTranscription())
                 {
-                    var task = taskCreated;
-                    await _pendingTranscriptionHandler.Handle(task);
+                    await _pendingTranscriptionHandler.Handle(taskCreated);
                 }
 
                 _mostRecentlyUsedWriter.SaveRequestedBy(taskCreated.Author);

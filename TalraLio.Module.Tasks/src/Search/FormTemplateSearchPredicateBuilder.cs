@@ -88,12 +88,10 @@ namespace TalraLio.Module.Tasks.Search
             }
 
             // With no conditions, Filter is an empty string, not null.
-            var searchPredicate = new FilteredQueryParameters
+            return new FilteredQueryParameters
             {
                 Filter = filterBuilder.ToString()
             };
-
-            return searchPredicate;
         }
 
         /// <summary>
@@ -119,12 +117,10 @@ namespace TalraLio.Module.Tasks.Search
                 AppendCondition(filterBuilder, string.Format("formId eq {0}", formId));
             }
 
-            var searchPredicate = new FilteredQueryParameters
+            return new FilteredQueryParameters
             {
                 Filter = filterBuilder.ToString()
             };
-
-            return searchPredicate;
         }
 
         /// <summary>

@@ -565,8 +565,7 @@ namespace TalraLio.Module.Tasks.ViewModel
 		{
 			// The query runs on a pool thread. The collection is bound to the UI, so the rows are
 			// rebuilt through TryBeginInvoke.
-			var templateResults = await Task.Run(() => GetFormTemplateInfo());
-			var templates = templateResults;
+			var templates = await Task.Run(() => GetFormTemplateInfo());
 
 			_applicationWrapper.TryBeginInvoke(() =>
 			{

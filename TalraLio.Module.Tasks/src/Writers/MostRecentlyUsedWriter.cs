@@ -122,8 +122,7 @@ namespace TalraLio.Module.Tasks.Writers
             // Later saves get a smaller Order, because each second lowers the value by one. A save
             // made ten seconds after another gets an Order ten lower. The value stays positive
             // while the Unix seconds fit in an int.
-            var timestamp = int.MaxValue - (int)_dateTimeOffsetWrapper.UtcNow.ToUnixTimeSeconds();
-            return timestamp;
+            return int.MaxValue - (int)_dateTimeOffsetWrapper.UtcNow.ToUnixTimeSeconds();
         }
     }
 }
