@@ -61,13 +61,13 @@ namespace TalraLio.Client.Forms.ViewModels
         /// </summary>
         protected virtual void OnDataReceived(IEnumerable<FormFieldOption> options)
         {
-            var options2 = options as FormFieldOption[] ?? options.ToArray();
+            var receivedOptions = options as FormFieldOption[] ?? options.ToArray();
 
             lock (_itemsLock)
             {
                 // This filter is lazy and runs after Items.Clear below, so at that point every
                 // incoming option passes it.
-                var optionsToAdd = options2.Where(item => Items.FirstOrDefault(x => x.Equals(item)) == null);
+                var optionsToAdd = receivedOptions.Where(item => Items.FirstOrDefault(x => x.Equals(item)) == null);
 
                 if (IsSorted)
                 {
@@ -86,7 +86,7 @@ namespace TalraLio.Client.Forms.ViewModels
 
             FieldOptionsUpdated?.Invoke(this);
 
-            IsEnabled = options2.Count() != 0;
+            IsEnabled = receivedOptions.Count() != 0;
         }
 
         /// <summary>

@@ -529,14 +529,14 @@ namespace TalraLio.Client.Forms.View.DesignerView
                     return;
                 }
 
-                var profileField1 = _targetSection.FormFields.Where(item => item.Type == ControlType.ClientMatterProfile).FirstOrDefault();
-                _targetSection.RemoveFormFields(profileField1, isRequired: false, suppressVisibilityConditionCheck: true);
+                var clientMatterProfileField = _targetSection.FormFields.Where(item => item.Type == ControlType.ClientMatterProfile).FirstOrDefault();
+                _targetSection.RemoveFormFields(clientMatterProfileField, isRequired: false, suppressVisibilityConditionCheck: true);
                 // Same-section move downward. The profile row goes to InsertIndex - 1 to allow for
                 // its own removal. The matter field is then placed directly after it.
                 UnityHelper.InsertIndex = this.InsertIndex - 1;
-                _targetSection.AddFormFields(profileField1, string.Empty, true);
+                _targetSection.AddFormFields(clientMatterProfileField, string.Empty, true);
                 _targetSection.RemoveFormFields(UnityHelper.FormField, isRequired: false, suppressVisibilityConditionCheck: true);
-                UnityHelper.InsertIndex = _targetSection.FormFields.IndexOf(profileField1) + 1;
+                UnityHelper.InsertIndex = _targetSection.FormFields.IndexOf(clientMatterProfileField) + 1;
                 _targetSection.AddFormFields(UnityHelper.FormField, "DragDrop", true);
                 return;
             }
