@@ -102,18 +102,18 @@ namespace TalraLio.Module.Tasks.Behaviors
 			}
 		}
 
-		private void OpenTask(Client.API.Model.Task task2)
+		private void OpenTask(Client.API.Model.Task task)
 		{
 			// An archived task always goes through the open helper, whatever the mode. Any mode
 			// other than "open" or "preview" opens nothing.
-			if (task2.Status.Id == PelriRo.DictationState.Archived || 
+			if (task.Status.Id == PelriRo.DictationState.Archived || 
 			    _mode == EditOpenTaskMode)
 			{
-				_taskVerificationFactory.VerificationHelper<IOpenHelper>().Action(task2);
+				_taskVerificationFactory.VerificationHelper<IOpenHelper>().Action(task);
 			}
 			else if (_mode == PreviewTaskMode)
 			{
-				_taskVerificationFactory.VerificationHelper<ITaskPreviewHelper>().Action(task2);
+				_taskVerificationFactory.VerificationHelper<ITaskPreviewHelper>().Action(task);
 			}
 			_task = null;
 		}

@@ -154,10 +154,10 @@ namespace TalraLio.Module.Tasks.Interceptors
 
                 _mostRecentlyUsedWriter.SaveRequestedBy(taskCreated.Author);
 
-                var task2 = _modelConverter.Convert(taskCreated);
+                var task = _modelConverter.Convert(taskCreated);
                 // Location is the request URI plus the new id, e.g. ".../tasks" and id 42 give
                 // ".../tasks/42".
-                var location = request.Uri + string.Format("/{0}", task2.Id);
+                var location = request.Uri + string.Format("/{0}", task.Id);
 
                 var headers = new Dictionary<string, string>
                 {
@@ -167,7 +167,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 // created, not passed with the response.
                 Webview2Settings.SetCoreWebView2Headers(headers);
 
-                var stream = new MemoryStream(GetBytes(task2));
+                var stream = new MemoryStream(GetBytes(task));
                 return WebResourceResponse.Create(HttpStatusCode.Created, stream);
             }
             catch (ApiException ex) when ((int)ex.ErrorCode == GenericServerErrorCode || (int)ex.ErrorCode == ComplianceViolationErrorCode)

@@ -162,11 +162,11 @@ namespace TalraLio.Module.Tasks.Interceptors
             // The 201 body is an empty JSON object; the page reads the session from the Location
             // header.
             var emptyObject = GetBytes(new { });
-            var headers1 = new Dictionary<string, string>
+            var locationHeaders = new Dictionary<string, string>
             {
                 {"Location", location},
             };
-            Webview2Settings.SetCoreWebView2Headers(headers1);
+            Webview2Settings.SetCoreWebView2Headers(locationHeaders);
             var stream = new MemoryStream(emptyObject);
             return WebResourceResponse.Create(HttpStatusCode.Created, stream);
         }

@@ -66,28 +66,28 @@ namespace TalraLio.Module.Tasks.Interceptors
             var json = request.Body;
             // Index 2 is the third path part, e.g. "/api/Trace/" gives "Trace/" and then "Trace"
             // once the slash is trimmed.
-            var teleMetryString = request.Uri.Segments[2].TrimEnd('/');
+            var telemetryTypeName = request.Uri.Segments[2].TrimEnd('/');
             // Enum.Parse is case-sensitive here and throws for a name that is not a TelemetryType
             // member, so an unknown kind fails the request instead of falling to the default case.
-            var teleMetryType = Enum.Parse(typeof(TelemetryType), teleMetryString);
+            var telemetryType = Enum.Parse(typeof(TelemetryType), telemetryTypeName);
 
             // Deserialising and tracking run on a pool thread; the response waits until tracking
             // has finished or thrown.
             await Task.Run(
                 () =>
             {
-                switch ((TelemetryType) teleMetryType)
+                switch ((TelemetryType) telemetryType)
                 {
                     case TelemetryType.Dependency:
-                        var d = JsonSerializer.Deserialize<Dependency>(json);
-                        _telemetryService.TrackDependency(d.DependencyTypeName, d.Target, d.DependencyName, d.Data,
-                            d.StartTime, TimeSpan.FromMilliseconds(d.Duration), d.ResultCode, d.Success, d.Properties,
-                            d.Metrics);
+                        var dependency = JsonSerializer.Deserialize<Dependency>(json);
+                        _telemetryService.TrackDependency(dependency.DependencyTypeName, dependency.Target, dependency.DependencyName, dependency.Data,
+                            dependency.StartTime, TimeSpan.FromMilliseconds(dependency.Duration), dependency.ResultCode, dependency.Success, dependency.Properties,
+                            dependency.Metrics);
                         break;
 
                     case TelemetryType.TaskEvent:
-                        var e = JsonSerializer.Deserialize<TaskEvent>(json);
-                        HandleTrackEvent(e);
+                        var taskEvent = JsonSerializer.Deserialize<TaskEvent>(json);
+                        HandleTrackEvent(taskEvent);
                         break;
 
                     case TelemetryType.Event:
@@ -101,19 +101,19 @@ namespace TalraLio.Module.Tasks.Interceptors
                         break;
 
                     case TelemetryType.PageView:
-                        var pv = JsonSerializer.Deserialize<PageView>(json);
+                        var pageView = JsonSerializer.Deserialize<PageView>(json);
                         // new Uri throws when TargetUrl is null or not an absolute URI.
-                        _telemetryService.TrackPageView(pv.PageName, new Uri(pv.TargetUrl), pv.StartTime,
-                            TimeSpan.FromMilliseconds(pv.Duration), pv.Properties, pv.Metrics);
+                        _telemetryService.TrackPageView(pageView.PageName, new Uri(pageView.TargetUrl), pageView.StartTime,
+                            TimeSpan.FromMilliseconds(pageView.Duration), pageView.Properties, pageView.Metrics);
                         break;
 
                     case TelemetryType.Trace:
-                        var t = JsonSerializer.Deserialize<Trace>(json);
-                        _telemetryService.TrackTrace(t.Message, t.SeverityLevel, t.Properties);
+                        var trace = JsonSerializer.Deserialize<Trace>(json);
+                        _telemetryService.TrackTrace(trace.Message, trace.SeverityLevel, trace.Properties);
                         break;
 
                     default:
-                        throw new NotImplementedException($"Unsupported telemetry type: {(TelemetryType) teleMetryType}");
+                        throw new NotImplementedException($"Unsupported telemetry type: {(TelemetryType) telemetryType}");
                 }
             });
 
