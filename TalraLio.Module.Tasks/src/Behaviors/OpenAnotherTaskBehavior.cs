@@ -61,7 +61,7 @@ namespace TalraLio.Module.Tasks.Behaviors
 
 		private Task JsInteractionObjectOnCloseWindowCanceled(ScriptedMethodEventArgs e)
 		{
-			_eventAggregator.GetEvent<ClosedWindowEvent>().Unsubscribe(Action);
+			_eventAggregator.GetEvent<ClosedWindowEvent>().Unsubscribe(OnClosedWindow);
 			_task = null;
 			_mode = null;
 			return Task.CompletedTask;
@@ -77,8 +77,8 @@ namespace TalraLio.Module.Tasks.Behaviors
 				_taskService.GetById(e.TaskId);
 			// Subscribes with keepSubscriberReferenceAlive set to false, meaning a weak reference.
 			// Any earlier subscription is removed first, so only one stays.
-			_eventAggregator.GetEvent<ClosedWindowEvent>().Unsubscribe(Action);
-			_eventAggregator.GetEvent<ClosedWindowEvent>().Subscribe(Action, false);
+			_eventAggregator.GetEvent<ClosedWindowEvent>().Unsubscribe(OnClosedWindow);
+			_eventAggregator.GetEvent<ClosedWindowEvent>().Subscribe(OnClosedWindow, false);
 			_dispatcher.InvokeAsync(() =>
 			{
 				// Asks the window to close; the other task is opened only after ClosedWindowEvent
@@ -88,9 +88,9 @@ namespace TalraLio.Module.Tasks.Behaviors
 			return Task.CompletedTask;
 		}
 
-		private void Action(ClosedWindowEventArgs e)
+		private void OnClosedWindow(ClosedWindowEventArgs e)
 		{
-			_eventAggregator.GetEvent<ClosedWindowEvent>().Unsubscribe(Action);
+			_eventAggregator.GetEvent<ClosedWindowEvent>().Unsubscribe(OnClosedWindow);
 			if (_task != null)
 			{
 				// Runs the open on the injected scheduler instead of inside the event callback.
