@@ -32,10 +32,10 @@ namespace TalraLio.Outsourcing.Service.Interfaces.DataTypes
 			// throws on null or foreign types.
 			if (obj != null && obj.GetType() == typeof(Metadata))
 			{
-				var obj2 = (Metadata)obj;
+				var other = (Metadata)obj;
 				// Ordinal string comparison on both fields. Two null Names (or Values) count as
 				// equal.
-				return ((obj2.Name == Name) && (obj2.Value == Value));
+				return ((other.Name == Name) && (other.Value == Value));
 			}
 			else
 			{
