@@ -118,12 +118,12 @@ namespace TalraLio.Client.Oidc
                 throw new InvalidOperationException("The client has already been initialised");
             }
 
-            var s = new StringBuilder();
+            var scopeList = new StringBuilder();
 
             // Scopes are joined with spaces plus a trailing one, e.g. "openid profile ".
-            _scopes.ForEach(scope => { s.AppendFormat(scope + " "); });
+            _scopes.ForEach(scope => { scopeList.AppendFormat(scope + " "); });
 
-            _options.Scope = s.ToString();
+            _options.Scope = scopeList.ToString();
 
             _client = new OidcClient(_options);
 
@@ -373,14 +373,14 @@ namespace TalraLio.Client.Oidc
         {
             if (_options.ProviderInformation != null && keys != null)
             {
-                var t = new JsonWebKeySet();
+                var keySet = new JsonWebKeySet();
 
-                foreach (var sserializedKey in keys)
+                foreach (var serializedKey in keys)
                 {
-                    t.Keys.Add(new JsonWebKey(sserializedKey));
+                    keySet.Keys.Add(new JsonWebKey(serializedKey));
                 }
 
-                _options.ProviderInformation.KeySet = t;
+                _options.ProviderInformation.KeySet = keySet;
 
             }
         }
