@@ -69,9 +69,9 @@ namespace TalraLio.Client.Module.SystemTray
 
         private void FolderServiceOnTasksRemoved(object sender, IDictionary<TalraLio.Client.API.Model.Folder, IList<Guid>> folderTasks, Guid updateid)
         {
-            foreach (var x in folderTasks)
+            foreach (var folderTask in folderTasks)
             {
-                _systemTrayHandler.RemoveTasksFromFolder(x.Key, x.Value);
+                _systemTrayHandler.RemoveTasksFromFolder(folderTask.Key, folderTask.Value);
             }
         }
 
