@@ -35,7 +35,7 @@ namespace TalraLio.Client.Module.Login.States
 				try
 				{
 					OidcIdentityProvider provider = _context.Authority;
-					OpenIdSettings settings = await _worker.GetOpenIdSettings(((IdentityProvider)_context.Authority).Url);
+					OpenIdSettings settings = await _worker.GetOpenIdSettings(_context.Authority.Url);
 					provider.Settings = settings;
 					_context.ChangeState(new OnlineState(_context, _worker));
 				}

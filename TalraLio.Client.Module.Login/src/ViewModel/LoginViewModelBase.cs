@@ -122,7 +122,7 @@ namespace TalraLio.Client.Module.Login.ViewModel
             
             // This assumes the session also implements the client IServiceProvider. Otherwise the
             // cast throws and construction fails.
-            Logger = ((TalraLio.Client.API.IServiceProvider)_session).GetService<ILoggerService>();
+            Logger = _session.GetService<ILoggerService>();
             // Every view model starts in ConnectingState, and ChangeState moves it on from there.
             _currentState = new ConnectingState(this, loginWorker);
             Authority = loginManager.Authority as OidcIdentityProvider;
