@@ -334,9 +334,7 @@ namespace TalraLio.Client.Oidc
         /// </summary>
         public string GetLoopbackRedirectUri()
         {
-            var url = $"http://127.0.0.1:{GetAvailableTcpPort()}";
-
-            return url;
+            return $"http://127.0.0.1:{GetAvailableTcpPort()}";
         }
 
         private static int GetAvailableTcpPort()
