@@ -42,9 +42,7 @@ namespace TalraLio.Shared.WebBrowserControl
         /// </summary>
         public static Cookie ToSystemNetCookie(this CoreWebView2Cookie cookie)
         {
-            var systemCookie = new Cookie(cookie.Name, cookie.Value, cookie.Path, cookie.Domain);
-            
-            return systemCookie;
+            return new Cookie(cookie.Name, cookie.Value, cookie.Path, cookie.Domain);
         }
 
         public static CoreWebView2Cookie ToCoreWebView2Cookie(this Cookie cookie, CoreWebView2CookieManager coreWebView2CookieManager)
