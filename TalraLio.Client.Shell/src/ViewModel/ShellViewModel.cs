@@ -369,7 +369,7 @@ namespace TalraLio.Client.Shell.ViewModel
             _application.Shutdown();
         }
 
-        private void OnActivateShell(ActivateMainShellEventArgs obj)
+        private void OnActivateShell(ActivateMainShellEventArgs args)
         {
             ActivateWindow?.Invoke();
         }
