@@ -245,7 +245,7 @@ namespace TalraLio.Now.Module.Pebble.ViewModel
             IconPath = Resources.OnlineIconRelativePath;
         }
 
-        private void RefreshSettings(SettingsUpdatedEventArgs obj)
+        private void RefreshSettings(SettingsUpdatedEventArgs args)
         {
             var uiSettings = _settingsHelper.GetUISettingsForWindow(PelriRo.WindowPositioning.NowPebble);
 
