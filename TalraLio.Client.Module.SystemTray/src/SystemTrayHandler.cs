@@ -63,7 +63,7 @@ namespace TalraLio.Client.Module.SystemTray
             }
         }
 
-        private void OnApplicationShutdown(ShutdownEventArgs obj)
+        private void OnApplicationShutdown(ShutdownEventArgs args)
         {
             _applicationDispatcherWrapper.Invoke(() =>
             {

@@ -28,7 +28,7 @@ namespace TalraLio.Client.Module.SystemTray
             _systemTrayHandler = systemTrayHandler;
         }
 
-        private void OnLogin(LoggedInEventArgs obj)
+        private void OnLogin(LoggedInEventArgs args)
         {
             _systemTrayHandler.Initialise();
             // Virtual agent users get an icon with no task tracking. No service events are hooked
