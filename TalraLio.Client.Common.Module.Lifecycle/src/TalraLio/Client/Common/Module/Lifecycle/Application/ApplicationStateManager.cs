@@ -32,7 +32,7 @@ namespace TalraLio.Client.Common.Module.Lifecycle.Application
             _application.Shutdown();
         }
 
-        private void OnShutdownRequested(ShutdownEventArgs obj)
+        private void OnShutdownRequested(ShutdownEventArgs args)
         {
             ForceShutdown();
         }
