@@ -91,9 +91,9 @@ namespace TalraLio.Shared.WebBrowserControl
                     WebViewControl.CoreWebView2.Settings.AreHostObjectsAllowed = true;
                     if (ToAttachObjects != null)
                     {
-                        foreach (var k in ToAttachObjects)
+                        foreach (var hostObject in ToAttachObjects)
                         {
-                            WebViewControl.CoreWebView2.AddHostObjectToScript(k.Key, k.Value);
+                            WebViewControl.CoreWebView2.AddHostObjectToScript(hostObject.Key, hostObject.Value);
                         }
                         // Clearing keeps a later Loaded run from adding the same names again;
                         // AddHostObjectToScript calls made after this point only go into the
