@@ -21,7 +21,7 @@ namespace TalraLio.Client.Module.Settings.ViewModel
 
         private bool _useWindowsDisplayLanguage = true;
 
-        private CultureInfo _selectedDisplayLangauge;
+        private CultureInfo _selectedDisplayLanguage;
 
         private readonly IClientLanguageUtilities _languageUtilities;
 
@@ -116,12 +116,12 @@ namespace TalraLio.Client.Module.Settings.ViewModel
         {
             // With nothing selected, this falls back to the supported culture nearest the current
             // UI culture, so the list never shows a blank selection.
-            get { return _selectedDisplayLangauge ?? _languageUtilities.GetSupportedCulture(CultureInfo.CurrentUICulture); }
+            get { return _selectedDisplayLanguage ?? _languageUtilities.GetSupportedCulture(CultureInfo.CurrentUICulture); }
             set
             {
-                if (!Equals(_selectedDisplayLangauge, value))
+                if (!Equals(_selectedDisplayLanguage, value))
                 {
-                    _selectedDisplayLangauge = value;
+                    _selectedDisplayLanguage = value;
                     OnPropertyChanged(() => SelectedDisplayLanguage);
                     Modified = true;
                 }
