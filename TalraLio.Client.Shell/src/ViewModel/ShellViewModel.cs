@@ -310,11 +310,11 @@ namespace TalraLio.Client.Shell.ViewModel
         {
             // Only DetailedNotification carries a callback. Other notification types are raised
             // with a null callback.
-            var du = notification as DetailedNotification;
+            var detailedNotification = notification as DetailedNotification;
             Action<INotification> callback = null;
-            if (du != null)
+            if (detailedNotification != null)
             {
-                callback = du.Callback;
+                callback = detailedNotification.Callback;
             }
             // An ErrorNotification goes to its own window, whose Retry/Discard set the Result that its callback reads.
             var request = notification is ErrorNotification ? ErrorNotificationRequest : NotificationRequest;
@@ -324,22 +324,22 @@ namespace TalraLio.Client.Shell.ViewModel
         private void ShowConfirmation(IConfirmation confirmation)
         {
 
-            var adc = confirmation as DetailedConfirmation;
+            var detailedConfirmation = confirmation as DetailedConfirmation;
             Action<IConfirmation> callback = null;
-            if (adc?.Callback != null)
+            if (detailedConfirmation?.Callback != null)
             {
-                callback = adc.Callback;
+                callback = detailedConfirmation.Callback;
             }
             _interactionRequestService.RaiseConfirmationInteraction(ConfirmationRequest, confirmation, callback);
         }
 
         private void ShowDesktopNotification(IDesktopNotification desktop)
         {
-            var adc = desktop as DesktopNotification;
+            var desktopNotification = desktop as DesktopNotification;
             Action<IDesktopNotification> callback = null;
-            if (adc?.Callback != null)
+            if (desktopNotification?.Callback != null)
             {
-                callback = adc.Callback;
+                callback = desktopNotification.Callback;
             }
             // The taskbar is flashed before the interaction is raised, so the user is alerted even
             // while the window is not focused.
