@@ -98,8 +98,8 @@ namespace TalraLio.Client.Module.Settings.ViewModel
             {
                 // The Uri constructor throws if the setting is missing or not an absolute URI, so
                 // the binding gets an exception rather than a host.
-                var attr = _configEditor.GetAppSetting("ApiGatewayBaseAddress");
-                return new Uri(attr).Host;
+                var apiGatewayBaseAddress = _configEditor.GetAppSetting("ApiGatewayBaseAddress");
+                return new Uri(apiGatewayBaseAddress).Host;
             }
         }
 
