@@ -101,9 +101,9 @@ namespace TalraLio.Client.Module.Settings.ViewModel
         {
             if (view.DataContext is ISettingsContentViewModel viewModel)
             {
-                if (SaveCommand is CompositeCommand && ((CompositeCommand) GlobalSettingsCommands.SaveCommand).RegisteredCommands.Contains(viewModel.SaveCommand))
+                if (SaveCommand is CompositeCommand && GlobalSettingsCommands.SaveCommand.RegisteredCommands.Contains(viewModel.SaveCommand))
                 {
-                    ((CompositeCommand) GlobalSettingsCommands.SaveCommand).UnregisterCommand(viewModel.SaveCommand);
+                    GlobalSettingsCommands.SaveCommand.UnregisterCommand(viewModel.SaveCommand);
                 }
 
                 if (CloseCommand is CompositeCommand && GlobalSettingsCommands.CloseCommand.RegisteredCommands.Contains(viewModel.CloseCommand))
@@ -121,9 +121,9 @@ namespace TalraLio.Client.Module.Settings.ViewModel
         {
             if (view.DataContext is ISettingsContentViewModel viewModel)
             {
-                if (SaveCommand is CompositeCommand && !((CompositeCommand) GlobalSettingsCommands.SaveCommand).RegisteredCommands.Contains(viewModel.SaveCommand))
+                if (SaveCommand is CompositeCommand && !GlobalSettingsCommands.SaveCommand.RegisteredCommands.Contains(viewModel.SaveCommand))
                 {
-                    ((CompositeCommand) GlobalSettingsCommands.SaveCommand).RegisterCommand(viewModel.SaveCommand);
+                    GlobalSettingsCommands.SaveCommand.RegisterCommand(viewModel.SaveCommand);
                 }
 
                 if (CloseCommand is CompositeCommand && !GlobalSettingsCommands.CloseCommand.RegisteredCommands.Contains(viewModel.CloseCommand))

@@ -123,7 +123,7 @@ namespace TalraLio.Client.Module.Settings.ViewModel
 
                         if (viewModel.SaveCommand != null)
                         {
-                            ((CompositeCommand) GlobalSettingsCommands.SaveCommand).UnregisterCommand(viewModel.SaveCommand);
+                            GlobalSettingsCommands.SaveCommand.UnregisterCommand(viewModel.SaveCommand);
                         }
 
                         if (viewModel.CloseCommand != null)
