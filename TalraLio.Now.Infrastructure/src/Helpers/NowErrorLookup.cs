@@ -139,14 +139,14 @@ namespace TalraLio.Now.Infrastructure.Helpers
         /// </summary>
         public static IConfirmation GetConfirmation(NowError errorCode, string messageCaption = "", string messageContent = "", Action<INotification> callback = null)
         {
-            // The callback cast relies on Action's contravariance, because IConfirmation extends
+            // Assigning the callback relies on Action's contravariance, because IConfirmation extends
             // INotification. A null callback stays null.
             DetailedConfirmation notification = new DetailedConfirmation
             {
                 Title = Resources.ErrorTitle,
                 Caption= messageCaption,
                 Content= messageContent,
-                Callback = (Action <IConfirmation>)callback,
+                Callback = callback,
                 MessageType = MessageType.Confirmation,
             };
 

@@ -239,7 +239,7 @@ namespace TalraLio.Now.Infrastructure.Helpers
         /// </summary>
         public static IConfirmation GetConfirmation(TaskError errorCode, string messageCaption = "", string messageContent = "", Action<INotification> callback = null)
         {
-            // The callback cast relies on Action being contravariant in its parameter. Prism's
+            // Assigning the callback relies on Action being contravariant in its parameter. Prism's
             // IConfirmation extends INotification, so a handler written for INotification can be
             // passed where an IConfirmation handler is expected. When the caller passes no
             // callback, null is passed through unchanged.
@@ -248,7 +248,7 @@ namespace TalraLio.Now.Infrastructure.Helpers
                 Title = Resources.ErrorTitle,
                 Caption = messageCaption,
                 Content = messageContent,
-                Callback = (Action<IConfirmation>)callback,
+                Callback = callback,
                 MessageType = MessageType.Question
             };
 
