@@ -54,9 +54,9 @@ namespace TalraLio.Shared.WebBrowserControl
                 {
                     // The custom scheme must be registered in the environment options, before the
                     // environment is created; it cannot be added to a running browser.
-                    CoreWebView2CustomSchemeRegistration seinfigCustomSchemeRegistration = new CoreWebView2CustomSchemeRegistration("bhapp");
-                    List<CoreWebView2CustomSchemeRegistration> seinfigList = new List<CoreWebView2CustomSchemeRegistration>();
-                    seinfigList.Add(seinfigCustomSchemeRegistration);
+                    CoreWebView2CustomSchemeRegistration customSchemeRegistration = new CoreWebView2CustomSchemeRegistration("bhapp");
+                    List<CoreWebView2CustomSchemeRegistration> customSchemeRegistrations = new List<CoreWebView2CustomSchemeRegistration>();
+                    customSchemeRegistrations.Add(customSchemeRegistration);
 
                     // The feature flag becomes the first browser argument; the flags below are
                     // appended to it, each with a leading space.
@@ -65,7 +65,7 @@ namespace TalraLio.Shared.WebBrowserControl
                                                                     null,
                                                                     null,
                                                                     false,
-                                                                    seinfigList);
+                                                                    customSchemeRegistrations);
                     options.AllowSingleSignOnUsingOSPrimaryAccount = true;
                     // Zero or a negative value leaves the remote debugging port off.
                     if (RemoteDebuggingPort > 0)
