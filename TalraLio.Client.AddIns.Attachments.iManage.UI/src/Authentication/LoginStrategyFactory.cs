@@ -67,10 +67,10 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.UI.Authentication
         {
             var httpResponse = await _httpClientWrapper.GetAsync(_urlProvider.ApiInfoUrl);
             var response = await httpResponse.Content.ReadAsStringAsync();
-            ApiInfo jsonObj = new ApiInfo();
+            ApiInfo apiInfo = new ApiInfo();
             try
             {
-                jsonObj = JsonConvert.DeserializeObject<ApiInfo>(response);
+                apiInfo = JsonConvert.DeserializeObject<ApiInfo>(response);
             }
             catch (Exception ex)
             {
@@ -78,7 +78,7 @@ namespace TalraLio.Client.AddIns.Attachments.iManage.UI.Authentication
 
                 return new List<string>();
             }
-            var versions = jsonObj?.Data?.Versions?.Select(x => x.Name).ToList();
+            var versions = apiInfo?.Data?.Versions?.Select(x => x.Name).ToList();
             if (versions == null)
             {
                 versions = new List<string>();
