@@ -86,8 +86,8 @@ namespace Talralio.Client.Module.Healthcare.Helpers
 
             try
             {
-                IDeviceConfiguration retrieveSettings = _deviceSettingsService.RetrieveSettings();
-                SelectedAudioDeviceName = retrieveSettings.SelectedRecordingDevice;
+                IDeviceConfiguration deviceConfiguration = _deviceSettingsService.RetrieveSettings();
+                SelectedAudioDeviceName = deviceConfiguration.SelectedRecordingDevice;
             }
             catch
             {
