@@ -37,13 +37,13 @@ namespace TalraLio.Client.Module.Devices.View
 
         private void MultiSelectEditGridControl_HiddenEditor(object sender, EditorEventArgs e)
         {
-            var selecetdRowHandles = GetSelectedRowHandles().ToList();
+            var selectedRowHandles = GetSelectedRowHandles().ToList();
 
             foreach (GridCell cell in SelectedCells)
             {
                 // Only cells in the edited column are touched, and only when the edited row is
                 // itself part of the selection, so an edit outside the selection stays local.
-                if (cell.Column == e.Column && selecetdRowHandles.Contains(cell.RowHandle) && selecetdRowHandles.Contains(e.RowHandle))
+                if (cell.Column == e.Column && selectedRowHandles.Contains(cell.RowHandle) && selectedRowHandles.Contains(e.RowHandle))
                 {
                     SetCellValue(cell.RowHandle, cell.Column, e.Value);
                 }
