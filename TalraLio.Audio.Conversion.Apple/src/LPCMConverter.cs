@@ -84,7 +84,7 @@ namespace TalraLio.Audio.Conversion.Apple
 			this.ConvertToPCM(audioStream, outputFile, formatData, 16, PCMFormattingFlags.kCAFLinearPCMFormatFlagIsLittleEndian);
 		}
 
-		public void ConvertToPCM(Stream audioStream, string outputFile, AudioFormatData formatData, short ouputBitsPerSample, PCMFormattingFlags outputFormattingFlags)
+		public void ConvertToPCM(Stream audioStream, string outputFile, AudioFormatData formatData, short outputBitsPerSample, PCMFormattingFlags outputFormattingFlags)
 		{
 			int percentComplete = 0;
 			PCMFormattingFlags inputFormatFlags = (PCMFormattingFlags)0;
@@ -99,7 +99,7 @@ namespace TalraLio.Audio.Conversion.Apple
 				throw new InvalidDataException("The audio format describes an invalid number of channels, sample size or sample frames.");
 			}
 
-			this.Initialise(formatData.NumChannels, formatData.SampleRate, ouputBitsPerSample, IsFloatingPointPCM(outputFormattingFlags));
+			this.Initialise(formatData.NumChannels, formatData.SampleRate, outputBitsPerSample, IsFloatingPointPCM(outputFormattingFlags));
 			using (FileStream outFs = File.Open(outputFile, FileMode.Create, FileAccess.ReadWrite))
 			{
 				using (BinaryWriter writer = new BinaryWriter(outFs))
@@ -121,7 +121,7 @@ namespace TalraLio.Audio.Conversion.Apple
 						long samplesWritten = 0;
 						while (samplesWritten < expectedBytes && bytesRead == buffer.Length)
 						{
-							byte[] bytes = this.Convert(buffer, formatData.BitsPerSample, ouputBitsPerSample, inputFormatFlags, outputFormattingFlags);
+							byte[] bytes = this.Convert(buffer, formatData.BitsPerSample, outputBitsPerSample, inputFormatFlags, outputFormattingFlags);
 							writer.Write(bytes);
 							samplesWritten++;
 
