@@ -392,7 +392,7 @@ namespace TalraLio.Audio.Container.Selmeria.Managers
                     //Position of audio in 'edited output'
                     var audioPosition = long.Parse(split[1]);
 
-                    var trasType = long.Parse(split[2]);
+                    var transactionType = long.Parse(split[2]);
 
                     //Get the length of the transaction record
                     long recordLength;
@@ -415,7 +415,7 @@ namespace TalraLio.Audio.Container.Selmeria.Managers
                     }
 
                     //Use the length in the transaction record where present
-                    newRecord = new TransactionRecord(filePosition, audioPosition, recordLength, (TransactionType)trasType,
+                    newRecord = new TransactionRecord(filePosition, audioPosition, recordLength, (TransactionType)transactionType,
                         DataSource.Data);
                 }
                 else
