@@ -110,23 +110,19 @@ namespace TalraLio.Devices.Configuration.Writers
             {
                 // This is a direct cast, so a boxed value of any type other than int throws
                 // InvalidCastException, and a null value throws as well.
-                int sMEOL = (int)controlDeviceValues["SM_EOL"];
-                configuration.SM_EOL = sMEOL;
+                configuration.SM_EOL = (int)controlDeviceValues["SM_EOL"];
             }
             if (controlDeviceValues.ContainsKey("FP_LButton"))
             {
-                int fPLButton = (int)controlDeviceValues["FP_LButton"];
-                configuration.FP_LButton = fPLButton;
+                configuration.FP_LButton = (int)controlDeviceValues["FP_LButton"];
             }
             if (controlDeviceValues.ContainsKey("FP_RButton"))
             {
-                int fPRButton = (int)controlDeviceValues["FP_RButton"];
-                configuration.FP_RButton = fPRButton;
+                configuration.FP_RButton = (int)controlDeviceValues["FP_RButton"];
             }
             if (controlDeviceValues.ContainsKey("FP_TButton"))
             {
-                int fPTButton = (int)controlDeviceValues["FP_TButton"];
-                configuration.FP_TButton = fPTButton;
+                configuration.FP_TButton = (int)controlDeviceValues["FP_TButton"];
             }
             if (controlDeviceValues.ContainsKey("SerialPort"))
             {
