@@ -8,8 +8,7 @@ namespace TalraLio.Client.Module.Devices.Helpers {
         public IBHDeviceSync1 Create() {
             var type = Marshal.GetTypeFromCLSID(new Guid("79ae69d1-457b-4136-898c-d7904282266c"));
             // Activation throws a COMException when the class is not registered on this machine.
-            var result = (CBHDeviceSync1)Activator.CreateInstance(type);
-            return result;
+            return (CBHDeviceSync1)Activator.CreateInstance(type);
         }
     }
 }
