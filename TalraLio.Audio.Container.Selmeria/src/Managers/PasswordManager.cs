@@ -155,16 +155,13 @@ namespace TalraLio.Audio.Container.Selmeria.Managers
 
         private static ICryptoProvider GetCryptoProvider(byte[] password = null)
         {
-            ICryptoProvider cryptoProvider;
             // With no stored data, or with data the hash scheme recognises, the hash scheme is
             // used; any other stored data means RC4.
             if (password != null && !HashSchemaCryptoProvider.IsSupported(password))
             {
-                cryptoProvider = new RC4CryptoProvider();
-                return cryptoProvider;
+                return new RC4CryptoProvider();
             }
-            cryptoProvider = new HashSchemaCryptoProvider();
-            return cryptoProvider;
+            return new HashSchemaCryptoProvider();
         }
     }
 }
