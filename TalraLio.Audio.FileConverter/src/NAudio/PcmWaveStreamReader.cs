@@ -61,7 +61,7 @@ namespace TalraLio.Audio.FileConverter.NAudio
 
         private WaveFormatEx ConvertToBhFormat(global::NAudio.Wave.WaveFormat pcmFormat)
         {
-            var wf = new WaveFormatEx
+            return new WaveFormatEx
             {
                 FormatTag = (ushort)WaveFormatEncoding.Pcm,
                 Channels = (ushort)pcmFormat.Channels,
@@ -71,7 +71,6 @@ namespace TalraLio.Audio.FileConverter.NAudio
                 BitsPerSample = (ushort)pcmFormat.BitsPerSample,
                 Size = (ushort)pcmFormat.ExtraSize
             };
-            return wf;
         }
 
         /// <inheritdoc />
