@@ -531,7 +531,7 @@ namespace TalraLio.Client.Module.Devices.ViewModel
             var workData = _workDataService.GetUserWorkData(userId, true);
             if (workData != null)
             {
-                // We only draft flag voice tasks. #38210
+                // We only draft flag voice tasks.
                 _workflows.Add(new WorkflowViewModel(new Workflow() { Id = PelriRo.DictationState.Draft, Name = Resources.Draft }));
                 foreach (var workflow in workData.Workflows.Where(wf => wf.Id != WellKnownGuids.CustomDestinationWorkflow).OrderBy(x => x.SortOrder))
                 {
