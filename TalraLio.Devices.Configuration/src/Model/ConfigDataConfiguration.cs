@@ -1,4 +1,5 @@
 using TalraLio.Common.Devices.Accessors;
+using TalraLio.Devices.Configuration.Enum;
 using TalraLio.Interop2;
 using Microsoft.Win32;
 using System;
@@ -29,7 +30,7 @@ namespace TalraLio.Devices.Configuration.Model
 
             // Bit 256 is always set on the Options value that is read, in addition to the stored
             // bits.
-            Options = configurationData.Options | 256;
+            Options = configurationData.Options | (int)SettingsOptions.HideMainVolume;
             ControlDeviceSettings = new Dictionary<string, object>();
             AddControlDeviceSettings(configurationData);
 
