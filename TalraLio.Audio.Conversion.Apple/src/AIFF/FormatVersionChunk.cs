@@ -8,7 +8,7 @@ namespace TalraLio.Audio.Conversion.Apple.AIFF
 	/// </summary>
 	public class FormatVersionChunk : ChunkBase 
 	{
-		public const uint AIFCVersion1 = (uint)2726318400;
+		public const uint AIFCVersion1 = 2726318400;
 		public const string ChunkIdentifier = "FVER";
 
 		public uint timestamp;
