@@ -87,7 +87,7 @@ namespace TalraLio.Audio.Conversion.Apple
 		public void ConvertToPCM(Stream audioStream, string outputFile, AudioFormatData formatData, short outputBitsPerSample, PCMFormattingFlags outputFormattingFlags)
 		{
 			int percentComplete = 0;
-			PCMFormattingFlags inputFormatFlags = (PCMFormattingFlags)0;
+			PCMFormattingFlags inputFormatFlags = 0;
 			// With no flags in ExtraData the input is treated as big-endian signed integers.
 			if (formatData.ExtraData.Length >= 4)
 			{

@@ -86,7 +86,7 @@ namespace TalraLio.Audio.Conversion.Apple
 		private void CalculateAverageBtyesPerSecond()
 		{
 			// For example, 44100 Hz × 2 bytes × 2 channels gives 176400.
-			this.AverageBytesPerSecond = this.SampleRate * ((int)Math.Ceiling((float)(this.BitsPerSample / 8f))) * (int)this.Channels;
+			this.AverageBytesPerSecond = this.SampleRate * ((int)Math.Ceiling((float)(this.BitsPerSample / 8f))) * this.Channels;
 		}
 	}
 }

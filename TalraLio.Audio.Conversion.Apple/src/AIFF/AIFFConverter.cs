@@ -105,7 +105,7 @@ namespace TalraLio.Audio.Conversion.Apple.AIFF
 							BitsPerSample = commonChunk.sampleSize,
 							SampleRate = (int)commonChunk.sampleRate,
 							SampleFrames = commonChunk.sampleFrames,
-							BytesPerPacket = ((uint)(byteSize / 8) * (uint)commonChunk.numChannels),
+							BytesPerPacket = ((byteSize / 8) * (uint)commonChunk.numChannels),
 							ExtraData = BitConverter.GetBytes((uint)pcmFormattingFlags)
 						};
 

@@ -103,7 +103,7 @@ namespace Calrafen.LongDouble
 			byte[] bits = System.BitConverter.GetBytes(Value);
 			byte sExp = (byte)(bits[7] & 0x80);
 			short exp = (short)((bits[7] & 0x7F) << 4 | (bits[6] & 0xF0)>>4);
-			byte sMant = (byte)(0x80);
+			byte sMant = 0x80;
 			long mant = bits[6] & 0x0F;
 
 			for (sbyte i = 5; i >= 0; i--)
