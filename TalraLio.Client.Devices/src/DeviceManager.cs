@@ -203,7 +203,7 @@ namespace TalraLio.Client.Devices
 
             if (controlDevice.DriverID != HIDControlDeviceID)
             {
-                ((IDictionary<string, object>)configuration.ControlDeviceSettings)[ControlDeviceSettingsKey] = controlDevice.Settings;
+                configuration.ControlDeviceSettings[ControlDeviceSettingsKey] = controlDevice.Settings;
                 return;
             }
 
@@ -260,7 +260,7 @@ namespace TalraLio.Client.Devices
                             settingsNode.Save(writer);
                         }
                         settings = stringWriter.ToString();
-                        ((IDictionary<string, object>)configuration.ControlDeviceSettings)[ControlDeviceSettingsKey] = settings;
+                        configuration.ControlDeviceSettings[ControlDeviceSettingsKey] = settings;
                     }
                 }
             }
@@ -325,12 +325,12 @@ namespace TalraLio.Client.Devices
                 return null;
             }
 
-            if (!((IDictionary<string, object>)configuration.ControlDeviceSettings).ContainsKey(ControlDeviceSettingsKey))
+            if (!configuration.ControlDeviceSettings.ContainsKey(ControlDeviceSettingsKey))
             {
                 return null;
             }
 
-            var settings = ((IDictionary<string, object>)configuration.ControlDeviceSettings)[ControlDeviceSettingsKey] as string;
+            var settings = configuration.ControlDeviceSettings[ControlDeviceSettingsKey] as string;
 
             if (settings == null)
             {
