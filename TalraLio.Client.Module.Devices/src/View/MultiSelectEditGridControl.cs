@@ -24,7 +24,7 @@ namespace TalraLio.Client.Module.Devices.View
         {
             base.OnLoaded(sender, e);
             SelectionChanged += MultiSelectEditGridControl_SelectionChanged;
-            ((GridViewBase) (View as TableView)).HiddenEditor += MultiSelectEditGridControl_HiddenEditor;
+            (View as TableView).HiddenEditor += MultiSelectEditGridControl_HiddenEditor;
         }
 
         private void MultiSelectEditGridControl_SelectionChanged(object sender, GridSelectionChangedEventArgs e)

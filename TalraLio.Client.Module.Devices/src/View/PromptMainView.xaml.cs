@@ -24,12 +24,11 @@ namespace TalraLio.Client.Module.Devices.View
             this.Language = XmlLanguage.GetLanguage(Thread.CurrentThread.CurrentCulture.Name);
 
             this.DataContext = vmModel;
-            // Focus is set on the user search field once the view is built; the view model must
-            // expose a UserSearch that implements IFormField, or the cast throws.
+            // Focus is set on the user search field once the view is built.
             InitializeComponent();
             this.Loaded += this.ViewLoaded;
 
-            ((IFormField)vmModel.UserSearch).IsFocused = true;
+            vmModel.UserSearch.IsFocused = true;
         }
 
         public void OnNavigatedTo(NavigationContext navigationContext)

@@ -102,7 +102,7 @@ namespace TalraLio.Client.Module.Devices.ViewModel
 
         private void ConfigureGlobalCommands()
         {
-            ((CompositeCommand)GlobalSettingsCommands.SaveCommand).RegisterCommand(SaveCommand);
+            GlobalSettingsCommands.SaveCommand.RegisterCommand(SaveCommand);
             GlobalSettingsCommands.CloseCommand.RegisterCommand(CloseCommand);
         }
 
