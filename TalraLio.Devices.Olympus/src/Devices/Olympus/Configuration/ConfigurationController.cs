@@ -55,7 +55,7 @@ namespace TalraLio.Devices.Olympus.Configuration
         {
             _configurationPage = new ConfigurationPage();
             _configurationPage = TalraLio.GalveVex.ConfigDialogHelper.CreateDialogOnParentHandle<ConfigurationPage>(ref hwndParent, bounds);
-            (_configurationPage as ConfigurationPage).SetConfiguration(_configurationData);
+            _configurationPage.SetConfiguration(_configurationData);
         }
 
         public void DestroyConfigDialog()
@@ -76,7 +76,7 @@ namespace TalraLio.Devices.Olympus.Configuration
         {
             if (_configurationPage != null)
             {
-                (_configurationPage as ConfigurationPage).SetConfiguration(_configurationData);
+                _configurationPage.SetConfiguration(_configurationData);
                 if (nCmdShow == 0) // SW_HIDE
                 {
                     _configurationPage.Visible = false;
@@ -94,7 +94,7 @@ namespace TalraLio.Devices.Olympus.Configuration
             // it is.
             if (bSave != 0 && _configurationPage != null)
             {
-                (_configurationPage as ConfigurationPage).SaveConfiguration(ref _configurationData);
+                _configurationPage.SaveConfiguration(ref _configurationData);
             }
         }
 

@@ -23,7 +23,7 @@ namespace TalraLio.Devices.Olympus.Sync
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		internal ConversionHelper(IBHSyncControl syncControl, string encryptionPassword)
 			: this(syncControl, encryptionPassword, new AudioFormatHelper(), new ProgressEventFactory(syncControl), 
-			(IOAFileControl)new OAFileControl(), new ConversionWorker(), new FileAccessor(), new AudioLengthValidator())
+			new OAFileControl(), new ConversionWorker(), new FileAccessor(), new AudioLengthValidator())
 		{
 		}
 
