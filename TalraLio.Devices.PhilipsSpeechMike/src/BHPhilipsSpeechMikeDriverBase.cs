@@ -202,7 +202,7 @@ namespace TalraLio.Devices.PhilipsSpeechMike
             unsafe
             {
                 fixed (_RemotableHandle* hWnd = &hwndParent)
-                    result = new IntPtr((void*)hWnd);
+                    result = new IntPtr(hWnd);
             }
             return result;
         }
