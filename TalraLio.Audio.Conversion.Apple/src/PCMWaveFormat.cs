@@ -26,7 +26,7 @@ namespace TalraLio.Audio.Conversion.Apple
 
 				this.CalculateBlockAlign();
 
-				this.CalculateAverageBtyesPerSecond();
+				this.CalculateAverageBytesPerSecond();
 			}
 		}
 
@@ -40,7 +40,7 @@ namespace TalraLio.Audio.Conversion.Apple
 			{
 				this._sampleRate = value;
 
-				this.CalculateAverageBtyesPerSecond();
+				this.CalculateAverageBytesPerSecond();
 			}
 		}
 
@@ -60,7 +60,7 @@ namespace TalraLio.Audio.Conversion.Apple
 
 				this.CalculateBlockAlign();
 
-				this.CalculateAverageBtyesPerSecond();
+				this.CalculateAverageBytesPerSecond();
 			}
 		}
 
@@ -83,7 +83,7 @@ namespace TalraLio.Audio.Conversion.Apple
 			this.BlockAlign = (short)(this.Channels * ((int)Math.Ceiling((float)(this.BitsPerSample / 8f))));
 		}
 
-		private void CalculateAverageBtyesPerSecond()
+		private void CalculateAverageBytesPerSecond()
 		{
 			// For example, 44100 Hz × 2 bytes × 2 channels gives 176400.
 			this.AverageBytesPerSecond = this.SampleRate * ((int)Math.Ceiling((float)(this.BitsPerSample / 8f))) * this.Channels;

@@ -89,7 +89,7 @@ namespace TalraLio.Audio.Conversion.Apple.AIFF
 					else if (this.DoesConverterSupportFormat(lpcmConverter, commonChunk.compressionType))
 					{
 						lpcmConverter.ConversionProgress += OnConversionProgress;
-						PCMFormattingFlags pcmFormattingFlags = this.DeterminePCMEndianess(commonChunk.compressionType);
+						PCMFormattingFlags pcmFormattingFlags = this.DeterminePCMEndianness(commonChunk.compressionType);
 						// The sample size is rounded up to whole bytes; for example 12 bits
 						// becomes 16, giving 2 bytes per channel.
 						uint byteSize = (uint)commonChunk.sampleSize;
@@ -136,7 +136,7 @@ namespace TalraLio.Audio.Conversion.Apple.AIFF
 			return conversionSucceeded;
 		}
 
-		private PCMFormattingFlags DeterminePCMEndianess(ChunkID formatID)
+		private PCMFormattingFlags DeterminePCMEndianness(ChunkID formatID)
 		{
 			PCMFormattingFlags pcmFormattingFlags = 0;
 			switch (formatID.ToString())
