@@ -74,9 +74,9 @@ namespace TalraLio.Audio.Conversion.Apple
 					};
 		}
 
-		private bool IsFloatingPointPCM(PCMFormattingFlags formatttingFlags)
+		private bool IsFloatingPointPCM(PCMFormattingFlags formattingFlags)
 		{
-			return ((formatttingFlags) & PCMFormattingFlags.kCAFLinearPCMFormatFlagIsFloat) != 0;
+			return ((formattingFlags) & PCMFormattingFlags.kCAFLinearPCMFormatFlagIsFloat) != 0;
 		}
 
 		public void ConvertToPCM(Stream audioStream, string outputFile, AudioFormatData formatData)
