@@ -432,7 +432,7 @@ namespace TalraLio.Client.Module.Devices.Helpers.Handlers
             {
                 // An exception here means the driver cannot provide this flag. The dictation is
                 // then imported at the default priority instead of failing.
-                var priority = this._deviceSync.GetDictationProperty(i, 1);
+                var priority = this._deviceSync.GetDictationProperty(i, (int)SyncDictationProperties.Priority);
 
                 if (priority == "8") // HIGH
                 {
