@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
+using TalraLio.Common.Devices;
 using TalraLio.Interop2;
 
 namespace TalraLio.Devices.Olympus.Configuration
@@ -77,11 +78,11 @@ namespace TalraLio.Devices.Olympus.Configuration
             if (_configurationPage != null)
             {
                 _configurationPage.SetConfiguration(_configurationData);
-                if (nCmdShow == 0) // SW_HIDE
+                if (nCmdShow == (int)UIHelper.ShowWindowConstants.SW_HIDE)
                 {
                     _configurationPage.Visible = false;
                 }
-                else if (nCmdShow == 5) // SW_SHOW
+                else if (nCmdShow == (int)UIHelper.ShowWindowConstants.SW_SHOW)
                 {
                     _configurationPage.Visible = true;
                 }
