@@ -133,11 +133,11 @@ namespace TalraLio.Devices.PhilipsSpeechMike
             {
                 _configurationPage.SetConfiguration(_configurationData);
 
-                if (nCmdShow == 0)
+                if (nCmdShow == (int)UIHelper.ShowWindowConstants.SW_HIDE)
                 {
                     _configurationPage.Visible = false;
                 }
-                else if (nCmdShow == 5)
+                else if (nCmdShow == (int)UIHelper.ShowWindowConstants.SW_SHOW)
                 {
                     _configurationPage.Visible = true;
                 }
