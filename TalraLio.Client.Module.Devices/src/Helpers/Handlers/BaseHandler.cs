@@ -497,7 +497,7 @@ namespace TalraLio.Client.Module.Devices.Helpers.Handlers
             var apiTask = this.CreateTask(parameters, deviceTask);
 
             apiTask.Title = deviceTask.Title;
-            apiTask.Source = 18;
+            apiTask.Source = (int)DictationSource.Hub;
             apiTask.Length = StringToLength(deviceTask.Length);
 
             this.SetAndValidatePriorities(deviceTask, apiTask);
@@ -529,7 +529,7 @@ namespace TalraLio.Client.Module.Devices.Helpers.Handlers
 
             // A due date is filled in only when the device gave none and the priority's
             // EscalateType is 3.
-            if (deviceTaskRequiredBy == null && priority != null && priority.EscalateType == 3)
+            if (deviceTaskRequiredBy == null && priority != null && priority.EscalateType == (int)EscalateType.DueBy)
             {
                 deviceTaskRequiredBy = this._dateTimeWrapper.Now.GetDefaultDueBy();
             }
@@ -541,7 +541,7 @@ namespace TalraLio.Client.Module.Devices.Helpers.Handlers
                 // The time zone offset is taken for the due date itself, so it follows daylight
                 // saving at that date rather than now.
                 apiTask.SourceTimeZone = (int)TimeZone.CurrentTimeZone.GetUtcOffset(deviceTaskRequiredBy.Value).TotalMinutes;
-                apiTask.EscalateIndicator = new TalraLio.Client.API.Model.EscalateIndicator { Id = 3 };
+                apiTask.EscalateIndicator = new TalraLio.Client.API.Model.EscalateIndicator { Id = (int)EscalateType.DueBy };
             }
         }
 
