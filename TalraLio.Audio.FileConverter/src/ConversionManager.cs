@@ -189,10 +189,10 @@ namespace TalraLio.Audio.FileConverter
                     case Models.FileType.Aac:
                     case Models.FileType.Wma:
                     case Models.FileType.MP3:
-                        NAudio.IAudioConverter converter2 = _converterFactory.CreateConverter();
+                        NAudio.IAudioConverter naudioConverter = _converterFactory.CreateConverter();
                         // This converter receives the target format as well, so the intermediate
                         // WAV is produced in that format before the SELMERIA step.
-                        converter2.ConvertToWav(srcAudioFilePath, destWavFile, targetWaveFormatEx);
+                        naudioConverter.ConvertToWav(srcAudioFilePath, destWavFile, targetWaveFormatEx);
 
                         // Create compressed SELMERIA file
                         (outputFilePath, lengthAudioRecording) = _wavToSelmeriaConverter.ConvertWavToSelmeria(destWavFile, securityInfo, targetWaveFormatEx);
