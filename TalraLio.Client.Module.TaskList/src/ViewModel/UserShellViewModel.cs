@@ -9,7 +9,6 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
     using System.ComponentModel;
 
     using Common;
-    using Client.Common;
     using Client.Common.Infrastructure;
     using Client.Common.Infrastructure.Interfaces;
     using Client.Common.Infrastructure.Helpers;
