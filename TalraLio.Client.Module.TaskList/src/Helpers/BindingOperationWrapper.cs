@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Data;
@@ -13,7 +12,7 @@ namespace TalraLio.Client.Module.TaskList.Helpers
         /// </summary>
         public void EnableCollectionSynchronization<T>(IEnumerable<T> enumerable, object @lock)
         {
-            BindingOperations.EnableCollectionSynchronization((IEnumerable)enumerable as ObservableCollection<T>, @lock);
+            BindingOperations.EnableCollectionSynchronization(enumerable as ObservableCollection<T>, @lock);
         }
     }
 }

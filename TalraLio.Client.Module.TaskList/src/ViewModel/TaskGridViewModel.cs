@@ -896,7 +896,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
         {
             // Open needs exactly one selected task, the enabled flag set, and a folder the open
             // helper accepts.
-            return OpenTaskEnabled && SelectedTasks.Count == 1 && ((IActionHelper)_taskVerificationFactory.VerificationHelper<IOpenHelper>()).VerifyFolder(CurrentFolderType);
+            return OpenTaskEnabled && SelectedTasks.Count == 1 && _taskVerificationFactory.VerificationHelper<IOpenHelper>().VerifyFolder(CurrentFolderType);
         }
 
         private bool OpenTaskEnabled

@@ -32,7 +32,7 @@ namespace TalraLio.Client.Module.TaskList.Helpers.Notifications
         {
             // The stored int is cast straight to the enum, so a missing setting of 0 becomes
             // whichever preference has value 0.
-            _notificationPreference = (UserNotificationPreference) (0 + UserSettingsService.GetLocalSetting<int> (UserSettingKeys.NotificationType));
+            _notificationPreference = (UserNotificationPreference)UserSettingsService.GetLocalSetting<int>(UserSettingKeys.NotificationType);
             SendNotification(tasks, _notificationPreference, folder, firstNotification);
         }
     }
