@@ -937,8 +937,8 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
 
             if (task != null)
             {
-                var task1 = new System.Threading.Tasks.Task(() => PreviewTask(task.TaskModel));
-                task1.Start(_taskScheduler);
+                var previewTask = new System.Threading.Tasks.Task(() => PreviewTask(task.TaskModel));
+                previewTask.Start(_taskScheduler);
             }
         }
 
