@@ -164,7 +164,7 @@ namespace TalraLio.Client.Models.Deadline
         /// </summary>
         public TimeSpan? Override
         {
-            get { return _deadlineInformation.Override.HasValue ? (TimeSpan?)TimeSpan.FromSeconds(_deadlineInformation.Override.Value) : (TimeSpan?)null; }
+            get { return _deadlineInformation.Override.HasValue ? TimeSpan.FromSeconds(_deadlineInformation.Override.Value) : (TimeSpan?)null; }
             set
             {
                 _deadlineInformation.Override = (long?)value?.TotalSeconds;
