@@ -141,8 +141,7 @@ namespace TalraLio.Client.Models
                 .ThenBy(p =>
                     p.IsEnterpriseComment || p.Date.HasValue ? p.Date : DateTime.MaxValue);
             
-            var parentCandidate = parentCandidates.FirstOrDefault(p => p.PositionToSecond == comment.PositionToSecond);
-            return parentCandidate;
+            return parentCandidates.FirstOrDefault(p => p.PositionToSecond == comment.PositionToSecond);
         }
 
 
