@@ -378,8 +378,8 @@ namespace TalraLio.Client.Common.UI.DatePicker.ViewModel
 
             // Rounds to the step first and then adds it, so with +15 at 10:07 the result is 10:00
             // + 15 = 10:15 and the value lands on the step grid.
-            SelectedDateTime = SelectedDateTime.RoundToNearest(TimeSpan.FromMinutes((double)minutes.Value))
-                .AddMinutes((double)minutes.Value);
+            SelectedDateTime = SelectedDateTime.RoundToNearest(TimeSpan.FromMinutes(minutes.Value))
+                .AddMinutes(minutes.Value);
         }
 
         /// <summary>
