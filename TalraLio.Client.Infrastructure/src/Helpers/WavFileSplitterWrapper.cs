@@ -51,7 +51,7 @@ namespace TalraLio.Client.Infrastructure.Helpers
             // Only the number of files the splitter reports as created is wrapped.
             _splitFileInfo = new List<ISplitFileInfoWrapper>((int) resultingFilesCreated);
 
-            for (var i = 0; i < (long) resultingFilesCreated; i++)
+            for (var i = 0; i < resultingFilesCreated; i++)
             {
                 _splitFileInfo.Add(new SplitFileInfoWrapper((IBHSplitFileInfo) _resultingFileInfo.GetValue(i)));
             }
