@@ -206,9 +206,7 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
             bool isSecretary = userRole.HasFlag(UserRole.Secretary);
             bool isFeeEarner = userRole.HasFlag(UserRole.FeeEarner);
             // A user with both roles counts as a secretary, so they may search.
-            bool isSecretaryOrNoFeeEarner = (isSecretary || !isFeeEarner);
-
-            return isSecretaryOrNoFeeEarner;
+            return isSecretary || !isFeeEarner;
         }
 
         /// <summary>
