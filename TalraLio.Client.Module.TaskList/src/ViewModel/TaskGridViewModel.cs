@@ -977,9 +977,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
                 return;
             }
 
-            var result = _taskPreviewHelper.ShouldPreviewButtonBeVisible(_currentFolder.FolderType);
-
-            IsPreviewTaskVisible = result;
+            IsPreviewTaskVisible = _taskPreviewHelper.ShouldPreviewButtonBeVisible(_currentFolder.FolderType);
         }
 
         public ICommand ShowDetailsCommand
