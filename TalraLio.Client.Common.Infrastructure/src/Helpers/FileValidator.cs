@@ -260,12 +260,12 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
         }
 
         /// <summary>
-        /// Takes a byte count despite the parameter name, and divides with integer division:
+        /// Takes a byte count and divides with integer division:
         /// 26,214,400 bytes gives 25 and 1,048,575 gives 0.
         /// </summary>
-        public long ByteToMegabyte(long mb)
+        public long ByteToMegabyte(long bytes)
         {
-            return mb / 1024 / 1024;
+            return bytes / 1024 / 1024;
         }
 
         private string FileExtensionNormalize(string ext)

@@ -25,6 +25,6 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
 
         IOutlookDropArgs ValidateFiles(IOutlookDropArgs outlookDropArgs, bool attachedFiles = true);
 
-        long ByteToMegabyte(long mb);
+        long ByteToMegabyte(long bytes);
     }
 }
