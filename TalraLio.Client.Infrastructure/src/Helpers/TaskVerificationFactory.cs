@@ -16,7 +16,7 @@ namespace TalraLio.Client.Infrastructure.Helpers
     {
         private IDeleteHelper _deleteHelper;
         private IRecallHelper _recallHelper;
-        private IOpenHelper _lockHelper;
+        private IOpenHelper _openHelper;
         private IUnlockHelper _unlockHelper;
         private ITaskPreviewHelper _taskPreviewHelper;
         private ISplitNowTaskHelper _splitNowTaskHelper;
@@ -60,11 +60,11 @@ namespace TalraLio.Client.Infrastructure.Helpers
             }
             if (typeof(T) == typeof(IOpenHelper))
             {
-                // The field is named for locking but holds the open helper; it is the one helper
-                // that also gets validators, downloads and window state.
-                if (_lockHelper == null)
-                    _lockHelper = new OpenHelper(_session, _eventAggregator, _notificationDispatcher, _taskValidators, _downloadManager, _taskWindowStateService);
-                return (T)_lockHelper;
+                // The open helper is the one helper that also gets validators, downloads and window
+                // state.
+                if (_openHelper == null)
+                    _openHelper = new OpenHelper(_session, _eventAggregator, _notificationDispatcher, _taskValidators, _downloadManager, _taskWindowStateService);
+                return (T)_openHelper;
 
             }
             if (typeof(T) == typeof(IUnlockHelper))
