@@ -12,6 +12,6 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
 
         InteractionRequest<Confirmation> GetConfirmationRequest();
 
-        InteractionRequest<AlwaysOnTopConfirmation> GetAlwaysOnTopNotificationRequest();
+        InteractionRequest<AlwaysOnTopConfirmation> GetAlwaysOnTopConfirmationRequest();
     }
 }

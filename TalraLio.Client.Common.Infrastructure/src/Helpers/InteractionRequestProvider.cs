@@ -18,11 +18,7 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
             return new InteractionRequest<Confirmation>();
         }
 
-        /// <summary>
-        /// Although the name says notification, this returns a request typed for
-        /// AlwaysOnTopConfirmation.
-        /// </summary>
-        public InteractionRequest<AlwaysOnTopConfirmation> GetAlwaysOnTopNotificationRequest()
+        public InteractionRequest<AlwaysOnTopConfirmation> GetAlwaysOnTopConfirmationRequest()
         {
             return new InteractionRequest<AlwaysOnTopConfirmation>();
         }
