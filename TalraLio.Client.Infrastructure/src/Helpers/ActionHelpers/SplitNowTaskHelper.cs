@@ -52,7 +52,7 @@ namespace TalraLio.Client.Infrastructure.Helpers.ActionHelpers
         {
             // Only tasks of type 2 qualify, and only if pending, failed to split, or in progress
             // and locked by the current user.
-            return task.TaskType == 2 &&
+            return task.TaskType == TaskTypes.Now &&
                    (task.Status.Id == PelriRo.DictationState.Pending ||
                     task.Status.Id == PelriRo.DictationState.FailedSplit ||
                     VerifyLockedTask(task));
