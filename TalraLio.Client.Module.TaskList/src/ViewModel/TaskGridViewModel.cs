@@ -1713,7 +1713,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
             // and task checks.
             if (ExportEnabled && SelectedTasks.Count == 1 &&
                 selectedTask != null &&
-                (selectedTask.TaskType == 1 || selectedTask.TaskType == 0) &&
+                (selectedTask.TaskType == TaskTypes.Dictation || selectedTask.TaskType == TaskTypes.Unspecified) &&
                 (actionHelper.VerifyFolder(CurrentFolderType)) && actionHelper.VerifyTask(selectedTask))
             {
                 val = true;

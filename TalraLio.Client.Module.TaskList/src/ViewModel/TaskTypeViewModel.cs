@@ -1,4 +1,5 @@
 using System;
+using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Module.TaskList.Properties;
 
 namespace TalraLio.Client.Module.TaskList.ViewModel
@@ -26,11 +27,11 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
                 // string rather than null.
                 switch (TaskType)
                 {
-                    case 2:
+                    case TaskTypes.Now:
                         return NowTaskIconPath;
-                    case 1:
+                    case TaskTypes.Dictation:
                         return VoiceTaskIconPath;
-                    case 3:
+                    case TaskTypes.Group:
                         return GroupTaskIconPath;
                     default:
                         return String.Empty;
@@ -43,11 +44,11 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
             {
                 switch (TaskType)
                 {
-                    case 2:
+                    case TaskTypes.Now:
                         return Resources.Now;
-                    case 1:
+                    case TaskTypes.Dictation:
                         return Resources.Voice;
-                    case 3:
+                    case TaskTypes.Group:
                         return Resources.GroupTask;
                     default:
                         return String.Empty;
@@ -60,11 +61,11 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
         {
             switch (TaskType)
             {
-                case 2:
+                case TaskTypes.Now:
                     return Resources.Now;
-                case 1:
+                case TaskTypes.Dictation:
                     return Resources.Voice;
-                case 3:
+                case TaskTypes.Group:
                     return Resources.GroupTask;
                 default:
                     return String.Empty;
