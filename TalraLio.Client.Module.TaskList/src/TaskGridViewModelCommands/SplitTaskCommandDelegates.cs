@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Input;
 using TalraLio.Client.API.Model.Extensions;
+using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Presentation;
 using Microsoft.Practices.Prism.Commands;
 using TalraLio.Client.Infrastructure.Helpers;
@@ -18,7 +19,7 @@ namespace TalraLio.Client.Module.TaskList.TaskGridViewModelCommands
         /// Task type value that sends a task to the split-now helper. All other types go to the
         /// voice split helper.
         /// </summary>
-        private const int StandardDictationTaskType = 2;
+        private const int SplitNowTaskType = TaskTypes.Now;
 
         private readonly Lazy<ITaskGridViewModel> _viewModel;
         private readonly Lazy<ISplitNowTaskHelper> _splitNowTaskHelper;
@@ -51,7 +52,7 @@ namespace TalraLio.Client.Module.TaskList.TaskGridViewModelCommands
             // The helper call runs synchronously between these flags. If it throws, IsLoading
             // stays true.
             _viewModel.Value.IsLoading = true;
-            if (selectedTaskModel.TaskModel.TaskType == StandardDictationTaskType)
+            if (selectedTaskModel.TaskModel.TaskType == SplitNowTaskType)
             {
                 _splitNowTaskHelper.Value.Action(selectedTaskModel.TaskModel);
             }
@@ -88,7 +89,7 @@ namespace TalraLio.Client.Module.TaskList.TaskGridViewModelCommands
                 return false;
             }
 
-            if (taskType == StandardDictationTaskType)
+            if (taskType == SplitNowTaskType)
             {
                 return _splitNowTaskHelper.Value.VerifyFolderAndTask(_viewModel.Value.CurrentFolderType, selectedTask) && _splitNowTaskHelper.Value.IsActionVisible(_viewModel.Value.CurrentFolderType);
             }
