@@ -384,7 +384,7 @@ namespace TalraLio.Client.Infrastructure.Helpers.ActionHelpers
             try
             {
                 // Only auxiliary files of types 2 and 3 are fetched. The list may be empty.
-                var filesOfAuxiliaryType = task.Files.Where(x => x.AuxiliaryFile != null && (x.AuxiliaryFile.Type == 2 || x.AuxiliaryFile.Type == 3)).ToList();
+                var filesOfAuxiliaryType = task.Files.Where(x => x.AuxiliaryFile != null && (x.AuxiliaryFile.Type == AuxFileDataType.Transcription || x.AuxiliaryFile.Type == AuxFileDataType.TranscriptionIdx)).ToList();
                 await _downloadManager.DownloadFiles(filesOfAuxiliaryType).ConfigureAwait(false);
             }
             catch (ClientException ce)
