@@ -394,7 +394,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
                 // Computed once and cached. A missing security service or missing site data counts
                 // as not healthcare. LoadColumns reads the site type directly instead of using
                 // this cache.
-                _isHealthcareEnvironment = _securityService?.GetSiteData()?.SiteType == 1;
+                _isHealthcareEnvironment = _securityService?.GetSiteData()?.SiteType == SiteType.Healthcare;
                 return _isHealthcareEnvironment.Value;
             }
         }
@@ -1812,7 +1812,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
                 ICollection<Column> adjustedColumnList = new List<Column>();
 
                 // As in IsHealthcareEnvironment, missing site data counts as not healthcare.
-                var isHealthcareEnvironment = _securityService?.GetSiteData()?.SiteType == 1;
+                var isHealthcareEnvironment = _securityService?.GetSiteData()?.SiteType == SiteType.Healthcare;
 
                 foreach (var column in columnList)
                 {
