@@ -103,9 +103,9 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
                 // Marker tasks, files with neither also count. Null Files gives a null count,
                 // which becomes an empty string below.
                 var numberOfAttachments = task.Files?.Count(x =>
-                                                (x.Action == 1 ||
-                                                 x.Action == 0 ||
-                                                 x.Action == 2)
+                                                (x.Action == TaskFileAction.Add ||
+                                                 x.Action == TaskFileAction.None ||
+                                                 x.Action == TaskFileAction.Upload)
                                                 && (!string.IsNullOrEmpty(x.FilePath) || x.AuxiliaryFile != null
                                                     || (x.FilePath == null && x.AuxiliaryFile == null &&
                                                         taskType == TaskType.Marker))
