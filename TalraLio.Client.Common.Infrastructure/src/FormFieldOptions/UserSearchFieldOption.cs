@@ -29,7 +29,7 @@ namespace TalraLio.Client.Common.Infrastructure.FormFieldOptions
         {
             var option = obj as ClientSearchFieldOption;
 
-            if ((object)option != null)
+            if (option != null)
             {
                 return DisplayName == option.DisplayName && ClientId == option.ClientId;
             }
