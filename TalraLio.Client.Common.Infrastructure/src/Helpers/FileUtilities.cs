@@ -23,9 +23,8 @@ namespace TalraLio.Client.Common.Infrastructure.Helpers
         {
             // Only absolute http or https addresses pass. Relative paths and other schemes such as
             // ftp fail.
-            var result = Uri.TryCreate(url, UriKind.Absolute, out var uriResult)
+            return Uri.TryCreate(url, UriKind.Absolute, out var uriResult)
                         && (uriResult.Scheme == Uri.UriSchemeHttp || uriResult.Scheme == Uri.UriSchemeHttps);
-            return result;
         }
     }
 }

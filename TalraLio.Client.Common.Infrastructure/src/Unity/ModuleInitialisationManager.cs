@@ -22,12 +22,10 @@ namespace TalraLio.Client.Common.Infrastructure.Unity
 
         public IModuleCatalog GetModuleCatalog()
         {
-            var moduleCatalog = new DirectoryModuleCatalog
+            return new DirectoryModuleCatalog
             {
                 ModulePath = ModuleDirectory,
             };
-
-            return moduleCatalog;
         }
 
         public void LoadingComplete(IEventAggregator eventAggregator)
