@@ -47,14 +47,12 @@ namespace TalraLio.Client.Infrastructure.Helpers
 
             // The field reuses the author field view model and the AuthorName label, with only the
             // search source swapped.
-            AuthorFieldViewModel secretarySearch = new AuthorFieldViewModel(_session.GetService<IUserService>(),
+            return new AuthorFieldViewModel(_session.GetService<IUserService>(),
                                                                             searchViewModel, _currentUserManager)
             {
                 FieldName = Resources.AuthorName,
                 Visible = true
             };
-
-            return secretarySearch;
         }
     }
 }

@@ -35,13 +35,11 @@ namespace TalraLio.Client.Infrastructure.Helpers
 
             // A new view model is built on every call, so no search state is shared between
             // fields.
-            var authorFieldViewModel = new AuthorFieldViewModel(_session.GetService<IUserService>(), authorSearchViewModel, _currentUserManager)
+            return new AuthorFieldViewModel(_session.GetService<IUserService>(), authorSearchViewModel, _currentUserManager)
             {
                 FieldName = Resources.AuthorName,
                 Visible = true
             };
-
-            return authorFieldViewModel;
         }
     }
 }
