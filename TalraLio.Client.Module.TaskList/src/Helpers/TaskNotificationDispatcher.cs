@@ -266,8 +266,7 @@ namespace TalraLio.Client.Module.TaskList.Helpers
                         TaskScheduler.Default);
                 };
 
-            var notification =
-                new ToastNotificationRequestEventArgs(NotificationType.Task, caption, task, taskIcon)
+            return new ToastNotificationRequestEventArgs(NotificationType.Task, caption, task, taskIcon)
                 {
                     IsAlert = alert,
 
@@ -277,8 +276,6 @@ namespace TalraLio.Client.Module.TaskList.Helpers
 
                     OnDismiss = () => _toastNotificationQueueDispatcher.TryDequeue()
                 };
-
-            return notification;
         }
 
         /// <summary>
@@ -308,15 +305,12 @@ namespace TalraLio.Client.Module.TaskList.Helpers
                 _eventAggregator.GetEvent<ActivateMainShellEvent>().Publish(new ActivateMainShellEventArgs());   // Activate main shell and put to front of other windows
             };
 
-            var notification =
-                new ToastNotificationRequestEventArgs(NotificationType.Task, title, content, hubImageSource)
+            return new ToastNotificationRequestEventArgs(NotificationType.Task, title, content, hubImageSource)
                 {
                     IsAlert = alert,
                     NotificationPosition = DevExpress.Mvvm.UI.NotificationPosition.TopRight,
                     Callback = notificationClick
                 };
-
-            return notification;
         }
 
         /// <summary>
@@ -336,15 +330,12 @@ namespace TalraLio.Client.Module.TaskList.Helpers
                 _eventAggregator.GetEvent<ActivateMainShellEvent>().Publish(new ActivateMainShellEventArgs());   // Activate main shell and put to front of other windows
             };
 
-            var notification =
-                new ToastNotificationRequestEventArgs(NotificationType.Task, title, tasks, imageSource)
+            return new ToastNotificationRequestEventArgs(NotificationType.Task, title, tasks, imageSource)
                 {
                     IsAlert = alert,
                     NotificationPosition = DevExpress.Mvvm.UI.NotificationPosition.TopRight,
                     Callback = notificationClick
                 };
-
-            return notification;
         }
 
         /// <summary>
@@ -483,7 +474,7 @@ namespace TalraLio.Client.Module.TaskList.Helpers
                     }
                 };
 
-            var desktopNotification = new DesktopNotification()
+            return new DesktopNotification()
             {
                 Title = title,
                 Caption = summaryCaption,
@@ -493,8 +484,6 @@ namespace TalraLio.Client.Module.TaskList.Helpers
                 TopMost = showWindowOnTop,
                 Callback = notificationClick
             };
-
-            return desktopNotification;
         }
 
         /// <summary>

@@ -168,13 +168,11 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
         {
             // Seconds are left out once there is at least one hour; e.g. 3725000 ms gives "1h 2m
             // ", and 65000 ms gives "1m 5s".
-            string result = string.Format(
+            return string.Format(
                 "{0}{1}{2}",
                 Math.Floor(span.TotalHours) > 0 ? string.Format("{0:0}h ", span.Subtract(TimeSpan.FromMinutes(span.Minutes)).TotalHours) : string.Empty,
                 Math.Floor(span.TotalMinutes) > 0 ? string.Format("{0:0}m ", span.Minutes) : string.Empty,
                 Math.Floor(span.TotalSeconds) > 0 && Math.Floor(span.TotalHours) <= 0 ? string.Format("{0:0}s", span.Seconds) : string.Empty);
-
-            return result;
         }
 
         public TalraLioFolderType FolderType

@@ -250,9 +250,8 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
 			if (!String.IsNullOrEmpty(priorityValue))
 			{
 				var priorityId = new Guid(priorityValue);
-				var priority = _priorities.FirstOrDefault(x => x.Id == priorityId) ??
+				return _priorities.FirstOrDefault(x => x.Id == priorityId) ??
 							   _priorities.FirstOrDefault(x => x.IsDefault);
-				return priority;
 			}
 			return defaultPriority;
 		}
