@@ -21,7 +21,7 @@ namespace TalraLio.Client.Common.UI.UserSearch
 		public override DataTemplate SelectTemplate(object item, DependencyObject container)
 		{
 			var element = container as FrameworkElement;
-			if ((Object)element != null && item != null)
+			if (element != null && item != null)
 			{
 				// Only cells hosted directly in a DataGridCell are handled; anything else gets no
 				// template.
