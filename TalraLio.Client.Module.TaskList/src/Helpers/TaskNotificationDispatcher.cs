@@ -19,7 +19,6 @@ using TalraLio.Client.Module.TaskList.Constants;
 using TalraLio.Client.Module.TaskList.Helpers;
 using TalraLio.Client.Module.TaskList.Helpers.Notifications;
 using Microsoft.Practices.Prism.PubSubEvents;
-using IServiceProvider = TalraLio.Client.API.IServiceProvider;
 
 namespace TalraLio.Client.Module.TaskList.Helpers
 {
@@ -52,9 +51,8 @@ namespace TalraLio.Client.Module.TaskList.Helpers
             _eventAggregator = eventAggregator;
             _taskVerificationFactory = taskVerificationFactory;
             _taskFactory = taskFactory;
-            // The session must also implement the API IServiceProvider; if it does not, this cast
-            // throws InvalidCastException before the dispatcher factory is checked.
-            _userSettingsService = ((IServiceProvider)session).GetService<IUserSettingsService>();
+            // A null session throws here, before the dispatcher factory is checked.
+            _userSettingsService = session.GetService<IUserSettingsService>();
 
             // This check runs after the settings lookup, so a bad session fails before a null
             // factory is reported.

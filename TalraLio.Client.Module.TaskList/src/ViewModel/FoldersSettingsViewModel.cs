@@ -26,7 +26,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
                 throw new System.ArgumentNullException("session");
             }
 
-            this._userSettingsService = ((IServiceProvider)session).GetService<IUserSettingsService>();
+            this._userSettingsService = session.GetService<IUserSettingsService>();
             Initialise();
 
             this.ConfigureGlobalCommands();

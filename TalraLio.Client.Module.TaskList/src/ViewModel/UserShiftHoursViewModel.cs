@@ -161,7 +161,7 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
 
         private void ConfigureGlobalCommands()
         {
-            ((CompositeCommand)GlobalEditUserCommands.SaveCommand).RegisterCommand(SaveCommand);
+            GlobalEditUserCommands.SaveCommand.RegisterCommand(SaveCommand);
             GlobalEditUserCommands.CloseCommand.RegisterCommand(CloseCommand);
             ((DelegateCommand)_saveCommand).IsActive = false;
         }
