@@ -97,7 +97,7 @@ namespace TalraLio.Client.Common.UI.AttachmentsIconHelper
                 var lgIcon = new IntPtr[] { IntPtr.Zero };
                 var smIcon = new IntPtr[] { IntPtr.Zero };
                 // Asks for one large and one small icon. Only the large one is used.
-                var ret = ExtractIconEx(iconLoc[0], Convert.ToInt16(iconLoc[1]), lgIcon, smIcon, 1);
+                ExtractIconEx(iconLoc[0], Convert.ToInt16(iconLoc[1]), lgIcon, smIcon, 1);
                 return ExtractBitmap(Icon.FromHandle(lgIcon[0]));
             }
             catch
