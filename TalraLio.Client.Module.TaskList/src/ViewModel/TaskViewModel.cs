@@ -509,9 +509,9 @@ namespace TalraLio.Client.Module.TaskList.ViewModel
             ExternalId = CustomAttributes.ContainsKey("_externalIdProfile") ? CustomAttributes["_externalIdProfile"] : string.Empty;
             if (CustomAttributes.ContainsKey("_attachmentPageCountProfile"))
             {
-                int temp;
+                int pageCount;
                 // A missing or unparsable page count gives null rather than 0.
-                AttachmentPageCount = int.TryParse(CustomAttributes["_attachmentPageCountProfile"], out temp) ? temp : (int?)null;
+                AttachmentPageCount = int.TryParse(CustomAttributes["_attachmentPageCountProfile"], out pageCount) ? pageCount : (int?)null;
             }
             else
             {
