@@ -2,7 +2,7 @@ namespace TalraLio.Client.API
 {
     /// <summary>
     /// The values of <see cref="Model.SiteData.SiteType"/> (an int): 058 ShellViewModel compares the site data's type with
-    /// them (041 compares it with 1 for a healthcare site). Same values as TalraLio.Services.Common.Model.SiteType.
+    /// them, as 041 TaskGridViewModel does for a healthcare site. Same values as TalraLio.Services.Common.Model.SiteType.
     /// </summary>
     public static class SiteType
     {
