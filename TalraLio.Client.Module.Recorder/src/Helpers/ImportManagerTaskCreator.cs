@@ -5,6 +5,7 @@ using TalraLio.Client.Common.Infrastructure;
 using TalraLio.Client.Common.Infrastructure.Helpers;
 using TalraLio.Client.Common.Infrastructure.Interaction.Helpers;
 using TalraLio.Client.Infrastructure.Events;
+using TalraLio.Core;
 using TalraLio.NetCommon;
 using Microsoft.Practices.Prism.PubSubEvents;
 using System;
@@ -46,8 +47,8 @@ namespace TalraLio.Client.Module.Recorder.Helpers
 					CreateOnBehalfOf = onBehalfOf
 				});
 				task.Confidential = confidential;
-				// The same source value 18 is set for split tasks in SplitImportHelper.
-				task.Source = 18;
+				// The same source is set for split tasks in SplitImportHelper.
+				task.Source = (int)DictationSource.Hub;
 				task.Length = dictationLength;
 				// Confidentiality, source and length are set after creation, so Update is needed
 				// to persist them before the task is opened.

@@ -244,7 +244,7 @@ namespace TalraLio.Client.Module.Recorder.Helpers
                 SplitTaskId = splitTaskId
             });
 
-            task.Source = 18;
+            task.Source = (int)DictationSource.Hub;
             task.Length = dictationLength;
             task.Confidential = confidential;
             _taskService.Update(task);
