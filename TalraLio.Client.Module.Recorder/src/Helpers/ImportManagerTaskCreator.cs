@@ -63,9 +63,9 @@ namespace TalraLio.Client.Module.Recorder.Helpers
 			{
 				_errorDispatcher.DispatchTaskError(null, ex.ErrorCode, TaskAction.FileImport);
 			}
-			catch (ApiException ex2)
+			catch (ApiException ex)
 			{
-				_errorDispatcher.DispatchTaskError(null, ex2.ErrorCode, TaskAction.FileImport, null, ex2);
+				_errorDispatcher.DispatchTaskError(null, ex.ErrorCode, TaskAction.FileImport, null, ex);
 			}
 			catch
 			{
