@@ -45,9 +45,9 @@ namespace TalraLio.Client.API.Data.Events
 
 				// Contains is a linear scan, which stays cheap because at most one entry exists
 				// per model type.
-				if (_dispatchQueue.Contains((IDispatchable)eventSet) == false)
+				if (_dispatchQueue.Contains(eventSet) == false)
 				{
-					_dispatchQueue.Enqueue((IDispatchable)eventSet);
+					_dispatchQueue.Enqueue(eventSet);
 				}
 			}
 		}
@@ -67,9 +67,9 @@ namespace TalraLio.Client.API.Data.Events
 
 				eventSet.ModelsUpdated.Add(payload);
 
-				if (_dispatchQueue.Contains((IDispatchable)eventSet) == false)
+				if (_dispatchQueue.Contains(eventSet) == false)
 				{
-					_dispatchQueue.Enqueue((IDispatchable)eventSet);
+					_dispatchQueue.Enqueue(eventSet);
 				}
 			}
 		}
@@ -83,9 +83,9 @@ namespace TalraLio.Client.API.Data.Events
 			{
 				eventSet.ModelsDeleted.Add(model);
 
-				if (_dispatchQueue.Contains((IDispatchable)eventSet) == false)
+				if (_dispatchQueue.Contains(eventSet) == false)
 				{
-					_dispatchQueue.Enqueue((IDispatchable)eventSet);
+					_dispatchQueue.Enqueue(eventSet);
 				}
 			}		
 		}

@@ -55,10 +55,10 @@ namespace TalraLio.Client.API.Data.Initialisation
                 // changing. A duplicate MigrationId would fail if the table enforces a unique key.
                 comm.CommandText = "INSERT INTO __MigrationHistory (MigrationId, ContextKey, Model, ProductVersion) VALUES (@migration_id, @context_key, @model, @product_version)";
                 comm.CommandType = CommandType.Text;
-                comm.Parameters.Add(new SQLiteParameter("@migration_id", (object)System.Data.SqlDbType.Text));
-                comm.Parameters.Add(new SQLiteParameter("@context_key", (object)System.Data.SqlDbType.Text));
-                comm.Parameters.Add(new SQLiteParameter("@model", (object)System.Data.SqlDbType.VarBinary));
-                comm.Parameters.Add(new SQLiteParameter("@product_version", (object)System.Data.SqlDbType.Text));
+                comm.Parameters.Add(new SQLiteParameter("@migration_id", System.Data.SqlDbType.Text));
+                comm.Parameters.Add(new SQLiteParameter("@context_key", System.Data.SqlDbType.Text));
+                comm.Parameters.Add(new SQLiteParameter("@model", System.Data.SqlDbType.VarBinary));
+                comm.Parameters.Add(new SQLiteParameter("@product_version", System.Data.SqlDbType.Text));
 
                 comm.Prepare();
 
