@@ -30,7 +30,7 @@ namespace TalraLio.Interop2.SoltaRel
 					163, 147, 0, 195, 
 					217, 91, 217, 201 } );
 			m_ConnectionPointContainer.FindConnectionPoint(ref iid, out tmp);
-			m_ConnectionPoint = (IConnectionPoint)tmp;
+			m_ConnectionPoint = tmp;
 			m_aEventSinkHelpers = new System.Collections.ArrayList();
 		}
 
@@ -49,11 +49,11 @@ namespace TalraLio.Interop2.SoltaRel
 				int nCookie = 0;
 				// The cookie is known only after Advise, so it is stored afterwards; remove needs
 				// it to Unadvise.
-				m_ConnectionPoint.Advise((object)pSinkHelper, out nCookie);
+				m_ConnectionPoint.Advise(pSinkHelper, out nCookie);
 				pSinkHelper.m_dwCookie = nCookie;
 				pSinkHelper.m_OnDeviceNotifyDelegate = pDelegate;
 
-				m_aEventSinkHelpers.Add((object)pSinkHelper);
+				m_aEventSinkHelpers.Add(pSinkHelper);
 			}
 			finally
 			{
@@ -142,7 +142,7 @@ namespace TalraLio.Interop2.SoltaRel
 					187, 236, 205, 176, 
 					126, 72, 249, 246 } );
 			m_ConnectionPointContainer.FindConnectionPoint(ref iid, out tmp);
-			m_ConnectionPoint = (IConnectionPoint)tmp;
+			m_ConnectionPoint = tmp;
 			m_aEventSinkHelpers = new System.Collections.ArrayList();
 		}
 
@@ -157,11 +157,11 @@ namespace TalraLio.Interop2.SoltaRel
 
 				IOAButtonEvent_SinkHelper pSinkHelper = new IOAButtonEvent_SinkHelper();
 				int nCookie = 0;
-				m_ConnectionPoint.Advise((object)pSinkHelper, out nCookie);
+				m_ConnectionPoint.Advise(pSinkHelper, out nCookie);
 				pSinkHelper.m_dwCookie = nCookie;
 				pSinkHelper.m_OnButtonNotifyDelegate = pDelegate;
 
-				m_aEventSinkHelpers.Add((object)pSinkHelper);
+				m_aEventSinkHelpers.Add(pSinkHelper);
 			}
 			finally
 			{
@@ -217,11 +217,11 @@ namespace TalraLio.Interop2.SoltaRel
 
 				IOAButtonEvent_SinkHelper pSinkHelper = new IOAButtonEvent_SinkHelper();
 				int nCookie = 0;
-				m_ConnectionPoint.Advise((object)pSinkHelper, out nCookie);
+				m_ConnectionPoint.Advise(pSinkHelper, out nCookie);
 				pSinkHelper.m_dwCookie = nCookie;
 				pSinkHelper.m_OnMotionNotifyDelegate = pDelegate;
 
-				m_aEventSinkHelpers.Add((object)pSinkHelper);
+				m_aEventSinkHelpers.Add(pSinkHelper);
 			}
 			finally
 			{
@@ -273,11 +273,11 @@ namespace TalraLio.Interop2.SoltaRel
 
 				IOAButtonEvent_SinkHelper pSinkHelper = new IOAButtonEvent_SinkHelper();
 				int nCookie = 0;
-				m_ConnectionPoint.Advise((object)pSinkHelper, out nCookie);
+				m_ConnectionPoint.Advise(pSinkHelper, out nCookie);
 				pSinkHelper.m_dwCookie = nCookie;
 				pSinkHelper.m_OnDeviceSettingsChangedNotifyDelegate = pDelegate;
 
-				m_aEventSinkHelpers.Add((object)pSinkHelper);
+				m_aEventSinkHelpers.Add(pSinkHelper);
 			}
 			finally
 			{
