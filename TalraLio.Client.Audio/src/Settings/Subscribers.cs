@@ -36,9 +36,7 @@ namespace TalraLio.Client.Audio.Settings
             
             // Cancelling the token removes this id. Removing an id that is already gone does
             // nothing.
-            var token = new SettingsSubscriptionToken(() => Unsubscribe(id), id);
-
-            return token;
+            return new SettingsSubscriptionToken(() => Unsubscribe(id), id);
         }
 
         /// <summary>
