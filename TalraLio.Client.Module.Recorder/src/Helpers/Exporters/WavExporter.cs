@@ -50,10 +50,8 @@ namespace TalraLio.Client.Module.Recorder.Helpers.Exporters
 
             var isEncrypted = (protectionLevels & AudioProtectionLevels.Encrypted) == AudioProtectionLevels.Encrypted;
 
-            var wavWillHaveSecurityRemoved = _isPasswordProtected
-                                             || isEncrypted;
-
-            return wavWillHaveSecurityRemoved;
+            return _isPasswordProtected
+                   || isEncrypted;
         }
 
         /// <summary>
