@@ -1,5 +1,4 @@
 using TalraLio.Client.API.Data.Extensions;
-using TalraLio.Client.API.Data.Query;
 using System;
 using System.Collections.Generic;
 using System.Linq;
