@@ -11,6 +11,7 @@ using System.Linq.Expressions;
 using System.Collections.Generic;
 using System.Data.Entity.Core;
 using TaskExtensions = TalraLio.Client.API.Data.Extensions.TaskExtensions;
+using FileAction = TalraLio.Services.Common.Model.FileAction;
 
 namespace TalraLio.Client.API.Data.Repositories.EF
 {
@@ -192,11 +193,11 @@ namespace TalraLio.Client.API.Data.Repositories.EF
                     // (e.g. the task was already processed locally)
                     if (existingFile.AuxFileData?.Type != AuxilaryTaskFileTypes.Reference &&
                         existingFile.Version < file.Version &&
-                        existingFile.Action != 1)
+                        existingFile.Action != (int)FileAction.Add)
                     {
                         // Don't reset the FilePath if the file we are deleting is a saved client version and the FilePath is the same,
                         // as this might be the same file that was uploaded.
-                        if (!(file.Action == 2 && existingFile.FilePath != null && existingFile.FilePath.Equals(file.FilePath)))
+                        if (!(file.Action == (int)FileAction.Update && existingFile.FilePath != null && existingFile.FilePath.Equals(file.FilePath)))
                         {
                             // Queue the replaced local copy for clean-up before the path is
                             // cleared, since HousekeepFile returns without queuing anything once
@@ -227,10 +228,10 @@ namespace TalraLio.Client.API.Data.Repositories.EF
 
             // Any files added locally that have now been removed on the server should be deleted entirely
             foreach (var file in currentTask.Files.Where(x =>
-                    x.Action == 1 && // Only locally added ones
+                    x.Action == (int)FileAction.Add && // Only locally added ones
                     task.Files.All(y => y.Id != x.Id))) // Not on the server
             {
-                file.Action = 3;
+                file.Action = (int)FileAction.Delete;
             }
 
             // delete any removed files
@@ -241,7 +242,7 @@ namespace TalraLio.Client.API.Data.Repositories.EF
                 foreach (var file in deletedFiles)
                 {
                     // only delete on the server if the file was uploaded, otherwise a new file was being uploaded so no need to process deletion on the server
-                    if (file.Action != 1)
+                    if (file.Action != (int)FileAction.Add)
                     {
                         HousekeepFile(file);
                         taskFileSet.Remove(file);
