@@ -45,7 +45,7 @@ namespace TalraLio.Client.API.Model.Deadline
                 else if ((TargetState.Options & DeadlineStateOptions.MissedState) ==
                          DeadlineStateOptions.MissedState
                          && (InitialState.Options & DeadlineStateOptions.MissedState) ==
-                         DeadlineStateOptions.MissedState && (Options & 4) != 0)
+                         DeadlineStateOptions.MissedState && (Options & (int)DeadlineActionOptions.Revisit) != 0)
                 {
                     return DeadlineActionType.Missed;
                 }
