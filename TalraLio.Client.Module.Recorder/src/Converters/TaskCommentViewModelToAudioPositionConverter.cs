@@ -34,7 +34,7 @@ namespace TalraLio.Client.Module.Recorder.Converters
                 // Leaves out Action 3 and any item with a parent, orders by date and then
                 // position, and keeps each position once, at its first occurrence in that order.
                 result = taskList
-                    .Where(x => x.Action != 3)
+                    .Where(x => x.Action != TaskCommentAction.Delete)
                     .Where(x => !x.ParentId.HasValue)
                     .OrderBy(x => x.Date)
                     .ThenBy(x => x.Position)

@@ -935,7 +935,7 @@ namespace TalraLio.Client.Module.Recorder.ViewModel
         {
             // Peak volume is a 0-to-1 fraction scaled to 0-100. For example, 0.37 becomes 37,
             // truncated.
-            PeakVolume = (int)(peakVolume * 100);
+            PeakVolume = (int)(peakVolume * VolumeScaleMax);
         }
 
         private void SubscribeToRecordingEvents(IRecording recording)
