@@ -10,6 +10,7 @@ using TalraLio.Client.Module.Recorder.Helpers;
 using TalraLio.Client.Module.Recorder.Helpers.ControlBuilders;
 using TalraLio.Client.Module.Recorder.Interfaces;
 using TalraLio.Devices.Shared;
+using TalraLio.Interop2;
 using Microsoft.Practices.Prism.PubSubEvents;
 using DevExpress.Mvvm.Native;
 using System;
@@ -80,7 +81,7 @@ namespace TalraLio.Client.Module.Recorder.ViewModel
             EventAggregator.GetEvent<DeviceRemovedEvent>().Subscribe(OnDeviceRemoved, threadOptionProvider.UserInterface);
             // Only the lowest bit of the stored options turns creation on; any other bits are
             // ignored here. For example, options 3 gives true and options 2 gives false.
-            CanCreate = (_currentSettings.Options & 1) == 1;
+            CanCreate = (_currentSettings.Options & AllowedConfiguration.RECORD) == AllowedConfiguration.RECORD;
             // Cleared last because the setup steps above change observed state. Without this the
             // page would open already marked as changed.
             Modified = false;
