@@ -1,5 +1,6 @@
 using System;
 using TalraLio.Client.API;
+using TalraLio.Client.API.Constants;
 using TalraLio.Client.API.Model;
 using TalraLio.Client.Audio.Interfaces;
 using TalraLio.Client.Audio.Wrappers;
@@ -74,7 +75,7 @@ namespace TalraLio.Client.Audio.Helpers
             {
                 // This one HRESULT from ConfigureFile is swallowed and configuration carries on;
                 // any other COM error is logged and thrown.
-                if (e.HResult != -2147286960)
+                if (e.HResult != HRESULT.STG_E_FILEALREADYEXISTS)
                 {
                     _loggerService.LogAndThrowAudioException(e, "Failed to create audio file");
                 }
