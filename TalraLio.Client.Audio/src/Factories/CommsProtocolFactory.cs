@@ -14,8 +14,8 @@ namespace TalraLio.Client.Audio.Factories
         /// </summary>
         public IBHCommsProtocol Create()
         {
-            Type bhVolumeEvents = Type.GetTypeFromCLSID(new Guid("8475C23E-1F19-481F-A78C-93DF5B298E91"));
-            return (BHCommsProtocol)Activator.CreateInstance(bhVolumeEvents);
+            Type bhCommsProtocol = Type.GetTypeFromCLSID(new Guid("8475C23E-1F19-481F-A78C-93DF5B298E91"));
+            return (BHCommsProtocol)Activator.CreateInstance(bhCommsProtocol);
         }
     }
 }

@@ -24,8 +24,8 @@ namespace TalraLio.Client.Audio.Factories
 
         public IBHConfigurationHelper2 CreateConfigurationHelper()
         {
-            Type bhConfigurationControl = Type.GetTypeFromCLSID(new Guid("5095F168-1C76-4D3C-A710-A0FF9403AC5A"));
-            return (BHConfigurationHelper)Activator.CreateInstance(bhConfigurationControl);
+            Type bhConfigurationHelper = Type.GetTypeFromCLSID(new Guid("5095F168-1C76-4D3C-A710-A0FF9403AC5A"));
+            return (BHConfigurationHelper)Activator.CreateInstance(bhConfigurationHelper);
         }
 
         /// <summary>
