@@ -65,13 +65,13 @@ internal sealed class DictationPathHelper : FilePathHelper, IDictationPathHelper
         userName = SanitisePath(userName, Path.GetInvalidPathChars());
 
         // Working Directory will be relative to the root path.
-        string workingDirectoryRelativePath = Path.Combine(_rootPath, string.Format(WorkingDirectoryPathFormat, userName));
+        string workingDirectoryFullPath = Path.Combine(_rootPath, string.Format(WorkingDirectoryPathFormat, userName));
 
         // Check directory exists and create if needed.
-        CreateDirectoryIfNeeded(workingDirectoryRelativePath);
+        CreateDirectoryIfNeeded(workingDirectoryFullPath);
 
         // Unlike BuildDirectoryPath, this returns the path combined with the root.
-        return workingDirectoryRelativePath;
+        return workingDirectoryFullPath;
     }
 
     public string IncrementFileIfRequired(string path, string fileExtension = null)
