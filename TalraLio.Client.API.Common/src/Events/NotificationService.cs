@@ -58,7 +58,7 @@ internal class NotificationService : INotificationService
             {
                 evnt = _eventRegistry.Register<TEvent>();
             }
-            return evnt as TEvent;
+            return evnt;
         }
     }
 }
