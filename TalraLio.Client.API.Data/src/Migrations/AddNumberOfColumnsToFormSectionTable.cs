@@ -7,7 +7,7 @@ namespace TalraLio.Client.API.Data.Migrations
         public override void Up()
         {
             // Every existing section starts with one column, from the non-nullable default of 1.
-            AddColumn("dbo.FormSections", "NumberOfColumns", c => c.Short(nullable: false, defaultValue: (short)1));
+            AddColumn("dbo.FormSections", "NumberOfColumns", c => c.Short(nullable: false, defaultValue: 1));
         }
         
         public override void Down()

@@ -8,8 +8,8 @@ namespace TalraLio.Client.API.Data.Migrations
         {
             // Both columns are non-nullable with a default of 1, so every existing control row
             // receives 1 for Size and Space.
-            AddColumn("dbo.FormControls", "Size", c => c.Short(nullable: false, defaultValue: (short)1));
-            AddColumn("dbo.FormControls", "Space", c => c.Short(nullable: false, defaultValue: (short)1));
+            AddColumn("dbo.FormControls", "Size", c => c.Short(nullable: false, defaultValue: 1));
+            AddColumn("dbo.FormControls", "Space", c => c.Short(nullable: false, defaultValue: 1));
         }
         
         public override void Down()
