@@ -57,7 +57,7 @@ namespace TalraLio.Client.Module.Recorder.Helpers.ControlBuilders
                 {
                     layoutRow row = (layoutRow)i;
                     var stackPanel = new StackPanel { Orientation = Orientation.Horizontal };
-                    foreach (object rowItem in (object[])row.Items)
+                    foreach (object rowItem in row.Items)
                     {
                         stackPanel.Children.Add(GetControl(rowItem));
                     }

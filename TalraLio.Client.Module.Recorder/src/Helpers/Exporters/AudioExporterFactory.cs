@@ -38,7 +38,7 @@ namespace TalraLio.Client.Module.Recorder.Helpers.Exporters
             // The comparison ignores case, so ".wav" in any casing gets WAV conversion; any
             // other extension gets a plain copy.
             return string.Equals(_fileAccessor.GetExtension(exportPath), WavFileExtension, StringComparison.OrdinalIgnoreCase)
-              ? (IAudioExporter)new WavExporter(_audioConversionWorker, _eventAggregator, _errorDispatcher, _loggerService)
+              ? new WavExporter(_audioConversionWorker, _eventAggregator, _errorDispatcher, _loggerService)
               : new SELMERIAExporter(_fileAccessor);
         }
     }
