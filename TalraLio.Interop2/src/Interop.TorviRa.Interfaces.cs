@@ -7,7 +7,7 @@ namespace TalraLio.Interop2
     /// InterfaceType 1 is InterfaceIsIUnknown, so calls go through the vtable in declaration order
     /// rather than through IDispatch.
     /// </summary>
-    [ComImport, Guid("4F4841E2-5AAC-40AB-A995-07D2263B6219"), System.Runtime.InteropServices.InterfaceType((short) 1)]
+    [ComImport, Guid("4F4841E2-5AAC-40AB-A995-07D2263B6219"), System.Runtime.InteropServices.InterfaceType(1)]
     public interface IBHSecurity3
     {
         /// <summary>
@@ -16,7 +16,7 @@ namespace TalraLio.Interop2
         void SetSecureSiteDetails([In] byte[] encryptionId, [In] int encryptionMode);
     }
 
-    [ComImport, Guid("9BABE6AE-2C4F-4D16-94BF-0254C0A9C28E"), System.Runtime.InteropServices.InterfaceType((short) 1)]
+    [ComImport, Guid("9BABE6AE-2C4F-4D16-94BF-0254C0A9C28E"), System.Runtime.InteropServices.InterfaceType(1)]
     public interface IBHSecurity4
     {
         /// <summary>
@@ -25,13 +25,13 @@ namespace TalraLio.Interop2
         void HasPasswordBeenValidated([In] ref int isValidated);
     }
 
-    [ComImport, Guid("28F4DA96-AA05-485C-AF97-DDE05AA2DD80"), System.Runtime.InteropServices.InterfaceType((short) 1)]
+    [ComImport, Guid("28F4DA96-AA05-485C-AF97-DDE05AA2DD80"), System.Runtime.InteropServices.InterfaceType(1)]
     public interface IBHSecurityEx
     {
         void ValidatePasswordIfNecessary();
     }
 
-    [ComImport, Guid("76C2760F-3472-4289-B3CE-8EB2FCD15720"), System.Runtime.InteropServices.InterfaceType((short) 1)]
+    [ComImport, Guid("76C2760F-3472-4289-B3CE-8EB2FCD15720"), System.Runtime.InteropServices.InterfaceType(1)]
     public interface IBHSoundData
     {
         void RegisterEventHandler([MarshalAs(UnmanagedType.Interface)] ConversionFilter pIEvents);
@@ -50,7 +50,7 @@ namespace TalraLio.Interop2
         void GetReadyBuffersTime(out double pLength);
     }
 
-    [ComImport, Guid("B30E0D87-80BC-4A24-BC2C-7AAB6B825BFE"), System.Runtime.InteropServices.InterfaceType((short) 1)]
+    [ComImport, Guid("B30E0D87-80BC-4A24-BC2C-7AAB6B825BFE"), System.Runtime.InteropServices.InterfaceType(1)]
     public interface IBHSoundDevice
     {
         void GetDeviceID(out uint DeviceId);
@@ -58,7 +58,7 @@ namespace TalraLio.Interop2
         void GetVolume(out int Volume);
     }
 
-    [ComImport, Guid("B068353A-CFF8-4BA3-B22E-401EDABF764E"), System.Runtime.InteropServices.InterfaceType((short) 1)]
+    [ComImport, Guid("B068353A-CFF8-4BA3-B22E-401EDABF764E"), System.Runtime.InteropServices.InterfaceType(1)]
     public interface IBHSoundDeviceConfiguration
     {
         void SetConfiguration2([In, Out, ComAliasName("TalraLio.Interop2.CONFIGURATION_DATA")] ref CONFIGURATION_DATA pConfiguration);
@@ -67,7 +67,7 @@ namespace TalraLio.Interop2
         void ReleaseDevices();
     }
 
-    [ComImport, Guid("711D8173-3F99-4637-B8B8-9E0A017D9AE9"), System.Runtime.InteropServices.InterfaceType((short) 1)]
+    [ComImport, Guid("711D8173-3F99-4637-B8B8-9E0A017D9AE9"), System.Runtime.InteropServices.InterfaceType(1)]
     public interface IBHSoundDeviceManager
     {
         void InitialiseEvents([In, MarshalAs(UnmanagedType.Interface)] IBHConfigurationEvents pIConfigurationEvents);
@@ -75,7 +75,7 @@ namespace TalraLio.Interop2
         void GetPlaybackDevice([MarshalAs(UnmanagedType.Interface)] out IBHSoundDevice pPlaybackDevice);
     }
 
-    [ComImport, Guid("067562F3-F0CE-4DA8-9ED4-7877C60B9262"), System.Runtime.InteropServices.InterfaceType((short) 1)]
+    [ComImport, Guid("067562F3-F0CE-4DA8-9ED4-7877C60B9262"), System.Runtime.InteropServices.InterfaceType(1)]
     public interface IBHSoundEvents
     {
         void StreamConnect([MarshalAs(UnmanagedType.Interface)] IBHSoundData pIData);
@@ -111,7 +111,7 @@ namespace TalraLio.Interop2
     /// ahead of its own members. The vtable slots follow declaration order, so reordering, adding
     /// or removing a line here calls the wrong native method.
     /// </summary>
-    [ComImport, Guid("08305269-A404-4384-905B-95E1B46052B6"), System.Runtime.InteropServices.InterfaceType((short) 1)]
+    [ComImport, Guid("08305269-A404-4384-905B-95E1B46052B6"), System.Runtime.InteropServices.InterfaceType(1)]
     public interface IRemoteStreamManager : TalraLio.Interop2.IStreamManager
     {
         void Initialise([MarshalAs(UnmanagedType.Interface)] IBHCommand pICommand);
@@ -154,7 +154,7 @@ namespace TalraLio.Interop2
         void OnEndOfStream();
     }
 
-    [ComImport, Guid("45DA1C9B-2287-4DC5-92C0-596DE775B320"), System.Runtime.InteropServices.InterfaceType((short) 1)]
+    [ComImport, Guid("45DA1C9B-2287-4DC5-92C0-596DE775B320"), System.Runtime.InteropServices.InterfaceType(1)]
     public interface IStreamManager
     {
         void Initialise([MarshalAs(UnmanagedType.Interface)] IBHCommand pICommand);
@@ -175,7 +175,7 @@ namespace TalraLio.Interop2
         void ConnectDevice([ComAliasName("TalraLio.Interop2.CONFIGURATION_DATA")] ref CONFIGURATION_DATA pConfiguration);
     }
 
-    [ComImport, Guid("3162BEC3-B78B-47C6-A6BC-19A438A7CED8"), System.Runtime.InteropServices.InterfaceType((short) 1)]
+    [ComImport, Guid("3162BEC3-B78B-47C6-A6BC-19A438A7CED8"), System.Runtime.InteropServices.InterfaceType(1)]
     public interface IStreamManagerConfiguration
     {
         void SetStreamManager([MarshalAs(UnmanagedType.Interface)] IStreamManager pStreamManager);
@@ -230,7 +230,7 @@ namespace TalraLio.Interop2
     /// InterfaceType 2 is InterfaceIsIDispatch, so events arrive by DispId rather than by vtable
     /// slot, and the numbers must match the source component.
     /// </summary>
-    [ComImport, TypeLibType(TypeLibTypeFlags.FDispatchable), Guid("E7990A42-8054-47EC-9D30-4CDB0FA29A10"), System.Runtime.InteropServices.InterfaceType((short) 2)]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FDispatchable), Guid("E7990A42-8054-47EC-9D30-4CDB0FA29A10"), System.Runtime.InteropServices.InterfaceType(2)]
     public interface _IBHRecorderCtrlEvents
     {
         /// <summary>
