@@ -77,7 +77,7 @@ namespace TalraLio.Client.Module.Recorder
             _taskService.TasksUpdated += OnTaskUpdated;
         }
 
-        private async Task OnLoggedIn(LoggedInEventArgs a)
+        private async Task OnLoggedIn(LoggedInEventArgs args)
         {
             // ConfigureAwait(false) means the steps after this one may continue off the UI thread,
             // including the publish of RecorderInitializedEvent.

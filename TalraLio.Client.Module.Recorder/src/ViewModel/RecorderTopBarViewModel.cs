@@ -986,7 +986,7 @@ namespace TalraLio.Client.Module.Recorder.ViewModel
             }
         }
 
-        private void Send(RecorderSendEventArgs a)
+        private void Send(RecorderSendEventArgs args)
         {
             Send();
         }
