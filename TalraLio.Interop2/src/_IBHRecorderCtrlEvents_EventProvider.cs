@@ -283,8 +283,8 @@ internal sealed partial class _IBHRecorderCtrlEvents_EventProvider : _IBHRecorde
     {
         IConnectionPoint cp = null;
         // Interface ID of the event source whose connection point is requested from the container.
-        Guid tmp = new(new byte[] { 0x42, 0x0A, 0x99, 0xE7, 0x54, 0x80, 0xEC, 0x47, 0x9D, 0x30, 0x4C, 0xDB, 0x0F, 0xA2, 0x9A, 0x10 });
-        m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out cp);
+        Guid iid = new(new byte[] { 0x42, 0x0A, 0x99, 0xE7, 0x54, 0x80, 0xEC, 0x47, 0x9D, 0x30, 0x4C, 0xDB, 0x0F, 0xA2, 0x9A, 0x10 });
+        m_ConnectionPointContainer.FindConnectionPoint(ref iid, out cp);
         m_ConnectionPoint = cp;
         m_aEventSinkHelpers = new ArrayList();
     }
