@@ -22,15 +22,15 @@ namespace TalraLio.Interop2.SoltaRel
 		/// </summary>
 		private void Init()
 		{
-			IConnectionPoint tmp;
+			IConnectionPoint cp;
 			// Interface id of the event source whose connection point is looked up.
 			Guid iid = new Guid(new byte[] 
 				{  56, 146, 123, 121, 
 					60, 4, 51, 69, 
 					163, 147, 0, 195, 
 					217, 91, 217, 201 } );
-			m_ConnectionPointContainer.FindConnectionPoint(ref iid, out tmp);
-			m_ConnectionPoint = tmp;
+			m_ConnectionPointContainer.FindConnectionPoint(ref iid, out cp);
+			m_ConnectionPoint = cp;
 			m_aEventSinkHelpers = new System.Collections.ArrayList();
 		}
 
@@ -135,14 +135,14 @@ namespace TalraLio.Interop2.SoltaRel
 
 		private void Init()
 		{
-			IConnectionPoint tmp;
+			IConnectionPoint cp;
 			Guid iid = new Guid(new byte[] 
 				{  87, 78, 198, 90, 
 					52, 77, 189, 66, 
 					187, 236, 205, 176, 
 					126, 72, 249, 246 } );
-			m_ConnectionPointContainer.FindConnectionPoint(ref iid, out tmp);
-			m_ConnectionPoint = tmp;
+			m_ConnectionPointContainer.FindConnectionPoint(ref iid, out cp);
+			m_ConnectionPoint = cp;
 			m_aEventSinkHelpers = new System.Collections.ArrayList();
 		}
 
