@@ -40,7 +40,7 @@ namespace TalraLio.Client.Audio.Settings
                 _registered = false;
             }
 
-            if (Handle != new IntPtr(0))
+            if (Handle != IntPtr.Zero)
             {
                 _hwnd = (uint)Handle.ToInt32();
                 _audioNotification.RegisterNotificationWindow(_hwnd);
