@@ -10,7 +10,7 @@ namespace TalraLio.Interop2.SoltaRel
     /// <summary>
     /// Vendor library interface; DispIds and member order must match its type library.
     /// </summary>
-    [ComImport, Guid("81E1E1E3-CA98-4069-BA9E-A439D4C96148"), InterfaceType((short) 1), TypeIdentifier]
+    [ComImport, Guid("81E1E1E3-CA98-4069-BA9E-A439D4C96148"), InterfaceType(1), TypeIdentifier]
     public interface IOADevice
     {
         [DispId(0x60010005)]
@@ -26,7 +26,7 @@ namespace TalraLio.Interop2.SoltaRel
     [TypeIdentifier("76393ac7-7726-4d8a-afbf-a1fdc1511ff1", "TalraLio.Interop2.SoltaRel.IOADeviceEvent_OnDeviceNotifyEventHandler")]
     public delegate void IOADeviceEvent_OnDeviceNotifyEventHandler([In] oaDeviceEvent deviceEvent, [In] uint hDevice);
 
-    [ComImport, Guid("DDAD6A81-3E71-41A4-ABD3-080873FE51D0"), InterfaceType((short) 1), TypeIdentifier]
+    [ComImport, Guid("DDAD6A81-3E71-41A4-ABD3-080873FE51D0"), InterfaceType(1), TypeIdentifier]
     public interface IOADvrCapabilities
     {
         [DispId(0x60010003)]
@@ -38,7 +38,7 @@ namespace TalraLio.Interop2.SoltaRel
     /// <summary>
     /// The first three members are methods, so slot order, not DispId, decides dispatch.
     /// </summary>
-    [ComImport, InterfaceType((short) 1), Guid("7ADC5F31-8AC6-415E-8F0C-4D62C6DAA608"), TypeIdentifier]
+    [ComImport, InterfaceType(1), Guid("7ADC5F31-8AC6-415E-8F0C-4D62C6DAA608"), TypeIdentifier]
     public interface IOADvrDevice
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -61,7 +61,7 @@ namespace TalraLio.Interop2.SoltaRel
         void set_FolderName([In] oaDeviceFolder DeviceFolder, [In, MarshalAs(UnmanagedType.BStr)] string pVal);
     }
 
-    [ComImport, Guid("1A7DA863-B360-49BE-9A06-3F2FBFD0A431"), InterfaceType((short) 1), TypeIdentifier]
+    [ComImport, Guid("1A7DA863-B360-49BE-9A06-3F2FBFD0A431"), InterfaceType(1), TypeIdentifier]
     public interface IOAProgressEvent
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -80,7 +80,7 @@ namespace TalraLio.Interop2.SoltaRel
         void FileControlError([In, MarshalAs(UnmanagedType.Interface)] OAFile pOAFile, [In] oaOperationCode opCode, [In, MarshalAs(UnmanagedType.Error)] int result);
     }
 
-    [ComImport, Guid("1624D8F1-0D69-410E-8B49-DF89575B7CFC"), InterfaceType((short) 1), TypeIdentifier]
+    [ComImport, Guid("1624D8F1-0D69-410E-8B49-DF89575B7CFC"), InterfaceType(1), TypeIdentifier]
     public interface IOAFile
     {
         [DispId(0x60010000)]
