@@ -6,6 +6,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using TalraLio.Client.Logging;
+using TalraLio.Client.Logging.Encryption;
 using TalraLio.Client.Logging.Wrappers;
 using Serilog.Events;
 using Serilog.Parsing;
@@ -79,6 +80,29 @@ namespace TalraLio.Common.Tests
                 Assert.Contains(events, e => e.Contains("\"@mt\":\"Saved {Count} items\"") && e.Contains("\"Count\":3"));
             }
             Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void SamePlainTextEncryptedTwiceGivesDifferentCipherTextsThatBothDecrypt()
+        {
+            var plainText = Encoding.UTF8.GetBytes("{\"@mt\":\"Saved {Count} items\",\"Count\":3}");
+            using (var protector = new AesDataProtector())
+            {
+                var first = protector.Encrypt(plainText);
+                var firstIV = protector.IV;
+                var second = protector.Encrypt(plainText);
+                var secondIV = protector.IV;
+
+                Assert.NotEqual(first, second);
+                foreach (var (cipherText, iv) in new[] { (first, firstIV), (second, secondIV) })
+                {
+                    using (var aes = new AesManaged { Key = protector.Key, IV = iv, Padding = PaddingMode.PKCS7 })
+                    using (var decryptor = aes.CreateDecryptor())
+                    {
+                        Assert.Equal(plainText, decryptor.TransformFinalBlock(cipherText, 0, cipherText.Length));
+                    }
+                }
+            }
         }
 
         [Fact]

@@ -5,13 +5,13 @@ namespace TalraLio.Client.Logging.Encryption
     using System.Security.Cryptography;
 
     /// <summary>
-    /// Holds one random AES key and IV for its lifetime. Every Encrypt call uses the same key, IV
-    /// and encryptor.
+    /// Holds one random AES key for its lifetime. Every Encrypt call draws a new random IV, which IV
+    /// returns until the next call.
     /// </summary>
     public class AesDataProtector : IAesDataProtector, IDisposable
     {
         private readonly SymmetricAlgorithm _algorithm;
-        private readonly ICryptoTransform _encryptor;
+        private ICryptoTransform _encryptor;
         private bool _disposed;
 
         public AesDataProtector()
@@ -33,6 +33,9 @@ namespace TalraLio.Client.Logging.Encryption
 
         public byte[] Encrypt(byte[] plainText)
         {
+            _algorithm.GenerateIV();
+            _encryptor.Dispose();
+            _encryptor = _algorithm.CreateEncryptor();
             using (var ms = new MemoryStream())
             {
                 // Disposing the CryptoStream writes the final padded block. ms is read only after
