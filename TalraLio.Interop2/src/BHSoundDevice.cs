@@ -25,11 +25,11 @@ namespace TalraLio.Interop2
 		public virtual extern void UnregisterEventHandler();
 
 		/// <summary>
-		/// The buffer goes as an ANSI string in both directions, and pLength carries the buffer
+		/// The buffer goes as a byte array that the native side fills, and pLength carries the buffer
 		/// size in and the amount used out, so it has to be set before the call.
 		/// </summary>
 		public virtual extern void GetData(
-			[In, Out, MarshalAs(UnmanagedType.LPStr)] string pBuffer,
+			[In, Out, MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer,
 			[In, Out] ref int pLength,
 			[In, Out] ref double pTime);
 

@@ -40,7 +40,7 @@ namespace TalraLio.Interop2
 		/// Same buffer and length contract as BHSoundDeviceClass.GetData.
 		/// </summary>
 		public virtual extern void GetData(
-			[In, Out, MarshalAs(UnmanagedType.LPStr)] string pBuffer,
+			[In, Out, MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer,
 			[In, Out] ref int pLength,
 			[In, Out] ref double pTime);
 		

@@ -86,11 +86,11 @@ namespace TalraLio.Interop2
 		public virtual extern void GetRemoteMapperInfo(ref uint pVersion1, ref uint pVersion2);
 
 		/// <summary>
-		/// These lack the In/Out attributes that the same methods carry on the other classes, so
-		/// the default marshalling applies to them.
+		/// Apart from GetData's buffer, these lack the In/Out attributes that the same methods carry
+		/// on the other classes, so the default marshalling applies to them.
 		/// </summary>
 		public virtual extern void GetData(
-			[MarshalAs(UnmanagedType.LPStr)] string pBuffer,
+			[In, Out, MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer,
 			ref int pLength,
 			ref double pTime);
 

@@ -40,7 +40,7 @@ namespace TalraLio.Interop2
         /// The length and time are passed by reference, so the native side can read the caller's
         /// values and write new ones back.
         /// </summary>
-        void GetData([In, Out, MarshalAs(UnmanagedType.LPStr)] string pBuffer, [In, Out] ref int pLength, [In, Out] ref double pTime);
+        void GetData([In, Out, MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer, [In, Out] ref int pLength, [In, Out] ref double pTime);
         void PutData([In, MarshalAs(UnmanagedType.LPStr)] string pBuffer, [In, Out] ref int pLength);
         /// <summary>
         /// Pass a reference to the first byte of a buffer that is at least Length bytes long. The
@@ -145,7 +145,7 @@ namespace TalraLio.Interop2
         void RegisterEventHandler([MarshalAs(UnmanagedType.Interface)] ConversionFilter pIEvents);
         void UnregisterEventHandler();
         void GetRemoteMapperInfo(ref uint pVersion1, ref uint pVersion2);
-        void GetData([MarshalAs(UnmanagedType.LPStr)] string pBuffer, ref int pLength, ref double pTime);
+        void GetData([In, Out, MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer, ref int pLength, ref double pTime);
         void PutData([MarshalAs(UnmanagedType.LPStr)] string pBuffer, ref int pLength);
         void GetWaveformatEx(ref byte pWaveformatEx, int Length);
         void StreamConnect([MarshalAs(UnmanagedType.Interface)] IBHSoundData pIData);
