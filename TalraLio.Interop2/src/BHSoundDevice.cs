@@ -38,7 +38,7 @@ namespace TalraLio.Interop2
 		/// the data was taken.
 		/// </summary>
 		public virtual extern void PutData(
-			[In, MarshalAs(UnmanagedType.LPStr)] string pBuffer,
+			[In, MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer,
 			[In, Out] ref int pLength);
 
 		/// <summary>

@@ -45,7 +45,7 @@ namespace TalraLio.Interop2
 			[In, Out] ref double pTime);
 		
 		public virtual extern void PutData(
-			[In, MarshalAs(UnmanagedType.LPStr)] string pBuffer,
+			[In, MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer,
 			[In, Out] ref int pLength);
 		
 		public virtual extern void GetWaveformatEx(ref byte pWaveformatEx, int Length);

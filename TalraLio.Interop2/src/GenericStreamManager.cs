@@ -95,7 +95,7 @@ namespace TalraLio.Interop2
 			ref double pTime);
 
 		public virtual extern void PutData(
-			[MarshalAs(UnmanagedType.LPStr)] string pBuffer,
+			[MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer,
 			ref int pLength);
 
 		public virtual extern void GetWaveformatEx(ref byte pWaveformatEx, int Length);

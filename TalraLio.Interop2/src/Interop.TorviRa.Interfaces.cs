@@ -41,7 +41,7 @@ namespace TalraLio.Interop2
         /// values and write new ones back.
         /// </summary>
         void GetData([In, Out, MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer, [In, Out] ref int pLength, [In, Out] ref double pTime);
-        void PutData([In, MarshalAs(UnmanagedType.LPStr)] string pBuffer, [In, Out] ref int pLength);
+        void PutData([In, MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer, [In, Out] ref int pLength);
         /// <summary>
         /// Pass a reference to the first byte of a buffer that is at least Length bytes long. The
         /// native side receives that address and is told the size only through Length.
@@ -146,7 +146,7 @@ namespace TalraLio.Interop2
         void UnregisterEventHandler();
         void GetRemoteMapperInfo(ref uint pVersion1, ref uint pVersion2);
         void GetData([In, Out, MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer, ref int pLength, ref double pTime);
-        void PutData([MarshalAs(UnmanagedType.LPStr)] string pBuffer, ref int pLength);
+        void PutData([MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer, ref int pLength);
         void GetWaveformatEx(ref byte pWaveformatEx, int Length);
         void StreamConnect([MarshalAs(UnmanagedType.Interface)] IBHSoundData pIData);
         void StreamDisconnect();

@@ -62,7 +62,7 @@ namespace TalraLio.Interop2
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern void GetData([Out, In, MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer, [Out, In] ref int pLength, [Out, In] ref double pTime);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        public virtual extern void PutData([In, MarshalAs(UnmanagedType.LPStr)] string pBuffer, [In, Out] ref int pLength);
+        public virtual extern void PutData([In, MarshalAs(UnmanagedType.LPArray)] byte[] pBuffer, [In, Out] ref int pLength);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern void GetWaveformatEx(ref byte pWaveformatEx, int Length);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
