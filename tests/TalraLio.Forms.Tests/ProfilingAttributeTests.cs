@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using TalraLio.Client.Forms.DataProviders;
 using TalraLio.Client.Forms.Helpers;
 using TalraLio.Client.Forms.Interfaces;
+using TalraLio.Client.Forms.Updater;
 using TalraLio.Client.Forms.ViewModels;
 using Xunit;
 
@@ -49,6 +50,16 @@ namespace TalraLio.Forms.Tests
             urgent.SetDefaultIfNecessary(true);
 
             Assert.True(urgent.CurrentValue);
+        }
+
+        [Fact]
+        public void A_date_field_without_a_stored_value_takes_its_default()
+        {
+            var due = new SingleItemFieldViewModel<DateTime>(new EmptyDataProvider()) { CustomProfilingFieldName = "DueDate", DefaultValue = new DateTime(2024, 3, 5).ToString() };
+
+            new DateTimeFormFieldValueUpdater().ApplyValue(due, new Dictionary<string, string>());
+
+            Assert.Equal(new DateTime(2024, 3, 5), due.CurrentValue);
         }
 
         [Fact]

@@ -25,8 +25,8 @@ namespace TalraLio.Client.Forms.Updater
             }
             else
             {
-                // The fallback parses CustomProfilingFieldValue, not DefaultValue.
-                DateTime.TryParse(dateTimeFormField.CustomProfilingFieldValue, out dateTime);
+                // With no saved attribute the field falls back to its default.
+                DateTime.TryParse(dateTimeFormField.DefaultValue, out dateTime);
                 dateTimeFormField.CurrentValue = dateTime;
             }
         }
