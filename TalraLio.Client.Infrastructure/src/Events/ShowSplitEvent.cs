@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using System.Threading.Tasks;
+using TalraLio.Client.API.Model;
 using Microsoft.Practices.Prism.PubSubEvents;
 namespace TalraLio.Client.Infrastructure.Events
 {
@@ -12,7 +12,7 @@ namespace TalraLio.Client.Infrastructure.Events
     public class ShowSplitEventArgs
     {
         /// <summary>
-        /// This is System.Threading.Tasks.Task, the only Task type this file imports.
+        /// The voice task to show split.
         /// </summary>
         public Task Task { get; set; }
     }
