@@ -122,10 +122,9 @@ namespace TalraLio.Client.Forms.Converters.Form
                         break;
 
                     case ControlType.DropDown:
-                        // Throws when nothing is selected; the catch then leaves defaultValue
-                        // empty and dataValues null, so the control keeps an empty source id.
+                        // With nothing selected the default value is empty, as for a list box.
                         var formFieldOption = ((MultipleChoiceFieldDesignerViewModel)formField).SelectedItem;
-                        defaultValue = formFieldOption.Value;
+                        defaultValue = formFieldOption != null ? formFieldOption.Value : string.Empty;
 
                         dataValues = new List<DataValue>();
                         foreach (var item in ((MultipleChoiceFieldDesignerViewModel)formField).Items)
@@ -150,7 +149,7 @@ namespace TalraLio.Client.Forms.Converters.Form
 
                     case ControlType.ComboBox:
                         formFieldOption = ((MultipleChoiceFieldDesignerViewModel)formField).SelectedItem;
-                        defaultValue = formFieldOption.Value;
+                        defaultValue = formFieldOption != null ? formFieldOption.Value : string.Empty;
 
                         dataValues = new List<DataValue>();
                         foreach (var item in ((MultipleChoiceFieldDesignerViewModel)formField).Items)
