@@ -32,6 +32,7 @@ namespace TalraLio.Client.Common.UI.UserSearch.ViewModel
 
             _selectedItem = null;
             _searchTerm = searchTerm;
+            _currentSearchParam = param;
             SearchCondition = new UserSearchCondition
             {
                 SearchTerm = searchTerm,
@@ -70,6 +71,7 @@ namespace TalraLio.Client.Common.UI.UserSearch.ViewModel
 
             _selectedItem = null;
             _searchTerm = searchTerm;
+            _currentSearchParam = param;
             SearchCondition = new UserSearchCondition
             {
                 SearchTerm = searchTerm,

@@ -30,7 +30,7 @@ namespace TalraLio.Client.Common.UI.UserSearch.ViewModel
         protected string _searchTerm;
         protected ClientSearchFieldOption _selectedItem;
         public T SearchCondition { get; protected set; }
-        private object _currentSearchParam;
+        protected object _currentSearchParam;
         public Action<ClientSearchFieldOption> SelectedCallBack { get; set; }
         public Action<FormFieldOption> CloseSearchCallback { get; set; }
         public int CurrentPageIndex { get; set; }

@@ -38,6 +38,7 @@ namespace TalraLio.Client.Common.UI.UserSearch.ViewModel
 
             _selectedItem = null;
             _searchTerm = searchTerm;
+            _currentSearchParam = param;
             // The UserType value is passed on to the provider as given.
             SearchCondition = new UserSearchCondition
             {
