@@ -23,9 +23,9 @@ namespace TalraLio.Now.Module.Pebble.Converters
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var sizeInfo = (PebbleSizeInfo)parameter;
-            // Unchecking an option yields WindowSize.Default; checking one yields that option's
+            // Unchecking an option leaves IconSize as it is; checking one yields that option's
             // size.
-            return (bool) value ? sizeInfo.WindowSize : WindowSize.Default;
+            return (bool) value ? sizeInfo.WindowSize : Binding.DoNothing;
         }
     }
 }
