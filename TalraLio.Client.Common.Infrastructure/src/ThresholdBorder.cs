@@ -111,7 +111,7 @@ namespace TalraLio.Client.Common.Infrastructure
         /// <summary>
         /// Occurs when [value changed].
         /// </summary>
-        public event ThresholdChangedEventHandler ValueChanged
+        public event ValueChangedEventHandler ValueChanged
         {
             add =>  AddHandler(ValueChangedEvent, value);
             remove => RemoveHandler(ValueChangedEvent, value);
@@ -120,7 +120,7 @@ namespace TalraLio.Client.Common.Infrastructure
         /// <summary>
         /// Occurs when the ThresholdState changes.
         /// </summary>
-        public event ThresholdChangedEventHandler ThresholdStateChanged
+        public event ThresholdStateChangedEventHandler ThresholdStateChanged
         {
             add => AddHandler(ThresholdStateChangedEvent, value);
             remove => RemoveHandler(ThresholdStateChangedEvent, value);
