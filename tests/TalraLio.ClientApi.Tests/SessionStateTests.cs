@@ -78,4 +78,56 @@ namespace TalraLio.ClientApi.Tests
             public event System.Action<State> StateChanged;
         }
     }
+
+    /// <summary>Signing in offline while another session holds the user's local cache.</summary>
+    public class SessionServiceWorkerTests
+    {
+        [Fact]
+        public void A_cache_lock_held_elsewhere_is_reported_as_such()
+        {
+            var logger = new TalraLio.Client.API.Logging.Logger(TalraLio.Client.Logging.Logger.Log);
+            var cache = new LocalCacheManager(new HeldLock(), new HeldLock(), new HeldLock(), new NoCredentialsManagers(), logger);
+            var worker = new SessionServiceWorker(null, logger, cache, TaskScheduler.Default, null, null, null, null, null, new NoCompanyService());
+
+            var failure = Assert.Throws<AuthenticationException>(() =>
+                worker.LogonOffline(new TalraLio.Core.Credentials.UserCredentials("jsmith", "pass"), new NoSessionUser(), 2057));
+
+            Assert.Equal(AuthenticationResult.LockFileFailure, failure.Result);
+        }
+
+        /// <summary>A user's cache whose lock another session holds; nothing in it is read before the lock.</summary>
+        private sealed class HeldLock : TalraLio.Client.API.Data.ILocalDBManager, TalraLio.Client.API.Data.IUserCachePathManager, TalraLio.Client.API.Data.Connection.IDatabaseLockFileManager
+        {
+            public void UpdateLocalCache(TalraLio.Client.API.Data.Model.UserData user, out bool localeChanged) => throw new System.NotSupportedException();
+            public void UpdateUserData(TalraLio.Client.API.Data.Model.UserData userData) => throw new System.NotSupportedException();
+            public TalraLio.Client.API.Data.Model.UserData GetUserData(string userName) => throw new System.NotSupportedException();
+            public TalraLio.Client.API.Data.Model.UserData GetUserData(System.Guid userId) => throw new System.NotSupportedException();
+            public void UpdateLicenceState(List<TalraLio.Client.API.Data.Model.ClientApplicationLicenceState> licenceStates) => throw new System.NotSupportedException();
+            public TalraLio.Client.API.Data.Model.SyncTimestamps GetSyncTimestamps() => throw new System.NotSupportedException();
+            public TalraLio.Client.API.Data.Model.SiteData GetSiteData() => throw new System.NotSupportedException();
+            public void UpdateSiteData(TalraLio.Client.API.Data.Model.SiteData siteData) => throw new System.NotSupportedException();
+            public void SetUsername(string username) { }
+            public string GetRootCacheFolder() => null;
+            public bool CreateLock() => false;
+            public bool DeleteLock() => true;
+        }
+
+        private sealed class NoSessionUser : ISessionUserManager
+        {
+            public void SetSessionUser(UserInfo userInfo) => throw new System.NotSupportedException();
+            public void SetClientId(System.Guid clientId) => throw new System.NotSupportedException();
+            public void SetLicenceStates(IEnumerable<TalraLio.Client.API.Model.ClientApplicationLicenceState> licenceStates) => throw new System.NotSupportedException();
+            public void SetClientDetails(TalraLio.Services.Common.Model.Headers.ClientDetails details) => throw new System.NotSupportedException();
+        }
+
+        private sealed class NoCredentialsManagers : TalraLio.Client.API.Credentials.ICredentialsManagerFactory
+        {
+            public TalraLio.Client.API.Credentials.ICredentialsManager Create(TalraLio.Core.Credentials.ICredentials credentials) => throw new System.NotSupportedException();
+        }
+
+        private sealed class NoCompanyService : TalraLio.Rest.Client.Common.IApiClientFactory<TalraLio.Rest.Client.Org.ICompanyServiceV1>
+        {
+            public TalraLio.Rest.Client.Org.ICompanyServiceV1 Create() => throw new System.NotSupportedException();
+        }
+    }
 }

@@ -228,7 +228,7 @@ namespace TalraLio.Client.API.Comms.Session
             {
                 _localCacheManager.InitialiseLocalCache(credential);
             }
-            catch (AuthenticateException ex)
+            catch (AuthenticationException ex)
             {
                 _logger.Error(ex, "Failed to initialise local cache for user: {UserName}", credential.UserName);
                 throw;
