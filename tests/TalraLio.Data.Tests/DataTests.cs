@@ -37,6 +37,7 @@ namespace TalraLio.Data.Tests
     {
         private const string PreviousMigrationId = "202510020655543_RemoveFailedLocalLoginAttempts";
         private const string LastMigrationId = "202606100812576_AddSyncErrorMessageToTask";
+        private const string BeforeRoutingRulesMigrationId = "202405204516793_AddSizeAndSpaceColumnsToFormControlsTable";
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "TalraLio.Data.Tests", Guid.NewGuid().ToString("N"));
         private readonly string _file;
@@ -82,6 +83,19 @@ namespace TalraLio.Data.Tests
 
             Assert.Empty(PendingMigrations());
             Assert.Contains("SyncErrorMessage", TaskColumns());
+        }
+
+        [Fact]
+        public void DowngradeDropsRoutingRuleDepartmentsBeforeTheirRules()
+        {
+            // Taken back to the release before form routing rules: the departments table holds the
+            // foreign key to the rules table, so it goes first.
+            InitialiseThroughProject();
+            var script = new MigratorScriptingDecorator(new DbMigrator(NewConfiguration())).ScriptUpdate(null, BeforeRoutingRulesMigrationId);
+
+            var departments = script.IndexOf("DROP TABLE \"FormRoutingRuleDepartments\"", StringComparison.Ordinal);
+            var rules = script.IndexOf("DROP TABLE \"FormRoutingRules\"", StringComparison.Ordinal);
+            Assert.True(departments >= 0 && departments < rules);
         }
 
         [Fact]

@@ -39,8 +39,8 @@ namespace TalraLio.Client.API.Data.Migrations
         
         public override void Down()
         {
-            DropFormRoutingRulesTable();
             DropFormRoutingRuleDepartmentsTable();
+            DropFormRoutingRulesTable();
         }
         
         /// <summary>
