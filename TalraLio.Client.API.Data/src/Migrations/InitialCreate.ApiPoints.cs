@@ -13,6 +13,14 @@ namespace TalraLio.Client.API.Data.Migrations
         public override void Up()
         {
             CreateTable(
+                "ApiVersions",
+                c => new
+                {
+                    ApiVersionId = c.Int(nullable: false),
+                })
+                .PrimaryKey(t => t.ApiVersionId);
+            
+            CreateTable(
                 "ApiPoints",
                 c => new
                 {
@@ -225,6 +233,7 @@ namespace TalraLio.Client.API.Data.Migrations
             DropTable("Databases");
             DropTable("Dictionaries");
             DropTable("ApiPoints");
+            DropTable("ApiVersions");
         }
     }
 }
