@@ -99,6 +99,38 @@ namespace TalraLio.Data.Tests
         }
 
         [Fact]
+        public void CacheMigratedAcrossRoutingRulesStoresAndReadsBackFormRoutingRule()
+        {
+            // A cache from the release before form routing rules, brought up to date by the migrations.
+            InitialiseThroughProject();
+            ExecuteScript(new MigratorScriptingDecorator(new DbMigrator(NewConfiguration())).ScriptUpdate(null, BeforeRoutingRulesMigrationId));
+            InitialiseThroughProject();
+            var ruleId = Guid.NewGuid();
+            var form = new Form { Id = Guid.NewGuid(), InstanceId = Guid.NewGuid(), Version = 1, FormName = "Referral" };
+            form.RoutingRules = new List<FormRoutingRule>
+            {
+                new FormRoutingRule
+                {
+                    Id = ruleId, FormVersionId = form.InstanceId, TargetWorkflowId = Guid.NewGuid(), FieldConditions = "Urgent", Order = 1,
+                    Departments = new List<FormRoutingRuleDepartment> { new FormRoutingRuleDepartment { RoutingRuleId = ruleId, DepartmentId = Guid.NewGuid() } }
+                }
+            };
+
+            using (var context = new DatabaseContextProvider().GetDbContext(CreateConnectionProvider().CreateDbConnection(), true))
+            {
+                context.GetSet<Form>().Add(form);
+                context.SaveChanges();
+            }
+
+            using (var context = new DatabaseContextProvider().GetDbContext(CreateConnectionProvider().CreateDbConnection(), true))
+            {
+                var rule = context.GetSet<Form>().Include(f => f.RoutingRules.Select(r => r.Departments)).Single(f => f.InstanceId == form.InstanceId).RoutingRules.Single();
+                Assert.Equal("Urgent", rule.FieldConditions);
+                Assert.Single(rule.Departments);
+            }
+        }
+
+        [Fact]
         public void RepositoryStoresAndReadsBackTaskThroughUnitOfWork()
         {
             InitialiseThroughProject();
