@@ -1,6 +1,16 @@
+using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using Microsoft.Practices.Prism.PubSubEvents;
+using Moq;
 using TalraLio.Client.Audio;
+using TalraLio.Client.Audio.Interfaces;
+using TalraLio.Client.Common.Infrastructure.Interaction;
+using TalraLio.Client.Common.Infrastructure.Presentation;
+using TalraLio.Client.Module.Recorder;
+using TalraLio.Client.Module.Recorder.Helpers;
 using TalraLio.Client.Audio.PrismEvents;
 using TalraLio.Client.Infrastructure.States;
 using TalraLio.Interop2;
@@ -89,6 +99,40 @@ namespace TalraLio.Recorder.Tests
             subscribers.Notify(default(TalraLio.Devices.Configuration.Enum.InteractiveNotifications), 1);
 
             Assert.Equal(new[] { "first", "second" }, notified.ToArray());
+        }
+
+        [Fact]
+        public void AnAudioErrorShownWhileTheUiThreadDeactivatesTheErrorHandlerDoesNotHang()
+        {
+            // The UI thread runs queued work in order, as a dispatcher does. The notification itself needs the
+            // recorder module's resources, which do not load under Mono, so it is collected rather than run.
+            var ui = new BlockingCollection<Action>();
+            new Thread(() => { foreach (var work in ui.GetConsumingEnumerable()) work(); }) { IsBackground = true }.Start();
+            var handedToUi = new List<Action>();
+            var reporting = new ManualResetEventSlim();
+            var dispatcher = new Mock<IApplicationDispatcherWrapper>();
+            dispatcher.Setup(d => d.Invoke(It.IsAny<Action>())).Callback<Action>(action =>
+            {
+                handedToUi.Add(action);
+                reporting.Set();
+                var reached = new ManualResetEventSlim();
+                ui.Add(() => reached.Set());
+                reached.Wait();
+            });
+            dispatcher.Setup(d => d.BeginInvoke(It.IsAny<Action>())).Callback<Action>(action => { handedToUi.Add(action); reporting.Set(); });
+            var handlerType = typeof(RecorderModule).Assembly.GetType("TalraLio.Client.Module.Recorder.Helpers.RecorderErrorHandler");
+            var handler = (IRecorderErrorHandler)Activator.CreateInstance(handlerType, new Mock<IErrorHandlerProvider>().Object,
+                new Mock<INotificationService>().Object, new AudioUtilities(), dispatcher.Object, new EventAggregator());
+            handler.Activate();
+
+            // The task window is deactivated on the UI thread while the engine reports an error.
+            var deactivated = new ManualResetEventSlim();
+            ui.Add(() => { reporting.Wait(); handler.Deactivate(); deactivated.Set(); });
+            var reported = Task.Run(() => handler.DisplayError("The audio engine stopped", 0));
+
+            Assert.True(reported.Wait(TimeSpan.FromSeconds(10)));
+            Assert.True(deactivated.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Single(handedToUi);
         }
 
         private sealed class Callback : TalraLio.Client.Audio.Settings.ISettingsChangedCallback

@@ -124,9 +124,9 @@ namespace TalraLio.Client.Module.Recorder.Helpers
                     if (error == AudioError.NoRecordingDevice
                         || error == AudioError.NoPlaybackDevice)
                     {
-                        // The dispatcher call runs while _lock is held, so a UI-thread handler
-                        // that takes _lock through this class would block against it.
-                        _dispatcherWrapper.Invoke(() =>
+                        // The dispatcher call is queued, not waited on, so _lock is never held
+                        // while the UI thread is needed.
+                        _dispatcherWrapper.BeginInvoke(() =>
                         {
                             _notificationService.RaiseConfirmation(
                                 RecorderErrorHelper.GetConfirmation(error, true, (x) =>
@@ -141,7 +141,7 @@ namespace TalraLio.Client.Module.Recorder.Helpers
                     else
                     {
                         // Report immediately
-                        _dispatcherWrapper.Invoke(() =>
+                        _dispatcherWrapper.BeginInvoke(() =>
                         {
                             _notificationService.RaiseNotification(RecorderErrorHelper.GetNotification(error));
                         });
