@@ -65,11 +65,10 @@ namespace TalraLio.Client.Module.Recorder.View {
             try {
                 var activeTask = RegionContext.GetObservableContext(this).Value as ITaskViewModel;
                 if (activeTask != null) {
-                    // Once a task arrives, this view leaves the context manager before the view
-                    // model is initialised; later layout changes from the manager no longer reach
-                    // it.
-                    _recorderContextManager.Unregister(this);
+                    // Once the view model is initialised with a task, this view leaves the
+                    // context manager; later layout changes from the manager no longer reach it.
                     _viewModel.Initialise(activeTask);
+                    _recorderContextManager.Unregister(this);
                 }
             } catch (Exception) {
             }
