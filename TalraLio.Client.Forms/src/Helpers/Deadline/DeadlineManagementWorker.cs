@@ -691,7 +691,7 @@ namespace TalraLio.Client.Forms.Helpers.Deadline
                             return ShowMissedDeliveryDialog(deliveryDate, _deadlineFields.CategorisedMissedReasons);
                         }
                     }
-                    else if ((options & DeadlineStateOptions.Recordable) == 0)
+                    else if ((options & DeadlineStateOptions.Recordable) != 0)
                     {
                         // Deadline was met still metadata needs recording.
 
