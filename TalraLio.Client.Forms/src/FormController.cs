@@ -442,13 +442,15 @@ namespace TalraLio.Client.Forms
                                     // abandoned load stops early.
                                     token.ThrowIfCancellationRequested();
 
-                                    // The out parameter replaces the shared field list from the
-                                    // worker thread.
-                                    formViewModel = _formFactory.GenerateFormById(formGuid, out _formFields, isReadOnly, isFormInstanceId);
-                                    _currentFormId = formViewModel.Id;
-                                    _currentFormInstanceId = formViewModel.InstanceId;
+                                    // The shared field list and ids are replaced from the worker
+                                    // thread only when this load was not cancelled meanwhile.
+                                    formViewModel = _formFactory.GenerateFormById(formGuid, out var formFields, isReadOnly, isFormInstanceId);
 
                                     token.ThrowIfCancellationRequested();
+
+                                    _formFields = formFields;
+                                    _currentFormId = formViewModel.Id;
+                                    _currentFormInstanceId = formViewModel.InstanceId;
 
                                     UpdateFormFields(customAttributesValues, isReadOnly);
 
