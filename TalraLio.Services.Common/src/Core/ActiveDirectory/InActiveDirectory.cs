@@ -74,17 +74,20 @@ namespace TalraLio.Core.ActiveDirectory
         }
 
         /// <summary>
-        /// These operators call CompareTo on the left operand, so it must not be null. The right
-        /// operand may be null and then counts as smaller.
+        /// == and != take null on either side: two nulls are equal. The ordering operators call
+        /// CompareTo on the left operand, so it must not be null; the right operand may be null
+        /// and then counts as smaller.
         /// </summary>
         public static bool operator ==(User first, User second)
         {
+            if (ReferenceEquals(first, null))
+                return ReferenceEquals(second, null);
             return (first.CompareTo(second) == 0);
         }
 
         public static bool operator !=(User first, User second)
         {
-            return (first.CompareTo(second) != 0);
+            return !(first == second);
         }
 
         public static bool operator >(User first, User second)
