@@ -25,10 +25,8 @@ namespace TalraLio.Client.Common.UI.UserSearch.ViewModel
             // after results arrive.
             _currentResults = new ObservableCollection<FormFieldOption>();
 
-            if (string.Compare(searchTerm, _searchTerm, StringComparison.InvariantCultureIgnoreCase) != 0)
-            {
-                CurrentPageIndex = 0;
-            }
+            CurrentPageIndex = 0;
+            _searchDataProvider.Clear();
 
             _selectedItem = null;
             _searchTerm = searchTerm;
@@ -64,10 +62,8 @@ namespace TalraLio.Client.Common.UI.UserSearch.ViewModel
             // raised again.
             _currentResults = new ObservableCollection<FormFieldOption>();
 
-            if (string.Compare(searchTerm, _searchTerm, StringComparison.InvariantCultureIgnoreCase) != 0)
-            {
-                CurrentPageIndex = 0;
-            }
+            CurrentPageIndex = 0;
+            _searchDataProvider.Clear();
 
             _selectedItem = null;
             _searchTerm = searchTerm;

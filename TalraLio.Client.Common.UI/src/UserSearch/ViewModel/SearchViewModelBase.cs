@@ -112,10 +112,10 @@ namespace TalraLio.Client.Common.UI.UserSearch.ViewModel
                 _currentResults.Clear();
             }
 
-            // The page index is kept only when the same term is searched again, compared ignoring
-            // case.
-            if (string.Compare(searchTerm, _searchTerm, StringComparison.InvariantCultureIgnoreCase) != 0)
-                CurrentPageIndex = 0;
+            // The results were cleared, so every search starts again from the first page, and the
+            // provider drops the pages it has gathered, as on Close.
+            CurrentPageIndex = 0;
+            _searchDataProvider.Clear();
 
             _selectedItem = null;
             _searchTerm = searchTerm;

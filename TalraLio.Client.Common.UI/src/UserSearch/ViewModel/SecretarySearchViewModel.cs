@@ -31,10 +31,8 @@ namespace TalraLio.Client.Common.UI.UserSearch.ViewModel
             // of the old one no longer apply to the new results.
             _currentResults = new ObservableCollection<FormFieldOption>();
 
-            if (string.Compare(searchTerm, _searchTerm, StringComparison.InvariantCultureIgnoreCase) != 0)
-            {
-                CurrentPageIndex = 0;
-            }
+            CurrentPageIndex = 0;
+            _searchDataProvider.Clear();
 
             _selectedItem = null;
             _searchTerm = searchTerm;
