@@ -131,3 +131,35 @@ namespace TalraLio.ClientApi.Tests
         }
     }
 }
+
+namespace TalraLio.ClientApi.Tests
+{
+    /// <summary>The sync connection when its server cannot be reached.</summary>
+    public class SyncServiceClientTests
+    {
+        [Fact]
+        public async Task A_sync_client_whose_start_failed_and_was_stopped_opens_again()
+        {
+            var client = new TalraLio.Client.API.Comms.Session.SignalR.SyncServiceClient(new UnreachableUrl(),
+                new TalraLio.Client.API.Comms.Session.SignalR.HubConnectionProvider(new NoToken()), TalraLio.Client.Logging.Logger.Log);
+
+            var first = await Record.ExceptionAsync(client.Open);
+            await client.Stop();
+            var second = await Record.ExceptionAsync(client.Open);
+
+            Assert.NotNull(first);
+            Assert.IsType(first.GetType(), second);
+        }
+
+        private sealed class UnreachableUrl : TalraLio.Client.API.Comms.Session.SignalR.ISyncUrlProvider
+        {
+            public string GetSyncUrl() => "http://127.0.0.1:1/sync";
+        }
+
+        private sealed class NoToken : TalraLio.Client.API.Comms.IAccessTokenProvider
+        {
+            public Task<string> GetAsync(System.Threading.CancellationToken cancellationToken = default) => Task.FromResult<string>(null);
+            public System.IdentityModel.Tokens.Jwt.JwtSecurityToken GetJwtToken() => null;
+        }
+    }
+}

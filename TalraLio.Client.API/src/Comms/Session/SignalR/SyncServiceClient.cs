@@ -82,10 +82,19 @@ namespace TalraLio.Client.API.Comms.Session.SignalR
             // longer raises Closed through this client.
             _connection.Closed += OnConnectionClosed;
 
-            await _connection.StartAsync();
+            try
+            {
+                await _connection.StartAsync();
+            }
+            catch
+            {
+                // A failed start is torn down by Stop as an open connection is, so the connection
+                // and handlers are released and the state is back at Closed for a later Open.
+                Volatile.Write(ref _connectionState, (int)ConnectionState.Open);
+                await Stop();
+                throw;
+            }
 
-            // If StartAsync throws, the state stays Opening and _connection stays set, so a later
-            // Open throws and Stop returns early because the state is not Open.
             Volatile.Write(ref _connectionState, (int)ConnectionState.Open);
         }
 
@@ -119,12 +128,12 @@ namespace TalraLio.Client.API.Comms.Session.SignalR
 
         /// <summary>
         /// The exchange lets only one caller see Open and do the teardown; any other caller, or a
-        /// call in another state, returns at once and leaves the state at Closing.
+        /// call in another state, returns at once and leaves the state as it was.
         /// </summary>
         public async Task Stop()
         {
             var newState = (int)ConnectionState.Closing;
-            var oldState = Interlocked.Exchange(ref _connectionState, newState);
+            var oldState = Interlocked.CompareExchange(ref _connectionState, newState, (int)ConnectionState.Open);
 
             if (oldState != (int)ConnectionState.Open)
                 return;
