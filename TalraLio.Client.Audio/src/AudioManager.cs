@@ -190,14 +190,14 @@ namespace TalraLio.Client.Audio
         #region Internal
 
         /// <summary>
-        /// The nullable fields act as a cache. A field that already has a value makes this return
-        /// without writing device settings. Authors and secretaries get AUTHOR. Everyone else gets
+        /// The nullable fields act as a cache. While every answer the options need has a value, this
+        /// returns without writing device settings. Authors and secretaries get AUTHOR. Everyone else gets
         /// RECORD, plus WORK_TYPE if they hold the new-file right.
         /// </summary>
         private void InitialiseDevices()
         {
             // session not initialised so return, rights are retrieved as part of session initialisation
-            if (_userIsAuthorOrSecretary.HasValue)
+            if (_userIsAuthorOrSecretary.HasValue && (_userIsAuthorOrSecretary.Value || _userCanCreateVoiceFile.HasValue))
             {
                 return;
             }

@@ -135,6 +135,27 @@ namespace TalraLio.Recorder.Tests
             Assert.Single(handedToUi);
         }
 
+        [Fact]
+        public void GainingTheNewFileRightAloneSendsTheWorkTypeOptionToTheDevices()
+        {
+            var rights = new Mock<TalraLio.Client.API.Services.Interfaces.IUserRightService>();
+            var sent = new List<int>();
+            var settings = new Mock<TalraLio.Devices.Configuration.Services.IDeviceSettingsService>();
+            settings.Setup(s => s.RetrieveSettings()).Returns(new Mock<TalraLio.Devices.Configuration.Model.IDeviceConfiguration>().SetupProperty(c => c.Options).Object);
+            settings.Setup(s => s.UpdateSettings(It.IsAny<TalraLio.Devices.Configuration.Model.IDeviceConfiguration>())).Callback<TalraLio.Devices.Configuration.Model.IDeviceConfiguration>(c => sent.Add(c.Options));
+            var devices = new Mock<TalraLio.Devices.Configuration.IDevicesProvider>();
+            devices.Setup(d => d.DeviceSettingsService).Returns(settings.Object);
+            new AudioManager(new Mock<IRecorder>().Object, new Mock<IBHConfigurationFactory>().Object, new Mock<TalraLio.Client.Common.Configuration.IConfigEditor>().Object,
+                new Mock<TalraLio.Client.Audio.Wrappers.IMarshal>().Object, new Mock<ICommsProtocolFactory>().Object, devices.Object,
+                new FakeSession(rights.Object, new Mock<TalraLio.Client.API.Services.Interfaces.IAudioSettingsService>().Object, new Mock<TalraLio.Client.API.ILoggerService>().Object));
+
+            rights.Raise(r => r.RightsModified += null, (object)null);
+            rights.Setup(r => r.UserHasRight(TalraLio.NetCommon.PelriRo.UserRights.FileNew)).Returns(true);
+            rights.Raise(r => r.RightsModified += null, (object)null);
+
+            Assert.Equal(new[] { AllowedConfiguration.RECORD, AllowedConfiguration.RECORD | AllowedConfiguration.WORK_TYPE }, sent.ToArray());
+        }
+
         private sealed class Callback : TalraLio.Client.Audio.Settings.ISettingsChangedCallback
         {
             private readonly System.Action _onChanged;
