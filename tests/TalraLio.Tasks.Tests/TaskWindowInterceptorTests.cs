@@ -159,6 +159,34 @@ namespace TalraLio.Tasks.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task Users_asked_for_by_id_leave_out_the_current_and_service_users_unless_asked()
+        {
+            var me = new TalraLio.Client.API.Model.User { UserType = TalraLio.NetCommon.UserType.Full };
+            var robot = new TalraLio.Client.API.Model.User { UserGuid = System.Guid.NewGuid(), UserType = TalraLio.NetCommon.UserType.Service };
+            var other = new TalraLio.Client.API.Model.User { UserGuid = System.Guid.NewGuid(), UserType = TalraLio.NetCommon.UserType.Full };
+            var users = new Mock<IUserService>();
+            users.Setup(u => u.GetUsersByIdAsync(It.IsAny<System.Collections.Generic.IEnumerable<System.Guid>>())).ReturnsAsync(new[] { me, robot, other });
+            var session = new Mock<ISession>();
+            session.Setup(s => s.SessionInfo.State).Returns(TalraLio.Client.API.Comms.Session.States.State.LoggedIn);
+            session.Setup(s => s.SessionInfo.UserInfo).Returns(new TalraLio.Client.API.Comms.Session.UserInfo());
+            session.Setup(s => s.GetService<IUserService>()).Returns(users.Object);
+            var converter = new Mock<TalraLio.Module.Tasks.IModelConverter>();
+            var container = new UnityContainer();
+            container.RegisterInstance(session.Object);
+            container.RegisterType<IJsonSerializer, JsonSerializer>();
+            container.RegisterInstance(converter.Object);
+            var handler = new GetUsersHandler(container);
+            var ids = "?userIds=" + System.Guid.Empty + "," + robot.UserGuid + "," + other.UserGuid;
+
+            await handler.Handle(new TestRequest(HttpMethod.Get, "http://local.talralio.com/users" + ids), null);
+            Assert.Equal("1", handler.GetWebViewSettings().GetCoreWebView2Headers()["X-Total-Count"]);
+            converter.Verify(c => c.Convert(other), Times.Once);
+
+            await handler.Handle(new TestRequest(HttpMethod.Get, "http://local.talralio.com/users" + ids + "&includeServiceUsers=true&includeCurrentUser=true"), null);
+            Assert.Equal("3", handler.GetWebViewSettings().GetCoreWebView2Headers()["X-Total-Count"]);
+        }
+
+        [Fact]
         public void Interceptor_matches_its_url_only_for_its_method()
         {
             var (handler, _) = CreateHandler();

@@ -100,7 +100,7 @@ namespace TalraLio.Module.Tasks.Interceptors
                 // The total is then just the number of users returned.
                 if (values.TryGetArrayValue<Guid>(QueryParamKeys.UserIds, out var requestedUserIds) && requestedUserIds.Length > 0)
                 {
-                    (users, total) = await GetUsersById(requestedUserIds, includeCurrentUser); ;
+                    (users, total) = await GetUsersById(requestedUserIds, includeCurrentUser, values); ;
                 }
                 else
                 {
@@ -145,17 +145,24 @@ namespace TalraLio.Module.Tasks.Interceptors
             }
         }
 
-        private async Task<(User[], int)> GetUsersById(Guid[] userIds, bool? includeCurrentUser)
+        private async Task<(User[], int)> GetUsersById(Guid[] userIds, bool? includeCurrentUser, NameValueCollection queryStringValues)
         {
             var users = await _userService
                 .GetUsersByIdAsync(userIds)
                 .ConfigureAwait(false);
 
-            // Service users are dropped unless includeCurrentUser is exactly true. A missing value
+            queryStringValues.TryGetValue<bool>(QueryParamKeys.IncludeServiceUsers, out var includeServiceUsers, defaultValueFactory: () => false);
+
+            // As in the search, service users are dropped unless includeServiceUsers is true. The
+            // current user is dropped unless includeCurrentUser is exactly true; a missing value
             // counts the same as false.
-            if (includeCurrentUser != true)
+            if (!includeServiceUsers)
             {
                 users = users.Where((x) => x.UserType != UserType.Service).ToArray();
+            }
+            if (includeCurrentUser != true)
+            {
+                users = users.Where((x) => x.UserGuid != Session.SessionInfo.UserInfo.UserId).ToArray();
             }
             return (users, users.Length);
         }
