@@ -33,10 +33,10 @@ namespace TalraLio.Services.Common.Model.Search
         public static string RequestedById => "Author";
 
         /// <summary>
-        /// This value, and CompletedBy below, has no "Id" suffix, unlike the property name.
+        /// This value has no "Id" suffix, unlike the property name.
         /// </summary>
         public static string SubmittedById => "SubmittedBy";
 
-        public static string CompletedById => "CompletedBy";
+        public static string CompletedById => "CompletedByUserId";
     }
 }
